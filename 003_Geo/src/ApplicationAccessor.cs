@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Empty type; no members to rely on.
+/// </summary>
+public class ApplicationAccessor {
+}

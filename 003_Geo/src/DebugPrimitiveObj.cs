@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty class with no members or behaviour.
+/// </summary>
+public class DebugPrimitiveObj
+{
+    public DebugPrimitiveObj()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Content selection in the order history.
+/// </summary>
+public interface IOrderHistorySelectorNotifier
+{
+    void OnSelectContentEvent( OrderHistoryData _data);
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Sell button on the order result window.
+/// </summary>
+public interface IOrderResultOrderBaseWindowUser
+{
+    void OnSellButton( );
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Turns the sell button on or off in the reward window.
+/// </summary>
+public interface IOrderResultRewardWindowUser
+{
+    void SetUseSellButton( bool _use );
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Reports whether the implementer is ready.
+/// </summary>
+public interface IReadyCheckable
+{
+    bool isReady { get; }
+}

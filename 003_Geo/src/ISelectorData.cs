@@ -1,0 +1,7 @@
+/// <summary>
+/// Index in the selector.
+/// </summary>
+public interface ISelectorData
+{
+    int selectorIndex { get; }
+}

@@ -1,0 +1,80 @@
+namespace Geo.Common.GameParameter
+{
+	////////////////////////////////////////////////////////////////
+	/// <summary>
+	/// 変更不可です
+	/// </summary>
+	public enum EnemyActionID
+	{
+		/// <summary>
+		/// The values are fixed; the explicit numbers must not change, because stored or sent IDs
+		/// depend on them.
+		/// </summary>
+		INVALID         = -1,
+
+		// 非戦闘中
+		ROTATE_NONFIGHT = 0,    // 非戦その場回転
+		IDLE_NONFIGHT   = 1,    // 非戦待機
+		WALK_NONFIGHT   = 2,    // 非戦歩く
+		DASH_NONFIGHT   = 3,    // 非戦走る
+		EAT             = 4,    // 非戦食べる
+		ENTRY           = 5,    // 登場
+		FOUND           = 6,    // 発見
+		// 警戒中
+		IDLE_CAUTION    = 7,    // 警戒待機
+		WALK_CAUTION    = 8,    // 警戒歩く
+		DASH_CAUTION    = 9,    // 警戒走る
+		EAT_CAUTION     = 10,   // 警戒食べる
+		// 戦闘中
+		ROTATE_FIGHT    = 11,   // 戦闘その場回転
+		IDLE_FIGHT      = 12,   // 戦闘待機
+		WALK_FIGHT      = 13,   // 戦闘歩く
+		DASH_FIGHT      = 14,   // 戦闘走る
+		HILL_CLIMB_A    = 15,   // 戦場登る上
+		HILL_LANDING_A  = 16,   // 戦場着地上
+		// 索敵できてない状態
+		DEATH           = 17,   // 死亡
+		LOST            = 18,   // 見失う
+		ANGER           = 19,   // 激昂！！
+		TUMBLE_A        = 20,   // 転倒前
+		TUMBLE_B        = 21,   // 転倒後
+		// 被ダメ
+		DAMAGE_NORMAL   = 22,   // 被ダメ小
+		DAMAGE_RIGHT    = 23,   // 被ダメ右
+		DAMAGE_LEFT     = 24,   // 被ダメ左
+		DAMAGE_BACK     = 25,   // 被ダメ後
+		HOLD            = 26,   // 怯みたて
+		FLUSH           = 27,   // 怯み怯み
+		FUMBLE         = 28,   // 転倒
+		// 各々の攻撃
+		ATTACK_01       = 29,
+		ATTACK_02       = 30,
+		ATTACK_03       = 31,
+		ATTACK_04       = 32,
+		ATTACK_05       = 33,
+		ATTACK_06       = 34,
+		ATTACK_07       = 35,
+		ATTACK_08       = 36,
+		ATTACK_09       = 37,
+		ATTACK_10       = 38,
+		ATTACK_11       = 39,
+		ATTACK_12       = 40,
+		ATTACK_13       = 41,
+		ATTACK_14       = 42,
+		ATTACK_15       = 43,
+		ATTACK_16       = 44,
+		ATTACK_17       = 45,
+		ATTACK_18       = 46,
+		ATTACK_19       = 47,
+		ATTACK_20       = 48,
+		// ここまで
+		HILL_CLIMB_B    = 49,   // 戦場登る下
+		HILL_LANDING_B  = 50,   // 戦場着地下
+
+		/// <summary>
+		/// This is the count of the IDs 0 to 50; it is not an action. Update it if an ID is added.
+		/// </summary>
+		TOTAL_COUNT     = 51,   // 総数
+
+	};
+}

@@ -1,0 +1,13 @@
+namespace Geo.Common.GameParameter
+{
+	public enum GuardLevel : byte
+	{
+		/// <summary>
+		/// None is 0; the levels follow declaration order.
+		/// </summary>
+		None,
+		Normal,
+		Just,
+		Parry,
+	}
+}

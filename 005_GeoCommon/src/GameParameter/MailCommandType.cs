@@ -1,0 +1,15 @@
+namespace Geo.Common.GameParameter
+{
+	public enum MailCommandType : byte
+	{
+		/// <summary>
+		/// Post is 0; the values follow declaration order.
+		/// </summary>
+		Post,
+		Status,
+		Inbox,
+		Outbox,
+		Update,
+		GetGoods,
+	}
+}

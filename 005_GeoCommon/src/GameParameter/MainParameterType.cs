@@ -1,0 +1,18 @@
+using System;
+
+namespace Geo.Common.GameParameter
+{
+	public enum MainParameterType : Int32
+	{
+		/// <summary>
+		/// MissionPoint keeps the value 3, so ReservePoint stays 4.
+		/// </summary>
+		HitPoint,
+		OraclePoint,
+		ExperiencePoint,
+		[Obsolete("MissionPointはサーバー側で定期自動更新を行うことが無いため、通知処理が存在しなくなりました。")]
+		MissionPoint,
+		ReservePoint,
+		RecoveryPoint,
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace Geo.Common.GameParameter
+{
+    public enum OrderProgressMessageCode : Int32
+    {
+        /// <summary>
+        /// None is 0; TimeUp is 1, Death 2 and Defeat 3.
+        /// </summary>
+        None = 0,
+        TimeUp,             // タイムアップ
+        Death,              // 人数オーバー
+        Defeat,             // プレイヤーの全滅
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace Geo.Common.GameParameter
+{
+	public enum PredatorUnitsSlotLimitType : int
+	{
+		/// <summary>
+		/// None is 0; Main and Sub are 1 and 2.
+		/// </summary>
+		None,
+		Main,
+		Sub,
+	}
+}

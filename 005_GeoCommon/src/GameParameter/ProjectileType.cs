@@ -1,0 +1,14 @@
+using System;
+
+namespace Geo.Common.GameParameter
+{
+	public enum ProjectileType : Int32
+	{
+		/// <summary>
+		/// Invalid is 0.
+		/// </summary>
+		Invalid,
+		Melee,
+		Bullet,
+	}
+}

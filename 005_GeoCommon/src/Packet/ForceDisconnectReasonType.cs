@@ -1,0 +1,13 @@
+namespace Geo.Common.Packet
+{
+    /// <summary>
+    /// Byte-backed reason sent with a forced disconnect; None is zero, the default for an unset
+    /// field.
+    /// </summary>
+    public enum ForceDisconnectReasonType : byte
+    {
+        None,
+        Maintenance,
+        Banned
+    }
+}

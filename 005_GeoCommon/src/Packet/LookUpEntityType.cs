@@ -1,0 +1,11 @@
+namespace Geo.Common.Packet
+{
+    /// <summary>
+    /// Which lookup to perform: name to player id, or player id to server id.
+    /// </summary>
+    public enum LookUpEntityType : byte
+    {
+        PlayerNameToPlayerId,
+        PlayerIdToServerId
+    }
+}

@@ -1,0 +1,18 @@
+namespace Geo.Common.Packet
+{
+    public enum MasterServerCommandType : byte
+    {
+        /// <summary>
+        /// 空いているGameServerの問い合わせ
+        /// </summary>
+        SelectFreeGameServer,
+        /// <summary>
+        /// Requests the list of game servers known to the master.
+        /// </summary>
+        GameServerList,
+        /// <summary>
+        /// （負荷分散で）選択されたGameServer
+        /// </summary>
+        SelectGameServer
+    }
+}

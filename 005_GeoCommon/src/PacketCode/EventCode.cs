@@ -1,0 +1,126 @@
+using System;
+namespace Geo.Common.PacketCode
+{
+    /// <summary>
+    /// Byte-backed event codes pushed from server to client; values are the wire contract and must
+    /// stay unique.
+    /// </summary>
+    public enum EventCode : byte
+    {
+        /// <summary>
+        /// Zero bundles several packets into one event.
+        /// </summary>
+        PacketCollection = 0,
+
+        MoveCollection = 1,
+
+        /// <summary>
+        /// Shares value 9 with the ChatSpeech request, so request and reply line up by number.
+        /// </summary>
+        ChatRearch = 9,
+
+        FieldEntrant = 10,
+
+        FieldExit = 11,
+
+        EnemyPop = 12,
+
+        EnemyPopList = 13,
+
+        EquipChangeAnyone = 18,
+
+        UseItem = 19,
+
+        MoneyData = 26,
+
+        MissionRestTime = 34,
+
+        MissionResult = 35,
+
+        FieldEntrantRenew = 36,
+
+        Move = 100,
+
+        /// <summary>
+        /// Obsolete codes keep their numbers reserved; reusing them would let old clients misread
+        /// events.
+        /// </summary>
+        [Obsolete()]
+        PlayersMove = 101,
+        [Obsolete()]
+        EnemysMove = 102,
+
+        [Obsolete()]
+        PlayersMotion = 103,
+        [Obsolete()]
+        EnemysMotion = 104,
+
+        PlayersDamage = 105,
+        EnemysDamage = 106,
+        Buff = 107,
+        Motion = 108,
+        [Obsolete()]
+        Damage = 109,
+        Dead = 110,
+        ChangeOwnMainParameter = 111,
+        Recovery = 112,
+        LevelUp = 113,
+        DropList = 114,
+        /// <summary>
+        /// Listed out of order; 120 sits between 114 and 115, so check for clashes by value, not
+        /// position.
+        /// </summary>
+        DashStateRequest = 120,
+        ArmsBreak = 115,
+
+        /// <summary>
+        /// Value 37 fills a gap among the low codes.
+        /// </summary>
+        GuardSuccess = 37,
+
+        GatherPop = 116,
+
+        TrapPop = 122,
+
+        TrapRemove = 123,
+
+        /// <summary>
+        /// 125 also names FieldExit in the request codes; request and event are separate enums, so
+        /// this is no clash.
+        /// </summary>
+        StealthField = 125,
+
+        AOEPop = 126,
+
+        AOERemove = 127,
+
+        EatSuccess = 128,
+
+        ChangeAbyssFactorAnyone = 129,
+
+        AragamiBulletGet = 130,
+
+        BurstBegin = 131,
+
+        PartsBreak = 132,
+
+        News = 133,
+
+        PartyMemberList = 134,
+
+        PartyMemberConditionEvent = 135,
+
+        ApcPop = 136,
+
+        OrderReceiveEvent = 137,
+
+        OrderProgressEvent = 138,
+
+		/// <summary>
+		/// Highest event value so far; add new events above it.
+		/// </summary>
+		LinkAid = 139,
+
+		LinkAidBlock = 140,
+	}
+}
