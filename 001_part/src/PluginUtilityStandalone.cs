@@ -45,4 +45,34 @@ public class PluginUtilityStandalone : PluginUtilityInterface {
 	/// </summary>
 	public void Toast(string log) {
 	}
+
+	/// <summary>
+	/// アプリのパッケージ名.
+	/// </summary>
+	public string PackageName()
+	{
+		return UnityEngine.Application.identifier;
+	}
+
+	/// <summary>
+	/// カスタムURLスキームで起動された時のデータ.
+	/// </summary>
+	public string GetCustomUrlSchemeData()
+	{
+		return UnityEngine.Application.absoluteURL;
+	}
+
+	/// <summary>
+	/// AppsFlyerの初期化.
+	/// </summary>
+	public void initialize_AppsFlyer()
+	{
+	}
+
+	/// <summary>
+	/// XIGNCODEにユーザー情報を設定.
+	/// </summary>
+	public void Xigncode_SetUserInfo(string _user_id)
+	{
+	}
 }

@@ -328,6 +328,11 @@ namespace Garnorex.Photon.Packet
     {
         private byte code;
         private bool isOptional;
+        public PacketParameterAttribute() { }
+        /// <summary>
+        /// The code as the first argument, the same as setting Code.
+        /// </summary>
+        public PacketParameterAttribute(byte code) { this.code = code; }
         public byte Code { get { return this.code; } set { this.code = value; } }
         public bool IsOptional { get { return this.isOptional; } set { this.isOptional = value; } }
     }

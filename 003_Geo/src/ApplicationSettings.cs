@@ -3,6 +3,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Geo.Common;
+using ApplicationSetting = Geo.Common.ApplicationSetting;
 using Geo.Client;
 
 public static class ApplicationSettings {
@@ -35,9 +36,17 @@ public static class ApplicationSettings {
 	public const string OFFICIAL_SITE_URL = "";
 	public const string OFFICIAL_TWITTER_URL = "https://twitter.com/example_game";
 
+	/// <summary>
+	/// Roots of the web servers the addresses below are built on. A run points them at this
+	/// machine (a file:// folder or a local server) before the program starts.
+	/// </summary>
+	public static string WebDomain = "https://www.game-portal.example";
+	public static string CdnDomain = "https://cdn.game-portal.example";
+	public static string AuthDomain = "https://auth.game-portal.example";
+
 	public static string SHOP_DOMAIN
 	{
-		get { return "https://www.game-portal.example/";}
+		get { return WebDomain + "/";}
 	}
 
 	public static string MAINTENANCE_CHECK_URL
@@ -52,13 +61,13 @@ public static class ApplicationSettings {
 
 	public static string APPLICATION_VERSION_URL {
 		get {
-			return "https://cdn.game-portal.example/oeg/jp/rel/0001/Android/web/appversion.txt";
+			return CdnDomain + "/oeg/jp/rel/0001/Android/web/appversion.txt";
 		}
 	}
 
 	public static string NOTIFICATION_URL
 	{
-		get { return "https://www.game-portal.example/information/"; }
+		get { return WebDomain + "/information/"; }
 	}
 
 	public static string CONTACT_URL
@@ -68,17 +77,17 @@ public static class ApplicationSettings {
 
 	public static string USER_POLICY_URL
 	{
-		get { return "https://www.game-portal.example/outline/rule"; }
+		get { return WebDomain + "/outline/rule"; }
 	}
 
 	public static string USER_POLICY_VERSION_URL {
 		get {
-			return "https://cdn.game-portal.example/oeg/jp/rel/0001/Android/web/version.txt";
+			return CdnDomain + "/oeg/jp/rel/0001/Android/web/version.txt";
 		}
 	}
 
 	public static string ASSET_BUNDLE_DOMAIN {
-		get { return "https://cdn.game-portal.example"; }
+		get { return CdnDomain; }
 	}
 
 	public static string RATE_APPLICATION_URL
@@ -86,7 +95,7 @@ public static class ApplicationSettings {
 		get { return "https://play.google.com/store/apps/details?id=com.example.gameonline"; }
 	}
 
-	public const string AUTH_DOMAIN = "https://auth.game-portal.example";
+	public static string AUTH_DOMAIN { get { return AuthDomain; } }
 
 	public const string AUTH_ALLETO_WEBVIEW = "https://id.example/v2/oauth2/login?callback=https%3A%2F%2Fid.example%2Fv2%2Foauth2%2Fauth%3Fclient_id%3DYOUR_CLIENT_ID%26redirect_uri%3Dhttp%3A%2F%2Fgame.example%2Faccepted.php%3Fut%3D{0}%2526platform_code%253D{1}%2526auth_type_code%253Dbnid%26scope%3DJpGroupAll%26&client_id=YOUR_CLIENT_ID&adcode=&scope=JpGroupAll&prompt=login";
 
@@ -97,7 +106,7 @@ public static class ApplicationSettings {
 	public const string CUSTOM_URL_SCHEME_OPENBYMAIL_SUFFIX = "://provide?";
 #endif
 
-	public const string AUTH_REDIRECT_WEBVIEW = "https://auth.game-portal.example/getIntegrationAuth?";
+	public static string AUTH_REDIRECT_WEBVIEW { get { return AuthDomain + "/getIntegrationAuth?"; } }
 
 	public static void AddWebServerUserParam( ref Dictionary<string, string> _param )
 	{

@@ -54,7 +54,7 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 	/// </summary>
 	private readonly GameParameter.ArmsAttributeEnhanceType[] A_SHIELD_ATTRIBUTE = new GameParameter.ArmsAttributeEnhanceType[]
 	{
-		GameParameter.ArmsAttributeEnhanceType.DefenseAssist,
+		GameParameter.ArmsAttributeEnhanceType.PhysicalDefense,
 		GameParameter.ArmsAttributeEnhanceType.Fire,
 		GameParameter.ArmsAttributeEnhanceType.Ice,
 		GameParameter.ArmsAttributeEnhanceType.Thunder,
@@ -105,7 +105,7 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 		InventoryItemParameter new_item_param = SingletonDeletable<InventoryDataManager>.Instance.InventoryItem(GameParameter.InventoryType.Bag, this.selected_arms.uniqueID);
 		if(new_item_param == null)
 		{
-			new_item_param = SingletonDeletable<InventoryDataManager>.Instance.InventoryItem(GameParameter.InventoryType.Storage, this.selected_arms.uniqueID);
+			new_item_param = SingletonDeletable<InventoryDataManager>.Instance.InventoryItem(GameParameter.InventoryType.Garage, this.selected_arms.uniqueID);
 		}
 		//インベントリデータが更新されて削除されていたら処理なし（事実上ありえない）
 		if(new_item_param == null)
@@ -211,13 +211,13 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 		// being set.
 		switch(this.selected_arms.masterData.ArmsCategory)
 		{
-			case GameParameter.ArmsCategory.Blade:
+			case GameParameter.ArmsCategory.Blades:
 				a_attribute = this.A_BLADE_ATTRIBUTE;
 				break;
-			case GameParameter.ArmsCategory.Gun:
+			case GameParameter.ArmsCategory.Guns:
 				a_attribute = this.A_GUN_ATTRIBUTE;
 				break;
-			case GameParameter.ArmsCategory.Shield:
+			case GameParameter.ArmsCategory.Shields:
 				a_attribute = this.A_SHIELD_ATTRIBUTE;
 				break;
 		}
@@ -246,13 +246,13 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 		// will resolve against a different array.
 		switch(this.selected_arms.masterData.ArmsCategory)
 		{
-			case GameParameter.ArmsCategory.Blade:
+			case GameParameter.ArmsCategory.Blades:
 				a_attribute = this.A_BLADE_ATTRIBUTE;
 				break;
-			case GameParameter.ArmsCategory.Gun:
+			case GameParameter.ArmsCategory.Guns:
 				a_attribute = this.A_GUN_ATTRIBUTE;
 				break;
-			case GameParameter.ArmsCategory.Shield:
+			case GameParameter.ArmsCategory.Shields:
 				a_attribute = this.A_SHIELD_ATTRIBUTE;
 				break;
 		}
@@ -279,7 +279,7 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 			case GameParameter.ArmsAttributeEnhanceType.Sunder: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.AttributeSunder);
 			case GameParameter.ArmsAttributeEnhanceType.Crush: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.AttributeCrush);
 			case GameParameter.ArmsAttributeEnhanceType.Pierce: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.AttributePierce);
-			case GameParameter.ArmsAttributeEnhanceType.DefenseAssist: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.AttributePhysicalDefence);
+			case GameParameter.ArmsAttributeEnhanceType.PhysicalDefense: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.AttributePhysicalDefence);
 			case GameParameter.ArmsAttributeEnhanceType.Fire: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.AttributeFire);
 			case GameParameter.ArmsAttributeEnhanceType.Ice: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.AttributeIce);
 			case GameParameter.ArmsAttributeEnhanceType.Thunder: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.AttributeThunder);
@@ -294,7 +294,7 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 			case GameParameter.ArmsAttributeEnhanceType.Sunder: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.Sunder);
 			case GameParameter.ArmsAttributeEnhanceType.Crush: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.Crush);
 			case GameParameter.ArmsAttributeEnhanceType.Pierce: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.Pierce);
-			case GameParameter.ArmsAttributeEnhanceType.DefenseAssist: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.BaseDefense);
+			case GameParameter.ArmsAttributeEnhanceType.PhysicalDefense: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.BaseDefense);
 			case GameParameter.ArmsAttributeEnhanceType.Fire: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.Fire);
 			case GameParameter.ArmsAttributeEnhanceType.Ice: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.Ice);
 			case GameParameter.ArmsAttributeEnhanceType.Thunder: return TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.Thunder);
@@ -305,7 +305,7 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 	private void reset_parameter()
 	{
 		//属性付与に関する情報を初期化
-		this.selected_attribute = GameParameter.ArmsAttributeEnhanceType.NONE;
+		this.selected_attribute = GameParameter.ArmsAttributeEnhanceType.None;
 		this.enhance_parameter = new AttributeEnhanceParameter();
 		this.enhance_value = 0;
 		this.attribute_master = null;
@@ -333,7 +333,7 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 		for(int i = 0; i < this.attribute_master.MaterialIds.Length; i++)
 		{
 			GameParameter.ArmsAttributeEnhanceMaterial material = this.attribute_master.MaterialIds[i];
-			if(material.MaterialType == GameParameter.ArmsAttributeEnhanceMaterialType.Nekoseki)
+			if(material.MaterialType == GameParameter.ArmsAttributeEnhanceMaterialType.Material_S)
 			{
 				// Builds a throwaway parameter with unique ID 0 only to read the icon and name of
 				// the material's master item.
@@ -382,7 +382,7 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 			//持ってるアイテムの数を拾う
 			int hasAmount = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount(GameParameter.InventoryType.Bag, material.ItemMasterId);
 			// Materials count from the bag and the storage together.
-			hasAmount += SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount(GameParameter.InventoryType.Storage, material.ItemMasterId);
+			hasAmount += SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount(GameParameter.InventoryType.Garage, material.ItemMasterId);
 			this.enhance_parameter.SetMaterial(material.MaterialType, hasAmount, item_amount.Find(material.MaterialType));
 		}
 		ui_menu.SetAttributeCostParameter(this.enhance_parameter);
@@ -409,7 +409,7 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 	private void show_confirm_enhance()
 	{
 		// Guards against reaching confirmation after reset_parameter has cleared the choice.
-		if(this.selected_arms == null || this.selected_attribute == GameParameter.ArmsAttributeEnhanceType.NONE)
+		if(this.selected_arms == null || this.selected_attribute == GameParameter.ArmsAttributeEnhanceType.None)
 		{
 			this.change_state(MenuState.SelectAttribute);
 			return;
@@ -426,7 +426,7 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 		window_paremeter.SetItemParameter(this.selected_arms);
 		window_paremeter.SetCaptionAndButtonWindowParameter(caption_parameter);
 		window_paremeter.SetText(this.enhance_parameter.hasFC.ToString("#,0"), this.enhance_parameter.needFC.ToString("#,0"), string.Empty);
-		window_paremeter.SetAttributeEnhanceParam(get_attribute_text(this.selected_attribute), this.enhance_parameter.paramBefore, this.enhance_parameter.paramAfter, this.enhance_parameter.armsCategory == GameParameter.ArmsCategory.Gun);
+		window_paremeter.SetAttributeEnhanceParam(get_attribute_text(this.selected_attribute), this.enhance_parameter.paramBefore, this.enhance_parameter.paramAfter, this.enhance_parameter.armsCategory == GameParameter.ArmsCategory.Guns);
 		//ウィンドウを表示
 		this.ui_menu.ShowForgeWindow(window_paremeter);
 	}

@@ -89,19 +89,19 @@ public class ArmsBrokeEffect : UnityEngine.MonoBehaviour
         
         switch(this.broke_parts_type)
         {
-        case EquipPartsType.BLADE:
+        case EquipPartsType.Blades:
             effect_name = this.blade_name(this.player_controller.bladeType);
             armor_node_name = NODE_ARMS;
             offset_pos = this.blade_offset(this.player_controller.bladeType);
             break;
             
-        case EquipPartsType.GUN:
+        case EquipPartsType.Guns:
             effect_name = "ef_equiptdamage_guns";
             armor_node_name = NODE_GUNS;
             offset_pos = GUNS_POS_OFFSET;
             break;
 
-        case EquipPartsType.SHIELD:
+        case EquipPartsType.Shields:
             effect_name = "ef_equiptdamage_shields";
             armor_node_name = NODE_ARMS;
             offset_pos = SHIELDS_POS_OFFSET;

@@ -456,7 +456,7 @@ public class ArmsController : IArmsController, IPlayerOperationUnit
             return this.arms_motion.CurrentShieldMotionType(_type);
         }
         // With no motion loaded, STANDARD is reported.
-        return GuardLevel.STANDARD;
+        return GuardLevel.Normal;
     }
 
 

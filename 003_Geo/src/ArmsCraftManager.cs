@@ -374,8 +374,8 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 			ArmsCraftMaster master = this.array_all_recipe[i].craftMaster;
 			for ( int j = 0; j < master.arrayRecipeMaterial.Length; ++j ) {
 				RecipeMaterial material = master.arrayRecipeMaterial[j];
-				int have_amount = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount( GameParameter.InventoryType.Normal, material.masterID );
-				have_amount += SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount( GameParameter.InventoryType.Collection, material.masterID );
+				int have_amount = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount( GameParameter.InventoryType.Bag, material.masterID );
+				have_amount += SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount( GameParameter.InventoryType.Garage, material.masterID );
 				if ( material.needAmount > have_amount ) {
 					this.array_all_recipe[i].OverwriteEnoughMaterial( false );
 					break;
@@ -455,8 +455,8 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 		int[] have_amounts = new int[ this.master_selected.arrayRecipeMaterial.Length ];
 		for ( int i = 0; i < this.master_selected.arrayRecipeMaterial.Length; ++i ) {
 			int material_id = this.master_selected.arrayRecipeMaterial[i].masterID;
-			int have_amount = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount( GameParameter.InventoryType.Normal, material_id );
-			have_amount += SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount( GameParameter.InventoryType.Collection, material_id );
+			int have_amount = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount( GameParameter.InventoryType.Bag, material_id );
+			have_amount += SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount( GameParameter.InventoryType.Garage, material_id );
 			have_amounts[i] = have_amount;
 			if ( this.master_selected.arrayRecipeMaterial[i].needAmount > have_amount ) {
 				can_craft = false;
@@ -492,8 +492,8 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 		}
 		// The warning appears only when both Normal and Collection are full; one free inventory is
 		// enough to craft.
-		if (SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(GameParameter.InventoryType.Normal) &&
-			SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(GameParameter.InventoryType.Collection)) {
+		if (SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(GameParameter.InventoryType.Bag) &&
+			SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(GameParameter.InventoryType.Garage)) {
 			ParamMessageBox paramMessageBox = new ParamMessageBox ();
 			paramMessageBox.AddButtonParamater (Singleton<TextDataManager>.Instance.GetChoiceText (ChoiceTextID.Close), true, this.on_select_warning_message, true);
 			paramMessageBox.SetParameters (MessageBoxType.Selections1, Singleton<TextDataManager>.Instance.GetMenuTextData (MenuTextID.EmptyInventory), true, ParamMessageBox.AlphaStrength.MIDDLE, TextAnchor.MiddleCenter);
@@ -749,7 +749,7 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 			return;
 		}
 		if (IsCraftTutorial) {
-			Singleton<TutorialCheckPointComm>.Instance.SendWithSavePrefs( GameParameter.TutorialCheckPoint.CT000_ARMS_CRAFT_BEFORE_CONFIRM );
+			Singleton<TutorialCheckPointComm>.Instance.SendWithSavePrefs( GameParameter.TutorialCheckPoint.CompleteArmsCraft );
 			SingletonMonoBehaviour<TutorialManager>.Instance.OnEventId( 3 );
 		}
 		this.request_craft( false );
@@ -1236,7 +1236,7 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 		// A timeout, a missing response and a non-SUCCESS code are all handled alike: a combined
 		// error text, then back to selection. The message is the timeout result followed by the
 		// code and result.
-		if ( _result != ReqResTimeoutResult.None || _craft_res == null || _craft_res.Result != ArmsCraftRes.ResultCode.SUCCESS ) {
+		if ( _result != ReqResTimeoutResult.Success || _craft_res == null || _craft_res.Result != ArmsCraftRes.ResultCode.Success ) {
 			string error_message = _result.ToString();
 			if ( _craft_res != null ) {
 				error_message += _craft_res.Code + _craft_res.Result.ToString();
@@ -1254,14 +1254,14 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 
 		// Any ItemResult not listed here leaves the loading screen hidden but changes no state.
 		switch ( this.response_result.ItemResult ) {
-		case ArmsCraftRes.CraftItemResult.FAIL:
+		case ArmsCraftRes.CraftItemResult.Failure:
 			this.change_craft_state( CraftState.ResultFailed );			// 武具クラフト結果（失敗）「Next」
 			break;
-		case ArmsCraftRes.CraftItemResult.SUCCESS:
+		case ArmsCraftRes.CraftItemResult.Success:
 			this.change_craft_state( CraftState.ResultSuccess );		// 武具クラフト結果（成功）「Next」
 			break;
-		case ArmsCraftRes.CraftItemResult.GREAT_SUCCESS:
-		case ArmsCraftRes.CraftItemResult.GREAT_SUCCESS_ADD_ARMS:
+		case ArmsCraftRes.CraftItemResult.GreatSuccess:
+		case ArmsCraftRes.CraftItemResult.GreatSuccessWithSelectArmsSkill:
 			// 獲得した特異点武器効果をボーナス情報に組み込む
 			if ( this.master_selected != null && this.craft_item_param != null ) {
 				int[] a_arms_skill_master_ids = this.master_selected.greatSuccessArmsSkillIds;
@@ -1289,7 +1289,7 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 	{
 		SingletonMonoBehaviour<UILoadingManager>.Instance.Hide();
 		
-		if ( _result != ReqResTimeoutResult.None || _skill_select_res == null || _skill_select_res.Result != ArmsSkillSelectRes.ResultCode.SUCCESS ) {
+		if ( _result != ReqResTimeoutResult.Success || _skill_select_res == null || _skill_select_res.Result != ArmsSkillSelectRes.ResultCode.SUCCESS ) {
 			string error_message = _result.ToString();
 			if ( _skill_select_res != null ) {
 				error_message += _skill_select_res.Code + _skill_select_res.Result.ToString();
@@ -1315,7 +1315,7 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 		if ( a_earn_bonus_arms_skill != null && index_show_bonus_arms_skill < a_earn_bonus_arms_skill.Length ) {
 			this.change_craft_state( CraftState.ShowBonusArmsSkill );		// 獲得した特異点武器効果を表示
 		} else {
-			if ( response_result != null && response_result.ItemResult == ArmsCraftRes.CraftItemResult.GREAT_SUCCESS_ADD_ARMS ) {
+			if ( response_result != null && response_result.ItemResult == ArmsCraftRes.CraftItemResult.GreatSuccessWithSelectArmsSkill ) {
 				change_craft_state( CraftState.SelectArmsSkill );			// ノーマルアイテムを特異点武器にした場合の、アームスキル選択表示
 			} else {
 				this.change_craft_state( CraftState.DetailResultStatus );	// クラフトした武具の性能の表示

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using MocaTable;
 
 
 /// <summary>
@@ -208,7 +209,7 @@ public class ArmsCreateMenu
 	}
 	
 	// コールバック設定
-	public void SetButtonCallback( ButtonType _type, CommonButton.CallbackWithInteger _callback, int _key_id )
+	public void SetButtonCallback( ButtonType _type, CommonButton.CallbackWithInteger _callback, int _key_id = 0 )
 	{
 		CommonButton target_button = get_button(_type);
 		if(null != target_button)
@@ -314,7 +315,7 @@ public class ArmsCreateMenu
 	}
 	
 		// アイテム選択GUI
-	public void SetItemScroll( InventoryItemParameter[] _item_list, bool _is_move_top, bool _is_enable_sort)
+	public void SetItemScroll( InventoryItemParameter[] _item_list, bool _is_move_top = true, bool _is_enable_sort = false)
 	{
 		default_item_scroll_list.SetItemList( _item_list, _is_move_top, _is_enable_sort );
 	}
@@ -402,7 +403,7 @@ public class ArmsCreateMenu
 	{
 		// ソートボタンコールバック再設定
 		ui_container.buttonSort.SetResponse(show_sort_window);
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(CommonSE.DecideOk);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		ArmsSortWindowParameter param = new ArmsSortWindowParameter();
 		CaptionAndButtonWindowParameter caption_param = new CaptionAndButtonWindowParameter();
 		caption_param.SetCaption(Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.LabelFilterChange));
@@ -429,7 +430,7 @@ public class ArmsCreateMenu
 	//　ソートウィンドウを閉じる
 	private void on_close_sort_window()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(CommonSE.DecideOk);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		if(null != callback_sort_change)
 		{
 			callback_sort_change();
@@ -441,7 +442,7 @@ public class ArmsCreateMenu
 	// 武器種類選択ウインドウ
 	private void show_filter_form_category()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(CommonSE.DecideOk);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		show_fade_filter();
 		category_filter.ShowCategoryArmsWindow(callback_category_filter_select);
 	}
@@ -449,7 +450,7 @@ public class ArmsCreateMenu
 	// フィルター選択
 	private void show_filter_arms_type()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(CommonSE.DecideOk);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		show_fade_filter();
 		category_filter.ShowFilterWindow(callback_category_filter_select);
 	}

@@ -404,8 +404,8 @@ public class ArmsDismantleManager : Singleton<ArmsDismantleManager> , IWindow
 		}
 
 		// インベントリの空きをチェック
-		if (SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(InventoryType.WeaponBag) &&
-		    SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(InventoryType.ArmorBag))
+		if (SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(InventoryType.Bag) &&
+		    SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(InventoryType.Garage))
 		{
 			ParamMessageBox param = new ParamMessageBox();
 			param.AddButtonParamater(Singleton<TextDataManager>.Instance.GetChoiceText(ChoiceTextID.Close), true, this.on_select_warning_message);
@@ -723,8 +723,8 @@ public class ArmsDismantleManager : Singleton<ArmsDismantleManager> , IWindow
 		this.reset_parameter();
 
 		// アイテム取得
-		List<InventoryItemParameter> a_arms_list = new List<InventoryItemParameter>(SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(InventoryType.WeaponBag));
-		a_arms_list.AddRange(SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(InventoryType.ArmorBag));
+		List<InventoryItemParameter> a_arms_list = new List<InventoryItemParameter>(SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(InventoryType.Bag));
+		a_arms_list.AddRange(SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(InventoryType.Garage));
 
 		// 分解できないもの削除 -> ロックされてるかどうかは表示側の為、ここでは削除しない
 		List<InventoryItemParameter> a_remove_list = new List<InventoryItemParameter>();

@@ -236,9 +236,9 @@ public class ArmsGradeUpMenu
     public void RefreshItemList(bool _move_top)
     {
         List<InventoryItemParameter> list_arms_parameter = new List<InventoryItemParameter>(
-            SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.WeaponMain));
+            SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.Bag));
         list_arms_parameter.AddRange(
-            SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.WeaponAssemble));
+            SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.Garage));
 
         // Iterating from the end lets entries be removed without skipping the next one; null
         // entries are kept and passed on to the sort.
@@ -307,9 +307,9 @@ public class ArmsGradeUpMenu
                 }
                 int in_inv_amount = 0;
                 in_inv_amount += SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount(
-                    Geo.Common.GameParameter.InventoryType.WeaponMain, material.masterID);
+                    Geo.Common.GameParameter.InventoryType.Bag, material.masterID);
                 in_inv_amount += SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount(
-                    Geo.Common.GameParameter.InventoryType.WeaponAssemble, material.masterID);
+                    Geo.Common.GameParameter.InventoryType.Garage, material.masterID);
                 // Stock is summed over both weapon inventories before comparing with the needed
                 // amount.
                 if (in_inv_amount < material.needAmount)
@@ -368,9 +368,9 @@ public class ArmsGradeUpMenu
                 }
                 int in_inv_amount = 0;
                 in_inv_amount += SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount(
-                    Geo.Common.GameParameter.InventoryType.WeaponMain, material.masterID);
+                    Geo.Common.GameParameter.InventoryType.Bag, material.masterID);
                 in_inv_amount += SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount(
-                    Geo.Common.GameParameter.InventoryType.WeaponAssemble, material.masterID);
+                    Geo.Common.GameParameter.InventoryType.Garage, material.masterID);
                 if (in_inv_amount < material.needAmount)
                 {
                     is_can_grade_up = false;
@@ -430,9 +430,9 @@ public class ArmsGradeUpMenu
         for (int i = 0; i < array_material.Length; i++)
         {
             array_material_have_amount[i] = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount(
-                Geo.Common.GameParameter.InventoryType.WeaponMain, array_material[i].masterID);
+                Geo.Common.GameParameter.InventoryType.Bag, array_material[i].masterID);
             array_material_have_amount[i] += SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount(
-                Geo.Common.GameParameter.InventoryType.WeaponAssemble, array_material[i].masterID);
+                Geo.Common.GameParameter.InventoryType.Garage, array_material[i].masterID);
         }
         // 一緒に入っている素材の情報
         detail.SetRecipe(array_material, array_material_have_amount);
@@ -471,7 +471,7 @@ public class ArmsGradeUpMenu
 
         // Upgrading is refused while either the main weapon or the assemble inventory is full,
         // probably because the new item needs room; confirming the message just closes the popup.
-        if (SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(Geo.Common.GameParameter.InventoryType.WeaponMain))
+        if (SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(Geo.Common.GameParameter.InventoryType.Bag))
         {
             ItemMessageBox.Show(ItemMessageBox.MessageType.BuyBagMax,
                 delegate ()
@@ -483,7 +483,7 @@ public class ArmsGradeUpMenu
             return;
         }
 
-        if (SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(Geo.Common.GameParameter.InventoryType.WeaponAssemble))
+        if (SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(Geo.Common.GameParameter.InventoryType.Garage))
         {
             ItemMessageBox.Show(ItemMessageBox.MessageType.BuyGarageMax,
                 delegate ()
@@ -857,7 +857,7 @@ public class ArmsGradeUpMenu
     private void on_recv_grade_up_event(ReqResTimeoutResult _result, ArmsGradeUpRes _upgrade_res)
     {
         // NGか、通信成功レスポンスが取れていなかったら
-        if (_result != ReqResTimeoutResult.Ok || _upgrade_res == null || _upgrade_res.NewItem == null)
+        if (_result != ReqResTimeoutResult.Success || _upgrade_res == null || _upgrade_res.NewItem == null)
         {
             // 強化できないエラー処理
             SingletonMonoBehaviour<UILoadingManager>.Instance.Hide();

@@ -518,10 +518,10 @@ public class ArmsImproveManager
         // inventory refresh.
         reset_parameter();
 
-        List<InventoryItemParameter>    list    = new List<InventoryItemParameter>( SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(InventoryType.Arms) );
-        // Both Arms and ArmsSkill items are listed together; category filtering in
+        List<InventoryItemParameter>    list    = new List<InventoryItemParameter>( SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(GameParameter.InventoryType.Bag) );
+        // Both bag and garage items are listed together; category filtering in
         // on_change_category narrows them down.
-        list.AddRange( SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(InventoryType.ArmsSkill) );
+        list.AddRange( SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(GameParameter.InventoryType.Garage) );
         // Both arrays start as the full list; on_change_category replaces the filtered one right
         // after.
         a_filtered_inventory    = a_inventory_item = list.ToArray();

@@ -224,25 +224,25 @@ public class ArmsMotion : MonoBehaviour {
 	/// <param name="_shield_type">盾の防御力タイプ</param>
 	public GameParameter.GuardLevel CurrentShieldMotionType(SHIELD_TYPE _shield_type) {
 		if (!initDone) {
-			return GameParameter.GuardLevel.NONE;
+			return GameParameter.GuardLevel.None;
 		}
 
 		// 防御力なし
 		if (_shield_type == SHIELD_TYPE.None) {
-			return GameParameter.GuardLevel.NONE;
+			return GameParameter.GuardLevel.None;
 		}
 		// 盾状態へ変形できない場合
 		if (target_form != ARMS_FORM.Shield && this.currentForm != ARMS_FORM.Shield) {
-			return GameParameter.GuardLevel.NONE;
+			return GameParameter.GuardLevel.None;
 		}
 		// 形態が指定の盾状態ではない場合
 		if (this.currentForm == ARMS_FORM.Shield && target_form != ARMS_FORM.None) {
-			return GameParameter.GuardLevel.NONE;
+			return GameParameter.GuardLevel.None;
 		}
 
 		// キャンセル
 		if (is_cancel_guard) {
-			return GameParameter.GuardLevel.NONE;
+			return GameParameter.GuardLevel.None;
 		}
 
 		// 経過時間
@@ -256,16 +256,16 @@ public class ArmsMotion : MonoBehaviour {
 
 		// 開始時間前
 		if (time < startTime) {
-			return GameParameter.GuardLevel.NONE;
+			return GameParameter.GuardLevel.None;
 		}
 
 		// ジャスト開始～ジャスト終了
 		if (time <= endTime) {
-			return GameParameter.GuardLevel.JUST;
+			return GameParameter.GuardLevel.Just;
 		}
 
 		// 通常盾
-		return GameParameter.GuardLevel.NORMAL;
+		return GameParameter.GuardLevel.Normal;
 	}
 
 	/// <summary>

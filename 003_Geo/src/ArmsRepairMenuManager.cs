@@ -336,8 +336,8 @@ public class ArmsRepairMenuManager : SingletonDeletable<ArmsRepairMenuManager>
 		var _array_inventory = new List<InventoryItemParameter>();
 
 		//	装備
-		_array_inventory = new List<InventoryItemParameter>(SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(InventoryType.Arms));
-		_array_inventory.AddRange(SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(InventoryType.Warhead));
+		_array_inventory = new List<InventoryItemParameter>(SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(InventoryType.Bag));
+		_array_inventory.AddRange(SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(InventoryType.Garage));
 
 		//	耐久が最大ではない物だけを残す
 		for(var i = _array_inventory.Count - 1; i >= 0; i--)
@@ -415,7 +415,7 @@ public class ArmsRepairMenuManager : SingletonDeletable<ArmsRepairMenuManager>
 		repair_before_has_money = SingletonMonoBehaviour<CreditManager>.Instance.taldavexCredit;
 
 		repair_state = RepairState.One;
-		show_repair_window(ForgeWindow.ShowType.JudgeRepair);
+		show_repair_window(ForgeWindow.ShowType.ShowArmsStatus);
 	}
 
 
@@ -427,7 +427,7 @@ public class ArmsRepairMenuManager : SingletonDeletable<ArmsRepairMenuManager>
 		// Affordability was already ensured, since the button is disabled when the total exceeds
 		// credit.
 		repair_state = RepairState.All;
-		show_repair_window(ForgeWindow.ShowType.JudgeRepairAll);
+		show_repair_window(ForgeWindow.ShowType.JudgeMoney);
 
 		play_se_enter();
 	}
@@ -498,7 +498,7 @@ public class ArmsRepairMenuManager : SingletonDeletable<ArmsRepairMenuManager>
 		var _forge_window_parameter = new ForgeWindowParameter(_show_type);
 		switch (_show_type)
 		{
-		case ForgeWindow.ShowType.JudgeRepair:
+		case ForgeWindow.ShowType.ShowArmsStatus:
 			// With no selected item the window is not shown and the state is left as is.
 			if (item_select.selectItemParameter == null)
 			{
@@ -537,7 +537,7 @@ public class ArmsRepairMenuManager : SingletonDeletable<ArmsRepairMenuManager>
 			_caption_parameter.AddButtonParameter(TextDataManager.Instance.GetChoiceText(ChoiceTextID.Close), arms_repair_end);
 			break;
 
-		case ForgeWindow.ShowType.JudgeRepairAll:
+		case ForgeWindow.ShowType.JudgeMoney:
 			if (array_show_parameter == null)
 			{
 				return;
@@ -623,7 +623,7 @@ public class ArmsRepairMenuManager : SingletonDeletable<ArmsRepairMenuManager>
 	{
 		// A failed transport, a missing response and a server error all lead to the same message
 		// and reset.
-		if (_result != ReqResTimeoutResult.SUCCESS ||
+		if (_result != ReqResTimeoutResult.Success ||
 			_repair_res == null ||
 			_repair_res.Result != ArmsRepairRes.ResultCode.SUCCESS)
 		{

@@ -145,9 +145,9 @@ public class ArmsSkillCollection {
     /// <returns></returns>
     public static bool NeedVisibleInheritSkill( ArmsCategory _arms_category ) {
         switch( _arms_category ) {
-        case ArmsCategory.LeftAttack:
-        case ArmsCategory.BothAttack:
-        case ArmsCategory.BothDefend:
+        case ArmsCategory.Blades:
+        case ArmsCategory.Guns:
+        case ArmsCategory.Shields:
             return true;
         default:
             return false;
@@ -193,9 +193,9 @@ public class ArmsSkillCollection {
         // HasArmsAtatusAndSkillType.
         switch( _arms_category ) {
         // 武器
-        case ArmsCategory.LeftAttack:
-        case ArmsCategory.BothAttack:
-        case ArmsCategory.BothDefend:
+        case ArmsCategory.Blades:
+        case ArmsCategory.Guns:
+        case ArmsCategory.Shields:
             return ArmsSkillType.Inherit;
         // 上記以外
         default:

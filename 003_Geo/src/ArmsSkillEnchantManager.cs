@@ -375,8 +375,8 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
         list_enchant_scroll.Clear();
         // Scrolls can sit in both the Arms and Item inventories, so both are scanned with the same
         // item-type filter. Arms entries are added first.
-        InventoryItemParameter[] weapons = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.meInventoryType_Arms, delegate_find_enchant_scroll);
-        InventoryItemParameter[] items = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.meInventoryType_Item, delegate_find_enchant_scroll); 
+        InventoryItemParameter[] weapons = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.Bag, delegate_find_enchant_scroll);
+        InventoryItemParameter[] items = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.Bag, delegate_find_enchant_scroll); 
         AddEnchantScrollItemList(weapons);
         AddEnchantScrollItemList(items);
     }
@@ -399,7 +399,7 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
 	/// </summary>
 	private bool delegate_find_enchant_scroll(InventoryItemParameter _param)
 	{
-		return _param.itemType == ItemType.ST_ARMS_SKILL_GRANTED_WEAPON_ITEM;
+		return _param.itemType == ItemType.EnchantScroll;
 	}
 
     /// <summary>
@@ -408,7 +408,7 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
     private void UpdateEnchantTargetItemList()
     {
         list_enchant_target.Clear();
-        InventoryItemParameter[] weapons = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.meInventoryType_Arms, delegate_find_enchant_target);
+        InventoryItemParameter[] weapons = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.Bag, delegate_find_enchant_target);
         AddEnchantTargetList(weapons);
     }
 
@@ -436,7 +436,7 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
         // item type is not checked in that case. The && binds tighter than ||, which gives exactly
         // these two cases.
         AvatarType avatar_type = select_enchant_scroll_recipe == null ? AvatarType.None : (AvatarType)select_enchant_scroll_recipe.PermissionType;
-		if (item_type == ItemType.ST_ARMS_WEAPON && avatar_type == AvatarType.None
+		if (item_type == ItemType.Avatar && avatar_type == AvatarType.None
             || (avatar_type != AvatarType.None && avatar_type == _param.masterData.AvatarTypeID))
         {
 			return true;
@@ -722,15 +722,15 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
                 {
                     switch ( _skill_install_res.Result )
                     {
-                    case AvatarSkillInstallRes.ResultCode.SlotNoError:
+                    case AvatarSkillInstallRes.ResultCode.NoSuchItem:
                         break;
-                    case AvatarSkillInstallRes.ResultCode.AvatarNotEntry:
+                    case AvatarSkillInstallRes.ResultCode.NoAvatar:
                         break;
-                    case AvatarSkillInstallRes.ResultCode.Consumable:
+                    case AvatarSkillInstallRes.ResultCode.NoSuchRecipe:
                         break;
-                    case AvatarSkillInstallRes.ResultCode.Count:
+                    case AvatarSkillInstallRes.ResultCode.PermissionTypeIsNotMatch:
                         break;
-                    case AvatarSkillInstallRes.ResultCode.EquipOrProtect:
+                    case AvatarSkillInstallRes.ResultCode.Error:
                         break;
                     default:
                         break;

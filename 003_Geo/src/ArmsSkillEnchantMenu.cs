@@ -392,7 +392,7 @@ public class ArmsSkillEnchantMenu
 	/// <param name="_item_list">表示したいアイテムリスト<param>
 	/// <param name="_is_move_top">スクロールするかどうか</param>
 	/// <param name="_is_enable_sort">ソートをかけるかどうか</param>
-	public void SetItemScroll( InventoryItemParameter[] _item_list, bool _is_move_top, bool _is_enable_sort )
+	public void SetItemScroll( InventoryItemParameter[] _item_list, bool _is_move_top = true, bool _is_enable_sort = false )
 	{
 		this.item_list.SetItemList( _item_list, _is_move_top, _is_enable_sort );
 	}

@@ -117,32 +117,32 @@ public struct AttributeEnhanceParameter
 		// again overwrites its earlier values.
 		switch (_type)
 		{
-		case ArmsAttributeEnhanceMaterialType.A:
+		case ArmsAttributeEnhanceMaterialType.Material_A:
 			itemCurrentNumA = _current;
 			itemNeedNumA = _need;
 			break;
 
-		case ArmsAttributeEnhanceMaterialType.B:
+		case ArmsAttributeEnhanceMaterialType.Material_B:
 			itemCurrentNumB = _current;
 			itemNeedNumB = _need;
 			break;
 
-		case ArmsAttributeEnhanceMaterialType.C:
+		case ArmsAttributeEnhanceMaterialType.Material_C:
 			itemCurrentNumC = _current;
 			itemNeedNumC = _need;
 			break;
 
-		case ArmsAttributeEnhanceMaterialType.D:
+		case ArmsAttributeEnhanceMaterialType.Material_D:
 			itemCurrentNumD = _current;
 			itemNeedNumD = _need;
 			break;
 
-		case ArmsAttributeEnhanceMaterialType.E:
+		case ArmsAttributeEnhanceMaterialType.Material_E:
 			itemCurrentNumE = _current;
 			itemNeedNumE = _need;
 			break;
 
-		case ArmsAttributeEnhanceMaterialType.SP:
+		case ArmsAttributeEnhanceMaterialType.Material_S:
 			itemCurrentNumSP = _current;
 			itemNeedNumSP = _need;
 			break;

@@ -120,11 +120,11 @@ public class ArmsSkillInstallSystem
 
 		// The target weapon is looked up again by unique ID so the menu shows the refreshed record
 		// rather than the stale copy held since Start.
-		InventoryItemParameter arms_param = SingletonDeletable<InventoryDataManager>.Instance.InventoryItem (InventoryType.WeaponInventory, selected_arms.uniqueID);
+		InventoryItemParameter arms_param = SingletonDeletable<InventoryDataManager>.Instance.InventoryItem (InventoryType.Bag, selected_arms.uniqueID);
 		if (arms_param == null) {
 			// The weapon may sit in either inventory, so the save-data inventory is tried after
 			// the weapon inventory.
-			arms_param = SingletonDeletable<InventoryDataManager>.Instance.InventoryItem (InventoryType.SaveDataInventory, selected_arms.uniqueID);
+			arms_param = SingletonDeletable<InventoryDataManager>.Instance.InventoryItem (InventoryType.Garage, selected_arms.uniqueID);
 		}
 		// If the weapon is in neither inventory, the old reference and the current screen are kept
 		// unchanged.
@@ -279,11 +279,11 @@ public class ArmsSkillInstallSystem
 		ui_menu.SetItemScrollSubActive(true);
 		
 		// アイテムリストを再表示.
-		List<InventoryItemParameter> list = new List<InventoryItemParameter> (SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData (InventoryType.WeaponInventory));
+		List<InventoryItemParameter> list = new List<InventoryItemParameter> (SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData (InventoryType.Bag));
 
 		// Materials can come from both the weapon inventory and the save-data inventory, so the
 		// two lists are merged before filtering.
-		list.AddRange (SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData (InventoryType.SaveDataInventory));
+		list.AddRange (SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData (InventoryType.Garage));
 
 		// 不要なアイテムを削除.
 		List<InventoryItemParameter> remove_list = new List<InventoryItemParameter> ();
@@ -302,15 +302,15 @@ public class ArmsSkillInstallSystem
 		ItemCategoryAndFilterType init_category_and_filter = ItemCategoryAndFilterType.All;
 		// The list opens on the target weapon's own category; unknown categories fall back to All.
 		switch (selected_arms.masterData.ArmsCategory) {
-		case ArmsCategory.Blade:
+		case ArmsCategory.Blades:
 			init_category_and_filter = ItemCategoryAndFilterType.Blades;
 			break;
 
-		case ArmsCategory.Gun:
+		case ArmsCategory.Guns:
 			init_category_and_filter = ItemCategoryAndFilterType.Guns;
 			break;
 
-		case ArmsCategory.Shield:
+		case ArmsCategory.Shields:
 			init_category_and_filter = ItemCategoryAndFilterType.Shields;
 			break;
 
@@ -737,7 +737,7 @@ public class ArmsSkillInstallSystem
 		
 		// The result is built as a weapon-inventory item from the response, whichever inventory
 		// the weapon came from.
-		finish_installed_param = new InventoryItemParameter (item_param, InventoryType.WeaponInventory);
+		finish_installed_param = new InventoryItemParameter (item_param, InventoryType.Bag);
 
 		change_state (MenuState.ResultMoney);
 	}

@@ -6,7 +6,7 @@ using Geo.Client.AssetBundle;
 /// <summary>
 ///	AssetBundle読み込みロード.
 /// </summary>
-public class AsyncAssetBundleLoader<Type> : AsyncLoaderBase where Type : UnityEngine.Object
+public class AsyncAssetBundleLoader<Type> : AsyncLoaderBase<int> where Type : UnityEngine.Object
 {
 	/// <summary>
 	/// Null until begin_load_async runs; the checks below treat a null operation as finished with

@@ -5,7 +5,7 @@ using UnityEngine;
 ///	リソース読み込みローダー.
 ///	UnityResource用.
 /// </summary>
-public class AsyncResourceLoader<Type> : AsyncLoaderBase where Type : UnityEngine.Object
+public class AsyncResourceLoader<Type> : AsyncLoaderBase<int> where Type : UnityEngine.Object
 {
 	private ResourceRequest req_resource;
 

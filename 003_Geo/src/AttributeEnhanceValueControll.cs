@@ -104,7 +104,7 @@ public class AttributeEnhanceValueControll : MonoBehaviour
         // Shooting arms show their values converted and to two decimals with a multiply sign after
         // them, e.g. a converted 1.5 shows as "1.50". Other arms show the raw integer and leave
         // the extension text empty.
-        if(_param.armsCategory==GameParameter.ArmsCategory.ShootingArms)
+        if(_param.armsCategory==GameParameter.ArmsCategory.Guns)
         {
             value_before = string.Format("{0:f2}", ItemMasterDataManager.ConvertGunsValue(_param.paramBefore));
             value_after = string.Format("{0:f2}", ItemMasterDataManager.ConvertGunsValue(_param.paramAfter));

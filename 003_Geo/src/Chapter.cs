@@ -107,7 +107,7 @@ public class Chapter
 
 		// クリア済みの情報を保存
 		// 未クリアは NoData になる
-		if( _mission_enable_data.clearRank != Geo.Common.GameParameter.MissionRank.NoData )
+		if( _mission_enable_data.clearRank != Geo.Common.GameParameter.MissionRank.None )
     	{
 			clear_mission_count++;
 		}

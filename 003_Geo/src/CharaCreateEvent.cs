@@ -292,7 +292,7 @@ public class CharaCreateEvent
 			a_chara_btn[(int)select_item].SetEnable(false);
 			select_item = SelectItem.NONE;
 			select_icon.Hide();
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(30002);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
 			return;
 		}
 
@@ -303,7 +303,7 @@ public class CharaCreateEvent
 			select_icon.Hide();
 			// On cancel the typed text is dropped and the previously stored name stays as it is.
 			keyboard = null;
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(30003);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
 			return;
 		}
 	}
@@ -514,13 +514,13 @@ public class CharaCreateEvent
 
 		switch( _state )
 		{
-		case ButtonEventState.UP_OUTSIDE:	// ボタンが別の場所で離された
+		case ButtonEventState.Cancel:	// ボタンが別の場所で離された
 			button_up_outside_event();
 			break;
-		case ButtonEventState.DOWN:		// ボタンが押された
+		case ButtonEventState.Touch:		// ボタンが押された
 			button_down_event(_game_obj);
 			break;
-		case ButtonEventState.UP:		// ボタンが離された
+		case ButtonEventState.Select:		// ボタンが離された
 			button_up_event(_game_obj);
 			break;
 		}
@@ -607,10 +607,10 @@ public class CharaCreateEvent
 		{
 		case SelectMenu.CANCEL:
 			msg_box.SetNextMsg(CharaCreateMessageBox.MessageMenu.CANCEL);
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(30003);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
 			break;
 		case SelectMenu.ENTER:
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(30002);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
 			// An empty or null name never reaches the ENTER confirmation. The player is told to
 			// enter a name first.
 			if( string.IsNullOrEmpty(SingletonDeletableMonoBehaviour<CharaCreateManager>.Instance.charaParam.Name) == true ) {
@@ -655,7 +655,7 @@ public class CharaCreateEvent
 		if( _item == prev_item )
 		{
 			// Pressing the selected item again only closes its pop-up, with the cancel sound.
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(30003);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
 		}
 		else
 		{
@@ -688,7 +688,7 @@ public class CharaCreateEvent
 	private void show_window_event( SelectItem _prev_item )
 	{
 		// 効果音を鳴らす
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(30004);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30004);
 
 		// 現在選択しているのを押した状態にする
 		a_chara_btn[(int)select_item].SetEnable(true);

@@ -129,7 +129,7 @@ public class CharaCreateManager : SingletonDeletableMonoBehaviour<CharaCreateMan
 
 
 		Singleton<CommunicationBehaviour>.Instance.Send(
-			new SendLogReq( SendLogReq.LogType.EnterCharacterCreate ), 0 );
+			new SendLogReq( SendLogReq.LogType.KpiCharacterCreateStart ), 0 );
 
 		// フォーカス状態に入る
 		Singleton<WindowFocusManager>.Instance.OpenWindow( this );;
@@ -344,7 +344,7 @@ public class CharaCreateManager : SingletonDeletableMonoBehaviour<CharaCreateMan
 	/// </summary>
 	public GameParameter.PersonalityType CalcVoiceType(int _voice_no)
 	{
-		GameParameter.PersonalityType ret_value = GameParameter.PersonalityType.CatA; // 取得失敗時はデフォルトを返す
+		GameParameter.PersonalityType ret_value = GameParameter.PersonalityType.None; // 取得失敗時はデフォルトを返す
 		
 		LooksParameters.SexTypeCode current_sex_type = chara_event.currentSexType;
 		// Voice numbers from the window are 1-based and counted per sex. For example, number 1
@@ -376,7 +376,7 @@ public class CharaCreateManager : SingletonDeletableMonoBehaviour<CharaCreateMan
 	public void OnChangeParts( LooksParameterType _type, int _window_select_number )
 	{
 		// 体系見た目以外は大丈夫
-		if( _type == LooksParameterType.Body )
+		if( _type == LooksParameterType.Invalid )
 		{	return;	}
 
 		if( charaParam == null )
@@ -439,7 +439,7 @@ public class CharaCreateManager : SingletonDeletableMonoBehaviour<CharaCreateMan
 	public Color GetPartsColor( PlayerColorCategory _color_category )
 	{
 		// NONE or missing parameters give white, so callers always receive a usable color.
-		if( charaParam == null || _color_category == PlayerColorCategory.NONE )
+		if( charaParam == null || _color_category == PlayerColorCategory.INVALID )
 		{	return Color.white;	}
 		
 		return charaParam.GetColor( _color_category );

@@ -50,7 +50,7 @@ public class CharaCreateMessageBox {
 
     private void show_message_box( MessageMenu _menu )
     {
-        SingletonMonoBehaviour< SoundManager >.Instance.PlaySE( (int)CueSheet_SE_UI.UI_COMMON_WINDOW_OPEN );
+        SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( SoundManager.SE_SYS_WINDOW1 );
 
         ParamMessageBox box_param       = new ParamMessageBox();
         string          str_message     = string.Empty;
@@ -127,13 +127,13 @@ public class CharaCreateMessageBox {
             break;
         }
         msg_menu            = MessageMenu.NONE;
-        SingletonMonoBehaviour< SoundManager >.Instance.PlaySE( (int)CueSheet_SE_UI.UI_COMMON_DECIDE2 );
+        SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER2 );
     }
 
     private void cancel_btn_callback()
     {
         msg_menu            = MessageMenu.NONE;
-        SingletonMonoBehaviour< SoundManager >.Instance.PlaySE( (int)CueSheet_SE_UI.UI_COMMON_CANCEL );
+        SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
     }
 
     /// <summary>

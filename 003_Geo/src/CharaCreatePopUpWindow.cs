@@ -436,7 +436,7 @@ public class CharaCreatePopUpWindow : ICharaCreatePopup, IWindow {
     void on_button_event( ButtonEventState _state, GameObject _gameobj, int _id ) {
 
         // ボタンは押されたままなら無視.
-        if( _state != ButtonEventState.PRESSED ) {
+        if( _state != ButtonEventState.Select ) {
             return;
         }
 
@@ -448,7 +448,7 @@ public class CharaCreatePopUpWindow : ICharaCreatePopup, IWindow {
                 //===================================================================================================
                 // SE：インポップウィンドウボタン
                 //===================================================================================================
-                SingletonMonoBehaviour< SoundManager >.Instance.PlaySE( (int)CueSheet_SE_UI.UI_COMMON_CLICK03 );
+                SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 
                 a_param[( int )popup_param].AddNum( i, 1 );
                 change_param( i );
@@ -458,7 +458,7 @@ public class CharaCreatePopUpWindow : ICharaCreatePopup, IWindow {
                 //===================================================================================================
                 // SE：インポップウィンドウボタン
                 //===================================================================================================
-                SingletonMonoBehaviour< SoundManager >.Instance.PlaySE( (int)CueSheet_SE_UI.UI_COMMON_CLICK03 );
+                SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 
                 a_param[( int )popup_param].AddNum( i, -1 );
                 change_param( i );
@@ -500,7 +500,7 @@ public class CharaCreatePopUpWindow : ICharaCreatePopup, IWindow {
 
         SingletonDeletableMonoBehaviour< CharaCreateWindowManager >.Instance.SetText( te_type, str_index );
         // カラーのデフォルト指定時は色を更新しません.
-        if( PlayerColorCategory.None != col_elem ) {
+        if( PlayerColorCategory.INVALID != col_elem ) {
             
             // Colour is pushed only when the row has a colour category; otherwise the previous
             // colour stays.
@@ -514,7 +514,7 @@ public class CharaCreatePopUpWindow : ICharaCreatePopup, IWindow {
         // category leave it as it was.
         if( CharaCreateWindowManager.HasColorType( te_type ) ) {
             // 指定したカラーコードを持っている場合.
-            if( PlayerColorCategory.None != col_elem ) {
+            if( PlayerColorCategory.INVALID != col_elem ) {
                 array_window_item[_index].SetActiveColor( true );
                 array_window_item[_index].colorImage.color  = elem_col;
             }            
@@ -596,7 +596,7 @@ public class CharaCreatePopUpWindow : ICharaCreatePopup, IWindow {
         //===================================================================================================
         // SE：戻る
         //===================================================================================================
-        SingletonMonoBehaviour< SoundManager >.Instance.PlaySE( (int)CueSheet_SE_UI.UI_COMMON_CANCEL );
+        SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 
         // Escape closes the pop-up the same way as the close button, including the hide callback.
         Hide();

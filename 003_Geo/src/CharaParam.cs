@@ -1,7 +1,6 @@
 using UnityEngine;
 using WordsAndText;
 
-using GameParameter = Geo.Common.GameParameter;
 using LooksParameters = Geo.Common.Player.LooksParameters;
 using PacketUtility = Geo.Common.Packet.Utility;
 using RetainPlayerRes = Geo.Common.Packet.RetainPlayerRes;
@@ -75,7 +74,7 @@ public class CharaParam
         SetStatus( Status.FC, _retain_res.Money );
 
         // Parts the packet does not list keep the empty ItemID created above.
-        _retain_res.Equip.ForEachEquipPacketDictionary<long, int>( ( GameParameter.EquipPartsType _type, long _uid, int _mid ) =>
+        _retain_res.Equip.ForEachEquipPacketDictionary( ( GameParameter.EquipPartsType _type, long _uid, int _mid ) =>
         {
             SetEquipID( _type, _uid, _mid );
         });

@@ -87,13 +87,13 @@ public class CharaSelectCommManager : SingletonDeletableMonoBehaviour<CharaSelec
 
 	private void recv_create_player(ReqResTimeoutResult _result, PacketBase _packet)
 	{
-		if(_result != ReqResTimeoutResult.RESULT_SUCCEEDED) {
+		if(_result != ReqResTimeoutResult.Success) {
 			return;
 		}
 		
 		// A reply with any other packet code is ignored before the cast below, which would throw
 		// on a mismatched type.
-		if( _packet.Code != (int)PacketId.CreatePlayerRes )
+		if( _packet.Code != (int)PacketCode.ResponseCode.CreatePlayer )
 		{
 			return;
 		}
@@ -166,11 +166,11 @@ public class CharaSelectCommManager : SingletonDeletableMonoBehaviour<CharaSelec
 
 	private void recv_retain_player_all(ReqResTimeoutResult _result, PacketBase _packet)
 	{
-		if(_result != ReqResTimeoutResult.RESULT_SUCCEEDED) {
+		if(_result != ReqResTimeoutResult.Success) {
 			return;
 		}
 
-		if( _packet.Code != (int)PacketId.RetainPlayerAllRes )
+		if( _packet.Code != (int)PacketCode.ResponseCode.RetainPlayerAll )
 		{
 			return;
 		}
@@ -273,7 +273,7 @@ public class CharaSelectCommManager : SingletonDeletableMonoBehaviour<CharaSelec
 	
 	private void recv_retain_player(ReqResTimeoutResult _result, PacketBase _packet)
 	{
-		if(_result != ReqResTimeoutResult.RESULT_SUCCEEDED) {
+		if(_result != ReqResTimeoutResult.Success) {
 			return;
 		}
 
@@ -330,11 +330,11 @@ public class CharaSelectCommManager : SingletonDeletableMonoBehaviour<CharaSelec
 
 	private void recv_delete_own_player(ReqResTimeoutResult _result, PacketBase _packet)
 	{
-		if(_result != ReqResTimeoutResult.RESULT_SUCCEEDED) {
+		if(_result != ReqResTimeoutResult.Success) {
 			return;
 		}
 
-		if( _packet.Code != (int)PacketId.DeleteOwnPlayerRes )
+		if( _packet.Code != (int)PacketCode.ResponseCode.DeleteOwnPlayer )
 		{
 			return;
 		}

@@ -364,9 +364,9 @@ public class CharaSelectDataWindow
 	void set_equip_date( CharaParam _param )
 	{
 		// PredatorUnits is never filled here, in line with its slot being hidden.
-		set_equip_info( EquipType.Blades, _param.GetEquipMasterID( Geo.Common.GameParameter.EquipPartsType.Blade ) );
-		set_equip_info( EquipType.Guns, _param.GetEquipMasterID( Geo.Common.GameParameter.EquipPartsType.Gun ) );
-		set_equip_info( EquipType.Shields, _param.GetEquipMasterID( Geo.Common.GameParameter.EquipPartsType.Shield ) );
+		set_equip_info( EquipType.Blades, _param.GetEquipMasterID( Geo.Common.GameParameter.EquipPartsType.Blades ) );
+		set_equip_info( EquipType.Guns, _param.GetEquipMasterID( Geo.Common.GameParameter.EquipPartsType.Guns ) );
+		set_equip_info( EquipType.Shields, _param.GetEquipMasterID( Geo.Common.GameParameter.EquipPartsType.Shields ) );
 	}
 
 	// 指定した装備情報を一式設定する

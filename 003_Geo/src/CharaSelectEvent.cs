@@ -367,7 +367,7 @@ public class CharaSelectEvent {
 		// 音
 		if( null != prev_button ) {
 			// No sound on the first selection, when there was no earlier button.
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE( 30004 );
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 );
 		}
 	}
 	/// <summary>
@@ -386,7 +386,7 @@ public class CharaSelectEvent {
 			SingletonDeletableMonoBehaviour<CharaSelectManager>.Instance.ChangeState( CharaSelectManager.CharaSelectState.CHANGE_NEXT_SCENE );
 			menu_state = MenuState.NONE;
 			// 音
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE( 30001 );
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30001 );
 			// Returns early so the generic tap sound below is not also played over the start
 			// sound.
 			return;
@@ -417,7 +417,7 @@ public class CharaSelectEvent {
 			return;
 		}
 		// 音
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE( 30002 );	// タップ音
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );	// タップ音
 	}
 	/// <summary>
 	/// イベント設定
@@ -454,13 +454,13 @@ public class CharaSelectEvent {
 		}
 		switch( _state ) {
 		// A cancelled touch only clears the pressed highlight and never selects a slot.
-		case ButtonEventState.Cansel:
+		case ButtonEventState.Cancel:
 			button_up_outside_event();
 			break;
-		case ButtonEventState.Down:
+		case ButtonEventState.Touch:
 			button_down_event( _game_obj.name );
 			break;
-		case ButtonEventState.Up:
+		case ButtonEventState.Select:
 			// スクロールバー移動中はタップしない
 			if( item_scroll.isScrollMove ) {
 				button_up_outside_event();

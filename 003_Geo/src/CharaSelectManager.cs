@@ -87,7 +87,7 @@ public class CharaSelectManager : SingletonDeletableMonoBehaviour<CharaSelectMan
         this.ui_controller = new CharaSelectUIController(go_select.GetComponent<CharaSelectUI>());
         // Created in Awake so the product detail survives later passes through
         // GET_ALL_PLAYER_DATA; once loaded, the shop checks are skipped.
-        character_slot_extend = new ProductPurchaseController(SystemProductId.CHARACTERSLOT_EXTEND);
+        character_slot_extend = new ProductPurchaseController(SystemProductId.ExpandCharSlot);
 
         SetParent("CharaSelectSceneManager");
     }
@@ -493,7 +493,7 @@ public class CharaSelectManager : SingletonDeletableMonoBehaviour<CharaSelectMan
             {
                 switch (_apply_result)
                 {
-                    case ApplyStoreProductRes.ResultCode.SUCCESS:
+                    case ApplyStoreProductRes.ResultCode.Success:
                     {
                         // Adds exactly one slot, matching the count+1 shown in the LOCK_OK
                         // confirmation text.

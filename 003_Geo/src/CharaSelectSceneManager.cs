@@ -259,7 +259,7 @@ public class CharaSelectSceneManager : SingletonDeletableMonoBehaviour<CharaSele
 
 		if( prev_scene != Scene.NONE ) {
 			// The very first entry, coming from NONE, plays no transition sound.
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE( 30007 );
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30007 );
 		}
 	}
 

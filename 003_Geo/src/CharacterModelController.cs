@@ -57,9 +57,9 @@ public class CharacterModelController
 		character_model_structure = new CharacterModelStructure();
 		
 		dict_is_requesting_change_model = new Dictionary<GameParameter.AvatarType, bool>();
-		dict_is_requesting_change_model.Add( GameParameter.AvatarType.HEAD, false );
-		dict_is_requesting_change_model.Add( GameParameter.AvatarType.TOPS, false );
-		dict_is_requesting_change_model.Add( GameParameter.AvatarType.BOTTOMS, false );
+		dict_is_requesting_change_model.Add( GameParameter.AvatarType.Head, false );
+		dict_is_requesting_change_model.Add( GameParameter.AvatarType.Tops, false );
+		dict_is_requesting_change_model.Add( GameParameter.AvatarType.Bottoms, false );
 	}
 
 	//初期化
@@ -90,9 +90,9 @@ public class CharacterModelController
 		model_id_bottoms = default_model_id_bottoms;
 		
 		//変更(下層の設定)
-		character_model_structure.ChangeAvatarEquip( GameParameter.AvatarType.TOPS, model_id_tops );
+		character_model_structure.ChangeAvatarEquip( GameParameter.AvatarType.Tops, model_id_tops );
 		
-		character_model_structure.ChangeAvatarEquip( GameParameter.AvatarType.BOTTOMS, model_id_bottoms );
+		character_model_structure.ChangeAvatarEquip( GameParameter.AvatarType.Bottoms, model_id_bottoms );
 
 		SetVisibleModel( false );
 
@@ -140,50 +140,50 @@ public class CharacterModelController
 		
 		switch( avatar_type )
 		{
-			case GameParameter.AvatarType.HEAD:
+			case GameParameter.AvatarType.Head:
 			{
 				//他の部位がデフォルトでなければまずデフォルトに戻す
-				if( false == is_default_model( GameParameter.AvatarType.TOPS ) )
+				if( false == is_default_model( GameParameter.AvatarType.Tops ) )
 				{
-					change_model( GameParameter.AvatarType.TOPS, default_model_id_tops );
+					change_model( GameParameter.AvatarType.Tops, default_model_id_tops );
 				}
 
-				if( false == is_default_model( GameParameter.AvatarType.BOTTOMS ) )
+				if( false == is_default_model( GameParameter.AvatarType.Bottoms ) )
 				{
-					change_model( GameParameter.AvatarType.BOTTOMS, default_model_id_bottoms );
+					change_model( GameParameter.AvatarType.Bottoms, default_model_id_bottoms );
 				}
 
-				change_model( GameParameter.AvatarType.HEAD, model_id );
+				change_model( GameParameter.AvatarType.Head, model_id );
 				break;
 			}
-			case GameParameter.AvatarType.TOPS:
+			case GameParameter.AvatarType.Tops:
 			{
-				if( false == is_default_model( GameParameter.AvatarType.HEAD ) )
+				if( false == is_default_model( GameParameter.AvatarType.Head ) )
 				{
-					change_model( GameParameter.AvatarType.HEAD, default_model_id_head );
+					change_model( GameParameter.AvatarType.Head, default_model_id_head );
 				}
 
-				if( false == is_default_model( GameParameter.AvatarType.BOTTOMS ) )
+				if( false == is_default_model( GameParameter.AvatarType.Bottoms ) )
 				{
-					change_model( GameParameter.AvatarType.BOTTOMS, default_model_id_bottoms );
+					change_model( GameParameter.AvatarType.Bottoms, default_model_id_bottoms );
 				}
 
-				change_model( GameParameter.AvatarType.TOPS, model_id );
+				change_model( GameParameter.AvatarType.Tops, model_id );
 				break;
 			}
-			case GameParameter.AvatarType.BOTTOMS:
+			case GameParameter.AvatarType.Bottoms:
 			{
-				if( false == is_default_model( GameParameter.AvatarType.HEAD ) )
+				if( false == is_default_model( GameParameter.AvatarType.Head ) )
 				{
-					change_model( GameParameter.AvatarType.HEAD, default_model_id_head );
+					change_model( GameParameter.AvatarType.Head, default_model_id_head );
 				}
 
-				if( false == is_default_model( GameParameter.AvatarType.TOPS ) )
+				if( false == is_default_model( GameParameter.AvatarType.Tops ) )
 				{
-					change_model( GameParameter.AvatarType.TOPS, default_model_id_tops );
+					change_model( GameParameter.AvatarType.Tops, default_model_id_tops );
 				}
 
-				change_model( GameParameter.AvatarType.BOTTOMS, model_id );
+				change_model( GameParameter.AvatarType.Bottoms, model_id );
 				break;
 			}
 			default: break;
@@ -205,7 +205,7 @@ public class CharacterModelController
 
 		switch( _avatar_type )
 		{
-			case GameParameter.AvatarType.HEAD :
+			case GameParameter.AvatarType.Head :
 			{
 				model_id_head = _model_id;
 
@@ -213,32 +213,32 @@ public class CharacterModelController
 				// completion will follow.
 				if( 0 == _model_id )
 				{
-					character_model_structure.RemoveAvatarEquip( GameParameter.EquipPartsType.HEAD );
+					character_model_structure.RemoveAvatarEquip( GameParameter.EquipPartsType.Cap );
 				}
 				else
 				{
-					character_model_structure.ChangeAvatarEquip( GameParameter.AvatarType.HEAD, model_id_head );
-					dict_is_requesting_change_model[GameParameter.AvatarType.HEAD] = true;
+					character_model_structure.ChangeAvatarEquip( GameParameter.AvatarType.Head, model_id_head );
+					dict_is_requesting_change_model[GameParameter.AvatarType.Head] = true;
 				}
 				break;
 			}
-			case GameParameter.AvatarType.TOPS :
+			case GameParameter.AvatarType.Tops :
 			{
 				model_id_tops = _model_id;
 				
-				character_model_structure.ChangeAvatarEquip( GameParameter.AvatarType.TOPS, model_id_tops );
+				character_model_structure.ChangeAvatarEquip( GameParameter.AvatarType.Tops, model_id_tops );
 				
-				dict_is_requesting_change_model[GameParameter.AvatarType.TOPS] = true;
+				dict_is_requesting_change_model[GameParameter.AvatarType.Tops] = true;
 				break;
 			}
-			case GameParameter.AvatarType.BOTTOMS :
+			case GameParameter.AvatarType.Bottoms :
 			{		
 				model_id_bottoms = _model_id;
 				
 				//変更(下層の設定)
-				character_model_structure.ChangeAvatarEquip( GameParameter.AvatarType.BOTTOMS, model_id_bottoms );
+				character_model_structure.ChangeAvatarEquip( GameParameter.AvatarType.Bottoms, model_id_bottoms );
 				
-				dict_is_requesting_change_model[GameParameter.AvatarType.BOTTOMS] = true;
+				dict_is_requesting_change_model[GameParameter.AvatarType.Bottoms] = true;
 				break;
 			}
 			default: break;
@@ -249,9 +249,9 @@ public class CharacterModelController
 	{
 		switch( _avatar_type )
 		{
-			case GameParameter.AvatarType.HEAD : return model_id_head == default_model_id_head;
-			case GameParameter.AvatarType.TOPS : return model_id_tops == default_model_id_tops;
-			case GameParameter.AvatarType.BOTTOMS : return model_id_bottoms == default_model_id_bottoms;
+			case GameParameter.AvatarType.Head : return model_id_head == default_model_id_head;
+			case GameParameter.AvatarType.Tops : return model_id_tops == default_model_id_tops;
+			case GameParameter.AvatarType.Bottoms : return model_id_bottoms == default_model_id_bottoms;
 			default : return false;
 		}
 	}

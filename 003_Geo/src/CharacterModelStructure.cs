@@ -110,8 +110,8 @@ public partial class CharacterModelStructure
         {
             // The model counts as complete only when outer tops, outer bottoms, the face and all
             // three hair parts are bound; head and accessories are optional.
-            bool is_ok = avatar_equip_smrs[(int)GameParameter.AvatarType.TopsOuter] != null &&
-                avatar_equip_smrs[(int)GameParameter.AvatarType.BottomsOuter] != null &&
+            bool is_ok = avatar_equip_smrs[(int)GameParameter.AvatarType.Tops] != null &&
+                avatar_equip_smrs[(int)GameParameter.AvatarType.Bottoms] != null &&
                 avatar_looks_smrs[(int)LooksAvatarSMRType.Face] != null &&
                 avatar_looks_smrs[(int)LooksAvatarSMRType.Hair_A] != null &&
                 avatar_looks_smrs[(int)LooksAvatarSMRType.Hair_B] != null &&
@@ -309,8 +309,8 @@ public partial class CharacterModelStructure
         // for head through accessory 4.
         if (_equip_ids.Length < 18) return;
         ChangeAvatarEquip(GameParameter.AvatarType.Head, _equip_ids[8]);
-        ChangeAvatarEquip(GameParameter.AvatarType.TopsOuter, _equip_ids[9]);
-        ChangeAvatarEquip(GameParameter.AvatarType.BottomsOuter, _equip_ids[10]);
+        ChangeAvatarEquip(GameParameter.AvatarType.Tops, _equip_ids[9]);
+        ChangeAvatarEquip(GameParameter.AvatarType.Bottoms, _equip_ids[10]);
         ChangeAvatarEquip(GameParameter.AvatarType.Accessory1, _equip_ids[11]);
         ChangeAvatarEquip(GameParameter.AvatarType.Accessory2, _equip_ids[12]);
         ChangeAvatarEquip(GameParameter.AvatarType.Accessory3, _equip_ids[13]);
@@ -660,6 +660,45 @@ public partial class CharacterModelStructure
         foreach (var smr in avatar_looks_smrs)
         {
             if (smr != null) smr.SetPropertyBlock(material_property_block);
+        }
+    }
+
+    /// <summary>
+    /// Looks the name up in MeshNamesAvatarEquip; index i is AvatarType i. An empty or unknown
+    /// name gives false so the caller tries the looks names next.
+    /// </summary>
+    private bool try_get_AvatarType(string _name, out GameParameter.AvatarType _type)
+    {
+        for (int i = 1; i < MeshNamesAvatarEquip.Length; i++)
+        {
+            if (MeshNamesAvatarEquip[i] == _name)
+            {
+                _type = (GameParameter.AvatarType)i;
+                return true;
+            }
+        }
+        _type = GameParameter.AvatarType.None;
+        return false;
+    }
+
+    /// <summary>
+    /// Avatar equip parts map onto the slots ChangeAvatarEquipAll fills (cap to head, accessories
+    /// head/face/back/hip to 1-4); any other part has no avatar slot and gives false.
+    /// </summary>
+    private bool to_removable_avatar_type(Geo.Common.GameParameter.EquipPartsType _parts_type, out GameParameter.AvatarType _type)
+    {
+        switch (_parts_type)
+        {
+            case Geo.Common.GameParameter.EquipPartsType.Cap:           _type = GameParameter.AvatarType.Head; return true;
+            case Geo.Common.GameParameter.EquipPartsType.Tops:          _type = GameParameter.AvatarType.Tops; return true;
+            case Geo.Common.GameParameter.EquipPartsType.Bottoms:       _type = GameParameter.AvatarType.Bottoms; return true;
+            case Geo.Common.GameParameter.EquipPartsType.AccessoryHead: _type = GameParameter.AvatarType.Accessory1; return true;
+            case Geo.Common.GameParameter.EquipPartsType.AccessoryFace: _type = GameParameter.AvatarType.Accessory2; return true;
+            case Geo.Common.GameParameter.EquipPartsType.AccessoryBack: _type = GameParameter.AvatarType.Accessory3; return true;
+            case Geo.Common.GameParameter.EquipPartsType.AccessoryHip:  _type = GameParameter.AvatarType.Accessory4; return true;
+            default:
+                _type = GameParameter.AvatarType.None;
+                return false;
         }
     }
 

@@ -97,9 +97,9 @@ public class ChatTextManager : SingletonMonoBehaviour<ChatTextManager>
 
 		foreach( ChatText node in chat_list )
 		{
-			// Only filters ordered before WORLD are checked against the filter menu; WORLD and
+			// Only filters ordered before GM are checked against the filter menu; GM and
 			// later ones are always shown.
-			if( node.Filter < FilterMenuManager.FILTER.WORLD
+			if( node.Filter < FilterMenuManager.FILTER.GM
 			&&	SingletonMonoBehaviour<FilterMenuManager>.Instance.IsEnable( node.Filter) == false )
 				continue;
 			

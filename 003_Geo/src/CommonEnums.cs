@@ -168,11 +168,13 @@ public enum CanvasType
 	ErrorDialogCanvas = 2,
 }
 
+#if false // stands also in CollisionTimelineEditorComponents.cs, beside its caller; that copy is built
 public enum CollisionTimelineEnable
 {
 	Active = 0,
 	Deactive = 1,
 }
+#endif
 
 public enum CommunityChildMenuType
 {
@@ -360,6 +362,12 @@ public enum FieldModelId
 public enum FieldPlayerSpawnID
 {
 	Invalid = 0,
+	NONE = Invalid,
+	ID_10 = 10,				// MMO 市街
+	MMOEreaPre = ID_10,
+	ID_102 = 102,			// ヒマラヤ ロビー
+	TutorialAreaPre = ID_102,
+	sp_2002 = 2002,
 }
 
 public enum GUN_TYPE

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using GameParameter = Geo.Common.GameParameter;
 using MailElement = Geo.Common.GameParameter.MailElement;
 using MailType = Geo.Common.GameParameter.MailType;
 using GetMailGoodsRes = Geo.Common.Packet.GetMailGoodsRes;
@@ -39,20 +38,20 @@ public static class CommunityMessageBox {
 		// currency. Each box's Close callback dequeues and shows the next one.
 		Queue<ParamMessageBox> _param_queue = new Queue<ParamMessageBox>();
 		List<string> _text_queue = new List<string>();
-		if ( ( _packet.Goods & GetMailGoodsRes.GainedGoodsType.Item ) == GetMailGoodsRes.GainedGoodsType.Item ) {
+		if ( ( _packet.Goods & GameParameter.MailGoodsType.Item ) == GameParameter.MailGoodsType.Item ) {
 			// An item going to any inventory other than BAG or GARAGE adds no message, so if
 			// nothing else was gained the method returns false.
-			if ( _packet.ItemInventory == GameParameter.InventoryType.BAG ) {
+			if ( _packet.ItemInventory == GameParameter.InventoryType.Bag ) {
 				_text_queue.Add( Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.MailGotItemToBag ) );
 			}
-			else if ( _packet.ItemInventory == GameParameter.InventoryType.GARAGE ) {
+			else if ( _packet.ItemInventory == GameParameter.InventoryType.Garage ) {
 				_text_queue.Add( Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.MailGotItemToGarage ) );
 			}
 		}
-		if ( ( _packet.Goods & GetMailGoodsRes.GainedGoodsType.FC ) == GetMailGoodsRes.GainedGoodsType.FC ) {
+		if ( ( _packet.Goods & GameParameter.MailGoodsType.TaldavexCredit ) == GameParameter.MailGoodsType.TaldavexCredit ) {
 			_text_queue.Add( Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.MailGotFc ) );
 		}
-		if ( ( _packet.Goods & GetMailGoodsRes.GainedGoodsType.VirtualCurrency ) == GetMailGoodsRes.GainedGoodsType.VirtualCurrency ) {
+		if ( ( _packet.Goods & GameParameter.MailGoodsType.VirtualMoney ) == GameParameter.MailGoodsType.VirtualMoney ) {
 			_text_queue.Add( Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.MailGotVirtualMoney ) );
 		}
 		string _button_text = Singleton<TextDataManager>.Instance.GetChoiceText( ChoiceTextID.Close );
@@ -73,13 +72,13 @@ public static class CommunityMessageBox {
 	private static bool show_mail_get_item_error( GetMailGoodsRes.ResultCode _resule_code, FinishCallback _finish_callback ) {
 		string _message = string.Empty;
 		switch( _resule_code ) {
-		case GetMailGoodsRes.ResultCode.Full:
+		case GetMailGoodsRes.ResultCode.FullStorage:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.ItemGetFullStorageMessage );
 			break;
-		case GetMailGoodsRes.ResultCode.PeriodNg:
+		case GetMailGoodsRes.ResultCode.NoSuchGoods:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.MailGetItemPeriodOverMessage );
 			break;
-		case GetMailGoodsRes.ResultCode.Unknown:
+		case GetMailGoodsRes.ResultCode.UnknownError:
 		default:
 			_message = Singleton<TextDataManager>.Instance.GetErrorText( ErrorTextID.Unknown );
 			break;
@@ -135,25 +134,25 @@ public static class CommunityMessageBox {
 	public static void ShowReceiveFrinedRequest( GameParameter.RequestFriendResultCode _result_code, GeneralWindowButtonManager.OnGeneralWindowButton _finish_callback ) {
 		string _message = string.Empty;
 		switch( _result_code ) {
-		case GameParameter.RequestFriendResultCode.Allow:
+		case GameParameter.RequestFriendResultCode.Success:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.RequestFriendSuccessMessage );
 			break;
-		case GameParameter.RequestFriendResultCode.Refuse:
+		case GameParameter.RequestFriendResultCode.Blacklisted:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.RequestFrinedBlockMessage );
 			break;
-		case GameParameter.RequestFriendResultCode.Deny:
+		case GameParameter.RequestFriendResultCode.DenyFriendRequest:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.RequestFriendDenyMessage );
 			break;
-		case GameParameter.RequestFriendResultCode.MailboxFull:
+		case GameParameter.RequestFriendResultCode.FullFriendList:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.RequestFriendFullMessage );
 			break;
-		case GameParameter.RequestFriendResultCode.Friend:
+		case GameParameter.RequestFriendResultCode.AlreadyFriend:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.RequestFriendAlreadyFriendMessage );
 			break;
-		case GameParameter.RequestFriendResultCode.Exist:
+		case GameParameter.RequestFriendResultCode.RequestAlready:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.RequestFriendAlreadyMessage );
 			break;
-		case GameParameter.RequestFriendResultCode.NG:
+		case GameParameter.RequestFriendResultCode.UnknownError:
 		default:
 			_message = Singleton<TextDataManager>.Instance.GetErrorText( ErrorTextID.Unknown );
 			break;
@@ -175,19 +174,19 @@ public static class CommunityMessageBox {
 				_message = string.Format( Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.ResponseFriendDenyMessage ), _player_name );
 			}
 			break;
-		case GameParameter.ResponseFriendResultCode.pNone:
+		case GameParameter.ResponseFriendResultCode.NoSuchPlayer:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.ResponseFriendNoSuchPlayerMessage );
 			break;
-		case GameParameter.ResponseFriendResultCode.mNone:
+		case GameParameter.ResponseFriendResultCode.NoSuchMail:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.ResponseFriendNoSuchMailMessage );
 			break;
-		case GameParameter.ResponseFriendResultCode.Full:
+		case GameParameter.ResponseFriendResultCode.FullFriend:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.ResponseFriendFullMessage );
 			break;
-		case GameParameter.ResponseFriendResultCode.Exist:
+		case GameParameter.ResponseFriendResultCode.AlreadlyFriend:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.ResponseFriendAlreadly );
 			break;
-		case GameParameter.ResponseFriendResultCode.Unknown:
+		case GameParameter.ResponseFriendResultCode.UnknownError:
 		default:
 			_message = Singleton<TextDataManager>.Instance.GetErrorText( ErrorTextID.Unknown );
 			break;
@@ -204,10 +203,10 @@ public static class CommunityMessageBox {
 		case Geo.Common.Packet.RemoveFriendRes.ResultCode.Success:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.RemoveFriendSuccessMessage );
 			break;
-		case Geo.Common.Packet.RemoveFriendRes.ResultCode.Nonexist:
+		case Geo.Common.Packet.RemoveFriendRes.ResultCode.NoSuchFriend:
 			_message = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.RemoveFriendNoSuchMessage );
 			break;
-		case Geo.Common.Packet.RemoveFriendRes.ResultCode.Unknown:
+		case Geo.Common.Packet.RemoveFriendRes.ResultCode.UnknownError:
 		default:
 			_message = Singleton<TextDataManager>.Instance.GetErrorText( ErrorTextID.Unknown );
 			break;

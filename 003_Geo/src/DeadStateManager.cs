@@ -686,7 +686,7 @@ public abstract class DeadStateMenuBase
 			ParamMessageBox.AlphaStrength.CLEAR,
 			TextAnchor.MiddleCenter);
 
-		return -1 !=  Geo.SingletonMonoBehaviour<MessageBoxManager>.Instance.CreateMessageBox(_param);
+		return -1 !=  SingletonMonoBehaviour<MessageBoxManager>.Instance.CreateMessageBox(_param);
 	}
 
 	/// <summary>

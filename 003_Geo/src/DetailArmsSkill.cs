@@ -157,7 +157,7 @@ public class DetailArmsSkill
 			attach_skill.SkillButton[index].ChangeSkill(_array_skill[index] ,_array_skill[index].skillData, null);
 			// The callback is only attached to filled buttons; emptied buttons keep whatever
 			// callback they had before.
-			attach_skill.SkillButton[index].SetCallbackEvent(callback_show_skill_detail);
+			attach_skill.SkillButton[index].SetCallbackEvent(callback_show_skill_detail, null, null);
 		}
 
 		// 固有武器スキル
@@ -171,7 +171,7 @@ public class DetailArmsSkill
 				attach_skill.InheritSkillButton.ChangeSkill(_inherit_skill
 		, _inherit_skill.skillData
 		, null);
-				attach_skill.InheritSkillButton.SetCallbackEvent(callback_show_skill_detail);
+				attach_skill.InheritSkillButton.SetCallbackEvent(callback_show_skill_detail, null, null);
 			}
 		}
 

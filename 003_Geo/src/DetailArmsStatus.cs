@@ -104,16 +104,16 @@ public class DetailArmsStatus
         GameParameter.ArmsCategory category = item_parameter.masterData.ArmsCategory;
         switch (category)
         {
-        case GameParameter.ArmsCategory.Blade:
+        case GameParameter.ArmsCategory.Blades:
             show_blades(TextType.UseCompare);
             break;
-        case GameParameter.ArmsCategory.Gun:
+        case GameParameter.ArmsCategory.Guns:
             show_guns(TextType.UseCompare);
             break;
-        case GameParameter.ArmsCategory.Shiled:
+        case GameParameter.ArmsCategory.Shields:
             show_shields(TextType.UseCompare);
             break;
-        case GameParameter.ArmsCategory.Bullet:
+        case GameParameter.ArmsCategory.Bullets:
             show_bullets(TextType.UseCompare);
             break;
         default:
@@ -150,16 +150,16 @@ public class DetailArmsStatus
         GameParameter.ArmsCategory category = item_parameter.masterData.ArmsCategory;
         switch (category)
         {
-        case GameParameter.ArmsCategory.Blade:
+        case GameParameter.ArmsCategory.Blades:
             show_blades(TextType.CheckEnhanceLimit);
             break;
-        case GameParameter.ArmsCategory.Gun:
+        case GameParameter.ArmsCategory.Guns:
             show_guns(TextType.CheckEnhanceLimit);
             break;
-        case GameParameter.ArmsCategory.Shiled:
+        case GameParameter.ArmsCategory.Shields:
             show_shields(TextType.CheckEnhanceLimit);
             break;
-        case GameParameter.ArmsCategory.Bullet:
+        case GameParameter.ArmsCategory.Bullets:
             show_bullets(TextType.CheckEnhanceLimit);
             break;
         default:

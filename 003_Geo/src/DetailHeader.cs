@@ -204,13 +204,13 @@ public class DetailHeader
 
 		switch( _gender_type )
 		{
-		case GenderType.MAN:
+		case GenderType.Masculine:
 			gender_text = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.GenderTypeMasculine );
 			break;
-		case GenderType.WOMAN:
+		case GenderType.Feminine:
 			gender_text = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.GenderTypeFeminine );
 			break;
-		case GenderType.COMMON:
+		case GenderType.Common:
 			gender_text = Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.GenderTypeCommon );
 			break;
 		// An unknown gender gives an empty value but still yields a parameter.

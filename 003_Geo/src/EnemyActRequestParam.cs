@@ -11,7 +11,7 @@ public class EnemyActRequestParam
     float param_f_0;
     Vector3 param_v_0;
 
-    public EnemyActRequestParam(EnemyActRequestCmd _cmd, float _fparam0)
+    public EnemyActRequestParam(EnemyActRequestCmd _cmd, float _fparam0 = 0.0f)
     {
         this.command = _cmd; this.param_f_0 = _fparam0;
         this.param_v_0 = Vector3.zero;

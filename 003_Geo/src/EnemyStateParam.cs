@@ -37,7 +37,7 @@ public class EnemyStateParam
         };
     }
 
-    public static EnemyStateParam CreateBasicParam(EnemyActionID _action_id, Vector3 _target_position, short _unique_action_id)
+    public static EnemyStateParam CreateBasicParam(EnemyActionID _action_id, Vector3 _target_position, short _unique_action_id = -1)
     {
         var state_param = new EnemyStateParam()
         {

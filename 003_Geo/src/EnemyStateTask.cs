@@ -3,36 +3,6 @@ using UnityEngine;
 using Geo.Common;
 using Geo.Common.GameParameter;
 
-public interface IEnemyStateTask {
-	EnemyStateParam Param { get; }
-
-	bool IsFinish { get; }
-
-	EnemyActionID ActionId { get; }
-
-	FieldObjectId TargetObjectId { get; }
-
-	short ActionUniqueId { get; }
-
-	bool HasAdditionalMoveWithValue( out Vector3 v );
-
-	bool isStayGrounded { get; }
-
-	bool IsCollideWall { get; }
-
-	void Init();
-
-	void Run();
-
-	void OnAnimationEnd();
-
-	void OnGrounded();
-
-	void OnFinishTask();
-
-	void OnCancelTask();
-}
-
 /// <summary>
 /// Base for one enemy action. The handler and param stay null if either constructor argument is
 /// null, and every accessor that checks them then falls back to an invalid or zero value.

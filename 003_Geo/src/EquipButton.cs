@@ -186,9 +186,9 @@ public class EquipButton : MonoBehaviour
             {
                 // These branches use MainStatusIcon.Text and GameObject without null checks, so
                 // arms buttons must have both assigned.
-                case GameParameter.ArmsCategory.BladeAgito:
-                case GameParameter.ArmsCategory.GunsAgito:
-                case GameParameter.ArmsCategory.BladeAccessory:
+                case GameParameter.ArmsCategory.Blades:
+                case GameParameter.ArmsCategory.Guns:
+                case GameParameter.ArmsCategory.Shields:
                 {
                     attach_object.MainStatusIcon.Text.text = _button_data.mainStatus;
                     attach_object.MainStatusIcon.GameObject.SetActive( true );
@@ -217,7 +217,7 @@ public class EquipButton : MonoBehaviour
                 }
                 break;
 
-                case GameParameter.ArmsCategory.BulletAgito:
+                case GameParameter.ArmsCategory.Bullets:
                 {
                     attach_object.MainStatusIcon.Text.text = _button_data.mainStatus;
                     attach_object.MainStatusIcon.GameObject.SetActive( true );
@@ -244,7 +244,7 @@ public class EquipButton : MonoBehaviour
 
                 // Materials show only the name: main stat, status icons and bar are hidden and the
                 // name drops back to the normal height.
-                case GameParameter.ArmsCategory.EffectAgitoMaterial:
+                case GameParameter.ArmsCategory.Upgrades:
                 {
                     // OSは表示しない
                     if ( null != attach_object.MainStatusIcon.GameObject )

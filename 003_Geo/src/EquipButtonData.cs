@@ -36,7 +36,7 @@ public class EquipButtonData
             switch( armsCategory )
             {
                 // 要求仕様で砲撃系には四捨五入が必要.
-                case GameParameter.ArmsCategory.GunsAgito:
+                case GameParameter.ArmsCategory.Guns:
                 {
                     var multiply_symbol = Singleton<TextDataManager>.Instance.GetSymbolText( SymbolTextID.Multiply );
                     // Guns show a multiplier symbol and two decimals, e.g. 1.234 becomes the
@@ -132,21 +132,21 @@ public class EquipButtonData
             ArmsAttribute total = _parameter.armsAttributeCollection.TotalAttribute;
             switch(armsCategory)
             {
-                case GameParameter.ArmsCategory.BladeAgito:
+                case GameParameter.ArmsCategory.Blades:
                 {
                     // Blade main stat is the sum of its three damage types.
                     main_status_value = total.Sunder + total.Crush + total.Pierce;
                 }
                 break;
 
-                case GameParameter.ArmsCategory.GunsAgito:
+                case GameParameter.ArmsCategory.Guns:
                 {
                     // 神機の場合、0.5掛ける
                     main_status_value = ItemMasterDataManager.ConvertGunsValue( total.Crush + total.Pierce ) * 0.5f;
                 }
                 break;
 
-                case GameParameter.ArmsCategory.BladeAccessory:
+                case GameParameter.ArmsCategory.Shields:
                 {
                     if ( _parameter.isArmsBroke )
                     {
@@ -160,7 +160,7 @@ public class EquipButtonData
                 }
                 break;
 
-                case GameParameter.ArmsCategory.BulletAgito:
+                case GameParameter.ArmsCategory.Bullets:
                 {
                     // バレットの場合、実数値表記
                     main_status_value = total.Crush + total.Pierce;

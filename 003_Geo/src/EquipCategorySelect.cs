@@ -172,14 +172,14 @@ public class EquipCategorySelect : MonoBehaviour
 			case SelectCategory.Arms:
 			{
 				// Arms pose the figure with the blade idle; Bullet uses the gun idle.
-				GameManager.Instance.mannequin.SetBattleIdle( GameParameter.ArmsCategory.BladeAgito );
+				GameManager.Instance.mannequin.SetBattleIdle( GameParameter.ArmsCategory.Blades );
 				is_animate = true;
 			}
 			break;
 
 			case SelectCategory.Bullet:
 			{
-				GameManager.Instance.mannequin.SetBattleIdle( GameParameter.ArmsCategory.GunsAgito );
+				GameManager.Instance.mannequin.SetBattleIdle( GameParameter.ArmsCategory.Guns );
 				is_animate = true;
 			}
 			break;

@@ -52,24 +52,24 @@ public class EquipChangePartsSelect : MonoBehaviour, IWindow
 			{
 			default:
 				return;
-			case Geo.Common.GameParameter.EquipPartsType.e_parts_mainBullet:
+			case Geo.Common.GameParameter.EquipPartsType.BulletMain:
 				textID = WordsAndText.MenuTextID.MainBullet;
 				break;
-			case Geo.Common.GameParameter.EquipPartsType.e_parts_subBullet:
+			case Geo.Common.GameParameter.EquipPartsType.BulletSub:
 				textID = WordsAndText.MenuTextID.SubBullet;
 				break;
-			case Geo.Common.GameParameter.EquipPartsType.e_parts_upgrade_0:
-			case Geo.Common.GameParameter.EquipPartsType.e_parts_upgrade_1:
-			case Geo.Common.GameParameter.EquipPartsType.e_parts_upgrade_2:
+			case Geo.Common.GameParameter.EquipPartsType.Upgrades1:
+			case Geo.Common.GameParameter.EquipPartsType.Upgrades2:
+			case Geo.Common.GameParameter.EquipPartsType.Upgrades3:
 				textID = WordsAndText.MenuTextID.Upgrades;
 				break;
-			case Geo.Common.GameParameter.EquipPartsType.e_parts_mainUnit:
+			case Geo.Common.GameParameter.EquipPartsType.PredatorUnits:
 				textID = WordsAndText.MenuTextID.MainPredatorUnits;
 				break;
-			case Geo.Common.GameParameter.EquipPartsType.e_parts_subUnit_0:
+			case Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub1:
 				textID = WordsAndText.MenuTextID.SubPredatorUnits1;
 				break;
-			case Geo.Common.GameParameter.EquipPartsType.e_parts_subUnit_1:
+			case Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub2:
 				textID = WordsAndText.MenuTextID.SubPredatorUnits2;
 				break;
 			}
@@ -221,30 +221,30 @@ public class EquipChangePartsSelect : MonoBehaviour, IWindow
 		ButtonSizeType buttonSizeType = ButtonSizeType.None;
 		switch (_master_data.ArmsCategory)
 		{
-		case Geo.Common.GameParameter.ArmsCategory.e_ac_bullet:
-			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.e_parts_mainBullet));
-			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.e_parts_subBullet));
+		case Geo.Common.GameParameter.ArmsCategory.Bullets:
+			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.BulletMain));
+			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.BulletSub));
 			buttonSizeType = ButtonSizeType.Big;
 			break;
-		case Geo.Common.GameParameter.ArmsCategory.e_ac_upgrade:
-			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.e_parts_upgrade_0));
-			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.e_parts_upgrade_1));
-			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.e_parts_upgrade_2));
+		case Geo.Common.GameParameter.ArmsCategory.Upgrades:
+			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.Upgrades1));
+			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.Upgrades2));
+			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.Upgrades3));
 			buttonSizeType = ButtonSizeType.Small;
 			break;
-		// Predator units always use small buttons. Only the Both limit adds the main unit slot.
-		case Geo.Common.GameParameter.ArmsCategory.e_ac_predatorUnits:
+		// Predator units always use small buttons. Only an unlimited unit (None) adds the main unit slot.
+		case Geo.Common.GameParameter.ArmsCategory.PredatorUnits:
 			buttonSizeType = ButtonSizeType.Small;
 			switch (_master_data.PredatorUnitsSlotLimitType)
 			{
-			case Geo.Common.GameParameter.PredatorUnitsSlotLimitType.Both:
-				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.e_parts_mainUnit));
-				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.e_parts_subUnit_0));
-				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.e_parts_subUnit_1));
+			case Geo.Common.GameParameter.PredatorUnitsSlotLimitType.None:
+				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnits));
+				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub1));
+				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub2));
 				break;
-			case Geo.Common.GameParameter.PredatorUnitsSlotLimitType.SubOnly:
-				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.e_parts_subUnit_0));
-				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.e_parts_subUnit_1));
+			case Geo.Common.GameParameter.PredatorUnitsSlotLimitType.Sub:
+				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub1));
+				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub2));
 				break;
 			}
 			break;

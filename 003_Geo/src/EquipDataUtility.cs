@@ -10,17 +10,17 @@ public static class EquipDataUtility {
     /// </summary>
     public static EquipPartsType GetEquipPartsType( ItemMasterData _master_data ) {
         // Anything not mapped, including an arms category with no case or a non-arms, non-avatar
-        // type, gives Invalid.
-        EquipPartsType parts_type = EquipPartsType.Invalid;
+        // type, gives MAX (no slot).
+        EquipPartsType parts_type = EquipPartsType.MAX;
         switch( _master_data.ItemType ) {
         case ItemType.Arms:
             switch( _master_data.ArmsCategory ) {
-            case ArmsCategory.LeftAttack:    parts_type = EquipPartsType.LeftHand; break;       // 左手
-            case ArmsCategory.BothAttack:    parts_type = EquipPartsType.RightHand; break;      // 右手
-            case ArmsCategory.BothDefend:    parts_type = EquipPartsType.Bow; break;            // 弓
-            case ArmsCategory.Magic:         parts_type = EquipPartsType.Magic; break;          // 魔術
-            case ArmsCategory.Separated:     parts_type = EquipPartsType.HandPet ; break;    // ハンドペット
-            case ArmsCategory.Combo:         parts_type = EquipPartsType.Fetish; break;         // フェチッシュ
+            case ArmsCategory.Blades:        parts_type = EquipPartsType.Blades; break;
+            case ArmsCategory.Guns:          parts_type = EquipPartsType.Guns; break;
+            case ArmsCategory.Shields:       parts_type = EquipPartsType.Shields; break;
+            case ArmsCategory.Upgrades:      parts_type = EquipPartsType.Upgrades1; break;
+            case ArmsCategory.Bullets:       parts_type = EquipPartsType.BulletMain; break;
+            case ArmsCategory.PredatorUnits: parts_type = EquipPartsType.PredatorUnits; break;
             }
             break;
         case ItemType.Avatar:
@@ -31,15 +31,15 @@ public static class EquipDataUtility {
         return parts_type;
     }
     static EquipPartsType get_avatar_equip_parts_type( AvatarType _avatar_type ) {
-        EquipPartsType parts_type = EquipPartsType.Invalid;
+        EquipPartsType parts_type = EquipPartsType.MAX;
         switch( _avatar_type ) {
-        case AvatarType.AvatarHead:      parts_type = EquipPartsType.Head; break;       // 頭
-        case AvatarType.AvatarEar:       parts_type = EquipPartsType.Ear; break;        // 耳
-        case AvatarType.AvatarNeck:      parts_type = EquipPartsType.Neck; break;       // 首
-        case AvatarType.AvatarBack:      parts_type = EquipPartsType.Back; break;       // 背中
-        case AvatarType.AvatarHand:      parts_type = EquipPartsType.ArmsAvatar; break; // 腕(アバター)
-        case AvatarType.AvatarBodyUpper: parts_type = EquipPartsType.Top; break;        // 上半身
-        case AvatarType.AvatarBodyUnder: parts_type = EquipPartsType.Bottom; break;     // 下半身
+        case AvatarType.Head:       parts_type = EquipPartsType.Cap; break;           // 頭
+        case AvatarType.Tops:       parts_type = EquipPartsType.Tops; break;          // 上
+        case AvatarType.Bottoms:    parts_type = EquipPartsType.Bottoms; break;       // 下
+        case AvatarType.Accessory1: parts_type = EquipPartsType.AccessoryHead; break;
+        case AvatarType.Accessory2: parts_type = EquipPartsType.AccessoryFace; break;
+        case AvatarType.Accessory3: parts_type = EquipPartsType.AccessoryBack; break;
+        case AvatarType.Accessory4: parts_type = EquipPartsType.AccessoryHip; break;
         }
 
         return parts_type;
@@ -54,23 +54,23 @@ public static class EquipDataUtility {
         ArmsCategory arms_category = (ArmsCategory)0;
 
         switch( _equip_parts_type ) {
-        case EquipPartsType.LeftHand:
-            arms_category = ArmsCategory.LeftAttack; break;        // 左手
-        case EquipPartsType.RightHand:
-            arms_category = ArmsCategory.BothAttack; break;        // 右手
-        case EquipPartsType.Bow:
-            arms_category = ArmsCategory.BothDefend; break;        // 弓
-        case EquipPartsType.Magic:
-        case EquipPartsType.Arms:
-            arms_category = ArmsCategory.Magic; break;             // 魔術
-        case EquipPartsType.HandPet:
-        case EquipPartsType.PetWeapon2:
-        case EquipPartsType.PetWeapon3:
-            arms_category = ArmsCategory.Separated; break;         // ハンドペット
-        case EquipPartsType.Fetish:
-        case EquipPartsType.Wear:
-        case EquipPartsType.Shield:
-            arms_category = ArmsCategory.Combo; break;             // フェチッシュ
+        case EquipPartsType.Blades:
+            arms_category = ArmsCategory.Blades; break;
+        case EquipPartsType.Guns:
+            arms_category = ArmsCategory.Guns; break;
+        case EquipPartsType.Shields:
+            arms_category = ArmsCategory.Shields; break;
+        case EquipPartsType.Upgrades1:
+        case EquipPartsType.Upgrades2:
+        case EquipPartsType.Upgrades3:
+            arms_category = ArmsCategory.Upgrades; break;
+        case EquipPartsType.BulletMain:
+        case EquipPartsType.BulletSub:
+            arms_category = ArmsCategory.Bullets; break;
+        case EquipPartsType.PredatorUnits:
+        case EquipPartsType.PredatorUnitsSub1:
+        case EquipPartsType.PredatorUnitsSub2:
+            arms_category = ArmsCategory.PredatorUnits; break;
         }
 
         return arms_category;
@@ -84,13 +84,13 @@ public static class EquipDataUtility {
         AvatarType avatar_type = (AvatarType)0;
 
         switch( _equip_parts_type ) {
-        case EquipPartsType.Head: avatar_type = AvatarType.AvatarHead; break;               // 頭
-        case EquipPartsType.Ear: avatar_type = AvatarType.AvatarEar; break;                 // 耳
-        case EquipPartsType.Neck: avatar_type = AvatarType.AvatarNeck; break;               // 首
-        case EquipPartsType.Back: avatar_type = AvatarType.AvatarBack; break;               // 背中
-        case EquipPartsType.ArmsAvatar: avatar_type = AvatarType.AvatarHand; break;         // 腕(アバター)
-        case EquipPartsType.Top: avatar_type = AvatarType.AvatarBodyUpper; break;           // 上半身
-        case EquipPartsType.Bottom: avatar_type = AvatarType.AvatarBodyUnder; break;        // 下半身
+        case EquipPartsType.Cap: avatar_type = AvatarType.Head; break;                     // 頭
+        case EquipPartsType.Tops: avatar_type = AvatarType.Tops; break;                    // 上
+        case EquipPartsType.Bottoms: avatar_type = AvatarType.Bottoms; break;              // 下
+        case EquipPartsType.AccessoryHead: avatar_type = AvatarType.Accessory1; break;
+        case EquipPartsType.AccessoryFace: avatar_type = AvatarType.Accessory2; break;
+        case EquipPartsType.AccessoryBack: avatar_type = AvatarType.Accessory3; break;
+        case EquipPartsType.AccessoryHip: avatar_type = AvatarType.Accessory4; break;
         }
 
         return avatar_type;
@@ -101,28 +101,16 @@ public static class EquipDataUtility {
     /// </summary>
     //=================================================================
     public static bool IsRemoveType( EquipPartsType _parts_type ) {
-        // Ear, Neck, the hand slots, Bow and Fetish are not in this list, so they give false.
+        // The three main weapons (blade, gun, shield) cannot be taken off, so they give false.
         switch( _parts_type )
         {
-        // ハンドペット
-        case EquipPartsType.HandPet:
-        case EquipPartsType.PetWeapon2:
-        case EquipPartsType.PetWeapon3:
-        // 魔術
-        case EquipPartsType.Magic:
-        case EquipPartsType.Arms:
-        // アバター
-        case EquipPartsType.Head:
-        case EquipPartsType.Back:
-        case EquipPartsType.ArmsAvatar:
-        case EquipPartsType.Top:
-        case EquipPartsType.Bottom:
-        // フェチッシュ
-        case EquipPartsType.Wear:
-        case EquipPartsType.Shield:
-            return true;
+        case EquipPartsType.Blades:
+        case EquipPartsType.Guns:
+        case EquipPartsType.Shields:
+        case EquipPartsType.MAX:
+            return false;
         }
-        return false;
+        return true;
     }
     /// <summary>
     /// アーキタイプスキルを有しているかどうか
@@ -130,14 +118,14 @@ public static class EquipDataUtility {
     /// <param name="_parts_type"></param>
     /// <returns></returns>
     public static bool HasArmsAtatusAndSkillType( EquipPartsType _parts_type ) {
-        // This holds only for the left-hand, right-hand and bow parts, because every other part
+        // This holds only for the blade, gun and shield parts, because every other part
         // converts to a category that is not handled below.
         ArmsCategory arms_category = EquipDataUtility.ConvertArmsCategory( _parts_type );
         switch( arms_category ) {
         // 武器
-        case ArmsCategory.LeftAttack:
-        case ArmsCategory.BothAttack:
-        case ArmsCategory.BothDefend:
+        case ArmsCategory.Blades:
+        case ArmsCategory.Guns:
+        case ArmsCategory.Shields:
             return true;
         }
         return false;

@@ -7,7 +7,7 @@ using Geo.Common.GameParameter;
 /// <summary>
 /// Popup item detail for the equip menu; the panel and backgrounds are resized by item kind.
 /// </summary>
-public class EquipDetailWindow : MonoBehaviour, IEquipDetailWindow
+public class EquipDetailWindow : MonoBehaviour, IEquipDetailWindow, IWindow
 {
 	[System.Serializable]
 	public class AttachObject
@@ -171,15 +171,15 @@ public class EquipDetailWindow : MonoBehaviour, IEquipDetailWindow
 		case ItemType.Arms:
 			switch( _arms_category )
 			{
-			case ArmsCategory.BULLET:
+			case ArmsCategory.Bullets:
 				wi_size.y -= BULLET_BG_SIZE_DIFF_Y;
 				bg_1_size.y -= BULLET_BG_SIZE_DIFF_Y;
 				// Bullets: window 910x810, bg_1 830x650, bg_2 830x551.
 				bg_2_size.y -= BULLET_BG_SIZE_DIFF_Y - BG_1_BUTTON_MARGIN_Y;
 				break;
 
-			case ArmsCategory.ASSAULT:	// 突撃
-			case ArmsCategory.SNIPER:	// 遠距離
+			case ArmsCategory.Upgrades:	// 突撃
+			case ArmsCategory.PredatorUnits:	// 遠距離
 				// Assault and sniper: window 880, bg_1 720, bg_2 546 + 75 = 621 tall.
 				wi_size.y -= ARMS_SKILL_ONLY_DIFF_Y;
 				bg_1_size.y -= ARMS_SKILL_ONLY_DIFF_Y;
@@ -188,7 +188,7 @@ public class EquipDetailWindow : MonoBehaviour, IEquipDetailWindow
 			}
 			break;
 
-		case ItemType.Accessory:
+		case ItemType.Avatar:
 			// 設定に必要な項目が少なくなったため高さを調整する
 			wi_size.y		= wi_size.y    - AVATAR_BG_SIZE_DIFF_Y;
 			bg_1_size.y		= bg_1_size.y  - AVATAR_BG_SIZE_DIFF_Y;

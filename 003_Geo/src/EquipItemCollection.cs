@@ -67,12 +67,12 @@ public class EquipItemCollection : IEquipItemCollection
 		{
 			// Predator sub slots open only when SetOpenedPredatorUnits has said so; both default
 			// to false.
-			case GameParameter.EquipPartsType.PREDATOR_UNIT_SUB1: return is_opened_predator_unit_sub1;
-			case GameParameter.EquipPartsType.PREDATOR_UNIT_SUB2: return is_opened_predator_unit_sub2;
+			case GameParameter.EquipPartsType.PredatorUnitsSub1: return is_opened_predator_unit_sub1;
+			case GameParameter.EquipPartsType.PredatorUnitsSub2: return is_opened_predator_unit_sub2;
 			
 			// Upgrade sub slots always report closed here, whatever is equipped in them.
-			case GameParameter.EquipPartsType.UPGRADE_SUB1: return false;
-			case GameParameter.EquipPartsType.UPGRADE_SUB2: return false;
+			case GameParameter.EquipPartsType.Upgrades2: return false;
+			case GameParameter.EquipPartsType.Upgrades3: return false;
 		}
 
 		// Every other parts type, including main slots and weapons, always counts as open.
@@ -85,7 +85,7 @@ public class EquipItemCollection : IEquipItemCollection
 	/// <returns></returns>
 	public bool CanAimZoomMode()
 	{
-		EquipItemData sub_weapon = this[GameParameter.EquipPartsType.SUB_WEAPON];
+		EquipItemData sub_weapon = this[GameParameter.EquipPartsType.Guns];
 		// No sub weapon means no aim zoom, which also keeps itemMasterData from being read as
 		// null.
 		if (!sub_weapon.isValid)
@@ -93,8 +93,8 @@ public class EquipItemCollection : IEquipItemCollection
 			return false;
 		}
 
-		// Only a GUN_SIDE sub weapon allows aim zoom.
-		if (sub_weapon.itemMasterData.ArmsFormCategory == GameParameter.ArmsFormCategory.GUN_SIDE)
+		// Only a sniper gun allows aim zoom.
+		if (sub_weapon.itemMasterData.ArmsFormCategory == GameParameter.ArmsFormCategory.Sniper)
 		{
 			return true;
 		}
@@ -109,14 +109,14 @@ public class EquipItemCollection : IEquipItemCollection
 		// Sums the slot cost of the three predator parts; empty slots add 0. Example: main 3, sub1
 		// empty, sub2 2 gives 5.
 		int cost = 0;
-		EquipItemData item_data = this[GameParameter.EquipPartsType.PREDATOR_UNIT_MAIN];
+		EquipItemData item_data = this[GameParameter.EquipPartsType.PredatorUnits];
 		if( item_data.isValid ) cost += item_data.itemMasterData.SlotCost;
 
 		// Sub slots count even when closed, if an item is stored there.
-		item_data = this[GameParameter.EquipPartsType.PREDATOR_UNIT_SUB1];
+		item_data = this[GameParameter.EquipPartsType.PredatorUnitsSub1];
 		if (item_data.isValid) cost += item_data.itemMasterData.SlotCost;
 
-		item_data = this[GameParameter.EquipPartsType.PREDATOR_UNIT_SUB2];
+		item_data = this[GameParameter.EquipPartsType.PredatorUnitsSub2];
 		if (item_data.isValid) cost += item_data.itemMasterData.SlotCost;
 
 		return cost;
@@ -130,13 +130,13 @@ public class EquipItemCollection : IEquipItemCollection
 		// Same sum for upgrades; upgrade subs count toward cost even though IsOpenedEquipParts
 		// reports them closed.
 		int cost = 0;
-		EquipItemData item_data = this[GameParameter.EquipPartsType.UPGRADE_MAIN];
+		EquipItemData item_data = this[GameParameter.EquipPartsType.Upgrades1];
 		if (item_data.isValid) cost += item_data.itemMasterData.SlotCost;
 
-		item_data = this[GameParameter.EquipPartsType.UPGRADE_SUB1];
+		item_data = this[GameParameter.EquipPartsType.Upgrades2];
 		if (item_data.isValid) cost += item_data.itemMasterData.SlotCost;
 
-		item_data = this[GameParameter.EquipPartsType.UPGRADE_SUB2];
+		item_data = this[GameParameter.EquipPartsType.Upgrades3];
 		if (item_data.isValid) cost += item_data.itemMasterData.SlotCost;
 
 		return cost;

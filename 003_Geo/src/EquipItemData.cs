@@ -13,7 +13,7 @@ public class EquipItemData : IEquipItemSimpleData
 	
 	private EquipItemData()
 	{
-		partsType = GameParameter.EquipPartsType.NUM;
+		partsType = GameParameter.EquipPartsType.MAX;
 	}
 
 	public EquipItemData(GameParameter.EquipPartsType _parts_type)

@@ -14,7 +14,7 @@ using Geo.Common;
 
 	private EquipItemSimpleData()
 	{
-		partsType = GameParameter.EquipPartsType.NUM;
+		partsType = GameParameter.EquipPartsType.MAX;
 	}
 
 	public EquipItemSimpleData(GameParameter.EquipPartsType _parts_type, int _item_master_id, bool _is_broken)

@@ -18,10 +18,10 @@ public class EquipMenuMessageBox
         // _close_action is never called.
         switch( _parts_type )
         {
-            case EquipPartsType.Unit1: menu_text_id = WordsAndText.MenuTextID.PredatorUnitsSub1LockMessage; break;
-            case EquipPartsType.Unit2: menu_text_id = WordsAndText.MenuTextID.PredatorUnitsSub2LockMessage; break;
-            case EquipPartsType.Reactive2: menu_text_id = WordsAndText.MenuTextID.Upgrades2LockMessage; break;
-            case EquipPartsType.Reactive3: menu_text_id = WordsAndText.MenuTextID.Upgrades3LockMessage; break;
+            case EquipPartsType.PredatorUnitsSub1: menu_text_id = WordsAndText.MenuTextID.PredatorUnitsSub1LockMessage; break;
+            case EquipPartsType.PredatorUnitsSub2: menu_text_id = WordsAndText.MenuTextID.PredatorUnitsSub2LockMessage; break;
+            case EquipPartsType.Upgrades2: menu_text_id = WordsAndText.MenuTextID.Upgrades2LockMessage; break;
+            case EquipPartsType.Upgrades3: menu_text_id = WordsAndText.MenuTextID.Upgrades3LockMessage; break;
             default: return;
         }
 

@@ -26,7 +26,7 @@ public class EquipListPacketCreator : IResponsePacketCreator
 		// Only fires while the connection state is WorldEntered; registering again for the same
 		// code replaces the previous handler.
 		CommunicationBehaviour.Instance.RegisterResponseDelegate(ConnectionState.WorldEntered,
-			  PacketCode.ResponseCode.GET_EQUIP, _action
+			  PacketCode.ResponseCode.EquipList, _action
 			  );
 	}
 }
@@ -45,7 +45,7 @@ public class EquipChangePacketCreator : IResponsePacketCreator
 	public static void RegisterResponseDelegate(System.Action<EquipChangeRes> _action)
 	{
 		CommunicationBehaviour.Instance.RegisterResponseDelegate(ConnectionState.WorldEntered,
-			  PacketCode.ResponseCode.EQUIP, _action
+			  PacketCode.ResponseCode.EquipChange, _action
 			  );
 	}
 }
@@ -58,7 +58,7 @@ public class EquipSystem
 {
 	public static void RegisterPacket()
 	{
-		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.GET_EQUIP, new EquipListPacketCreator());
-		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.EQUIP, new EquipChangePacketCreator());
+		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.EquipList, new EquipListPacketCreator());
+		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.EquipChange, new EquipChangePacketCreator());
 	}
 }

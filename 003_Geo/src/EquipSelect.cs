@@ -245,7 +245,7 @@ public class EquipSelect : MonoBehaviour, IEquipSelect
 	/// </summary>
 	private List<EquipButtonData> get_equip_button_data_list( EquipButtonData _button_data )
 	{
-		var array = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData( InventoryType.Item );
+		var array = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData( InventoryType.Bag );
 
 		var list = new List<EquipButtonData>();
 		foreach( var inve in array )
@@ -272,24 +272,24 @@ public class EquipSelect : MonoBehaviour, IEquipSelect
 					switch( inve.masterData.PredatorUnitsSlotLimitType )
 					{
 						// Body-part units fit every predator unit slot.
-						case PredatorUnitsSlotLimitType.BodyParts:
+						case PredatorUnitsSlotLimitType.None:
 						{
 							break;
 						}
 
-						case PredatorUnitsSlotLimitType.Weapon1:
+						case PredatorUnitsSlotLimitType.Main:
 						{
 							// A continue inside this switch skips to the next inventory item,
 							// dropping it from the list.
-							if( _button_data.partsType != EquipPartsType.PredatorUnitWeapon1 ) continue;
+							if( _button_data.partsType != EquipPartsType.PredatorUnits ) continue;
 							break;
 						}
 
-						case PredatorUnitsSlotLimitType.Weapon2:
+						case PredatorUnitsSlotLimitType.Sub:
 						{
 							// Weapon2 units fit both slot 2 and slot 3.
-							if( _button_data.partsType != EquipPartsType.PredatorUnitWeapon2 && 
-								_button_data.partsType != EquipPartsType.PredatorUnitWeapon3)
+							if( _button_data.partsType != EquipPartsType.PredatorUnitsSub1 && 
+								_button_data.partsType != EquipPartsType.PredatorUnitsSub2)
 							{
 								continue;
 							}
@@ -316,7 +316,7 @@ public class EquipSelect : MonoBehaviour, IEquipSelect
 				}
 
 				//	性別が適用外なので無視
-				if( !inve.masterData.TargetGender.IsMatch( SingletonMonoBehaviour<GameManager>.Instance.sexType ) ) continue;
+				if( !Geo.Common.GameParameter.Gender.IsMatch( inve.masterData.TargetGender, SingletonMonoBehaviour<GameManager>.Instance.sexType ) ) continue;
 			}
 			else
 			{
@@ -365,12 +365,12 @@ public class EquipSelect : MonoBehaviour, IEquipSelect
 		EquipButton.ButtonType button_type;
 		switch( button_data.partsType )
 		{
-		// Hand and hand-upgrade slots use big thumbnails; every other slot uses small ones.
-		case EquipPartsType.LeftHand:
-		case EquipPartsType.RightHand:
-		case EquipPartsType.BothHands:
-		case EquipPartsType.LeftHandUpgrade:
-		case EquipPartsType.RightHandUpgrade:
+		// Weapon and bullet slots use big thumbnails; every other slot uses small ones.
+		case EquipPartsType.Blades:
+		case EquipPartsType.Guns:
+		case EquipPartsType.Shields:
+		case EquipPartsType.BulletMain:
+		case EquipPartsType.BulletSub:
 			button_type = EquipButton.ButtonType.Big;
 			break;
 
@@ -428,14 +428,14 @@ public class EquipSelect : MonoBehaviour, IEquipSelect
 			//決定SE再生
 			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 );
 
-			InventoryItemParameter data_param = SingletonDeletable<InventoryDataManager>.Instance.InventoryItem( InventoryType.Item, current_item_unique_id );
+			InventoryItemParameter data_param = SingletonDeletable<InventoryDataManager>.Instance.InventoryItem( InventoryType.Bag, current_item_unique_id );
 
 			//装備製品詳細画面表示
-			Singleton<UIEquipChangeManager>.Instance.Show(	_select_item	: select_data.partsType,
-															_current_item	: data_param,
+			Singleton<UIEquipChangeManager>.Instance.Show(	_equip_parts_type	: select_data.partsType,
+															_current_data	: data_param,
 															_select_data	: select_data.itemParameter,
-															_callback_fromoto2: callback_event_change,
-															_cancel			: callback_event_cancel );
+															_callback_decide: callback_event_change,
+															_callback_cancel: callback_event_cancel );
 
 			//装備変更ステートに変更する
 			Singleton<EquipSelectManager>.Instance.ChangeEquipState( UIEquipSelectMenu.EquipState.Change );
@@ -570,12 +570,12 @@ public class EquipSelect : MonoBehaviour, IEquipSelect
 
 	private bool check_invalid_arms( EquipPartsType _parts_type )
 	{
-		InventoryItemParameter[] item_array = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData( InventoryType.Item );
+		InventoryItemParameter[] item_array = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData( InventoryType.Bag );
 		switch( _parts_type )
 		{
-			case EquipPartsType.RightHand:
-			case EquipPartsType.LeftHand:
-			case EquipPartsType.BothHands:
+			case EquipPartsType.Guns:
+			case EquipPartsType.Blades:
+			case EquipPartsType.Shields:
 			{
 				break;
 			}

@@ -197,7 +197,7 @@ public class FactorExplainWindow : MonoBehaviour, IWindow {
     public void SettingUI(int _factor_id, SkillLearnState _learn_state)
     {
         // Nothing is shown for the empty id, and the fields keep whatever the previous skill set.
-        if (_factor_id == (int)FactorID.Nothing)
+        if (_factor_id == AbyssFactorMaster.INVALID_FACTOR_ID)
         {
             return;
         }
@@ -423,7 +423,7 @@ public class FactorExplainWindow : MonoBehaviour, IWindow {
         // The response is set again on each press, before the confirmation dialog opens.
         button_levelup.SetResponse(on_button_learn);
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)CommonSEEnum.MenuDetermination);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 
         var learn_label = Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Learn);
 
@@ -437,7 +437,7 @@ public class FactorExplainWindow : MonoBehaviour, IWindow {
     {
         button_levelup.SetResponse(on_button_levelup);
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)CommonSEEnum.MenuDetermination);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 
         var learn_label = Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.LevelUp);
 
@@ -474,7 +474,7 @@ public class FactorExplainWindow : MonoBehaviour, IWindow {
 
     void play_cancel_se()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)CommonSEEnum.MenuCancel);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
     }
 
     void callback_learn_result(bool _success, int _factor_id, int _level)
@@ -489,7 +489,7 @@ public class FactorExplainWindow : MonoBehaviour, IWindow {
         }
 
         // 成功SEを再生
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)CommonSEEnum.MenuRelease);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SKILLUP);
 
         // ツリーの各レベル表示を更新
         SingletonMonoBehaviour<SkillMenuManager>.Instance.RefleshSkillLearnState();
@@ -533,13 +533,13 @@ public class FactorExplainWindow : MonoBehaviour, IWindow {
 
     void play_confirm_se()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)CommonSEEnum.MenuDetermination);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
     }
 
 
     void on_button_equip()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)CommonSEEnum.MenuDetermination);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 
         button_equip.SetResponse(on_button_equip);
 
@@ -570,7 +570,7 @@ public class FactorExplainWindow : MonoBehaviour, IWindow {
 
     void on_button_release()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)CommonSEEnum.MenuDetermination);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 
         button_equip.SetResponse(on_button_release);
 
@@ -583,7 +583,7 @@ public class FactorExplainWindow : MonoBehaviour, IWindow {
 
     void on_button_return()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)CommonSEEnum.MenuCancel);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 
         button_return.SetResponse(on_button_return);
 

@@ -220,7 +220,7 @@ public class FactorLearnParameterManager : SingletonMonoBehaviour<FactorLearnPar
 		callback_learn = _callback;
 		LearnAbyssFactorReq req = new LearnAbyssFactorReq();
 		req.FactorId = _factor_id;
-		req.LearningType = LearnAbyssFactorReq.AbyssFactorLearningType.Normal;
+		req.LearningType = LearnAbyssFactorReq.AbyssFactorLearningType.Learning;
 
 		// リクエスト処理.
 		ReqResTimeoutTask.Create(req, 118, on_receive_param);
@@ -261,7 +261,7 @@ public class FactorLearnParameterManager : SingletonMonoBehaviour<FactorLearnPar
 		}
 
 		// 習得失敗時.
-		if (packet.Result != RequestResult.Success)
+		if (packet.Result != (byte)RequestResult.Success)
 		{
 			if (callback_learn != null)
 			{

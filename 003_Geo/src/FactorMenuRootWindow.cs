@@ -301,7 +301,7 @@ public class FactorMenuRootWindow : MonoBehaviour, IWindow {
 	void setup_purchase_controller () {
 		// The controller is created once. Product detail is requested again on every Start.
 		if (purchase_controller == null) {
-			purchase_controller = new ProductPurchaseController(SystemProductId.AbyssFactorInitializeTicket);
+			purchase_controller = new ProductPurchaseController(SystemProductId.ResetAbyssPoint);
 		}
 
 		purchase_controller.RequestProductDetail (callback_purchase_detail);
@@ -336,7 +336,7 @@ public class FactorMenuRootWindow : MonoBehaviour, IWindow {
 			skill_reset_button.SetResponse(on_reset_button);
 			return;
 		}
-		if(_apply_result != ApplyStoreProductRes.ResultCode.OK) {
+		if(_apply_result != ApplyStoreProductRes.ResultCode.Success) {
 			skill_reset_button.SetDeactive();
 			return;
 		}

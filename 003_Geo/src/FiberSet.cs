@@ -29,15 +29,13 @@ public class FiberSet {
     /// <returns>フィーバが残っているか</returns>
     public bool Update() {
 
-        // Removing inside this forward loop shifts the next fiber into slot i, so that fiber skips
-        // its update this frame and runs again next frame.
         for (int i = 0; i < fiberlist.Count; i++) {
             Fiber fiber = fiberlist[i];
             fiber.Update();
 
             if (!fiber.IsWait) {
                 // 終わったら消す
-                fiberlist.Remove(fiber);
+                fiberlist.RemoveAt(i--);
             }
         }
 

@@ -645,9 +645,9 @@ public partial class Field3DCommManager : SingletonDeletableMonoBehaviour<Field3
 		GatherItemReq	gather_item_req = new GatherItemReq( );
 		gather_item_req.gatherPointID = _gather_point_id;
 
-		// The reply is matched by GatherItem_117 and handed to recv_gather_res along with its
+		// The reply is matched by GatherItem and handed to recv_gather_res along with its
 		// result.
-		ReqResTimeoutTask.Create( gather_item_req, PacketCode.ResponseCode.GatherItem_117, recv_gather_res );
+		ReqResTimeoutTask.Create( gather_item_req, PacketCode.ResponseCode.GatherItem, recv_gather_res );
 	}
 
 	static void	recv_gather_res( ReqResTimeoutResult _result, PacketBase _packet_base )

@@ -107,7 +107,7 @@ public class FieldDataManager : Singleton<FieldDataManager> , IMasterDataLoader,
 		return true;
 	}
 
-	public ushort GetFieldSetIdFromSpawnPoint(Geo.Target.FieldPlayerSpawnID _field_player_spawn_id)
+	public ushort GetFieldSetIdFromSpawnPoint(FieldPlayerSpawnID _field_player_spawn_id)
 	{
 		PlayerSpawnMasterData spawn_master = null;
 		// An unknown spawn id yields field set 0.
@@ -263,7 +263,7 @@ public class FieldDataManager : Singleton<FieldDataManager> , IMasterDataLoader,
 	}
 
 
-	public string GetFieldName(Geo.Target.FieldPlayerSpawnID _sp_id)
+	public string GetFieldName(FieldPlayerSpawnID _sp_id)
 	{
 		PlayerSpawnMasterData spawn_data = null;
 		// An unknown spawn id gives an empty name.

@@ -23,7 +23,7 @@ public interface IFieldEntrantController
 	void ExitFieldEntrant();
 	bool RetryEntrant(FieldId _field_id, GameParameter.ArmsModeType _arms_mode);
 
-	void SetSpawnDefaultData(Packet.FieldEntrantRes _field_entrant_res);
+	void SetSpawnDefaultData(Geo.Common.Packet.FieldEntrantRes _field_entrant_res);
 	void SetLocalEntrantSpawnData(FieldPlayerSpawnID _spawn_id);
 }
 
@@ -227,7 +227,7 @@ public class FieldEntrantController : IFieldEntrantController
 		}
 	}
 
-	public void SetSpawnDefaultData( Packet.FieldEntrantRes _field_entrant_res )
+	public void SetSpawnDefaultData( Geo.Common.Packet.FieldEntrantRes _field_entrant_res )
 	{
 		// Position is a struct field set in place, so the stored data changes and no copy is
 		// needed.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Geo;
 using Geo.Common;
 using Geo.Common.Packet;
-using GameParameter = Geo.Common.GameParameter;
 using Navigation = Geo.Common.Navigation;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ReceivedPlayersParameter = Geo.Common.ReceivedPlayersParameter;
 
 /// <summary>
 /// フィールド上のプレイヤー関連を管理する

@@ -63,7 +63,7 @@ public class FilterMenuManager : SingletonMonoBehaviour<FilterMenuManager> {
 		if(sub_manager.isOpen) { return; }
 
 		switch(_state) {
-		case ButtonEventState.PressUp:
+		case ButtonEventState.Select:
 			for(int i = 0; i < a_filter_button.Length; ++i) {
 				FilterButton filter_button = a_filter_button[i];
 

@@ -33,19 +33,19 @@ public class ForTestDamageMotion
 
         if ( Input.GetKeyDown( KeyCode.Alpha1 ))
 		{
-            damage_manager.PlayDamageEventMotion( DamageLevel.DAMAGE_SMALL, GuardLevel.NONE, rand_dir);
+            damage_manager.PlayDamageEventMotion( DamageLevel.Light, GuardLevel.NONE, rand_dir);
         }                                                                                                            
 		if ( Input.GetKeyDown( KeyCode.Alpha2 ))
 		{                                                                                                            
-            damage_manager.PlayDamageEventMotion( DamageLevel.DAMAGE_MID  , GuardLevel.NONE, rand_dir );
+            damage_manager.PlayDamageEventMotion( DamageLevel.Midium, GuardLevel.NONE, rand_dir );
         }                                                                                                            
 		if ( Input.GetKeyDown( KeyCode.Alpha3 ))
 		{                                                                                        
-            damage_manager.PlayDamageEventMotion( DamageLevel.DAMAGE_LARGE, GuardLevel.NONE, rand_dir );
+            damage_manager.PlayDamageEventMotion( DamageLevel.Heavy, GuardLevel.NONE, rand_dir );
         }                                                                                                            
 		if ( Input.GetKeyDown( KeyCode.Alpha4 ))
 		{                                                                                        
-            damage_manager.PlayDamageEventMotion( DamageLevel.DOWN_STATE  , GuardLevel.NONE, rand_dir );
+            damage_manager.PlayDamageEventMotion( DamageLevel.UltraHeavy, GuardLevel.NONE, rand_dir );
         }
     }
 }

@@ -56,7 +56,7 @@ public class ForceTutorialMission : Singleton<ForceTutorialMission>
 	{
 
         // After the forced tutorial is complete no checkpoint is sent again.
-        if (Singleton<PlayerPrefsManager>.Instance.IsMatchCheckPoint(TutorialCheckPoint.Tutorial_Complete))
+        if (Singleton<PlayerPrefsManager>.Instance.IsMatchCheckPoint(TutorialCheckPoint.Finish))
         {
             return; // 強制チュートリアル終了済み
         }
@@ -67,14 +67,14 @@ public class ForceTutorialMission : Singleton<ForceTutorialMission>
         switch(_mission_id)
         {
             case INTRODUCTORY_MISSION_ID:
-                check_at = TutorialCheckPoint.Tutorial_Start;
-                send_at = TutorialCheckPoint.MissionTutorial_Intro_End;
+                check_at = TutorialCheckPoint.None;
+                send_at = TutorialCheckPoint.CompleteIntroductoryMission;
                 break;
-            // Mission 101 maps to the battle menu tutorial checkpoints; any other id records
+            // Mission 101 maps to the first mission checkpoints; any other id records
             // nothing.
             case 101:
-                check_at = TutorialCheckPoint.BattleMenuTutorial;
-                send_at = TutorialCheckPoint.BattleMenuTutorial_End;
+                check_at = TutorialCheckPoint.CompleteBrefingFirstMission;
+                send_at = TutorialCheckPoint.CompleteFirstMission;
                 break;
             default:
                 return;

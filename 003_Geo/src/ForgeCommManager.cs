@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Garnorex.Network;
 using Garnorex.Photon;
-using Garnorex.Photon.ExitGames.Client.Photon;
 using Garnorex.Photon.Packet;
 using Geo.Common;
 using Geo.Common.GameParameter;
@@ -59,7 +58,7 @@ public class ForgeCommManager : SingletonMonoBehaviour<ForgeCommManager>
 		if( _array_add_new_skill_slot_index != null ) helper.AddBonusSkillRange( _array_add_new_skill_slot_index );
 		callback_arms_grade_up_recv = _callback;
 		// The timeout task calls arms_grade_up_res with either the reply or a timeout result.
-		ReqResTimeoutTask.Create( helper.GetPacket(), (int)eNETWORK_TIMEOUT_ID.ARMS_GRADE_UP, arms_grade_up_res );
+		ReqResTimeoutTask.Create( helper.GetPacket(), (int)PacketCode.ResponseCode.ArmsGradeUp, arms_grade_up_res );
 	}
 	private void arms_grade_up_res( ReqResTimeoutResult _result, PacketBase _packet )
 	{
@@ -84,7 +83,7 @@ public class ForgeCommManager : SingletonMonoBehaviour<ForgeCommManager>
 		if( _array_target_unique_id == null ) return;
 		callback_arms_repair_res = _callback;
 		ArmsRepairReq req = new ArmsRepairReq( _array_target_unique_id );
-		ReqResTimeoutTask.Create( req, (int)eNETWORK_TIMEOUT_ID.ARMS_REPAIR, arms_repair_res );
+		ReqResTimeoutTask.Create( req, (int)PacketCode.ResponseCode.ArmsRepair, arms_repair_res );
 	}
 	private void arms_repair_res( ReqResTimeoutResult _result, PacketBase _packet )
 	{
@@ -110,7 +109,7 @@ public class ForgeCommManager : SingletonMonoBehaviour<ForgeCommManager>
 		ArmsCraftReq req = new ArmsCraftReq( _recipe_id, _is_use_virtual_money );
 		// The timeout ID given to the task chooses the timeout entry for this request type; each
 		// request here has its own ID.
-		ReqResTimeoutTask.Create( req, (int)eNETWORK_TIMEOUT_ID.ARMS_CRAFT, response_arms_craft );
+		ReqResTimeoutTask.Create( req, (int)PacketCode.ResponseCode.ArmsCraft, response_arms_craft );
 	}
 	private void response_arms_craft( ReqResTimeoutResult _result, PacketBase _packet )
 	{
@@ -132,7 +131,7 @@ public class ForgeCommManager : SingletonMonoBehaviour<ForgeCommManager>
 	{
 		callback_arms_skill_select = _callback_response;
 		ArmsSkillSelectReq req = new ArmsSkillSelectReq( _item_unique_id, _selected_arms_skill );
-		ReqResTimeoutTask.Create( req, (int)eNETWORK_TIMEOUT_ID.ARMS_SKILL_SELECT, response_arms_skill_select );
+		ReqResTimeoutTask.Create( req, (int)PacketCode.ResponseCode.ArmsSkillSelect, response_arms_skill_select );
 	}
 	private void response_arms_skill_select( ReqResTimeoutResult _result, PacketBase _packet )
 	{
@@ -155,7 +154,7 @@ public class ForgeCommManager : SingletonMonoBehaviour<ForgeCommManager>
 	{
 		callback_dismantle = _callback;
 		ArmsDismantleReq req = new ArmsDismantleReq( _item_unique_id );
-		ReqResTimeoutTask.Create( req, (int)eNETWORK_TIMEOUT_ID.ARMS_DISMANTLE, response_arms_dismantle );
+		ReqResTimeoutTask.Create( req, (int)PacketCode.ResponseCode.ArmsDismantle, response_arms_dismantle );
 	}
 	private void response_arms_dismantle( ReqResTimeoutResult _result, PacketBase _packet )
 	{
@@ -178,7 +177,7 @@ public class ForgeCommManager : SingletonMonoBehaviour<ForgeCommManager>
 	{
 		callback_enhance = _callback;
 		ArmsAttributeEnhanceReq req = new ArmsAttributeEnhanceReq( _unique_id, _type, _target_enhance_value );
-		ReqResTimeoutTask.Create( req, (int)eNETWORK_TIMEOUT_ID.ARMS_ATTRIBUTE_ENHANCE, response_arms_attribute_enhance );
+		ReqResTimeoutTask.Create( req, (int)PacketCode.ResponseCode.ArmsAttributeEnhance, response_arms_attribute_enhance );
 	}
 	private void response_arms_attribute_enhance( ReqResTimeoutResult _result, PacketBase _packet )
 	{
@@ -198,7 +197,7 @@ public class ForgeCommManager : SingletonMonoBehaviour<ForgeCommManager>
 	{
 		callback_skill_install = _callback;
 		ArmsSkillInstallReq req = new ArmsSkillInstallReq( _target_unique_id,  _material_unique_id, _a_install_skil );
-		ReqResTimeoutTask.Create( req, (int)eNETWORK_TIMEOUT_ID.ARMS_SKILL_INSTALL, response_arms_skill_install );
+		ReqResTimeoutTask.Create( req, (int)PacketCode.ResponseCode.ArmsSkillInstall, response_arms_skill_install );
 	}
 	private void response_arms_skill_install( ReqResTimeoutResult _result, PacketBase _packet )
 	{
@@ -224,7 +223,7 @@ public class ForgeCommManager : SingletonMonoBehaviour<ForgeCommManager>
 		callback_skill_enchant = _callback;
 		AvatarSkillInstallReq req = new AvatarSkillInstallReq( _src_item_unique_id, _target_item_unique_id );
 		// 34:スキル装備要求
-		ReqResTimeoutTask.Create( req, (int)eNETWORK_TIMEOUT_ID.ARMS_SKILL_ENCHANT, response_arms_skill_enchant );
+		ReqResTimeoutTask.Create( req, (int)PacketCode.ResponseCode.AvaterSkillInstall, response_arms_skill_enchant );
 	}
 	private void response_arms_skill_enchant( ReqResTimeoutResult _result, PacketBase _packet )
 	{

@@ -142,7 +142,7 @@ public class ForgeSelectArmsSkill
 		// The radio selection is dropped at once so the row works as a toggle, not as a lasting
 		// selection.
 		radio_button.DeselectImmediate( _button_name );
-		SoundManager.Instance.PlayOneShotSE( CommonSoundData.ID.SE_SELECT_DECISION );
+		SoundManager.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 	}
 	#endregion
 	

@@ -1,5 +1,6 @@
 using UnityEngine;
 
+using Garnorex.Photon.Packet;
 using Geo.Common;
 using Geo.Common.GameParameter;
 using Geo.Common.Packet;
@@ -49,7 +50,7 @@ public class FriendCommManager : SingletonDeletable<FriendCommManager>
 		}
 
 		FriendListReq token = new FriendListReq();
-		return ReqResTimeoutTask.Create(new CommunityReq(token), PacketCode.RequestCode.COMMUNITY, on_receive_friend_response);
+		return ReqResTimeoutTask.Create(new CommunityReq(token), PacketCode.RequestCode.Community, on_receive_friend_response);
 	}
 
 	public bool RequestFriendRequest(int _player_id, ResponseCallback _response_callback)
@@ -66,7 +67,7 @@ public class FriendCommManager : SingletonDeletable<FriendCommManager>
 		}
 
 		return ReqResTimeoutTask.Create(new CommunityReq(new RequestFriendReq() { PlayerId = _player_id }),
-										PacketCode.RequestCode.COMMUNITY, on_receive_friend_response);
+										PacketCode.RequestCode.Community, on_receive_friend_response);
 	}
 
 	public bool ResponseFriendRequest(int _mail_id, FriendRequestResponseType _type, ResponseCallback _response_callback)
@@ -83,7 +84,7 @@ public class FriendCommManager : SingletonDeletable<FriendCommManager>
 		}
 
 		ResponseFriendReq token = new ResponseFriendReq(_mail_id, _type);
-		return ReqResTimeoutTask.Create(new CommunityReq(token), PacketCode.RequestCode.COMMUNITY, on_receive_friend_response);
+		return ReqResTimeoutTask.Create(new CommunityReq(token), PacketCode.RequestCode.Community, on_receive_friend_response);
 	}
 
 	public bool FriendRemoveRequest(int[] _player_ids, ResponseCallback _response_callback)
@@ -100,7 +101,7 @@ public class FriendCommManager : SingletonDeletable<FriendCommManager>
 		}
 
 		RemoveFriendReq token = new RemoveFriendReq(_player_ids);
-		return ReqResTimeoutTask.Create(new CommunityReq(token), PacketCode.RequestCode.COMMUNITY, on_receive_friend_response);
+		return ReqResTimeoutTask.Create(new CommunityReq(token), PacketCode.RequestCode.Community, on_receive_friend_response);
 	}
 
 	// 受信時
@@ -112,7 +113,7 @@ public class FriendCommManager : SingletonDeletable<FriendCommManager>
 		}
 
 		// Timeout or other failure reaches the caller as a null packet.
-		if (_result != ReqResTimeoutResult.RESPONSE_RECEIVED)
+		if (_result != ReqResTimeoutResult.Success)
 		{
 			// エラー
 			if (response_callback != null)

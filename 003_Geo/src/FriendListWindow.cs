@@ -168,7 +168,7 @@ public class FriendListWindow : MonoBehaviour, IWindow, IPlayerListSelectorNotif
 			for (int i = 0; i < _friends.Length ; ++i)
 			{
 				// 申請中はパーティ登録に表示しない
-				if (_friends[i].LoginCondition == Geo.Common.GameParameter.LoginCondition.Applying)
+				if (_friends[i].LoginCondition == Geo.Common.GameParameter.LoginCondition.LoginParty)
 				{
 					continue;
 				}

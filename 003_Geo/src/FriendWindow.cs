@@ -183,15 +183,15 @@ public class FriendWindow : MonoBehaviour, IWindow
 			login_state_text.text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.Logout);
 			login_state_text.color = OFFLINE_COLOR;
 			break;
-		case LoginCondition.Alone:
+		case LoginCondition.LoginIdle:
 			login_state_text.text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.Online);
 			login_state_text.color = ONLINE_COLOR;
 			break;
-		case LoginCondition.Away:
+		case LoginCondition.LoginAway:
 			login_state_text.text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.Away);
 			login_state_text.color = AWAY_COLOR;
 			break;
-		case LoginCondition.Party:
+		case LoginCondition.LoginParty:
 			login_state_text.text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.Party);
 			login_state_text.color = PARTY_COLOR;
 			break;

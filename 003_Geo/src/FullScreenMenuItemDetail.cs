@@ -84,9 +84,9 @@ public class FullScreenMenuItemDetail : MonoBehaviour
 
 			switch( arms_category )
 			{
-			case ArmsCategory.SWORD:
-			case ArmsCategory.GUN:
-			case ArmsCategory.CANNON:
+			case ArmsCategory.Blades:
+			case ArmsCategory.Guns:
+			case ArmsCategory.Shields:
 				size = ARMS_BACKGROUND_2_SIZE;
 				break;
 			default:

@@ -192,8 +192,8 @@ public class GarageMenuButtons
 		if (_is_first)
 		{
 			this.SetupObject();
-			this.SetExtendButtonLabel(InventoryType.PickUp, Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.GarageExtend), string.Empty);
-			this.SetExtendButtonLabel(InventoryType.Deposit, Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.BagExtend), string.Empty);
+			this.SetExtendButtonLabel(InventoryType.Garage, Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.GarageExtend), string.Empty);
+			this.SetExtendButtonLabel(InventoryType.Bag, Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.BagExtend), string.Empty);
 		}
 		// Re-registers every slot with its own index on each Init; a slot that SetupButtonObject
 		// could not fill throws here, because this loop has no null check.
@@ -281,10 +281,10 @@ public class GarageMenuButtons
 			if (roughItemType == RoughItemType.Equip)
 			{
 				EquipPartsType equipPartsType = SingletonMonoBehaviour<GameManager>.Instance.charaParam.GetEquipPartsType(_parameter.uniqueID);
-				// Items equipped in a slot up to Arms2 cannot be deposited, so the right button is
+				// Items equipped in any slot (up to PredatorUnitsSub2) cannot be deposited, so the right button is
 				// switched off for them; equipment in later slots and non-equipment can be
 				// deposited.
-				if (equipPartsType <= EquipPartsType.Arms2)
+				if (equipPartsType <= EquipPartsType.PredatorUnitsSub2)
 				{
 					commonButton2.SetDeactive();
 					break;
@@ -480,11 +480,11 @@ public class GarageMenuButtons
 	{
 		switch (_type)
 		{
-		case InventoryType.PickUp:
+		case InventoryType.Garage:
 			this.extent_button_label_for_garage = _label;
 			this.extent_button_label_for_garage_num = _num;
 			break;
-		case InventoryType.Deposit:
+		case InventoryType.Bag:
 			this.extent_button_label_for_bag = _label;
 			this.extent_button_label_for_bag_num = _num;
 			break;

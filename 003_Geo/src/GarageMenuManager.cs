@@ -643,7 +643,7 @@ public class GarageMenuManager : SingletonMonoBehaviour<GarageMenuManager>, IWin
 	{
 		// On a timeout or other failure the state stays at Connection. Recovery is left to the
 		// request layer.
-		if (_result != ReqResTimeoutResult.Suceess) { return; }			// 通信未了
+		if (_result != ReqResTimeoutResult.Success) { return; }			// 通信未了
 
 		InventoryItemMoveRes res	= ReqResTimeoutTask.ResponsePacketCast<InventoryItemMoveRes>(_packet);
 		if (res == null) {
@@ -664,7 +664,7 @@ public class GarageMenuManager : SingletonMonoBehaviour<GarageMenuManager>, IWin
 
 	private void item_sell_end(ReqResTimeoutResult _result, PacketBase _packet)
 	{
-		if (_result != ReqResTimeoutResult.Suceess) { return; }			// 通信未了
+		if (_result != ReqResTimeoutResult.Success) { return; }			// 通信未了
 
 		ShopItemSellRes res		= ReqResTimeoutTask.ResponsePacketCast<ShopItemSellRes>(_packet);
 		if (res == null) {
@@ -853,14 +853,14 @@ public class GarageMenuManager : SingletonMonoBehaviour<GarageMenuManager>, IWin
 		// request also sets the flag, so a failure is not retried either.
 		if (!is_setup_extend_garage_button) {
 			if (purchase_controller_for_garage == null) {
-				purchase_controller_for_garage = new ProductPurchaseController(SystemProductId.GarageExtend);
+				purchase_controller_for_garage = new ProductPurchaseController(SystemProductId.ExpandStorage);
 			}
 			purchase_controller_for_garage.RequestProductDetail(callback_purchase_detail_for_garage);
 		}
 
 		if (!is_setup_extend_bag_button) {
 			if (purchase_controller_for_bag == null) {
-				purchase_controller_for_bag = new ProductPurchaseController(SystemProductId.BagExtend);
+				purchase_controller_for_bag = new ProductPurchaseController(SystemProductId.ExpandBag);
 			}
 			purchase_controller_for_bag.RequestProductDetail(callback_purchase_detail_for_bag);
 		}

@@ -900,15 +900,15 @@ public class GashaResult : IWindow
 
             switch (_item_master_data.AvatarTypeID)
             {
-                case AvatarType.AvatarHead:
+                case AvatarType.Head:
 
                     return dict_camera_positions[GashaCameraDataType.AvatarHead];
 
-                case AvatarType.AvatarTops:
+                case AvatarType.Tops:
 
                     return dict_camera_positions[GashaCameraDataType.AvatarTops];
 
-                case AvatarType.AvatarBottoms:
+                case AvatarType.Bottoms:
 
                     return dict_camera_positions[GashaCameraDataType.AvatarBottoms];
                 default:
@@ -936,9 +936,9 @@ public class GashaResult : IWindow
         {
             return false;
         }
-        else if(_item_master_data.AvatarTypeID != AvatarType.AvatarHead &&
-            _item_master_data.AvatarTypeID != AvatarType.AvatarTops &&
-            _item_master_data.AvatarTypeID != AvatarType.AvatarBottoms)
+        else if(_item_master_data.AvatarTypeID != AvatarType.Head &&
+            _item_master_data.AvatarTypeID != AvatarType.Tops &&
+            _item_master_data.AvatarTypeID != AvatarType.Bottoms)
         {
             return false;
         }
@@ -953,7 +953,7 @@ public class GashaResult : IWindow
     private void show_fitting_avatar_model(ItemMasterData _item_master_data)
     {
         // Every gender other than Male uses the female figure.
-        if( _item_master_data.TargetGender == GenderType.Male )
+        if( _item_master_data.TargetGender == GenderType.Masculine )
         {
             // The figure stays hidden until the model change finishes. The callback set next makes
             // it visible and then removes itself.

@@ -57,7 +57,7 @@ public class GashaScreenCollision : MonoBehaviour {
 	void on_button_event(ButtonEventState _state, GameObject _gameobj, int _id)
 	{
 		// Only the release of a press counts, so one tap runs the action once.
-		if(_state != ButtonEventState.UP) {
+		if(_state != ButtonEventState.Select) {
 			return;
 		}
 

@@ -176,6 +176,34 @@ public class InventoryItemParameter
 	}
 
 	/// <summary>
+	/// 武器の耐久値 (server's ArmsHP; the master default until a packet sets it)
+	/// </summary>
+	public int			armsDurability { get; private set; }
+
+	/// <summary>
+	/// 武器の最大耐久値
+	/// </summary>
+	public int maxArmsDurability
+	{
+		get { return ( masterData == null ) ? 0 : masterData.ArmsDurability.Max; }
+	}
+
+	/// <summary>
+	/// 修理費 (master repair price scaled by the missing durability)
+	/// </summary>
+	public int repairPrice
+	{
+		get
+		{
+			if( masterData == null )
+				return 0;
+#pragma warning disable 612, 618
+			return Geo.Common.Item.ArmsRepairCalculator.Cost( masterData.RepairPrice, armsDurability, maxArmsDurability );
+#pragma warning restore 612, 618
+		}
+	}
+
+	/// <summary>
 	/// 武器が壊れているか
 	/// </summary>
 	public bool isArmsBroke
@@ -240,6 +268,8 @@ public class InventoryItemParameter
 		// 武器かけ合わせ配列設定
 		if( masterData == null )
 			return;
+
+		armsDurability	= _packet_param.ArmsHP;
 
 		var arms_attribute = ArmsAttribute.CreateFromEnhancePacketParameter( _packet_param.ArmsAttributeEnhance );
 		armsAttributeCollection = new ArmsAttributeCollection(masterData.ArmsAttribute, arms_attribute);
@@ -390,6 +420,9 @@ public class InventoryItemParameter
 		// 同じアイテムと判断する為に。
 		displayID = masterID;
 
+		// 耐久値の初期値
+		armsDurability	= masterData.ArmsDurability.Default;
+
 		// 空のARMSスキル登録
 		for( int i=0 ; i<4 ; i++ )
 		{
@@ -416,6 +449,7 @@ public class InventoryItemParameter
 		
 		// 数量を上書き
 		Amount			= _packet_param.Amount;
+		armsDurability	= _packet_param.ArmsHP;
 
 		// スキルを上書き
 		armsSkillCollection	= new ArmsSkillCollection();

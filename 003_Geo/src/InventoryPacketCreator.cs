@@ -24,7 +24,7 @@ public class InventoryListPacketCreator : IResponsePacketCreator
 	public static void RegisterResponseDelegate(System.Action<InventoryListRes> _action)
 	{
 		CommunicationBehaviour.Instance.RegisterResponseDelegate(ConnectionState.WorldEntered,
-			  PacketCode.ResponseCode.GET_ITEM, _action
+			  PacketCode.ResponseCode.InventoryList, _action
 			  );
 	}
 }
@@ -59,7 +59,7 @@ public class UseItemPacketCreator : IResponsePacketCreator, IEventPacketCreator
 	{
 		// Only registers the reply handler; the event needs its own RegisterEventDelegate.
 		CommunicationBehaviour.Instance.RegisterResponseDelegate(ConnectionState.WorldEntered,
-			  PacketCode.ResponseCode.USE_ITEM, _action
+			  PacketCode.ResponseCode.UseItem, _action
 			  );
 	}
 }
@@ -152,16 +152,16 @@ class InventorySystem
 {
 	public static void RegisterPacket()
 	{
-		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.GET_ITEM, new InventoryListPacketCreator());
-		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.DISPOSE_ITEM, new DisposeItemPacketCreator());
-		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.MOVE_ITEM, new InventoryItemMovePacketCreator());
-		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.SOLD_ITEM, new InventoryItemSellPacketCreator());
-		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.BUY_ITEM, new ShopItemBuyPacketCreator());
-		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.GRADEUP_ITEM, new ArmsGradeUpPacketCreator());
-		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.ARMS_REPAIR_ITEM, new ArmsRepairPacketCreator());
+		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.InventoryList, new InventoryListPacketCreator());
+		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.DisposeItem, new DisposeItemPacketCreator());
+		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.InventoryItemMove, new InventoryItemMovePacketCreator());
+		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.ShopItemSell, new InventoryItemSellPacketCreator());
+		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.ShopItemBuy, new ShopItemBuyPacketCreator());
+		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.ArmsGradeUp, new ArmsGradeUpPacketCreator());
+		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.ArmsRepair, new ArmsRepairPacketCreator());
 		// The same instance is registered twice, as response and event creator.
 		UseItemPacketCreator use_item_creator = new UseItemPacketCreator();
-		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.USE_ITEM, use_item_creator);
-		PacketFactory.RegisterEventPacket(PacketCode.EventCode.USE_ITEM, use_item_creator);
+		PacketFactory.RegisterResponsePacket(PacketCode.ResponseCode.UseItem, use_item_creator);
+		PacketFactory.RegisterEventPacket(PacketCode.EventCode.UseItem, use_item_creator);
 	}
 }

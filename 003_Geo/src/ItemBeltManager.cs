@@ -149,7 +149,7 @@ public class ItemBeltManager : Singleton<ItemBeltManager>, IVisibleHandler
                 continue;
             }
 
-            if (item.itemType != ItemType.HealingItem && item.itemType != ItemType.Flask)
+            if (item.itemType != ItemType.Expendables && item.itemType != ItemType.Trap)
             { // Belt中に飲み物かフラスコ以外のアイテム
                 continue;
             }

@@ -211,7 +211,7 @@ public class ItemCategory : IWindow {
 
 		popup_window.Show();
 
-		WindowFocusManager.Instance.OpenWindow( this );
+		Singleton<WindowFocusManager>.Instance.OpenWindow( this );
 	}
 
 	public void Show( ShowCategoryType _type )
@@ -289,7 +289,7 @@ public class ItemCategory : IWindow {
 		play_se_enter();
 
 		// 背後の操作を開始させる.
-		WindowFocusManager.Instance.CloseWindow( this );
+		Singleton<WindowFocusManager>.Instance.CloseWindow( this );
 	}
 
 	// 各カテゴリのテキストを取得する.
@@ -351,33 +351,31 @@ public class ItemCategory : IWindow {
 
 		switch( item_type )
 		{
-		case Geo.Common.GameParameter.ItemType.STOCK_ITEM:
-		case Geo.Common.GameParameter.ItemType.ESTIMATE_ITEM:
-		case Geo.Common.GameParameter.ItemType.KEY_ITEM:
-		case Geo.Common.GameParameter.ItemType.ORACLE_CHIP:
-		// PREDATOR_UNITS as an item type goes under Expendables; the PREDATOR_UNITS arms category
-		// instead gives PredatorUnits.
-		case Geo.Common.GameParameter.ItemType.PREDATOR_UNITS:
+		case Geo.Common.GameParameter.ItemType.Expendables:
+		case Geo.Common.GameParameter.ItemType.Trap:
+		case Geo.Common.GameParameter.ItemType.OrderTicket:
+		case Geo.Common.GameParameter.ItemType.EnchantScroll:
 			category = ItemCategoryType.Expendables;
 			break;
 
-		case Geo.Common.GameParameter.ItemType.ATM:
+		case Geo.Common.GameParameter.ItemType.ForTurnMoney:
 			category = ItemCategoryType.ForTurnMoney;
 			break;
 
-		case Geo.Common.GameParameter.ItemType.TREASURE:
+		case Geo.Common.GameParameter.ItemType.Tresures:
+		case Geo.Common.GameParameter.ItemType.BOX:
 			category = ItemCategoryType.Tresures;
 			break;
 
-		case Geo.Common.GameParameter.ItemType.CRAFT:
+		case Geo.Common.GameParameter.ItemType.Material:
 			category = ItemCategoryType.Material;
 			break;
 
-		case Geo.Common.GameParameter.ItemType.ARMS:
+		case Geo.Common.GameParameter.ItemType.Arms:
 			category = convert_arms_category( Singleton<ItemMasterDataManager>.Instance.ConvertArmsCategory( _master_id ) );
 			break;
 
-		case Geo.Common.GameParameter.ItemType.AVATAR:
+		case Geo.Common.GameParameter.ItemType.Avatar:
 			category = ItemCategoryType.Avatar;
 			break;
 
@@ -394,27 +392,27 @@ public class ItemCategory : IWindow {
 		ItemCategoryType category = ItemCategoryType.Invalid;
 		switch( _category )
 		{
-		case Geo.Common.GameParameter.ArmsCategory.SWORD:
+		case Geo.Common.GameParameter.ArmsCategory.Blades:
 			category = ItemCategoryType.Blades;
 			break;
 
-		case Geo.Common.GameParameter.ArmsCategory.GUN:
+		case Geo.Common.GameParameter.ArmsCategory.Guns:
 			category = ItemCategoryType.Guns;
 			break;
 
-		case Geo.Common.GameParameter.ArmsCategory.SHIELD:
+		case Geo.Common.GameParameter.ArmsCategory.Shields:
 			category = ItemCategoryType.Shields;
 			break;
 
-		case Geo.Common.GameParameter.ArmsCategory.BULLET:
+		case Geo.Common.GameParameter.ArmsCategory.Bullets:
 			category = ItemCategoryType.Bullets;
 			break;
 
-		case Geo.Common.GameParameter.ArmsCategory.UPGRADES:
+		case Geo.Common.GameParameter.ArmsCategory.Upgrades:
 			category = ItemCategoryType.Upgrades;
 			break;
 
-		case Geo.Common.GameParameter.ArmsCategory.PREDATOR_UNITS:
+		case Geo.Common.GameParameter.ArmsCategory.PredatorUnits:
 			category = ItemCategoryType.PredatorUnits;
 			break;
 

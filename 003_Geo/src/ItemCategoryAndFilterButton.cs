@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using MocaTable;
 
 /// <summary>
 /// Pairs a category button with a filter button and their labels. Choosing a category always resets
@@ -80,7 +81,7 @@ public class ItemCategoryAndFilterButton
 		filterType = _filter_type;
 
 		// フィルタなしに変更されていたら.
-		if( ItemCategoryAndFilterType.FILTER_ALL == filterType )
+		if( ItemCategoryAndFilterType.All == filterType )
 		{
 			// 非Activeな種類等で異なる場合.
 			if( ItemCategoryAndFilterTypeUtility.IsNonFilterType( categoryType ) )

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using WordsAndText;
 using Geo.Common;
+using MocaTable;
 
 public class ItemCategoryAndFilterWindow : IWindow
 {
@@ -827,9 +828,9 @@ public class ItemCategoryAndFilterWindow : IWindow
 			case ItemCategoryAndFilterType.AllArms:
 				switch (target_parameter.masterData.ArmsCategory) 
 				{
-				case GameParameter.ArmsCategory.BLADE:
-				case GameParameter.ArmsCategory.GUN:
-				case GameParameter.ArmsCategory.SHIELD:
+				case GameParameter.ArmsCategory.Blades:
+				case GameParameter.ArmsCategory.Guns:
+				case GameParameter.ArmsCategory.Shields:
 					list.Add(target_parameter);
 					break;
 				}
@@ -837,10 +838,10 @@ public class ItemCategoryAndFilterWindow : IWindow
 			case ItemCategoryAndFilterType.AllArmsWithPredatorUnits:
 				switch (target_parameter.masterData.ArmsCategory) 
 				{
-				case GameParameter.ArmsCategory.BLADE:
-				case GameParameter.ArmsCategory.GUN:
-				case GameParameter.ArmsCategory.SHIELD:
-				case GameParameter.ArmsCategory.UNIT:
+				case GameParameter.ArmsCategory.Blades:
+				case GameParameter.ArmsCategory.Guns:
+				case GameParameter.ArmsCategory.Shields:
+				case GameParameter.ArmsCategory.PredatorUnits:
 					list.Add(target_parameter);
 					break;
 				}
@@ -877,10 +878,10 @@ public class ItemCategoryAndFilterWindow : IWindow
 				switch (_category_type)
 				{
 				case ItemCategoryAndFilterType.Guns: 
-					judge_arms = (arms_category == GameParameter.ArmsCategory.GUN);
+					judge_arms = (arms_category == GameParameter.ArmsCategory.Guns);
 					break;
 				case ItemCategoryAndFilterType.Bullets: 
-					judge_arms = (arms_category == GameParameter.ArmsCategory.BULLET);
+					judge_arms = (arms_category == GameParameter.ArmsCategory.Bullets);
 					break;
 				default:
 					break;
@@ -919,20 +920,20 @@ public class ItemCategoryAndFilterWindow : IWindow
 		ItemCategoryAndFilterType return_value = ItemCategoryAndFilterType.Invalid;
 		switch (item_type)
 		{
-		case GameParameter.ItemType.ADVANCED_KIT:
-		case GameParameter.ItemType.ASSIST_KIT:
-		case GameParameter.ItemType.MATERIAL:
-		case GameParameter.ItemType.MONEY_STANDINGIN:
-		case GameParameter.ItemType.MAP_INFORMATION:
-		case GameParameter.ItemType.RECOVERY_EXPENDABLES:
-		case GameParameter.ItemType.SND_PLAYER_BLOOD:
-		case GameParameter.ItemType.PRISONER_KEY:
+		case GameParameter.ItemType.Expendables:
+		case GameParameter.ItemType.Trap:
+		case GameParameter.ItemType.Material:
+		case GameParameter.ItemType.ForTurnMoney:
+		case GameParameter.ItemType.Tresures:
+		case GameParameter.ItemType.BOX:
+		case GameParameter.ItemType.OrderTicket:
+		case GameParameter.ItemType.EnchantScroll:
 			return_value = ItemCategoryAndFilterType.Item;
 			break;
-		case GameParameter.ItemType.ARMS:
+		case GameParameter.ItemType.Arms:
 			return_value = convert_arms_category(_parameter.masterData.ArmsCategory);
 			break;
-		case GameParameter.ItemType.AVATAR:
+		case GameParameter.ItemType.Avatar:
 			return_value = ItemCategoryAndFilterType.Avatar;
 			break;
 		default:
@@ -950,22 +951,22 @@ public class ItemCategoryAndFilterWindow : IWindow
 		ItemCategoryAndFilterType return_value = ItemCategoryAndFilterType.All;
 		switch (_category)
 		{
-		case GameParameter.ArmsCategory.BLADE:
+		case GameParameter.ArmsCategory.Blades:
 			return_value = ItemCategoryAndFilterType.Blades;
 			break;
-		case GameParameter.ArmsCategory.GUN:
+		case GameParameter.ArmsCategory.Guns:
 			return_value = ItemCategoryAndFilterType.Guns;
 			break;
-		case GameParameter.ArmsCategory.SHIELD:
+		case GameParameter.ArmsCategory.Shields:
 			return_value = ItemCategoryAndFilterType.Shields;
 			break;
-		case GameParameter.ArmsCategory.BULLET:
+		case GameParameter.ArmsCategory.Bullets:
 			return_value = ItemCategoryAndFilterType.Bullets;
 			break;
-		case GameParameter.ArmsCategory.UPGRADE:
+		case GameParameter.ArmsCategory.Upgrades:
 			return_value = ItemCategoryAndFilterType.Upgrades;
 			break;
-		case GameParameter.ArmsCategory.UNIT:
+		case GameParameter.ArmsCategory.PredatorUnits:
 			return_value = ItemCategoryAndFilterType.PredatorUnits;
 			break;
 		default:
@@ -989,26 +990,26 @@ public class ItemCategoryAndFilterWindow : IWindow
 		ItemCategoryAndFilterType return_value = ItemCategoryAndFilterType.Invalid;
 		switch (item_type)
 		{
-		case GameParameter.ItemType.ADVANCED_KIT:
-		case GameParameter.ItemType.ASSIST_KIT:
-		case GameParameter.ItemType.RECOVERY_EXPENDABLES:
-		case GameParameter.ItemType.SND_PLAYER_BLOOD:
-		case GameParameter.ItemType.PRISONER_KEY:
+		case GameParameter.ItemType.Expendables:
+		case GameParameter.ItemType.Trap:
+		case GameParameter.ItemType.OrderTicket:
+		case GameParameter.ItemType.EnchantScroll:
 			return_value = ItemCategoryAndFilterType.Expendables;
 			break;
-		case GameParameter.ItemType.MONEY_STANDINGIN:
+		case GameParameter.ItemType.ForTurnMoney:
 			return_value = ItemCategoryAndFilterType.ForTurnMoney;
 			break;
-		case GameParameter.ItemType.MAP_INFORMATION:
+		case GameParameter.ItemType.Tresures:
+		case GameParameter.ItemType.BOX:
 			return_value = ItemCategoryAndFilterType.Tresures;
 			break;
-		case GameParameter.ItemType.MATERIAL:
+		case GameParameter.ItemType.Material:
 			return_value = ItemCategoryAndFilterType.Material;
 			break;
-		case GameParameter.ItemType.ARMS:
+		case GameParameter.ItemType.Arms:
 			return_value = convert_arms_filter (Singleton<ItemMasterDataManager>.Instance.ConvertArmsFormCategory(_parameter.masterID));
 			break;
-		case GameParameter.ItemType.AVATAR:
+		case GameParameter.ItemType.Avatar:
 			return_value = convert_avatar_filter (Singleton<ItemMasterDataManager>.Instance.ConvertAvatarCategory (_parameter.masterID));
 			break;
 		default:
@@ -1023,43 +1024,43 @@ public class ItemCategoryAndFilterWindow : IWindow
 		ItemCategoryAndFilterType return_value = ItemCategoryAndFilterType.Invalid;
 		switch (_category)
 		{
-		case GameParameter.ArmsFormCategory.SHORT_BLADE:
+		case GameParameter.ArmsFormCategory.ShortBlade:
 			return_value = ItemCategoryAndFilterType.ShortBlade;
 			break;
-		case GameParameter.ArmsFormCategory.LONG_BLADE:
+		case GameParameter.ArmsFormCategory.LongBlade:
 			return_value = ItemCategoryAndFilterType.LongBlade;
 			break;
-		case GameParameter.ArmsFormCategory.BUSTER_BLADE:
+		case GameParameter.ArmsFormCategory.BusterBlade:
 			return_value = ItemCategoryAndFilterType.BusterBlade;
 			break;
-		case GameParameter.ArmsFormCategory.BOOST_HAMMER:
+		case GameParameter.ArmsFormCategory.BoostHammer:
 			return_value = ItemCategoryAndFilterType.BoostHammer;
 			break;
-		case GameParameter.ArmsFormCategory.CHARGE_SPEAR:
+		case GameParameter.ArmsFormCategory.ChargeSpear:
 			return_value = ItemCategoryAndFilterType.ChargeSpear;
 			break;
-		case GameParameter.ArmsFormCategory.VARIANT_SCHYTHE:
+		case GameParameter.ArmsFormCategory.VariantScythe:
 			return_value = ItemCategoryAndFilterType.VariantScythe;
 			break;
-		case GameParameter.ArmsFormCategory.SNIPER:
+		case GameParameter.ArmsFormCategory.Sniper:
 			return_value = ItemCategoryAndFilterType.Sniper;
 			break;
-		case GameParameter.ArmsFormCategory.ASSAULT:
+		case GameParameter.ArmsFormCategory.Assault:
 			return_value = ItemCategoryAndFilterType.Assault;
 			break;
-		case GameParameter.ArmsFormCategory.BLAST:
+		case GameParameter.ArmsFormCategory.Blast:
 			return_value = ItemCategoryAndFilterType.Blast;
 			break;
-		case GameParameter.ArmsFormCategory.SHOTGUN:
+		case GameParameter.ArmsFormCategory.Shotgun:
 			return_value = ItemCategoryAndFilterType.Shotgun;
 			break;
-		case GameParameter.ArmsFormCategory.BUCKLER_SHIELD:
+		case GameParameter.ArmsFormCategory.BucklerShield:
 			return_value = ItemCategoryAndFilterType.Buckler;
 			break;
-		case GameParameter.ArmsFormCategory.SHIELD:
+		case GameParameter.ArmsFormCategory.Shield:
 			return_value = ItemCategoryAndFilterType.Shield;
 			break;
-		case GameParameter.ArmsFormCategory.TOWER_SHIELD:
+		case GameParameter.ArmsFormCategory.TowerShield:
 			return_value = ItemCategoryAndFilterType.TowerShield;
 			break;
 		default:
@@ -1074,25 +1075,25 @@ public class ItemCategoryAndFilterWindow : IWindow
 		ItemCategoryAndFilterType return_value = ItemCategoryAndFilterType.Invalid;
 		switch (_avatar_type)
 		{
-		case GameParameter.AvatarType.CAP:
+		case GameParameter.AvatarType.Head:
 			return_value = ItemCategoryAndFilterType.Cap;
 			break;
-		case GameParameter.AvatarType.TOPS:
+		case GameParameter.AvatarType.Tops:
 			return_value = ItemCategoryAndFilterType.Tops;
 			break;
-		case GameParameter.AvatarType.BOTTOMS:
+		case GameParameter.AvatarType.Bottoms:
 			return_value = ItemCategoryAndFilterType.Bottoms;
 			break;
-		case GameParameter.AvatarType.ACCESSORY_HEAD:
+		case GameParameter.AvatarType.Accessory1:
 			return_value = ItemCategoryAndFilterType.AccessoryHead;
 			break;
-		case GameParameter.AvatarType.ACCESSORY_FACE:
+		case GameParameter.AvatarType.Accessory2:
 			return_value = ItemCategoryAndFilterType.AccessoryFace;
 			break;
-		case GameParameter.AvatarType.ACCESSORY_BACK:
+		case GameParameter.AvatarType.Accessory3:
 			return_value = ItemCategoryAndFilterType.AccessoryBack;
 			break;
-		case GameParameter.AvatarType.ACCESSORY_HIPS:
+		case GameParameter.AvatarType.Accessory4:
 			return_value = ItemCategoryAndFilterType.AccessoryHips;
 			break;
 		default:

@@ -206,23 +206,23 @@ public class ItemDetail : MonoBehaviour {
 		switch( parameter.itemType )
 		{
 			// アイテム.
-			case GameParameter.ItemType.STOCK_ITEM:		// スタックアイテム.
-			case GameParameter.ItemType.ESTIMATE_ITEM:	// 見積り可能アイテム.
-			case GameParameter.ItemType.KEY_ITEM:			// キーアイテム.
-			case GameParameter.ItemType.ATM:				// 所持金増加アイテム.
-			case GameParameter.ItemType.TREASURE:			// お宝アイテム.
-			case GameParameter.ItemType.CRAFT:			// 素材.
-			case GameParameter.ItemType.ORACLE_CHIP:		// オラクルの欠片.
-			case GameParameter.ItemType.PREDATOR_UNITS:		// 捕食ユニット.
+			case GameParameter.ItemType.Expendables:		// スタックアイテム.
+			case GameParameter.ItemType.Trap:	// 見積り可能アイテム.
+			case GameParameter.ItemType.OrderTicket:			// キーアイテム.
+			case GameParameter.ItemType.ForTurnMoney:				// 所持金増加アイテム.
+			case GameParameter.ItemType.Tresures:			// お宝アイテム.
+			case GameParameter.ItemType.Material:			// 素材.
+			case GameParameter.ItemType.BOX:		// オラクルの欠片.
+			case GameParameter.ItemType.EnchantScroll:		// 捕食ユニット.
 
 				set_item_data();
 				break;
 
-			case GameParameter.ItemType.ARMS:				// ウェポン.
+			case GameParameter.ItemType.Arms:				// ウェポン.
 				set_detail_arms( Singleton< ItemMasterDataManager >.Instance.ConvertArmsCategory( _param.masterID ) );
 				break;
 
-			case GameParameter.ItemType.AVATAR:			// アバター.
+			case GameParameter.ItemType.Avatar:			// アバター.
 				set_avatar_data();
                 break;
             default : break;
@@ -235,19 +235,19 @@ public class ItemDetail : MonoBehaviour {
 		switch( _arms_category )
 		{
 			// 近接武器.
-			case GameParameter.ArmsCategory.SWORD:
-			case GameParameter.ArmsCategory.GUN:
-			case GameParameter.ArmsCategory.SHIELD:
+			case GameParameter.ArmsCategory.Blades:
+			case GameParameter.ArmsCategory.Guns:
+			case GameParameter.ArmsCategory.Shields:
 				set_arms_data();
 				break;
 							
-			case GameParameter.ArmsCategory.BULLET:
+			case GameParameter.ArmsCategory.Bullets:
 				set_bullet_data();
 				break;
-			case GameParameter.ArmsCategory.UPGRADES:
+			case GameParameter.ArmsCategory.Upgrades:
 				set_upgrade_data();
 				break;
-			case GameParameter.ArmsCategory.PREDATOR_UNITS:
+			case GameParameter.ArmsCategory.PredatorUnits:
 				set_predator_units_data();
 				break;
 		}
@@ -457,7 +457,7 @@ public class ItemDetail : MonoBehaviour {
 		// 他のタイプで非表示を宣言しておこうとした時に、攻撃力が見えたりを防ぐ.
 		// この時のof値の計算が攻撃力を出しているのと同じメソッドで代用しているため、これまで表示されていた.
 		// また、new値は共有のmergeの関係上どうしようもないためここでクリアしておく.
-		arms_status.SetArmsStatus( (ArmsParameter)null, null );
+		arms_status.SetArmsStatus( (InventoryItemParameter)null, null );
 	}
 
 	// PP筆.
@@ -530,7 +530,7 @@ public class ItemDetail : MonoBehaviour {
 		tab.SetVisible( false );
 
 		// from ver3.4 ステータスの数値は表示しない.
-		arms_status.SetArmsStatus( (ArmsParameter)null, null );
+		arms_status.SetArmsStatus( (InventoryItemParameter)null, null );
 	}
 
 	// 衣装表示.

@@ -73,11 +73,11 @@ public class ItemDetailArms
         //  武器カテゴリから「武器」の文字列生成.
         string kind_txet = "";
         {
-            // Only light, barrel and shield categories produce a header; any other category
+            // Only blade, gun and shield categories produce a header; any other category
             // returns before either header row is written.
             switch( arms_category )
             {
-            case Geo.Common.GameParameter.ArmsCategory.ARMS_CATEGORY_LIGHT:
+            case Geo.Common.GameParameter.ArmsCategory.Blades:
             {
                 WordsAndText.MenuTextID    kind_id = WordsAndText.MenuTextID.Blades;
                 string                                  colon   = Singleton<TextDataManager>.Instance.GetSymbolText( WordsAndText.SymbolTextID.Colon );
@@ -87,7 +87,7 @@ public class ItemDetailArms
             }
             break;
 
-            case Geo.Common.GameParameter.ArmsCategory.ARMS_CATEGORY_BARREL:
+            case Geo.Common.GameParameter.ArmsCategory.Guns:
             {
                 WordsAndText.MenuTextID    kind_id = WordsAndText.MenuTextID.Guns;
                 string                                  colon   = Singleton<TextDataManager>.Instance.GetSymbolText( WordsAndText.SymbolTextID.Colon );
@@ -95,7 +95,7 @@ public class ItemDetailArms
             }
             break;
 
-            case Geo.Common.GameParameter.ArmsCategory.ARMS_CATEGORY_SHIELD:
+            case Geo.Common.GameParameter.ArmsCategory.Shields:
             {
                 WordsAndText.MenuTextID    kind_id = WordsAndText.MenuTextID.Shields;
                 string                                  colon   = Singleton<TextDataManager>.Instance.GetSymbolText( WordsAndText.SymbolTextID.Colon );

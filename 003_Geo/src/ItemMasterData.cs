@@ -1,6 +1,6 @@
-using Norrarix.Common;
-using Norrarix.Common.Item;
-using Norrarix.MasterData;
+using Geo.Common;
+using Geo.Common.Item;
+using Geo.MasterData;
 
 /// <summary>
 /// Client-side item record that serves as consumable, equipment or plain item data. Fields a source
@@ -56,7 +56,7 @@ public class ItemMasterData : IConsumptionItemMasterData , IEquipMasterData , II
 	/// </summary>
 	internal void set_bullet_edit_data()
 	{
-		if (ArmsCategory != GameParameter.ArmsCategory.BULLET)
+		if (ArmsCategory != GameParameter.ArmsCategory.Bullets)
 			return;
 
 		// Skips the lookup when the cached master already matches BulletEditID. A changed
@@ -211,13 +211,13 @@ public class ItemMasterData : IConsumptionItemMasterData , IEquipMasterData , II
 	/// </summary>
 	internal void Attach()
 	{
-		if (ItemType == GameParameter.ItemType.ARMS)
+		if (ItemType == GameParameter.ItemType.Arms)
 		{
 			// Runs for every ARMS item, bullets included, and happens before the bullet early
 			// return below.
 			armsDismantleMaster = MasterDataManager.armsDismantleMasterManager.Find(ItemMasterID);
 			
-			if (ArmsCategory == GameParameter.ArmsCategory.BULLET)
+			if (ArmsCategory == GameParameter.ArmsCategory.Bullets)
 			{
 				var bullet = MasterDataManager.editProjectileData.GetPlayerData(BulletEditID);
 

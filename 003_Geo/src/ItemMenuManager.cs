@@ -8,7 +8,6 @@ using Geo.Common.Packet;
 using Packet;
 using Geo.Common.Packet.Billing;
 using Geo.Common.Payment;
-using ItemListType = CommonChoiceInModule.ItemListType;
 
 // メニューマネージャー
 public class ItemMenuManager :
@@ -236,7 +235,7 @@ public class ItemMenuManager :
 
 	void callback_close_event()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundDefinition.SE.System_Enter);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		hide();
 	}
 	
@@ -259,7 +258,7 @@ public class ItemMenuManager :
 		// A bag request from an earlier Show is still running, and on_finish_inventory_bag will
 		// continue the open.
 		if(b_is_updating_bag) { return; }
-		if( SingletonDeletable<InventoryCommManager>.Instance.IsDirty( Packet.InventoryDirtyFlag.Bag ) )
+		if( SingletonDeletable<InventoryCommManager>.Instance.IsDirty( InventoryDirtyFlag.Bag ) )
 		{	// 他で変更される可能性のあるデータはリクエスト
 			SingletonDeletable<InventoryCommManager>.Instance.InventoryListReq(InventoryCommManager.InventoryListReqType.Bag, true );
 			b_is_updating_bag = true;
@@ -343,7 +342,7 @@ public class ItemMenuManager :
 
 		equip_parts_select.InitaizeItemMenu();
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundDefinition.SE.System_SubMenu);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW1);
 	}
 
 	void hide()
@@ -356,7 +355,7 @@ public class ItemMenuManager :
 
 		SubMenuManager.Instance.SetUpPopWindow(false);
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundDefinition.SE.System_SubMenu);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW1);
 
 		is_awake = false;
 
@@ -518,7 +517,7 @@ public class ItemMenuManager :
 
 
 	// カテゴリー変更
-	void change_category( Packet.ItemCategoryType _category_type, bool _move_top )
+	void change_category( ItemCategoryType _category_type, bool _move_top )
 	{
 		InventoryItemParameter[] itemlist = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData( InventoryType.Bag, _category_type );
 		
@@ -717,7 +716,7 @@ public class ItemMenuManager :
 			return;
 		}
 
-		if(_apply_result != ApplyStoreProductRes.ResultCode.SUCCESS)
+		if(_apply_result != ApplyStoreProductRes.ResultCode.Success)
 		{	// 付与失敗
 			item_select_menu.DisableExtendButton();
 			return;

@@ -136,10 +136,10 @@ public class ItemMenuMessageBox : SingletonMonoBehaviour<ItemMenuMessageBox>
 
 	void play_se_enter()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundDefinition.SE.System_Enter);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 	void play_se_cancel()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundDefinition.SE.System_Cansel);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 	}
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class ItemMessageBox
 {
-	public const ItemRank SELL_WARNING_RANK = ItemRank.S;
+	public const ItemRank SELL_WARNING_RANK = ItemRank.Rank4;
 
 	public enum MessageType
 	{

@@ -524,12 +524,12 @@ public class ItemSelect
 		switch(_type)
 		{
 		//キャラに関連しているインベントリ
-		case GameParameter.InventoryType.Character:
+		case GameParameter.InventoryType.Bag:
 			// Only character inventories show the icon; account and any other types hide it.
 			image_inventory_count.gameObject.SetActive(true);
 			break;
 		//アカウントに関連しているインベントリ
-		case GameParameter.InventoryType.Account:
+		case GameParameter.InventoryType.Garage:
 			image_inventory_count.gameObject.SetActive(false);
 			break;
 		default:

@@ -307,10 +307,10 @@ public class ItemSelectMenu
 		DisposeItemRes response = (DisposeItemRes)ReqResTimeoutTask.ResponsePacketCast<DisposeItemRes>( _packet );
 
 	
-		if( _result == ReqResTimeoutResult.Succeeded
+		if( _result == ReqResTimeoutResult.Success
 		&&  response != null )
 		{
-			if( response.Result != RequestResult.OK )
+			if( response.Result != RequestResult.Success )
 			{
 
 			}
@@ -408,7 +408,7 @@ public class ItemSelectMenu
 		switch( _use_item_res.Result )
 		{
 			// 成功
-		case UseItemRes.ResultType.OK:
+		case UseItemRes.ResultType.Success:
 			OrderMessageBox.ShowCommon(
 				string.Format( Singleton<TextDataManager>.Instance.GetOrderMenuTextData( WordsAndText.OrderMenuID.MessageBoxTicketSuccess ),
 				               OrderCommon.GetOrderNameFromTicket( param ) ),
@@ -422,7 +422,7 @@ public class ItemSelectMenu
 			break;
 
 			// 他のオーダーが発注済み
-		case UseItemRes.ResultType.OrderTicketHasEffect:
+		case UseItemRes.ResultType.StillHasEffect:
 			OrderMessageBox.ShowCommon(
 				string.Format( Singleton<TextDataManager>.Instance.GetOrderMenuTextData( WordsAndText.OrderMenuID.MessageBoxTicketHasEffect ),
 				               OrderCommon.GetOrderNameFromTicket( param ) ),
@@ -474,12 +474,12 @@ public class ItemSelectMenu
 
 		switch ( equip_type )
 		{
-		case ItemType.EquipArms:
+		case ItemType.Arms:
 			switch ( category )
 			{
                 // ロールか供給ユニットはパーツ装備
-			case Geo.Common.GameParameter.ArmsCategory.Role:
-            case Geo.Common.GameParameter.ArmsCategory.SupportUnits:
+			case Geo.Common.GameParameter.ArmsCategory.Upgrades:
+            case Geo.Common.GameParameter.ArmsCategory.Bullets:
 				SingletonMonoBehaviour<ItemMenuManager>.Instance.PartsChangeShow( param.masterData );
 				break;
 
@@ -487,7 +487,7 @@ public class ItemSelectMenu
 			case Geo.Common.GameParameter.ArmsCategory.PredatorUnits:
                 // Predator units with a single slot take the one-slot change; all others open the
                 // parts change screen.
-                if ( param.masterData.PredatorUnitsSlotLimitType == PredatorUnitsSlotLimitType.Single )
+                if ( param.masterData.PredatorUnitsSlotLimitType == PredatorUnitsSlotLimitType.Main )
                 {
 			        one_equip_change( param );
                 }
@@ -503,7 +503,7 @@ public class ItemSelectMenu
 			}
 			break;
 
-		case ItemType.EquipClothes:
+		case ItemType.Avatar:
             one_equip_change( param );
 			break;
 
@@ -607,7 +607,7 @@ public class ItemSelectMenu
 		else	// 装備系
 		{
             // パーツ同士はパーツ差し替えを行うので隠さない。使い勝手の問題
-			if ( master_data.ItemType == ItemType.EquipArms || master_data.ItemType == ItemType.EquipClothes )	// 装備品なら男女判定なしで表示して
+			if ( master_data.ItemType == ItemType.Arms || master_data.ItemType == ItemType.Avatar )	// 装備品なら男女判定なしで表示して
 			{
                     array_button[button_num].gameObject.SetActive(true);
 			}
@@ -618,7 +618,7 @@ public class ItemSelectMenu
 
  			
 			// Clothes whose target gender does not match the player stay visible but inactive.
-			if ( master_data.ItemType == ItemType.EquipClothes && Geo.Common.GameParameter.Gender.IsMatch( master_data.TargetGender, SingletonMonoBehaviour<GameManager>.Instance.sexType ) == false )	// 男女違うなら無効にして
+			if ( master_data.ItemType == ItemType.Avatar && Geo.Common.GameParameter.Gender.IsMatch( master_data.TargetGender, SingletonMonoBehaviour<GameManager>.Instance.sexType ) == false )	// 男女違うなら無効にして
 			{
 				array_button[button_num].SetDeactive();
 			}

@@ -392,6 +392,6 @@ public class ItemUsedScroll : MonoBehaviour
     /// </summary>
     private void play_se_scroll()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SEIndex.SD020_029 + (int)SEIndexAdd.PLAY );
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SCROLL );
     }
 }

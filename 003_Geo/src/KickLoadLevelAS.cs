@@ -47,7 +47,7 @@ public sealed class KickLoadLevelAS : MonoBehaviour {
 			if(null != callback) { callback(false); }
 		} else {
 
-			AsyncOperation _async = SceneManager.LoadSceneAsync(scene_name);
+			AsyncOperation _async = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(scene_name);
 
 			while( !_async.isDone ) { yield return null; }
 

@@ -48,7 +48,7 @@ public class LocationCollision : MonoBehaviour
         callback_hit	= _hit_callback;
 
         // レイヤー設定。
-        this.gameObject.SetToGameObject( Layer.Type.AttackCollision );
+        Layer.SetToGameObject( this.gameObject, Layer.Type.AttackCollision );
 
         // リジッドボディ付ける。
         rigid_body = gameObject.AddComponent<Rigidbody>();

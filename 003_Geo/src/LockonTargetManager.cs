@@ -109,19 +109,19 @@ public class LockonTargetManager : SingletonDeletable<LockonTargetManager>
 		if( null == target_list )	{ return ; }
 
 		// オブジェクトIDでターゲットを探す ( 他プレイヤーの与えているダメージのリストはOwner=誰かであるのと、ただしくそのターゲットがどの攻撃を受けたか判定できないので、PlayerIDだけで比較を行う ).
-		List<LockonTarget> find_target_list = target_list.FindAll( _target =>
+		List<LockonTarget> found_target_list = target_list.FindAll( _target =>
 		{
 			// Matches by FieldObjectId equality and removes every matching entry, so duplicates
 			// left by add_target go too.
 			return _target.objectId == _object_id;
 		} );
 
-		if( null == find_target_list || find_target_list.Count <= 0 )	{ return; }
+		if( null == found_target_list || found_target_list.Count <= 0 )	{ return; }
         
 		// 削除対象を削除
-		for( int i = 0; i < find_target_list.Count; ++i )
+		for( int i = 0; i < found_target_list.Count; ++i )
 		{
-			target_list.Remove( find_target_list[i] );
+			target_list.Remove( found_target_list[i] );
 		}
 		
 		// 対象をロストしたことを通知する.

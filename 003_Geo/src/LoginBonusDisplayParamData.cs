@@ -76,13 +76,13 @@ public class LoginBonusDisplayParamData
 		LoginBonusUIConnector.WindowType windowType = LoginBonusUIConnector.WindowType.Calendar31;
 		switch (_bonus_type)
 		{
-		case LoginBonusRes.BonusType.Cumulative:
+		case LoginBonusRes.BonusType.Unlimited:
 			windowType = LoginBonusUIConnector.WindowType.Cumulative;
 			break;
-		case LoginBonusRes.BonusType.Calendar:
+		case LoginBonusRes.BonusType.Every:
 			windowType = LoginBonusUIConnector.WindowType.Calendar31;
 			break;
-		case LoginBonusRes.BonusType.Fixed:
+		case LoginBonusRes.BonusType.Restticted:
 			switch (_service_days)
 			{
 			case 7:
@@ -239,7 +239,7 @@ public class LoginBonusDisplayParamData
 			default:
 				array[i] = LoginBonusIcon.CheckedType.Checked;
 				break;
-			case LoginBonusRes.BonusType.Calendar:
+			case LoginBonusRes.BonusType.Every:
 			{
 				bool flag = ((uint)_map & (uint)(1 << i)) != 0;
 				if (flag)

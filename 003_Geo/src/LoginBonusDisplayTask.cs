@@ -85,7 +85,7 @@ public class LoginBonusDisplayTask : ILoginBonusTask
 		// call.
 		switch (contents_window_type)
 		{
-		case LoginBonusUIConnector.WindowType.CumulativeDays:
+		case LoginBonusUIConnector.WindowType.Cumulative:
 			ui_connector.SetCumlativeDaysText(_display_param.tableDay, _display_param.nextTableDay);
 			break;
 		}

@@ -350,9 +350,9 @@ public class LoginBonusProcessManager : MonoBehaviour
 		{
 		default:
 			return UpdateType.Closing;
-		case LoginBonusRes.BonusType.Cumulative:
-		case LoginBonusRes.BonusType.Calendar:
-		case LoginBonusRes.BonusType.Fixed:
+		case LoginBonusRes.BonusType.Unlimited:
+		case LoginBonusRes.BonusType.Every:
+		case LoginBonusRes.BonusType.Restticted:
 			return UpdateType.DisplayTask;
 		}
 	}

@@ -329,7 +329,7 @@ public class LoginController
     /// </summary>
     void on_selected_free_game_server(Geo.Common.Packet.SelectFreeGameServerRes obj)
     {
-        if (obj.Result == Geo.Common.Packet.SelectFreeGameServerRes.ResultCode.ResultMasterGroupAllGroupFull)
+        if (obj.Result == Geo.Common.Packet.SelectFreeGameServerRes.ResultCode.ServerFull)
         {
             error_handling_server_full(null);
             return;
@@ -394,7 +394,7 @@ public class LoginController
             return true;
         }
         
-        if(Singleton<CommunicationBehaviour>.Instance.State == ConnectionState.NotConnected){
+        if(Singleton<CommunicationBehaviour>.Instance.State == ConnectionState.Disconnected){
             state = State.Disconnect;
             call_login_failed_event(true);
             return false;
@@ -409,7 +409,7 @@ public class LoginController
         bool _is_success_login = false;
 
         // Starting value only; it is replaced whenever a response packet exists.
-        LoginRes.ResultType _result_type = LoginRes.ResultType.Failed_OptionError;
+        LoginRes.ResultType _result_type = LoginRes.ResultType.ClientActivateError;
         LoginRes _response_packets = ReqResTimeoutTask.ResponsePacketCast<LoginRes>(_packet_base);
         // A null packet means the request timed out or the packet could not be read, and it is
         // reported as a retryable failure.
@@ -429,13 +429,13 @@ public class LoginController
         {
             switch (_result_type)
             {
-                // FailedMigrate is shown as maintenance; unknown codes fail with no retry, while
+                // Maintenance is shown as maintenance; unknown codes fail with no retry, while
                 // the option and internal error codes allow a retry.
-                case LoginRes.ResultType.FailedReDirect: error_handling_redirect(_response_packets); break;
-                case LoginRes.ResultType.FailedLoginServerFull: error_handling_server_full(_response_packets); break;
-                case LoginRes.ResultType.FailedMigrate: call_maintenance_event(); break;
-                case LoginRes.ResultType.Failed_OptionError:
-                case LoginRes.ResultType.FailedInternalError:
+                case LoginRes.ResultType.RedirectSuspendingServer: error_handling_redirect(_response_packets); break;
+                case LoginRes.ResultType.ServerFull: error_handling_server_full(_response_packets); break;
+                case LoginRes.ResultType.Maintenance: call_maintenance_event(); break;
+                case LoginRes.ResultType.ClientActivateError:
+                case LoginRes.ResultType.FatalError:
                     call_login_failed_event(true);
                     string _error_message = "### LoginReq failed!! Result= " + _response_packets.Result.ToString() + ", ResultCode= " + _response_packets.ResultCode;
                     break;
@@ -446,7 +446,7 @@ public class LoginController
 
             // The state is left unchanged while the link stays open, because a redirect may
             // already have moved it to WaitForConnect.
-            if(Singleton<CommunicationBehaviour>.Instance.State == ConnectionState.NotConnected){
+            if(Singleton<CommunicationBehaviour>.Instance.State == ConnectionState.Disconnected){
                 state = State.Disconnect;
             }
             return;
@@ -474,13 +474,13 @@ public class LoginController
         bool _is_out_of_range = false;
         if(!Enum.IsDefined(typeof(TutorialCheckPoint),_client_check_point))
         {
-            _client_check_point = TutorialCheckPoint.Complete;
+            _client_check_point = TutorialCheckPoint.Finish;
             _is_out_of_range = true;
         }
 
         if(!Enum.IsDefined(typeof(TutorialCheckPoint),_server_check_point))
         {
-            _server_check_point = TutorialCheckPoint.Complete;
+            _server_check_point = TutorialCheckPoint.Finish;
             _is_out_of_range = true;
         }
         
@@ -599,7 +599,7 @@ public class LoginController
     private bool wait_logout()
     {
         //切断された
-        if(Singleton<CommunicationBehaviour>.Instance.State == ConnectionState.NotConnected){
+        if(Singleton<CommunicationBehaviour>.Instance.State == ConnectionState.Disconnected){
             //切断を検知したらログアウトと同等扱いでよし
             //もはやログアウトのやり直し意味がないので切断を伝える
             call_logout_failed_event();
@@ -617,7 +617,7 @@ public class LoginController
 
     private void on_receive_logout(ReqResTimeoutResult _result, PacketBase _packet)
     {
-        if(_result == ReqResTimeoutResult.Succeeded){
+        if(_result == ReqResTimeoutResult.Success){
             call_logout_succeeded_event();
             return;    
         }
@@ -654,7 +654,7 @@ public class LoginController
     private bool wait_gameserver_logout()
     {
         //切断された
-        if(Singleton<CommunicationBehaviour>.Instance.State == ConnectionState.NotConnected){
+        if(Singleton<CommunicationBehaviour>.Instance.State == ConnectionState.Disconnected){
             //切断を検知したらログアウトと同等扱いでよし
             //もはやログアウトのやり直し意味がないので切断を伝える
             call_gameserver_logout_failed_event();
@@ -677,7 +677,7 @@ public class LoginController
     /// </summary>
     private void on_receive_gameserver_logout(ReqResTimeoutResult _result, PacketBase _packet)
     {
-        if(_result == ReqResTimeoutResult.Succeeded){
+        if(_result == ReqResTimeoutResult.Success){
             call_gameserver_logout_succeeded_event();
             return;    
         }
@@ -693,7 +693,7 @@ public class LoginController
     /// </summary>
     private void monitoring_disconnect()
     {
-        if(Singleton<CommunicationBehaviour>.Instance.State != ConnectionState.NotConnected)
+        if(Singleton<CommunicationBehaviour>.Instance.State != ConnectionState.Disconnected)
         {
             return;
         }

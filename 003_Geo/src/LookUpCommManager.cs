@@ -55,7 +55,7 @@ public class LookUpCommManager : Singleton<LookUpCommManager>
         LookUpCommManager.ResponseCallback _callback = response_callback;
         response_callback = null;
 
-        if (_result != ReqResTimeoutResult.Succeeded)
+        if (_result != ReqResTimeoutResult.Success)
         {
             // On timeout or failure the callback gets null, so callers must handle a null packet.
             if (_callback != null) { _callback(null); }

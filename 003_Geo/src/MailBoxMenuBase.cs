@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using GameParameter = Geo.Common.GameParameter;
 using Packet = Geo.Common.Packet;
 
 using MenuTextID = WordsAndText.MenuTextID;
@@ -237,7 +236,7 @@ public abstract class MailBoxMenuBase : ICommunityChildMenu, IMailListSelectorNo
 		// 現在表示中のメルボックス内の未読メール数を算出
 		this.cache_unread_mail_count = 0;
 		for( int i = 0; i < cache_button_datas.Length; i++ ) {
-			if( cache_button_datas[ i ].Status == GameParameter.MailStatus.UNREAD ) {
+			if( cache_button_datas[ i ].Status == GameParameter.MailStatus.Unread ) {
 				this.cache_unread_mail_count++;
 			}
 		}
@@ -472,7 +471,7 @@ public class MailButtonData {
 		}
 		get {
 			// With no element, Status reads as READ and the setter does nothing.
-			return ( null != modifiedMail ) ? modifiedMail.Status : GameParameter.MailStatus.READ;
+			return ( null != modifiedMail ) ? modifiedMail.Status : GameParameter.MailStatus.AlreadyRead;
 		}
 	}
 
@@ -527,7 +526,7 @@ public class MailButtonData {
 		this.inboxMailElement = _element;
 		this.outboxMailElement = null;
 
-		if( _element.Type == GameParameter.MailType.ACCOUNT_MAIL ) {
+		if( _element.Type == GameParameter.MailType.Admin ) {
 			// 開発からくるメールは送信者名を表示しないため
 			// 件名を表示
 			this.Title = _element.Subject;
@@ -540,7 +539,7 @@ public class MailButtonData {
 		else {
 			this.Title = _element.SenderName;
 		}
-		this.mailBoxType = GameParameter.MailBoxType.INBOX;
+		this.mailBoxType = GameParameter.MailBoxType.Inbox;
 
 		this.date_time = new DateTime( _element.ReceiveTime );
 
@@ -554,7 +553,7 @@ public class MailButtonData {
 		this.outboxMailElement = _element;
 
 		this.Title = _element.DestinationName;
-		this.mailBoxType = GameParameter.MailBoxType.OUTBOX;
+		this.mailBoxType = GameParameter.MailBoxType.Outbox;
 
 		this.date_time = new DateTime( _element.SendTime );
 		this.isChecked = false;
@@ -617,14 +616,14 @@ public class MailButtonData {
 			return false;
 		}
 
-		if( this.mailBoxType == GameParameter.MailBoxType.INBOX ) {
+		if( this.mailBoxType == GameParameter.MailBoxType.Inbox ) {
 			if( null == inboxMailElement ) {
 				return false;
 			}
 			TimeSpan _stored_period;
-			if( this.inboxMailElement.Type == GameParameter.MailType.ACCOUNT_MAIL ) {
+			if( this.inboxMailElement.Type == GameParameter.MailType.Admin ) {
 				// メンテナンスお知らせの場合（開発からくるメールの場合）、保管期間が独自設定されているために、そちらを参照。
-				if( this.Status == GameParameter.MailStatus.UNREAD ) {
+				if( this.Status == GameParameter.MailStatus.Unread ) {
 					_stored_period = System.TimeSpan.FromDays( GameParameter.MailParameter.InboxUnreadAccountMailStoredDays );
 				}
 				else {
@@ -633,7 +632,7 @@ public class MailButtonData {
 			}
 			else {
 				// 通常メール
-				if( this.Status == GameParameter.MailStatus.UNREAD ) {
+				if( this.Status == GameParameter.MailStatus.Unread ) {
 					_stored_period = System.TimeSpan.FromDays( GameParameter.MailParameter.InboxUnreadPlayerMailStoredDays );
 				}
 				else {

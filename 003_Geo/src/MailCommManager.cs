@@ -107,7 +107,7 @@ public class MailCommManager : SingletonDeletable<MailCommManager>
         MailCommManager.ResponseCallback _response_callback = response_callback;
         response_callback = null;
         
-        if(_result != ReqResTimeoutResult.Succeeded){
+        if(_result != ReqResTimeoutResult.Success){
             if(_response_callback != null){ _response_callback(null); }
             return;
         }

@@ -1,6 +1,5 @@
 using Geo.Common;
 using Geo.Common.Packet;
-using UI.Common;
 using WordsAndText;
 
 /// <summary>
@@ -138,7 +137,7 @@ public class MailInboxMenu : MailBoxMenuBase
         string message
             = Singleton<TextDataManager>.Instance.GetMenuTextData(menu_text_id);
 
-        messageBoxParam.SetParameters(MessageBoxType.Selections2, message, true);
+        messageBoxParam.SetParameters(MessageBoxType.Selections2, message, true, ParamMessageBox.AlphaStrength.MIDDLE, UnityEngine.TextAnchor.MiddleCenter);
 
         messageBoxParam.AddButtonParamater(
             Singleton<TextDataManager>.Instance.GetChoiceText(ChoiceTextID.No),
@@ -186,7 +185,7 @@ public class MailInboxMenu : MailBoxMenuBase
 
         string message = Singleton<TextDataManager>.Instance.GetMenuTextData(menu_text_id);
 
-        messageBoxParam.SetParameters(MessageBoxType.Selections2, message, true);
+        messageBoxParam.SetParameters(MessageBoxType.Selections2, message, true, ParamMessageBox.AlphaStrength.MIDDLE, UnityEngine.TextAnchor.MiddleCenter);
 
         messageBoxParam.AddButtonParamater(
             Singleton<TextDataManager>.Instance.GetChoiceText(ChoiceTextID.No),

@@ -135,7 +135,7 @@ public class MailListSelector : MonoBehaviour {
 	}
 
 	public void ShowMailInbox(MailElement[] _mail_elements) {
-		box_type = MailBoxType.INBOX;
+		box_type = MailBoxType.Inbox;
 
 		initial_status_dictionary.Clear();
 		mail_button_datas.Clear();
@@ -157,7 +157,7 @@ public class MailListSelector : MonoBehaviour {
 		initialize_show();
 	}
 	public void ShowMailOutbox(OutboxMailElement[] _mail_elements) {
-		box_type = MailBoxType.OUTBOX;
+		box_type = MailBoxType.Outbox;
 
 		initial_status_dictionary.Clear();
 		mail_button_datas.Clear();
@@ -260,7 +260,7 @@ public class MailListSelector : MonoBehaviour {
 			return false;
 		}
 
-		if(select_button_data.mailBoxType == MailBoxType.INBOX) {
+		if(select_button_data.mailBoxType == MailBoxType.Inbox) {
 			if(null == select_button_data.modifiedMail) {
 				return false;
 			}
@@ -274,8 +274,8 @@ public class MailListSelector : MonoBehaviour {
 
 		// Opening a NEW mail marks it READ locally and queues the change; it is only sent on the
 		// next update request.
-		if (select_button_data.Status == MailStatus.NEW){
-			select_button_data.ChangeStatus(MailStatus.READ);
+		if (select_button_data.Status == MailStatus.Unread){
+			select_button_data.ChangeStatus(MailStatus.AlreadyRead);
 			item_scroll.Refresh();
 			on_change_mail_status(select_button_data);
 		}
@@ -360,7 +360,7 @@ public class MailListSelector : MonoBehaviour {
 
 		// A RECEIVED status is written straight into the baseline so it does not count as a
 		// pending change later.
-		if(_status == MailStatus.RECEIVED && initial_status_dictionary.ContainsKey(_mail_id)) {
+		if(_status == MailStatus.Replied && initial_status_dictionary.ContainsKey(_mail_id)) {
 			initial_status_dictionary[_mail_id].Status = _status;
 		}
 		if(null != selector_notifier) {
@@ -416,7 +416,7 @@ public class MailListSelector : MonoBehaviour {
 	private int calc_unread_count() {
 		int ret = 0;
 		for(int i = 0; i < mail_button_datas.Count; ++i) {
-			if(mail_button_datas[i].Status == MailStatus.NEW) {
+			if(mail_button_datas[i].Status == MailStatus.Unread) {
 				++ret;
 			}
 		}
@@ -445,7 +445,7 @@ public class MailListSelector : MonoBehaviour {
 	/// True only for inbox mail that is checked, unlocked and still has an item to collect.
 	/// </summary>
 	public bool HasCanGetItemCheckMail() {
-		if (box_type == MailBoxType.OUTBOX) {
+		if (box_type == MailBoxType.Outbox) {
 			return false;
 		}
 
@@ -467,8 +467,8 @@ public class MailListSelector : MonoBehaviour {
 	/// </summary>
 	public void CheckMailChangeAlreadyReadStatus() {
 		foreach (MailButtonData data in check_list) {
-			if (data.Status == MailStatus.NEW) {
-				data.ChangeStatus(MailStatus.READ);
+			if (data.Status == MailStatus.Unread) {
+				data.ChangeStatus(MailStatus.AlreadyRead);
 				on_change_mail_status(data);
 			}
 			data.SetCheckState(false);
@@ -524,7 +524,7 @@ public class MailListSelector : MonoBehaviour {
 	}
 
 	public bool IsNotificationItemGetPeriodSoon() {
-		if (box_type == MailBoxType.OUTBOX) { return false; }
+		if (box_type == MailBoxType.Outbox) { return false; }
 
 		for (int i = 0; i < mail_button_datas.Count; ++i) {
 			if (mail_button_datas[i].IsNotificationItemGetPeriodSoon()) {
@@ -536,7 +536,7 @@ public class MailListSelector : MonoBehaviour {
 	}
 
 	public bool IsNotificationMailCountMaxSoon() {
-		if (box_type == MailBoxType.OUTBOX) { return false; }
+		if (box_type == MailBoxType.Outbox) { return false; }
 
 		// Warns once 45 or more mails are stored: 50 - 45 = 5, which is within
 		// NOTIFICATION_MAIL_COUNT_DIFF.
@@ -553,7 +553,7 @@ public class MailListSelector : MonoBehaviour {
 	/// whether it would pass 999999999.
 	/// </summary>
 	public bool IsGetItemOverflowTaldavexCredit() {
-		if (box_type == MailBoxType.OUTBOX) { return false; }
+		if (box_type == MailBoxType.Outbox) { return false; }
 
 		long last = SingletonMonoBehaviour<CreditManager>.Instance.taldavexCredit;
 		foreach (MailButtonData data in check_list) {
@@ -593,7 +593,7 @@ public class MailListSelector : MonoBehaviour {
 		bool ret = SingletonDeletable<MailCommManager>.Instance.UpdateMailRequest(box_type, change_statuses.ToArray(), receive_update_mail);
 		
 		if(ret) {
-			selector_notifier.OnConnection(MailCommandType.UPDATE_MAIL, true);
+			selector_notifier.OnConnection(MailCommandType.Update, true);
 		}
 
 		return ret;
@@ -603,7 +603,7 @@ public class MailListSelector : MonoBehaviour {
 	/// Any reply, including a missing or malformed one, ends the connection state first.
 	/// </summary>
 	private void receive_update_mail(MailRes _res_packet) {
-        selector_notifier.OnConnection(MailCommandType.UPDATE_MAIL, false);
+        selector_notifier.OnConnection(MailCommandType.Update, false);
 		if (_res_packet == null) {
 			change_statuses.Clear();
 			return;
@@ -616,7 +616,7 @@ public class MailListSelector : MonoBehaviour {
 
 		// The baseline only moves to the sent values when the server answers OK; the pending list
 		// is cleared either way, so a failed update is not retried automatically.
-		if(res.Result == UpdateMailRes.ResultCode.OK) {
+		if(res.Result == UpdateMailRes.ResultCode.Success) {
 			for(int i = 0; i < change_statuses.Count; ++i) {
 				MailStatusCacheData cache = change_statuses[i];
 				if(initial_status_dictionary.ContainsKey(cache.MailId)) {
@@ -647,7 +647,7 @@ public class MailListSelector : MonoBehaviour {
 		bool ret = SingletonDeletable<MailCommManager>.Instance.GetMailGoodsRequest(mail_ids.ToArray(), receive_get_item_mails);
 		
 		if(ret) {
-			selector_notifier.OnConnection(MailCommandType.GET_ITEM, true);
+			selector_notifier.OnConnection(MailCommandType.GetGoods, true);
 		}
 
 		return ret;
@@ -655,23 +655,23 @@ public class MailListSelector : MonoBehaviour {
 
 	private void receive_get_item_mails(MailRes _res_packet) {
 		if (_res_packet == null) {
-            selector_notifier.OnConnection(MailCommandType.GET_ITEM, false);
+            selector_notifier.OnConnection(MailCommandType.GetGoods, false);
 			return;
 		}
 		GetMailGoodsRes res = _res_packet.CreateMailPacket<GetMailGoodsRes>();
 		if(null == res) {
-            selector_notifier.OnConnection(MailCommandType.GET_ITEM, false);
+            selector_notifier.OnConnection(MailCommandType.GetGoods, false);
 			return;
 		}
-		bool update_status = (res.Result == GetMailGoodsRes.ResultCode.OK);
+		bool update_status = (res.Result == GetMailGoodsRes.ResultCode.Success);
 		// Read status is applied to every checked mail even when collection failed; only the item
 		// state depends on an OK result.
 		foreach (MailButtonData data in check_list) {
 			if(update_status && data.canGetItem) {
 				data.ChangeItemGetStatus();
 			}
-			if(data.Status == MailStatus.NEW) {
-				data.ChangeStatus(MailStatus.READ);
+			if(data.Status == MailStatus.Unread) {
+				data.ChangeStatus(MailStatus.AlreadyRead);
 				on_change_mail_status(data);
 			}
 			data.SetCheckState(false);
@@ -698,7 +698,7 @@ public class MailListSelector : MonoBehaviour {
         play_se_enter();
         if(!_is_continue)
         {
-            selector_notifier.OnConnection(MailCommandType.GET_ITEM, false);
+            selector_notifier.OnConnection(MailCommandType.GetGoods, false);
         }
     }
 

@@ -678,25 +678,25 @@ public class MailWindow : MonoBehaviour, IWindow
         switch (_result_code)
         {
             // 成功
-            case PostMailRes.ResultCode.SUCCESS:
+            case PostMailRes.ResultCode.Success:
                 message = string.Format(TextDataManager.Instance.GetMenuTextData(MenuTextID.MailSendCompMesage), address_name);
 
                 // 返信済みである場合
                 if (inbox_mail_element != null && reply_mail_id > 0)
                 {
-                    inbox_mail_element.Status = MailStatus.REPLIED;
+                    inbox_mail_element.Status = MailStatus.Replied;
                     exec_change_mail_status_callback();
                 }
                 break;
             // 非属性語句あり
-            case PostMailRes.ResultCode.OBJECTIONABLE_TEXT:
+            case PostMailRes.ResultCode.ImproperWord:
                 message = TextDataManager.Instance.GetMenuTextData(MenuTextID.ImproperWordMessage);
                 break;
 
             // 不明なエラー
             default:
             // Any unlisted result code is shown as the unknown error.
-            case PostMailRes.ResultCode.UNKNOWN_ERROR:
+            case PostMailRes.ResultCode.UnkownError:
                 message = TextDataManager.Instance.GetErrorText(ErrorTextID.Unknown);
                 break;
         }
@@ -751,7 +751,7 @@ public class MailWindow : MonoBehaviour, IWindow
         if (_res_packet == null)
         {
             // 交信失敗
-            show_comp_send_mail_window(PostMailRes.ResultCode.UNKNOWN_ERROR);
+            show_comp_send_mail_window(PostMailRes.ResultCode.UnkownError);
             return;
         }
 
@@ -759,7 +759,7 @@ public class MailWindow : MonoBehaviour, IWindow
         if (response == null)
         {
             // 読み込み失敗
-            show_comp_send_mail_window(PostMailRes.ResultCode.UNKNOWN_ERROR);
+            show_comp_send_mail_window(PostMailRes.ResultCode.UnkownError);
             return;
         }
 
@@ -907,7 +907,7 @@ public class MailWindow : MonoBehaviour, IWindow
         }
 
         // 獲得情報の確認用
-        if (response.Result == GetMailGoodsRes.ResultCode.SUCCESS && inbox_mail_element != null)
+        if (response.Result == GetMailGoodsRes.ResultCode.Success && inbox_mail_element != null)
         {
             inbox_mail_element.ItemPopped = true;
             buttons.ButtonSettingsForMailInbox(inbox_mail_element, is_checked);
@@ -951,18 +951,18 @@ public class MailWindow : MonoBehaviour, IWindow
         switch (current_mail_type)
         {
             // 友だち申請
-            case MailType.FRIEND_REQUEST:
-                on_response_friend_request(FriendRequestResponseType.ACCEPT);
+            case MailType.RequestFriend:
+                on_response_friend_request(FriendRequestResponseType.Allow);
                 break;
 
-            case MailType.INVITE_GUEST_QUEST_STANDBY_ROOM_REQUEST:
+            case MailType.RequestParty:
                 is_connecting = true;
                 // Accepting an invitation request passes the deletion callback, so the list can
                 // drop the mail once the server removes it.
                 PartyManager.Instance.GuestInvitePartyMailAnswerRequest(inbox_mail_element.SenderId, inbox_mail_element.MailId, on_delete_mail_server_callback);
                 break;
 
-            case MailType.INVITE_GUEST_QUEST_STANDBY_ROOM_INVITE:
+            case MailType.InviteParty:
                 is_connecting = true;
                 PartyManager.Instance.GuestInvitePartyMailAnswerInvite(inbox_mail_element.SenderId, inbox_mail_element.MailId, on_delete_mail_server_callback, on_result_guest_invite_party_mail_answer_invite);
                 break;
@@ -983,17 +983,17 @@ public class MailWindow : MonoBehaviour, IWindow
         switch (current_mail_type)
         {
             // 友だち申請
-            case MailType.FRIEND_REQUEST:
-                on_response_friend_request(FriendRequestResponseType.DECLINE);
+            case MailType.RequestFriend:
+                on_response_friend_request(FriendRequestResponseType.Deny);
                 break;
 
             // パーティ招待
-            case MailType.INVITE_GUEST_QUEST_STANDBY_ROOM_INVITE:
+            case MailType.InviteParty:
                 is_connecting = true;
                 SingletonDeletable<PartyCommManager>.Instance.AnswerInviteParty(
                     inbox_mail_element.SenderId,
                     inbox_mail_element.MailId,
-                    PartyRequestResponseType.DENY,
+                    PartyRequestResponseType.Deny,
                     on_response_party_answer_invite_deny);
                 break;
 
@@ -1041,9 +1041,9 @@ public class MailWindow : MonoBehaviour, IWindow
         }
 
         // 承認 or 友だち上限到達 or 既に友人だった場合は削除対象
-        if (response.Result == GameParameter.ResponseFriendResultCode.SUCCESS ||
-            response.Result == GameParameter.ResponseFriendResultCode.MYSELF_FRIEND_LIMIT_OVER ||
-            response.Result == GameParameter.ResponseFriendResultCode.ALREADY_REGSITER)
+        if (response.Result == GameParameter.ResponseFriendResultCode.Success ||
+            response.Result == GameParameter.ResponseFriendResultCode.FullFriend ||
+            response.Result == GameParameter.ResponseFriendResultCode.AlreadlyFriend)
         {
             if (inbox_mail_element != null)
             {
@@ -1120,7 +1120,7 @@ public class MailWindow : MonoBehaviour, IWindow
         }
 
         // 成功した or 拒否したときはメールを削除する
-        if (response.Result == GameParameter.RequestPartyResultCode.SUCCESS ||
+        if (response.Result == GameParameter.RequestPartyResultCode.Success ||
             response.Result == GameParameter.RequestPartyResultCode.ALREADY_DENY)
         {
             if (inbox_mail_element != null)

@@ -101,7 +101,7 @@ public class MainMenuManager : SingletonDeletableMonoBehaviour<MainMenuManager>,
     public void OnEscape()
     {
         // SE再生
-        SoundManager.Instance.PlaySE((int)SoundSE.BriefingMenu.cursor);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
         
         // テキストプレゼンターのセットアップ
         ParamMessageBox paramMessageBox = new ParamMessageBox();
@@ -130,15 +130,15 @@ public class MainMenuManager : SingletonDeletableMonoBehaviour<MainMenuManager>,
     private void on_select_yes()
     {
         // SE再生
-        SoundManager.Instance.PlaySE((int)SoundSE.Common.decide);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
         // ログアウト
-        SceneManager.Instance.LogoutSceneChange();
+        SceneManager.Instance.LogoutSceneChange(SceneManager.ChangeType.Normal, null);
     }
 
     private void on_select_no()
     {
         // SE再生
-        SoundManager.Instance.PlaySE((int)SoundSE.Common.decide);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
     }
 
     public bool isLoadEnd
@@ -444,7 +444,7 @@ public class MainMenuManager : SingletonDeletableMonoBehaviour<MainMenuManager>,
         }
 
         if (MissionManager.Instance.CheckMissionAgain() == true) {
-            task_manager.AddTask(MissionManager.Instance.ShowMissionAgainMessageBoxCoroutine());
+            task_manager.AddTask(MissionManager.Instance.ShowMissionAgainMessageBoxCoroutine(false));
         }
 
         yield return this.StartCoroutine(task_manager.Run());
@@ -816,10 +816,10 @@ public class MainMenuManager : SingletonDeletableMonoBehaviour<MainMenuManager>,
 
     public void PlayDefaultBGM()
     {
-        SoundManager.Instance.PlayBGM(SoundBGM.Select.briefing);
+        SoundManager.Instance.PlayBGM(SoundManager.BGM_SYS_BRIEFING, 1.0f);
     }
 
     public void StopBGM () {
-        SoundManager.Instance.StopBGM();
+        SoundManager.Instance.StopBGM(1.0f, true);
     }
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Geo.Common;
-using Geo.Common.Player.LooksParameters;
+using static Geo.Common.Player.LooksParameters;
 
 /// <summary>
 /// キャラ見せ用のモデル制御クラス

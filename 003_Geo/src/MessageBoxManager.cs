@@ -288,9 +288,9 @@ public class MessageBoxManager : SingletonMonoBehaviour<MessageBoxManager> , IWi
         // 既に自身が表示されているかをチェック
         if (rect_base.gameObject.activeSelf == true)
         {
-            // NOT_DRAW drops the request. Any other mode queues it for Update to create after the
+            // Disable drops the request. Enable queues it for Update to create after the
             // current box closes.
-            if (_param.overwriteMode == ParamMessageBox.EOverwriteMode.NOT_DRAW)
+            if (_param.overwriteMode == ParamMessageBox.OverwriteMode.Disable)
                 return INVALID_PROCESS_COUNT;   // 生成をキャンセル
 
             // There is only one slot, so a newer request replaces an older queued one. The queued

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Norrarix.MasterData;
+using Geo.MasterData;
 using Norrarix.Global;
 
 [System.Serializable]

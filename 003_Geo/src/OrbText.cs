@@ -80,7 +80,7 @@ public class OrbText
 		{
 			if (_enable)
 			{
-				button.SetRespons();
+				button.SetResponse();
 			}
 			else
 			{
@@ -94,7 +94,7 @@ public class OrbText
 		CommonButton button = ui_container.Button;
 		if (button != null)
 		{
-			button.button_state_lock = _enable;
+			button.buttonStateLock = _enable;
 		}
 	}
 }

@@ -184,7 +184,7 @@ public class OrderCommManager : SingletonDeletable<OrderCommManager>
             SingletonMonoBehaviour<UILoadingManager>.Instance.Hide();
         }
         // Timeouts and failures still release the pending slot, by calling back with null.
-        if(_result != ReqResTimeoutResult.SUCCESS)
+        if(_result != ReqResTimeoutResult.Success)
         {
             if(this.response_callback != null)
             {

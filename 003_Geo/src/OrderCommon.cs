@@ -231,7 +231,7 @@ public static class OrderCommon
 
             OrderMessageBox.ShowReceiveCommon(packet.Result, () =>
             {
-                if (packet.Result == Geo.Common.GameParameter.OrderResultCode.SUCCESS)
+                if (packet.Result == Geo.Common.GameParameter.OrderResultCode.Success)
                 {
                     if (null != _callback_success)
                     {
@@ -260,7 +260,7 @@ public static class OrderCommon
             }
             PartyMessageBox.ShowReceiveCommon(packet_res.Result, () =>
             {
-                if (packet_res.Result == Geo.Common.GameParameter.RequestPartyResultCode.SUCCESS)
+                if (packet_res.Result == Geo.Common.GameParameter.RequestPartyResultCode.Success)
                 {
                     if (null != _callback_success)
                     {
@@ -278,7 +278,7 @@ public static class OrderCommon
         Geo.Common.Packet.PartyRegisterReq packet = new Geo.Common.Packet.PartyRegisterReq();
         // Registering with intention NONE is the recruit cancel. Any parsed response counts as
         // success, whatever its result.
-        packet.Intention = Geo.Common.GameParameter.PartyIntentionType.NONE;
+        packet.Intention = (int)PartyManager.Purpose.None;
         SingletonDeletable<PartyCommManager>.Instance.RequestPartyRegister(packet, (Geo.Common.Packet.PartyRes _res_packet) =>
         {
             if (_res_packet == null)
@@ -346,7 +346,7 @@ public static class OrderCommon
                 return;
             }
 
-            if (packet.Result == Geo.Common.GameParameter.OrderResultCode.SUCCESS)
+            if (packet.Result == Geo.Common.GameParameter.OrderResultCode.Success)
             {
                 _callback(true);
             }
@@ -416,11 +416,11 @@ public static class OrderCommon
                 {
                     message = Singleton<TextDataManager>.Instance.GetOrderMenuTextData(WordsAndText.OrderMenuID.ReceiveReceiveSuccess);
                 }
-                else if (packet.Result == Geo.Common.GameParameter.RequestPartyResultCode.SUCCESS)
+                else if (packet.Result == Geo.Common.GameParameter.RequestPartyResultCode.Success)
                 {
                     // LEADED chooses the leader text. Every other status of a successful match
                     // uses the guest text.
-                    if (packet.Status == Geo.Common.Packet.PartyQuickMatchingRes.MatchingStatus.LEADED)
+                    if (packet.Status == Geo.Common.Packet.PartyQuickMatchingRes.MatchingStatus.Leader)
                     {
                         message = Singleton<TextDataManager>.Instance.GetOrderMenuTextData(WordsAndText.OrderMenuID.ReceiveQuickMatchingSuccessLeader);
                     }
@@ -590,7 +590,7 @@ public static class OrderCommon
     public static OrderData GetOrderDataFromTicket(InventoryItemParameter _inventory_item_param)
     {
         //チケット品以外だったらnull
-        if (_inventory_item_param == null || _inventory_item_param.itemType != Geo.Common.GameParameter.ItemType.TICKET)
+        if (_inventory_item_param == null || _inventory_item_param.itemType != Geo.Common.GameParameter.ItemType.OrderTicket)
             return null;
 
         //この場合チケットには1つしか要素IDが無いため変換時にキャストを挟んで入れている

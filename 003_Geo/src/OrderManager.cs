@@ -4,7 +4,6 @@ using System.Diagnostics;
 using Geo.Common;
 using Geo.Common.GameParameter;
 using Geo.Common.Packet;
-using Geo.Common.Packet.Order.Response;
 using Geo.Client.Comm;
 using Geo.MasterData;
 
@@ -453,7 +452,7 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
 	{
         // MessageOnly events carry notices, not progress, so they must not overwrite a member's
         // Progress.
-        if (_packet.Progress == OrderProgressResultCode.MessageOnly) { return; }
+        if (_packet.Progress == OrderProgressResultCode.Message) { return; }
 
 		update_progress(_packet.PlayerId, _packet.Progress);
 	}
@@ -516,7 +515,7 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
     {
         switch (_progress_event_packet.Progress)
         {
-            case OrderProgressResultCode.Battle:
+            case OrderProgressResultCode.Start:
                 //ここから依頼部屋スタート
                 FieldId _field_id = _progress_event_packet.FieldPair[0].FieldId;
 
@@ -567,12 +566,12 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
 
                 break;
 
-            case OrderProgressResultCode.Success:
+            case OrderProgressResultCode.Complete:
                 break;
 
             // PlayerId 0 means the whole party; as with the local player, no toast is shown, since
             // the result screen reports it.
-            case OrderProgressResultCode.Failure:
+            case OrderProgressResultCode.Fail:
                 int _my_player_id = SingletonMonoBehaviour<GameManager>.Instance.controlPlayerId;
                 if (_progress_event_packet.PlayerId == 0 ||
                     _progress_event_packet.PlayerId == _my_player_id)
@@ -601,7 +600,7 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
                 }
                 break;
 
-            case OrderProgressResultCode.MessageOnly:
+            case OrderProgressResultCode.Message:
                 switch(_progress_event_packet.Message)
                 {
                     case OrderProgressMessageCode.NoDeath: break;
@@ -850,9 +849,9 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
             {
                 switch (_find.Progress)
                 {
-                    case OrderProgressResultCode.Battle:
-                    case OrderProgressResultCode.Success:
-                    case OrderProgressResultCode.Failure:
+                    case OrderProgressResultCode.Start:
+                    case OrderProgressResultCode.Complete:
+                    case OrderProgressResultCode.Fail:
                         return true;
 
                     default:
@@ -871,7 +870,7 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
             var _find = member_list.Find((_member) => { return _member.PlayerId == SingletonMonoBehaviour<GameManager>.Instance.playerController.PlayerId; });
             if (_find != null)
             {
-                if (_find.Progress == OrderProgressResultCode.Battle)
+                if (_find.Progress == OrderProgressResultCode.Start)
                 {
                     return true;
                 }
@@ -890,8 +889,8 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
             {
                 switch (_find.Progress)
                 {
-                    case OrderProgressResultCode.Success:
-                    case OrderProgressResultCode.Failure:
+                    case OrderProgressResultCode.Complete:
+                    case OrderProgressResultCode.Fail:
                         return true;
 
                     default:
@@ -910,7 +909,7 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
             var _find = member_list.Find((_member) => { return _member.PlayerId == SingletonMonoBehaviour<GameManager>.Instance.playerController.PlayerId; });
             if (_find != null)
             {
-                if (_find.Progress == OrderProgressResultCode.Success)
+                if (_find.Progress == OrderProgressResultCode.Complete)
                 {
                     return true;
                 }
@@ -927,7 +926,7 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
             var _find = member_list.Find((_member) => { return _member.PlayerId == SingletonMonoBehaviour<GameManager>.Instance.playerController.PlayerId; });
             if (_find != null)
             {
-                if (_find.Progress == OrderProgressResultCode.Failure)
+                if (_find.Progress == OrderProgressResultCode.Fail)
                 {
                     return true;
                 }
@@ -1273,7 +1272,7 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
             {
                 switch (_progres_res.OrderStatus)
                 {
-                    case OrderStatusType.Battle:
+                    case OrderStatusType.Action:
                         // When the death penalty has been paid and the order is still in Battle,
                         // the comeback cancels the order instead of restoring it, and on_comeback
                         // is skipped.
@@ -1388,10 +1387,10 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
         OrderProgressResultCode _order_status = default(OrderProgressResultCode);
         switch(_packet.OrderStatus)
         {
-            case OrderStatusType.Prepare: break;
-            case OrderStatusType.Battle: _order_status = OrderProgressResultCode.Battle; break;
-            case OrderStatusType.Success: _order_status = OrderProgressResultCode.Success; break;
-            case OrderStatusType.Failure: _order_status = OrderProgressResultCode.Failure; break;
+            case OrderStatusType.Receive: break;
+            case OrderStatusType.Action: _order_status = OrderProgressResultCode.Start; break;
+            case OrderStatusType.Complete: _order_status = OrderProgressResultCode.Complete; break;
+            case OrderStatusType.Fail: _order_status = OrderProgressResultCode.Fail; break;
         }
         // Prepare leaves _order_status at its default, so per-player progress is kept. This relies
         // on no mapped status being equal to the enum default.
@@ -1421,7 +1420,7 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
 
         if (comeback_state == ComebackState.ReloginGetProgress_SendWait)
         {
-            if (_packet.OrderStatus == OrderStatusType.Battle)
+            if (_packet.OrderStatus == OrderStatusType.Action)
             {
                 //リランはマップ移動して画面が隠れてない時に呼ばれるので、Battle中なら、無理やりリランを完了させる
                 FieldId _current_field = FieldManager.CurrentFieldId();

@@ -27,7 +27,7 @@ public static class OrderMessageBox
                                                                 no_button_text,
                                                                 () =>
                                                                 {
-                                                                    SoundManager.Instance.PlayOneShotSE((int)SoundManager.SE.OK_CANCEL);
+                                                                    SoundManager.Instance.PlayOneShotSE((int)SoundManager.SE_SYS_ENTER1);
 
                                                                     if (_finish_callback_no != null)
                                                                     {
@@ -37,7 +37,7 @@ public static class OrderMessageBox
                                                                 yes_button_text,
                                                                 () =>
                                                                 {
-                                                                    SoundManager.Instance.PlayOneShotSE((int)SoundManager.SE.OK_CANCEL);
+                                                                    SoundManager.Instance.PlayOneShotSE((int)SoundManager.SE_SYS_ENTER1);
 									
                                                                     if(_finish_callback_yes != null)
                                                                     {
@@ -71,7 +71,7 @@ public static class OrderMessageBox
                                                                 TextDataManager.Instance.GetChoiceText(ChoiceTextID.Close),
                                                                 () =>
                                                                 {
-                                                                    SoundManager.Instance.PlayOneShotSE((int)SoundManager.SE.OK_CANCEL);
+                                                                    SoundManager.Instance.PlayOneShotSE((int)SoundManager.SE_SYS_ENTER1);
 					
                                                                     if (_finish_callback != null)
                                                                     {
@@ -151,7 +151,7 @@ public static class OrderMessageBox
             case OrderResultCode.AlreadyOrder:
                 text = TextDataManager.Instance.GetOrderMenuTextData(OrderMenuID.MessageBoxAlreadyOrder);
                 break;
-            case OrderResultCode.UnKnownError:
+            case OrderResultCode.UnknownError:
                 text = TextDataManager.Instance.GetOrderMenuTextData(OrderMenuID.MessageBoxUnknownError);
                 break;
         }
@@ -166,7 +166,7 @@ public static class OrderMessageBox
 			TextDataManager.Instance.GetChoiceText(ChoiceTextID.Close),
 			() =>
 			{
-				SoundManager.Instance.PlayOneShotSE((int)SoundManager.SE.OK_CANCEL);
+				SoundManager.Instance.PlayOneShotSE((int)SoundManager.SE_SYS_ENTER1);
 				
 				if (_finish_callback != null)
 				{

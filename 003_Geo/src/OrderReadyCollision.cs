@@ -52,7 +52,7 @@ public class OrderReadyCollision : MonoBehaviour
         player_id = _player_id;
 
         // レイヤー設定。
-        this.gameObject.SetToGameObject(Layer.Type.HitVolume);
+        Layer.SetToGameObject(this.gameObject, Layer.Type.HitVolume);
 
         // リジッドボディ付ける。
         rigid_body = gameObject.AddComponent<Rigidbody>();

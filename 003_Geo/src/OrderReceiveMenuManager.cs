@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Geo.Common;
 using Geo.Common.Packet;
 using Geo.MasterData;
-using Network;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -144,7 +143,7 @@ public class OrderReceiveMenuManager : SingletonDeletableMonoBehaviour<OrderRece
 			SingletonMonoBehaviour<UIManager>.Instance.AlignmentSiblingUI();
 			if (null != SingletonMonoBehaviour<GameManager>.Instance.playerCamera)
 			{
-				SingletonMonoBehaviour<GameManager>.Instance.playerCamera.RegisterCameraSuppression(root_gameobject.GetComponent<RectTransform>());
+				SingletonMonoBehaviour<GameManager>.Instance.playerCamera.RegisterCameraSuppression(root_gameobject.GetComponent<RectTransform>(), CameraSuppressionType.Both);
 			}
 			full_screen_window = new CommonFullScreenWindow();
 			// Child lookups in init_menu need both the root and the full-screen window, so init
@@ -152,7 +151,7 @@ public class OrderReceiveMenuManager : SingletonDeletableMonoBehaviour<OrderRece
 			full_screen_window.CreateObjectAndInstantiateReq(delegate
 			{
 				init_menu();
-			});
+			}, 0);
 		});
 	}
 
@@ -332,7 +331,7 @@ public class OrderReceiveMenuManager : SingletonDeletableMonoBehaviour<OrderRece
 				});
 			});
 		}
-		else if (SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(GameParameter.InventoryType.AnimalGazette))
+		else if (SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory(GameParameter.InventoryType.Garage))
 		{
 			OrderMessageBox.ShowCommon(Singleton<TextDataManager>.Instance.GetOrderMenuTextData(WordsAndText.OrderMenuID.MessageBoxMaxInventory), delegate
 			{
@@ -368,7 +367,7 @@ public class OrderReceiveMenuManager : SingletonDeletableMonoBehaviour<OrderRece
 			SingletonMonoBehaviour<GameManager>.Instance.SetCameraRendererEnable(true);
 			if (null != SingletonMonoBehaviour<GameManager>.Instance.playerCamera)
 			{
-				SingletonMonoBehaviour<GameManager>.Instance.playerCamera.UnregisterCameraSuppression(root_gameobject.GetComponent<RectTransform>());
+				SingletonMonoBehaviour<GameManager>.Instance.playerCamera.UnregisterCameraSuppression(root_gameobject.GetComponent<RectTransform>(), CameraSuppressionType.Both);
 			}
 		}
 		// Banner resources held by each entry are released before the root is destroyed.

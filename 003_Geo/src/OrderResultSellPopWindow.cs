@@ -267,7 +267,7 @@ public class OrderResultSellPopWindow : MonoBehaviour, IWindow
         InventoryCommManager.Instance.InventoryListReq(InventoryCommManager.InventoryListReqType.Garage, false);
         // Waits one frame at a time until the inventory request reports finished.
         while (!InventoryCommManager.Instance.isFinishInventoryReq) { yield return null; }
-        List<InventoryItemParameter> list_inventory_item = new List<InventoryItemParameter>(InventoryDataManager.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.Item));
+        List<InventoryItemParameter> list_inventory_item = new List<InventoryItemParameter>(InventoryDataManager.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.Garage));
         int i = 0;
         for (i = 0 ; i < sell_item_list.Count ; ++i)
         {
@@ -310,7 +310,7 @@ public class OrderResultSellPopWindow : MonoBehaviour, IWindow
         // request and not an earlier one.
         sell_result = 0;
         sell_req_item = _sell_item;
-        InventoryCommManager.Instance.SellItemReq(_unique_id, _sell_item.Num, Geo.Common.GameParameter.InventoryType.Item, sell_res);
+        InventoryCommManager.Instance.SellItemReq(_unique_id, _sell_item.Num, Geo.Common.GameParameter.InventoryType.Garage, sell_res);
     }
 
     void sell_res(ReqResTimeoutResult _result, Garnorex.Photon.Packet.PacketBase _packet_res)

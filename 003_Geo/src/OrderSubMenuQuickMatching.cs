@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using Geo.Common;
 using Geo.Common.GameParameter;
 using Geo.Common.Packet;
-using Geo.Common.Protocol.Log;
-using Geo.Error;
 using UnityEngine;
 using UnityEngine.UI;
 using WordsAndText;
@@ -159,7 +157,7 @@ public class OrderSubMenuQuickMatching : MonoBehaviour
         enter_button.SetResponse( new CommonButton.CommonCallback( this.on_button_enter ) );
 
         // A full party inventory stops matching before any request is sent. Closing stays enabled.
-        if ( SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory( InventoryType.Party ) )
+        if ( SingletonDeletable<InventoryDataManager>.Instance.IsMaxInventory( InventoryType.Garage ) )
         {
             OrderMessageBox.ShowCommon(
               TextDataManager.Instance.GetOrderMenuTextData( OrderMenuID.MessageBoxMaxInventory )
@@ -204,7 +202,7 @@ public class OrderSubMenuQuickMatching : MonoBehaviour
 
             if ( null != party && !party.Password )
             {
-                ulong player_id = party.PlayerId;
+                int player_id = party.PlayerId;
                 SingletonMonoBehaviour<PartyManager>.Instance.GuestInvitePartyRequest( player_id, party.ServerId,
                     ( PartyManager.GuestInviteResult _result ) =>
                     {
@@ -312,7 +310,7 @@ public class OrderSubMenuQuickMatching : MonoBehaviour
         {
             MinLevel = this.get_party_info_list_req_min_level()
             , MaxLevel = this.get_party_info_list_req_max_level()
-            , Intention = (byte)PartyIntention.Party
+            , Intention = (byte)PartyManager.Purpose.Default
             , Password = null
             , ServerId = 0
             , LeaderSkill = (byte)RoleType.NONE

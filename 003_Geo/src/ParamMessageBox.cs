@@ -66,9 +66,9 @@ public class ParamMessageBox
     /// パラメータ-を適用させる
     /// </summary>
     public void SetParameters(	MessageBoxType			  _type, string	_message, 
-                                bool                      _is_zoom, 
-                                AlphaStrength             _alpha,
-                                TextAnchor                _anchor ){
+                                bool                      _is_zoom = true, 
+                                AlphaStrength             _alpha = AlphaStrength.CLEAR,
+                                TextAnchor                _anchor = TextAnchor.MiddleCenter ){
 	    messageType = _type;
 	    textMessage = _message;
 	

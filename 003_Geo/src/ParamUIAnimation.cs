@@ -126,7 +126,7 @@ public class ParamUIAnimation : ICloneable
         private set;
     }
 
-    public void SetScaleAnimation(Vector2 _start, Vector2 _goal, InterpolationType _type)
+    public void SetScaleAnimation(Vector2 _start, Vector2 _goal, InterpolationType _type = default(InterpolationType))
     {
         startScale = _start;
         goalScale = _goal;
@@ -134,7 +134,7 @@ public class ParamUIAnimation : ICloneable
         isScaleAnimation = true;
     }
 
-    public void SetTranslateAnimation(Vector2 _start, Vector2 _goal, InterpolationType _type)
+    public void SetTranslateAnimation(Vector2 _start, Vector2 _goal, InterpolationType _type = default(InterpolationType))
     {
         startPos = _start;
         goalPos = _goal;
@@ -151,8 +151,7 @@ public class ParamUIAnimation : ICloneable
     }
 
     /// <summary>
-    /// This writes colorType, not a size interpolation type; UIAnimationController uses
-    /// translateType when interpolating size.
+    /// Size has no interpolation type of its own; it shares colorType with the colour channel.
     /// </summary>
     public void SetSizeAnimation(Vector2 _start, Vector2 _goal, InterpolationType _type)
     {

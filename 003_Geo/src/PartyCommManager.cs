@@ -43,7 +43,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
             packet.InviteType = InviteType.Direct;
         // All party requests wrap their payload in PartyReq and share the PartyInvite event code,
         // so only one can be tracked at a time, which the callback slot enforces.
-        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.EventCode.PartyInvite, on_receive_party_response);
+        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.ResponseCode.Party, on_receive_party_response);
     }
 
     /// <summary>
@@ -60,7 +60,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
             PlayerId = _player_id,
             MailId = _mail_id,
             ResponseType = _type
-        }), Geo.Common.PacketCode.EventCode.PartyInvite, on_receive_party_response);
+        }), Geo.Common.PacketCode.ResponseCode.Party, on_receive_party_response);
     }
 
 
@@ -74,7 +74,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
             return false;
         }
         var packet = new PartyRequestAnswerReq(_player_id, _mail_id);
-        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.EventCode.PartyInvite, on_receive_party_response);
+        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.ResponseCode.Party, on_receive_party_response);
     }
 
     /// <summary>
@@ -87,7 +87,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
             return false;
         }
         var packet = new PartyLeaveReq();
-        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.EventCode.PartyInvite, on_receive_party_response);
+        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.ResponseCode.Party, on_receive_party_response);
     }
 
     /// <summary>
@@ -119,7 +119,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
         if (!set_callback_response(_response_callback)) {
             return false;
         }
-        return ReqResTimeoutTask.Create(new PartyReq(_party_register_req), Geo.Common.PacketCode.EventCode.PartyInvite, on_receive_party_response);
+        return ReqResTimeoutTask.Create(new PartyReq(_party_register_req), Geo.Common.PacketCode.ResponseCode.Party, on_receive_party_response);
     }
 
     /// <summary>
@@ -135,7 +135,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
         if ("0" == _packet.Password) {
             _packet.Password = null;
         }
-        return ReqResTimeoutTask.Create(new PartyReq(_packet), Geo.Common.PacketCode.EventCode.PartyInvite, on_receive_party_response);
+        return ReqResTimeoutTask.Create(new PartyReq(_packet), Geo.Common.PacketCode.ResponseCode.Party, on_receive_party_response);
     }
 
     /// <summary>
@@ -152,7 +152,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
         // The final false marks a real party request; RequestPasswordCheck sends the same packet
         // with true to only check the password.
         var packet = new PartyRequestReq(_player_id, _password, false);
-        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.EventCode.PartyInvite, on_receive_party_response);
+        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.ResponseCode.Party, on_receive_party_response);
     }
 
     /// <summary>
@@ -165,7 +165,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
             return false;
         }
         var packet = new PartyMemberListReq();
-        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.EventCode.PartyInvite, on_receive_party_response);
+        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.ResponseCode.Party, on_receive_party_response);
     }
 
     /// <summary>
@@ -181,7 +181,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
         var packet = new PartyKickReq(){
             PlayerId = _player_id
         };
-        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.EventCode.PartyInvite, on_receive_party_response);
+        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.ResponseCode.Party, on_receive_party_response);
     }
 
     /// <summary>
@@ -194,7 +194,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
             return false;
         }
         var packet = new PartyRegisterInfoReq();
-        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.EventCode.PartyInvite, on_receive_party_response);
+        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.ResponseCode.Party, on_receive_party_response);
     }
 
     /// <summary>
@@ -210,7 +210,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
 		var packet = new PartyQuickMatchingReq() {
             OrderId = _order_id,
         };
-        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.EventCode.PartyInvite, on_receive_party_response);
+        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.ResponseCode.Party, on_receive_party_response);
     }
 
     /// <summary>
@@ -224,7 +224,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
             return false;
         }
         var packet = new PartyRequestDenySettingReq(_deny);
-        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.EventCode.PartyInvite, on_receive_party_response);
+        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.ResponseCode.Party, on_receive_party_response);
     }
 
     /// <summary>
@@ -311,7 +311,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
             return false;
         }
         var packet = new PartyRequestReq(_player_id, _password, true);
-        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.EventCode.PartyInvite, on_receive_party_response);
+        return ReqResTimeoutTask.Create(new PartyReq(packet), Geo.Common.PacketCode.ResponseCode.Party, on_receive_party_response);
     }
 
     /// <summary>
@@ -325,7 +325,7 @@ public class PartyCommManager : SingletonDeletable<PartyCommManager> {
             SingletonMonoBehaviour<UILoadingManager>.Instance.Hide();
         }
         // On timeout or error the callback receives null; callers must treat null as failure.
-        if (_result != ReqResTimeoutResult.OK) {
+        if (_result != ReqResTimeoutResult.Success) {
             if (response_callback != null) {
                 // The slot is cleared before invoking so the callback may start a new request from
                 // inside itself.

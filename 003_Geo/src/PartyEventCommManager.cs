@@ -14,8 +14,8 @@ public partial class PartyEventCommManager : Singleton<PartyEventCommManager> {
     /// WorldEntered connection state.
     /// </summary>
     public PartyEventCommManager() {
-        Geo.Client.Singleton<CommunicationBehaviour>.Instance.RegisterEventDelegate(ConnectionState.WorldEntered, Geo.Common.PacketCode.EventCode.PartyMemberList, on_party_event);
-        Geo.Client.Singleton<CommunicationBehaviour>.Instance.RegisterEventDelegate(ConnectionState.WorldEntered, Geo.Common.PacketCode.EventCode.PartyMemberCondition, on_member_condition_event);
+        Singleton<CommunicationBehaviour>.Instance.RegisterEventDelegate(ConnectionState.WorldEntered, Geo.Common.PacketCode.EventCode.PartyMemberList, on_party_event);
+        Singleton<CommunicationBehaviour>.Instance.RegisterEventDelegate(ConnectionState.WorldEntered, Geo.Common.PacketCode.EventCode.PartyMemberCondition, on_member_condition_event);
     }
 
     /// <summary>

@@ -2,11 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-public interface IPartyListSelectorNotifier
-{
-	void OnSelectContentEvent( PartyListData _data );
-}
-
 /// <summary>
 /// Maps the scroll's data indices onto a fixed pool of row objects, looked up by GameObject name.
 /// </summary>

@@ -729,7 +729,7 @@ public class PartyManager : SingletonMonoBehaviour<PartyManager> {
 		void invite_party_answer_invite(Action _callback_success, Action _callback_error) {
 			int leader_player_id = value;
 			int mail_id = value2;
-			SingletonDeletable<PartyCommManager>.Instance.AnswerInviteParty(leader_player_id, mail_id, PartyRequestResponseType.Ok, (PartyRes _res_packet)=>{
+			SingletonDeletable<PartyCommManager>.Instance.AnswerInviteParty(leader_player_id, mail_id, PartyRequestResponseType.Allow, (PartyRes _res_packet)=>{
 				if (null == _res_packet) {
 					if (null != _callback_error) {
 						_callback_error();
@@ -749,9 +749,9 @@ public class PartyManager : SingletonMonoBehaviour<PartyManager> {
 				// mail.
 				case RequestPartyResultCode.Success:
 				case RequestPartyResultCode.LeaderCanceled:
-				case RequestPartyResultCode.InvalidMail:
+				case RequestPartyResultCode.NoSuchMail:
 				case RequestPartyResultCode.InvalidLeader:
-				case RequestPartyResultCode.Full:
+				case RequestPartyResultCode.FullPartyList:
 				case RequestPartyResultCode.UseNodeCodeNG_Guest:
 				case RequestPartyResultCode.OnlyEntrustNG_Guest:
 					if (null != delete_mail_server_callback) {
@@ -1082,7 +1082,7 @@ public class PartyManager : SingletonMonoBehaviour<PartyManager> {
 			return;
 		}
 		
-		if (packet.Entity != LookUpEntityType.Player) {
+		if (packet.Entity != LookUpEntityType.PlayerIdToServerId) {
 			return;
 		}
 		

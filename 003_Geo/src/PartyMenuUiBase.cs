@@ -392,7 +392,7 @@ public abstract class PartyMenuUiBase
 			return;
 		}
 
-		if (_state != ButtonEventState.TAP)
+		if (_state != ButtonEventState.Select)
 		{
 			return;
 		}

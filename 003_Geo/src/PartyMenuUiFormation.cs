@@ -424,7 +424,7 @@ public class PartyMenuUiFormation : PartyMenuUiBase
                     // value.
                     switch(party_member_my_top[i].Relation)
                     {
-                        case MemberRelation.FRIEND:
+                        case MemberRelation.Friend:
                             GetGameObject(_gameobject_root, friend_icon[i]).SetActive(true);
                             GetGameObject(_gameobject_root, friend_icon2[i]).SetActive(false);
                             break;

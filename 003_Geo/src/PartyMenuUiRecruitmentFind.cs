@@ -78,7 +78,7 @@ public class PartyMenuUiRecruitmentFind : PartyMenuUiBase, IFindRecruitMenuUser
 			// While the value is still the default 0 the editor opens at LEVEL_LIMIT_MIN (1)
 			// instead of 0; the stored value stays 0 until input is committed.
 			int v = clip_int(level_limit_min, LEVEL_LIMIT_MIN, LEVEL_LIMIT_MAX);
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			return(v.ToString()); 
 		}
 		                                         ,(string _str) =>
@@ -87,7 +87,7 @@ public class PartyMenuUiRecruitmentFind : PartyMenuUiBase, IFindRecruitMenuUser
 			// the stored value, so it shows the clamped number.
 			level_limit_min = to_int(_str, LEVEL_LIMIT_MIN, LEVEL_LIMIT_MAX);
 			menu_ui.ChangeValue(FindRecruitMenuUI.ItemType.LevelLimitMin, get_string (FindRecruitMenuUI.ItemType.LevelLimitMin)); 
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		}
 		);
 
@@ -97,7 +97,7 @@ public class PartyMenuUiRecruitmentFind : PartyMenuUiBase, IFindRecruitMenuUser
 		input_level_max_field.RegisterInputEvent(() => 
 		                                         { 
 			int v = clip_int(level_limit_max, LEVEL_LIMIT_MIN, LEVEL_LIMIT_MAX);
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			return(v.ToString()); 
 		}
 		                                         ,(string _str) => 
@@ -106,7 +106,7 @@ public class PartyMenuUiRecruitmentFind : PartyMenuUiBase, IFindRecruitMenuUser
 			// 50 with a max of 10 is sent as entered.
 			level_limit_max = to_int(_str, LEVEL_LIMIT_MIN, LEVEL_LIMIT_MAX);
 			menu_ui.ChangeValue(FindRecruitMenuUI.ItemType.LevelLimitMax, get_string (FindRecruitMenuUI.ItemType.LevelLimitMax)); 
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		}
 		);
 
@@ -116,14 +116,14 @@ public class PartyMenuUiRecruitmentFind : PartyMenuUiBase, IFindRecruitMenuUser
 		input_server_field.RegisterInputEvent(() => 
 		                                      { 
 			int v = clip_int(server, SERVER_LIMIT_MIN, SERVER_LIMIT_MAX);
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			return(v.ToString()); 
 		}
 		                                      ,(string _str) => 
 		                                      {
 			server = to_int(_str, SERVER_LIMIT_MIN, SERVER_LIMIT_MAX);
 			menu_ui.ChangeValue(FindRecruitMenuUI.ItemType.Server, get_string (FindRecruitMenuUI.ItemType.Server));
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		}
 		);
 
@@ -135,14 +135,14 @@ public class PartyMenuUiRecruitmentFind : PartyMenuUiBase, IFindRecruitMenuUser
 			// The password is kept as a number clamped to 1..99999 and sent as its decimal string,
 			// so leading zeros typed by the user are lost.
 			int v = clip_int(password, PASSWORD_LIMIT_MIN, PASSWORD_LIMIT_MAX);
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			return(v.ToString()); 
 		}
 		                                        ,(string _str) => 
 		                                        {
 			password = to_int(_str, PASSWORD_LIMIT_MIN, PASSWORD_LIMIT_MAX);
 			menu_ui.ChangeValue(FindRecruitMenuUI.ItemType.Password, get_string (FindRecruitMenuUI.ItemType.Password));
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		}
 		);
 	}
@@ -162,7 +162,7 @@ public class PartyMenuUiRecruitmentFind : PartyMenuUiBase, IFindRecruitMenuUser
 		case FindRecruitMenuUI.ItemType.LeaderSkill:	// 発動条件リーダースキル
 			break;		// テキストを押された場合でも処理は無し
 		case FindRecruitMenuUI.ItemType.Purpose:      // 目的
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			// The selector is parented two levels above this menu's root so that it is drawn
 			// outside this panel.
 			ui_purpose_select = new PartyMenuUiPurposeSelect(root_object.transform.parent.parent.gameObject, (_enter, _purpose) =>
@@ -172,7 +172,7 @@ public class PartyMenuUiRecruitmentFind : PartyMenuUiBase, IFindRecruitMenuUser
 				{
 					purpose = _purpose;
 					menu_ui.ChangeValue(FindRecruitMenuUI.ItemType.Purpose, GetPurposeText (_purpose));
-					SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+					SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 				}
 				// The selector is hidden and dropped whether or not a purpose was chosen, so the
 				// next tap creates a fresh one.
@@ -192,7 +192,7 @@ public class PartyMenuUiRecruitmentFind : PartyMenuUiBase, IFindRecruitMenuUser
 	public void OnTouchClose()
 	{
 		menu_ui.ChangeVisible(false);
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CANCEL);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 
 		if(cancel_callback != null)
 		{
@@ -208,7 +208,7 @@ public class PartyMenuUiRecruitmentFind : PartyMenuUiBase, IFindRecruitMenuUser
 		// 初期値をセットする。
 		set_default();
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 	
 	/// <summary>
@@ -241,7 +241,7 @@ public class PartyMenuUiRecruitmentFind : PartyMenuUiBase, IFindRecruitMenuUser
 		callback(packet);
 		
 		menu_ui.ChangeVisible(false);
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 	
 	/// <summary>

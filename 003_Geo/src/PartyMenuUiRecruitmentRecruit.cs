@@ -91,7 +91,7 @@ public class PartyMenuUiRecruitmentRecruit : PartyMenuUiBase
 		input_level_min_field = (get_gameobject(PATH_LEVELLIMITMIN_VALUE_BACK).GetComponent<TextInputFieldWithCommonButton>());
 		input_level_min_field.RegisterInputEvent(() => 
 		                                         { 
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			return(level_limit.ToString()); 
 		}
 		                                         ,(string _str) => 
@@ -99,7 +99,7 @@ public class PartyMenuUiRecruitmentRecruit : PartyMenuUiBase
 			level_limit = to_int(_str, LEVEL_LIMIT_MIN, LEVEL_LIMIT_MAX);
 				// 文字列を追加
 			set_text(PATH_LEVELLIMITMIN_VALUE_TEXT, level_limit.ToString());
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		}
 		);
 
@@ -107,7 +107,7 @@ public class PartyMenuUiRecruitmentRecruit : PartyMenuUiBase
 		input_member_field = (get_gameobject(PATH_MEMBERLIMITMAX_VALUE_BACK).GetComponent<TextInputFieldWithCommonButton>());
 		input_member_field.RegisterInputEvent(() => 
 		                                      { 
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			return(member_limit.ToString()); 
 		}
 		                                      ,(string _str) => 
@@ -121,7 +121,7 @@ public class PartyMenuUiRecruitmentRecruit : PartyMenuUiBase
 			}
 			member_limit = to_int(_str, min, MEMBER_LIMIT_MAX);
 			set_text(PATH_MEMBERLIMITMAX_VALUE_TEXT, member_limit.ToString());
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		}
 		);
 
@@ -129,12 +129,12 @@ public class PartyMenuUiRecruitmentRecruit : PartyMenuUiBase
 		input_comment_field = (get_gameobject(PATH_COMMENT_VALUE_BACK_BACK2).GetComponent<TextInputFieldWithCommonButton>());
 		input_comment_field.RegisterInputEvent(() =>
 		                                       {
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			return(comment);
 		}
 		                                       ,(string _str) => 
 		                                       {
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			// The filtered string is what gets verified and stored, so the user's raw text is
 			// never kept.
 			string filterStr = WordCheckerClient.WordFilter(_str);
@@ -147,7 +147,7 @@ public class PartyMenuUiRecruitmentRecruit : PartyMenuUiBase
 				PartyMessageBox.ShowCommon(TextDataManager.Instance.GetMenuTextData(WordsAndText.MenuTextID.ImproperWordMessage),
 				                           () =>
 				                           {
-					SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+					SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 					//NGだったら何もしない
 				});
 				return;
@@ -200,19 +200,19 @@ public class PartyMenuUiRecruitmentRecruit : PartyMenuUiBase
 
 	private void on_input_purpose()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		ui_purpose_select = new PartyMenuUiPurposeSelect(root_object.transform.parent.parent.gameObject, (_enter, _purpose) =>
 		                                                 {  
 			// 変更あり
 			if(_enter == true)
 			{
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 				purpose = (int)_purpose;
 				set_text(PATH_PURPOSE_VALUE_TEXT, GetPurposeText(_purpose));
 			}
 			else
 			{
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CANCEL);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 			}
 			ui_purpose_select.AllHide();
 			ui_purpose_select = null;
@@ -223,7 +223,7 @@ public class PartyMenuUiRecruitmentRecruit : PartyMenuUiBase
 	// パスワードボタンを押したらパスワードあり or のパスワード画像を更新するコールバック
 	private void on_input_password()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(GameSoundID.eSE.CHATACTER_TEXT_INPUT);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		// Flips the flag; only a yes/no is sent, never a password value.
 		password = ((password == true) ? false : true);
 		

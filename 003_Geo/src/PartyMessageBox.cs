@@ -182,40 +182,40 @@ public static class PartyMessageBox
 			case GameParameter.RequestPartyResultCode.Success:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxInviteSuccess);
 				break;
-			case GameParameter.RequestPartyResultCode.DenyPartyRequestInvitation:
+			case GameParameter.RequestPartyResultCode.DenyPartyRequest:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxInviteDenyPartyRequest);
 				break;
 			case GameParameter.RequestPartyResultCode.FullPartyList:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxInviteFullPartyList);
 				break;
-			case GameParameter.RequestPartyResultCode.BlackListedByTarget:
+			case GameParameter.RequestPartyResultCode.Blacklisted:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxInviteBlacklisted);
 				break;
-			case GameParameter.RequestPartyResultCode.AlreadyRequestingParty:
+			case GameParameter.RequestPartyResultCode.RequestAlready:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxInviteRequestAlready);
 				break;
-			case GameParameter.RequestPartyResultCode.AlreadyPartyMember:
+			case GameParameter.RequestPartyResultCode.AlreadyParty:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxInviteAlreadyParty);
 				break;
 			case GameParameter.RequestPartyResultCode.NoSuchParty:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxInviteNoSuchParty);
 				break;
-			case GameParameter.RequestPartyResultCode.DenyFinished:
+			case GameParameter.RequestPartyResultCode.DenySuccess:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxDenySuccess);
 				break;
-			case GameParameter.RequestPartyResultCode.Error:
+			case GameParameter.RequestPartyResultCode.UnknownError:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxUnknownError);
 				break;
-			case GameParameter.RequestPartyResultCode.DeleteMailFailed:
+			case GameParameter.RequestPartyResultCode.MailDeleteError:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxMailDeleteError);
 				break;
-			case GameParameter.RequestPartyResultCode.PasswordIncorrect:
+			case GameParameter.RequestPartyResultCode.WrongPassword:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxWrongPassword);
 				break;
 			case GameParameter.RequestPartyResultCode.ExceptionSR:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxUnknownError);
 				break;
-			case GameParameter.RequestPartyResultCode.InvitationMailNoExist:
+			case GameParameter.RequestPartyResultCode.NoSuchMail:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxNoSuchMail);
 				break;
 			default:

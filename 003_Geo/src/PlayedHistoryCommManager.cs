@@ -37,9 +37,9 @@ public class PlayedHistoryCommManager : Singleton<PlayedHistoryCommManager> {
             SingletonMonoBehaviour<UILoadingManager>.Instance.Show();
         }
         var packet = new PlayedHistoryReq();
-        // Sent wrapped in CommunityReq on the Community event code, so the response arrives as a
+        // Sent wrapped in CommunityReq on the Community code, so the response arrives as a
         // CommunityRes.
-        return ReqResTimeoutTask.Create(new CommunityReq(packet), Geo.Common.PacketCode.EventCode.Community, on_receive_played_history_response);
+        return ReqResTimeoutTask.Create(new CommunityReq(packet), Geo.Common.PacketCode.ResponseCode.Community, on_receive_played_history_response);
     }
 
     /// <summary>
@@ -53,7 +53,7 @@ public class PlayedHistoryCommManager : Singleton<PlayedHistoryCommManager> {
             SingletonMonoBehaviour<UILoadingManager>.Instance.Hide();
         }
         // Timeouts, cast failures and a missing inner packet all deliver null to the callback.
-        if (_result != ReqResTimeoutResult.OK) {
+        if (_result != ReqResTimeoutResult.Success) {
             if (response_callback != null) {
                 ResponseCallback tmp_callback = response_callback;
                 response_callback = null;

@@ -5,7 +5,7 @@ using Geo.Common.Tools;
 
 using SerializerImporter = Geo.Common.Tools.TSVTextDataImporter;
 
-public class PlayerBasicActionDataManager : Geo.Common.Tools.Singleton<PlayerBasicActionDataManager>, IMasterDataLoader, IReadyCheckable
+public class PlayerBasicActionDataManager : Singleton<PlayerBasicActionDataManager>, IMasterDataLoader, IReadyCheckable
 {
 	enum ArmsBasicAction
 	{
@@ -373,7 +373,7 @@ public class PlayerBasicActionDataManager : Geo.Common.Tools.Singleton<PlayerBas
 	/// </summary>
 	private PlayerActionDataMaster get_master_in_blade( BLADE_TYPE _blade, ActionControl.ACTIONS _action, int _combo_count )
 	{
-		var arms = this.arms_from_BLADE_TYPE( _blade );
+		var arms = arms_from_BLADE_TYPE( _blade );
 		if( arms == ArmsBasicAction.Invalid ) {
 			return null;
 		}
@@ -393,7 +393,7 @@ public class PlayerBasicActionDataManager : Geo.Common.Tools.Singleton<PlayerBas
 	}
 	private PlayerActionDataMaster get_master_in_gun( GUN_TYPE _gun, ActionControl.ACTIONS _action, int _combo_count )
 	{
-		var arms = this.arms_from_GUN_TYPE( _gun );
+		var arms = arms_from_GUN_TYPE( _gun );
 		if( arms == ArmsBasicAction.Invalid ) {
 			return null;
 		}

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Geo.Common;
-using EffectNames = PlayerEffectNames;
 
 public class PlayerBurst : IPlayerBurst {
 	/// <summary>
@@ -225,7 +224,7 @@ public class PlayerBurst : IPlayerBurst {
 			case GameParameter.BurstLevel.LEVEL_3:
 				// Level effects and the burst sound play only for levels 1 to 3; LEVEL_NULL plays
 				// the dismiss effect without sound.
-				effect_name = "ef_s_burst_Lv" + EffectNames.GetBurstLevelName( burstLevel );
+				effect_name = "ef_s_burst_Lv" + PlayerEffectNames.GetBurstLevelName( burstLevel );
 				PlayerCommonSEList.PlaySE( PlayerCommonSEType.BURST, player_ctrl.transform.position );
 				break;
 			default:
@@ -258,7 +257,7 @@ public class PlayerBurst : IPlayerBurst {
 			case GameParameter.BurstLevel.LEVEL_1:
 			case GameParameter.BurstLevel.LEVEL_2:
 			case GameParameter.BurstLevel.LEVEL_3:
-				effect_name = EffectNames.GetBurstLevelName( burstLevel );
+				effect_name = PlayerEffectNames.GetBurstLevelName( burstLevel );
 				break;
 			default:
 				return;
@@ -316,7 +315,7 @@ public class PlayerBurst : IPlayerBurst {
 			default:
 				arms_param	=	new EffectManager.GenerateEffectParam(
 									FieldObjectId.CreateFieldObjectIdFromPlayerId( player_ctrl.PlayerId ),
-									"ef_s_burst_weapon_lv" + EffectNames.GetBurstLevelName( burstLevel ),
+									"ef_s_burst_weapon_lv" + PlayerEffectNames.GetBurstLevelName( burstLevel ),
 									this.transform_arms,
 									arms_effect_pos,
 									false,

@@ -7,7 +7,7 @@ using Geo.MasterData;
 
 using SerializerImporter = Geo.Common.Tools.TSVTextDataImporter;
 
-public class PlayerColorDataManager : Geo.Common.Tools.Singleton<PlayerColorDataManager>, IMasterDataLoader
+public class PlayerColorDataManager : Singleton<PlayerColorDataManager>, IMasterDataLoader
 {
 	/// <summary>
 	/// Holds the colours of one category. A duplicate ID keeps the first colour added, and an

@@ -2528,7 +2528,7 @@ public class PlayerController : MonoBehaviour
 			return;
 		}
 		// 特殊なことが無かった場合は回収
-		if ( !( motion_state == PlayerGeneralMotionState.Normal ) ) return;
+		if ( !( motion_state == PlayerGeneralMotionState.ActionSuccess ) ) return;
 		if ( !SingletonDeletableMonoBehaviour<FieldManager>.IsEntityInstance ) return;
 		SingletonDeletableMonoBehaviour<FieldManager>.Instance.RequestGather( transform.position );
 

@@ -1,7 +1,6 @@
 using System;
 using Geo.Common;
 using Geo.Common.Packet;
-using GameParameter = Geo.Common.GameParameter;
 using UnityEngine;
 
 /// <summary>

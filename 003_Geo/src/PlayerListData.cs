@@ -37,9 +37,9 @@ public class PlayerListData {
         switch ( _friend_data.friendStatus )
         {
         // ログインの場合
-        case Geo.Common.GameParameter.LoginCondition.Alone:
-        case Geo.Common.GameParameter.LoginCondition.Away:
-        case Geo.Common.GameParameter.LoginCondition.Party:
+        case Geo.Common.GameParameter.LoginCondition.LoginIdle:
+        case Geo.Common.GameParameter.LoginCondition.LoginAway:
+        case Geo.Common.GameParameter.LoginCondition.LoginParty:
             loginStateText = Singleton<TextDataManager>.Instance.GetMenuTextData (WordsAndText.MenuTextID.LoginStatus);
             break;
 

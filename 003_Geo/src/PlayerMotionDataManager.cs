@@ -5,7 +5,7 @@ using Geo.MasterData;
 
 using SerializerImporter = Geo.Common.Tools.TSVTextDataImporter;
 
-public class PlayerMotionDataManager : Geo.Common.Tools.Singleton<PlayerMotionDataManager>, IMasterDataLoader
+public class PlayerMotionDataManager : Singleton<PlayerMotionDataManager>, IMasterDataLoader
 {
 	private const SerializerImporter.ImportType IMPORT_TYPE = SerializerImporter.ImportType.Normal;
 	private static readonly string MASTER_DATA_PATH

@@ -261,23 +261,23 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
     }
 
     //GrecoPrefs
-    public string GetUtcFirstBneLogo()
+    public string GetUtcFirstSyvalixLogo()
     {
         if (greco_prefs == null)
         {
             return String.Empty;
         }
 
-        return greco_prefs.UtcFirstBneLogo;
+        return greco_prefs.UtcFirstSyvalixLogo;
     }
 
     /// <summary>
     /// Throws if LoadGrecoData has not run; the Save methods here do not create the record
     /// themselves.
     /// </summary>
-    public void SaveUtcFirstBneLogo(string _utc_first_bne_logo)
+    public void SaveUtcFirstSyvalixLogo(string _utc_first_syvalix_logo)
     {
-        greco_prefs.UtcFirstBneLogo = _utc_first_bne_logo;
+        greco_prefs.UtcFirstSyvalixLogo = _utc_first_syvalix_logo;
 
         greco_prefs.WriteData();
     }

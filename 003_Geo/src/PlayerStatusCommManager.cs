@@ -13,7 +13,7 @@ public class PlayerStatusCommManager : Singleton<PlayerStatusCommManager> {
     /// Receives the event whose creator PacketFactory registers for ChangeOwnMainParameter.
     /// </summary>
     public PlayerStatusCommManager() {
-        Geo.Client.Singleton<CommunicationBehaviour>.Instance.RegisterEventDelegate(ConnectionState.WorldEntered, Geo.Common.PacketCode.EventCode.ChangeOwnMainParameter, recv_change_own_param);
+        Singleton<CommunicationBehaviour>.Instance.RegisterEventDelegate(ConnectionState.WorldEntered, Geo.Common.PacketCode.EventCode.ChangeOwnMainParameter, recv_change_own_param);
     }
 
     /// <summary>

@@ -48,12 +48,12 @@ public class PlusMinusValueUI : MonoBehaviour {
 
         //---- 押されている状態
         switch( _long_touch_state ){
-        case PlusMinusButtonSet.TouchState.Begin:
-        case PlusMinusButtonSet.TouchState.First:
+        case PlusMinusButtonSet.TouchState.InitialTouch:
         case PlusMinusButtonSet.TouchState.Repeat:
+        case PlusMinusButtonSet.TouchState.FastRepeat:
             _add_value += 1;
             break;
-        case PlusMinusButtonSet.TouchState.LongTouch:
+        case PlusMinusButtonSet.TouchState.ReallyFastRepeat:
             // A long-touch step adds add_value_long_touch at once. For example, 5 becomes 15 with
             // the default of 10, or stops at range_max if that is lower.
             _add_value += add_value_long_touch;

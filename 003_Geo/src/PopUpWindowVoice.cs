@@ -123,9 +123,9 @@ public class PopUpWindowVoice : ICharaCreatePopup, IWindow
 	/// <param name="_game_object">Game object.</param>
 	/// <param name="_id">Identifier.</param>
 	void onButtonEvent( ButtonEventState _state, GameObject _game_object, int _id ){
-		// Only the OnKeyEnter state counts. Other button states would otherwise move the voice
+		// Only the Select state counts. Other button states would otherwise move the voice
 		// number several times per press.
-		if( _state != ButtonEventState.OnKeyEnter )
+		if( _state != ButtonEventState.Select )
 		{
 			return;
 		}
@@ -213,7 +213,7 @@ public class PopUpWindowVoice : ICharaCreatePopup, IWindow
 	}
 	
 	public void OnEscape(){
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE( 30003 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30003 );
 		Hide();
 	}
 

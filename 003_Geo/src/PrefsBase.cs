@@ -27,6 +27,8 @@ public abstract class PrefsBase
         }
     }
 
+    public PrefsBase(string _key) : this(_key, GENERAL_DATA) { }
+
     public string prefsKey { get { return data_key; } }
     public abstract void ReadData();
     /// <summary>

@@ -14,7 +14,7 @@ public class ProductPurchaseController
     public delegate void CancelCallback();
     /// <summary>
     /// Receives the shop result code, the game server apply result and the applied product ids. On
-    /// a shop failure the apply result is ProcessFailed and the ids are null.
+    /// a shop failure the apply result is UnknownError and the ids are null.
     /// </summary>
     public delegate void FinishCallback(OrbShopErrorCode _orbshop_result, ApplyStoreProductRes.ResultCode _apply_result,SystemProductId[] _applied_product_ids );
 
@@ -417,14 +417,14 @@ public class ProductPurchaseController
         }
 
         // Any code other than PurchaseProductSuccess skips the server apply step and ends the flow
-        // with ProcessFailed and no ids.
+        // with UnknownError and no ids.
         if ((result_code != (int)OrbShopErrorCode.PurchaseProductSuccess))
         {
             SingletonMonoBehaviour<UILoadingManager>.Instance.Hide();
             // コールバック
             if (finish_callback != null)
             {
-                finish_callback((OrbShopErrorCode)result_code, ApplyStoreProductRes.ResultCode.ProcessFailed , null);
+                finish_callback((OrbShopErrorCode)result_code, ApplyStoreProductRes.ResultCode.UnknownError , null);
                 finish_callback = null;
             }
             set_state(State.None);
@@ -484,7 +484,7 @@ public class ProductPurchaseController
     private void on_finish_apply(ReqResTimeoutResult _result, PacketBase _base_packet)
     {
         // 結果がすでに失敗時のものにしておき、成功時だけ成功時のものに置き換える
-        ApplyStoreProductRes.ResultCode apply_result = ApplyStoreProductRes.ResultCode.ProcessFailed;
+        ApplyStoreProductRes.ResultCode apply_result = ApplyStoreProductRes.ResultCode.UnknownError;
         SystemProductId[] applied_product_ids = null;
         // Any other packet type, or none, leaves this null.
         response_apply_packet = _base_packet as ApplyStoreProductRes;
@@ -504,7 +504,7 @@ public class ProductPurchaseController
     private void on_finish_purchase_state()
     {
         // レスポンスの内容を確認する
-        ApplyStoreProductRes.ResultCode apply_result = ApplyStoreProductRes.ResultCode.ProcessFailed;
+        ApplyStoreProductRes.ResultCode apply_result = ApplyStoreProductRes.ResultCode.UnknownError;
         SystemProductId[] applied_product_ids = null;
         if (response_apply_packet != null)
         {

@@ -271,7 +271,7 @@ public class ReLoginController
 		if( SingletonMonoBehaviour<SceneManager>.Instance.isCurrentScene( Scenes.ResourceDownload )
 		 || ( SingletonMonoBehaviour<SceneManager>.Instance.isCurrentScene( Scenes.Briefing )
 			&&
-		  SingletonDeletableMonoBehaviour<MainMenuManager>.Instance.tutorilMode != MainMenuManager.TUTORIAL_MODE.NON
+		  SingletonDeletableMonoBehaviour<MainMenuManager>.Instance.tutorilMode != MainMenuManager.TutorialMode.None
 		   ) )
 		{
 			this.set_state( State.Relogin );

@@ -22,3 +22,13 @@ public enum ReqResTimeoutResult {
 /// レスポンスパケットのタイムアウトコールバック
 /// </summary>
 public delegate void ResPacketTimeoutCallback( bool _bis_time_out, bool _bis_success, int _result_code );
+
+/// <summary>
+/// 通信の種類ごとのレスポンス待ち時間[秒]( ReqResTimeoutTask.Create に渡す )
+/// </summary>
+public static class WaitSeconds {
+	public const float http		= ReqResTimeoutTask.TIME_OUT_SECONDS;
+	public const float login	= ReqResTimeoutTask.TIME_OUT_SECONDS;
+	public const float logout	= ReqResTimeoutTask.TIME_OUT_SECONDS;
+	public const float mail		= ReqResTimeoutTask.TIME_OUT_SECONDS;
+}

@@ -29,6 +29,20 @@ public class TimeoutTaskParameter
 
 	public readonly bool is_retryable;
 
+	/// <summary>
+	/// タイムアウトまでの秒数
+	/// </summary>
+	public readonly Real timeout_seconds;
+
+	public TimeoutTaskParameter( PacketBase _request_packet, byte _response_code, ReqResTimeoutCallback _handler, Real _timeout_seconds = ReqResTimeoutTask.TIME_OUT_SECONDS )
+	{
+		request_packet	= _request_packet;
+		response_code	= _response_code;
+		handler			= _handler;
+		is_retryable	= true;
+		timeout_seconds	= _timeout_seconds;
+	}
+
 	public bool isValid
 	{
 		get
@@ -69,7 +83,7 @@ public class ReqResTimeoutTask
 	/// [秒]
 	/// タイムアウトになるまでの秒数
 	/// </summary>
-	const Real TIME_OUT_SECONDS = 91.0f;
+	public const Real TIME_OUT_SECONDS = 91.0f;
 
 	/// <summary>
 	/// The counter goes up on every retry dialog, so the fourth timeout (count 4 &gt; 3) shows the
@@ -220,7 +234,7 @@ public class ReqResTimeoutTask
 		else
 		{
 			// タイムアウトにする
-			this.elapsed_time_sec = TIME_OUT_SECONDS;
+			this.elapsed_time_sec = this.task_parameter.timeout_seconds;
 		}
 
 		// During the login head-count limit the wait has no time limit.
@@ -229,7 +243,7 @@ public class ReqResTimeoutTask
 			return;
 		}
 
-		if( this.elapsed_time_sec < TIME_OUT_SECONDS )
+		if( this.elapsed_time_sec < this.task_parameter.timeout_seconds )
 		{
 			return;
 		}
@@ -340,6 +354,55 @@ public class ReqResTimeoutTask
 	}
 
 
+
+	/// <summary>
+	/// レスポンスコードを数値で指定する形
+	/// </summary>
+	public static bool Create( PacketBase _req_packet, int _response_code, ReqResTimeoutCallback _callback )
+	{
+		return Create( _req_packet, ( byte )_response_code, _callback );
+	}
+
+	/// <summary>
+	/// レスポンスコード( リクエストコード、イベントコードと同じ値 )で指定する形
+	/// </summary>
+	public static bool Create( PacketBase _req_packet, PacketCode.ResponseCode _response_code, ReqResTimeoutCallback _callback )
+	{
+		return Create( _req_packet, ( byte )_response_code, _callback );
+	}
+
+	public static bool Create( PacketBase _req_packet, PacketCode.RequestCode _response_code, ReqResTimeoutCallback _callback )
+	{
+		return Create( _req_packet, ( byte )_response_code, _callback );
+	}
+
+	public static bool Create( PacketBase _req_packet, PacketCode.EventCode _response_code, ReqResTimeoutCallback _callback )
+	{
+		return Create( _req_packet, ( byte )_response_code, _callback );
+	}
+
+	/// <summary>
+	/// 待ち時間を指定する形( レスポンスはリクエストと同じコードで待つ )
+	/// </summary>
+	public static bool Create( PacketBase _req_packet, Real _wait_seconds, ReqResTimeoutCallback _callback )
+	{
+		if( _req_packet == null )	return false;
+		if( _callback == null )		return false;
+
+		ReqResTimeoutTask task = new ReqResTimeoutTask();
+		task.task_parameter = new TimeoutTaskParameter( _req_packet, ( byte )_req_packet.Code, _callback, _wait_seconds );
+		SingletonMonoBehaviour<NetworkManager>.Instance.RequestTask( task );
+
+		return true;
+	}
+
+	/// <summary>
+	/// 受け取ったパケットを指定のレスポンスにする( 型が違えば null )
+	/// </summary>
+	public static T ResponsePacketCast<T>( PacketBase _packet ) where T : PacketBase
+	{
+		return _packet as T;
+	}
 
 	/// <summary>
 	/// レスポンスを受信したときにコールバックされる

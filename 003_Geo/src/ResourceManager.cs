@@ -52,6 +52,14 @@ public class ResourceManager : Singleton<ResourceManager>, IReadyCheckable
     //-------------------------------------------------------------------------
     // private
 
+    /// <summary>
+    /// 読み込み完了コールバックに渡す識別ID( 区別しない読み込み用 )
+    /// </summary>
+    public enum KickBackID
+    {
+        NONE = 0,
+    }
+
     const float UPDATE_ENABLE_TIME  = 0.01f;
 
     /// <summary>

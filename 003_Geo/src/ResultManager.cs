@@ -216,7 +216,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		// ends Awake with an exception.
 		if( null == result_ui_root )
 		{
-			Logger.LogError( LogTag.UI, "[Object Searching error] Request Object name is : " + pathResultRootUI );
+			Geo.Logger.Error( "[Object Searching error] Request Object name is : " + pathResultRootUI );
 		}
 		UIManager.Instance.SetCanvasChild( result_ui_root.transform );
 		UIManager.Instance.RegisterRootUIObject( UIIndex.Result );
@@ -306,7 +306,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 	// Use this for initialization
 	void Start()
 	{
-		purchase_controller = new ProductPurchaseController(Geo.Common.Payment.SystemProductId.ABODE_BREAK_COMPLETE_REWARD);
+		purchase_controller = new ProductPurchaseController(Geo.Common.Payment.SystemProductId.GetAllRewards);
 		purchase_controller.RequestProductDetail(callback_request_purchase_detail);
 		// Get-all stays disabled until a chest has been picked; validate_get_all_button then turns
 		// it on only when the product detail has loaded and the tutorial checkpoint is
@@ -322,7 +322,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		Transform ui_transform = result_ui_root.transform.FindChild(_path);
 		if( null == ui_transform )
 		{
-			Logger.LogError( LogTag.UI, "Result UI Search Object Failed!! : " + _path);
+			Geo.Logger.Error( "Result UI Search Object Failed!! : " + _path);
 		}
 
 		return ui_transform.gameObject;
@@ -343,12 +343,12 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 	// Score画面から次へを出す設定を全Windowで統一するための処置
 	public void PlayBGM()
 	{
-		SoundManager.Instance.PlayBGM(BGM.BGM5004);
-        SoundManager.Instance.PlayOneShotSE(SE.SE_5018);
+		SoundManager.Instance.PlayBGM(SoundManager.BGM_SYS_RESULT, 1.0f);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_NEWRECORD);
 	}
 	public void StopBGM()
 	{
-		SoundManager.Instance.StopBGM(1.0f);
+		SoundManager.Instance.StopBGM(1.0f, true);
 	}
 
 	/// <summary>
@@ -386,7 +386,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		Text text_rank_text = get_gameobject_in_result(text_rank_draw).GetComponent<Text>();
 		if( null == text_rank_text )
 		{
-			Logger.LogError( LogTag.ITM, "Failed" );
+			Geo.Logger.Error( "Failed" );
 		}
 		// Colour is chosen per rank, so text and colour are set together.
 		text_rank_text.text = _param.clearRank.ToString();
@@ -623,7 +623,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		setting_page_init_buttons();
 
         // SE再生
-        SoundManager.Instance.PlayOneShotSE(SE.SE_5002);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 
 	// 終端処理(ミッションから次へ押しても飛んでくる)
@@ -640,7 +640,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		if (MissionManager.Instance.isMission)
 		{
 			// ミッションリザルトアウトの通信を行う
-			send_mission_reward_request(MissionRewardReq.RequestType.ResultFinish);
+			send_mission_reward_request(MissionRewardReq.RequestType.FinishResult);
 		}
 		else
 		{
@@ -651,7 +651,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		is_already_call_end = true;
 
         // SE再生
-        SoundManager.Instance.PlayOneShotSE(SE.SE_5002);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
     }
 	
 	private void callback_sellall()
@@ -674,10 +674,10 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		switch (current_page)
 		{
 		case ResultState.BreakReward:
-			send_mission_reward_request(MissionRewardReq.RequestType.BreakRewardSellAll);
+			send_mission_reward_request(MissionRewardReq.RequestType.CashOutBreakReward);
 			break;
 		case ResultState.RandomReward:
-			send_mission_reward_request(MissionRewardReq.RequestType.MissionRewardSellAll);
+			send_mission_reward_request(MissionRewardReq.RequestType.CashOutRandomReward);
 			break;
 		}
 	}
@@ -686,7 +686,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		validate_sell_all_button();
 
         // SE再生
-        SoundManager.Instance.PlayOneShotSE(SE.SE_5003);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
     }
 
 	private void callback_getall()
@@ -700,7 +700,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 	private void getall_function()
 	{
 		// SE切り替え再生
-		SoundManager.Instance.PlayOneShotSE(SE.SE_5302);
+		SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_RESULTALL);
 
 		// Idle means no chest has been picked yet, so all of them open now; StayEnd means one is
 		// already open, so the rest switch to selected.
@@ -734,7 +734,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 	private void restore_getall_button()
 	{
 		// SE再生
-		SoundManager.Instance.PlayOneShotSE(SE.SE_5003);
+		SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 
 		validate_get_all_button();
 	}
@@ -758,7 +758,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		}
 
 		// 発音SE
-		SoundManager.Instance.PlayOneShotSE(SE.SE_5301);
+		SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_RESULT);
 
 		// 二重押し防止
 		if (selected_item_index != INVALID_ITEM_INDEX)
@@ -898,7 +898,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		}
 
 		InitializeCommData();
-		current_warking_coroutine = StartCoroutine(coroutine_send_and_wait(MissionRewardReq.RequestType.SelectRewardFrame, _select_number));
+		current_warking_coroutine = StartCoroutine(coroutine_send_and_wait(MissionRewardReq.RequestType.SelectRandomReward, _select_number));
 	}
 
 	// 一括売却時のコールバックから呼ばれる処理
@@ -933,7 +933,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		}
 
 		// 戻るボタン押された後の処理（タイトル背景に戻すための処理）
-		if( _req_type == MissionRewardReq.RequestType.ResultFinish ) {
+		if( _req_type == MissionRewardReq.RequestType.FinishResult ) {
 			UILoadingManager.Instance.ShowWithFade ();
 		}
 		// 通常のローディング
@@ -971,16 +971,16 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		bool need_waiting_response = false;
 		switch (_req_type)
 		{
-		case MissionRewardReq.RequestType.SelectRewardFrame:
+		case MissionRewardReq.RequestType.SelectRandomReward:
 			MissionCommManager.Instance.SendSelectRewardFrame(_select_number);
 			need_waiting_response = true;
 			break;
-		case MissionRewardReq.RequestType.BreakRewardSellAll:
-		case MissionRewardReq.RequestType.MissionRewardSellAll:
+		case MissionRewardReq.RequestType.CashOutBreakReward:
+		case MissionRewardReq.RequestType.CashOutRandomReward:
 			MissionCommManager.Instance.SendMissionRewardSimpleReq(_req_type);
 			need_waiting_response = true;
 			break;
-		case MissionRewardReq.RequestType.ResultFinish:
+		case MissionRewardReq.RequestType.FinishResult:
 			MissionCommManager.Instance.SendMissionRewardSimpleReq(_req_type);
 			break;
 		}
@@ -1001,7 +1001,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		switch (received_data.Type)
 		{
 		// 選択報酬に対する応答
-		case MissionRewardRes.ResponseType.SelectRewardFrame:
+		case MissionRewardRes.ResponseType.RewardDetails:
 			// 報酬付与もまとめてこちらで適用も可能
 			var rewards = received_data.GetRewardData();
 			for (int i = 0; i < a_mission_reward_item.Length; i++)
@@ -1014,19 +1014,19 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 			open_item_details();
 			break;
 		// 一括売却時の応答
-		case MissionRewardRes.ResponseType.SellAll:
+		case MissionRewardRes.ResponseType.CashOutPrice:
 			// 報酬に返還金を加算
 			int price = received_data.CashOutPrice;
 			string message = generate_cash_out_message(price);
 			activate_message_box_single( message, callback_message_box_cash_out_result );
 			break;
 		// 画面終了条件を満たした時の応答
-		case MissionRewardRes.ResponseType.ResultFinish:
+		case MissionRewardRes.ResponseType.FinishResult:
 			// タイトルに戻して終了する
 			MissionManager.Instance.ResultFinish();
 			break;
 		// リクエスト失敗
-		case MissionRewardRes.ResponseType.RequestFailed:
+		case MissionRewardRes.ResponseType.InvalidRequest:
 			// 炉辺地から強制ログアウトしてタイトルへ戻る
 			back_to_title_on_request_failed();
 			break;
@@ -1115,7 +1115,7 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		DialogBoxParameter param = new DialogBoxParameter (title, description);
 		DialogBoxButtonParameter confirm_param = new DialogBoxButtonParameter (Singleton<TextDataManager>.Instance.GetChoiceText (WordsAndText.ChoiceTextID.Confirm), () => {
 			// ログアウトしてタイトルへ遷移
-			SceneManager.Instance.LogoutSceneChange (SceneManager.ChangeType.Force);
+			SceneManager.Instance.LogoutSceneChange (SceneManager.ChangeType.Force, null);
 		}, true);
 		param.AddButtonParameter (confirm_param);
 
@@ -1132,8 +1132,8 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		MessageBoxManager.Instance.CreateMessageBox(param_temp);
 
 		//MessageWindow
-		SoundManager.Instance.PlayOneShotSE( SE.SE_5006 );
-		SoundManager.Instance.PlayOneShotSE( SE.SE_5023);
+		SoundManager.Instance.PlayOneShotSE( SoundManager.SE_SYS_WINDOW1 );
+		SoundManager.Instance.PlayOneShotSE( SoundManager.SE_BTL_SELECT);
 
 	}
 
@@ -1148,8 +1148,8 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 		MessageBoxManager.Instance.CreateMessageBox(param_temp);
 
 		//MessageWindow
-		SoundManager.Instance.PlayOneShotSE( SE.SE_5006 );
-		SoundManager.Instance.PlayOneShotSE( SE.SE_5023);
+		SoundManager.Instance.PlayOneShotSE( SoundManager.SE_SYS_WINDOW1 );
+		SoundManager.Instance.PlayOneShotSE( SoundManager.SE_BTL_SELECT);
 	}
 
 	// ページ構造クラス

@@ -2,7 +2,6 @@ using UnityEngine;
 using Geo;
 using WordsAndText;
 using UnityEngine.UI;
-using WebJsonClasses;
 
 /// <summary>
 /// Drives one reward card: it starts hidden, squashes shut, reopens showing the item, and the
@@ -173,7 +172,7 @@ public class ResultMissionRewardItem
 	{
 		Transform trans = item_root.transform.FindChild(_path);
 		if(null == trans) {
-			DebugUtility.LogError("Error: プレハブに番地が無い可能性があります. " + _path );
+			Geo.Logger.Error("Error: プレハブに番地が無い可能性があります. " + _path );
 		}
 
 		// When the path is missing, trans is null and this line throws after the error has been

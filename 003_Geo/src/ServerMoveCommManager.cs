@@ -360,7 +360,7 @@ public class ServerMoveCommManager : SingletonDeletableMonoBehaviour<ServerMoveC
 	/// <param name="_packet">受信した内容</param>
 	void recv_retain_player( ReqResTimeoutResult _result, PacketBase _packet ) {
 
-		if( _result != ReqResTimeoutResult.SUCCESS ) {
+		if( _result != ReqResTimeoutResult.Success ) {
 			UILoadingManager.Instance.Hide();
 			// 結果に関わらず通信を終了
 			finish_error( ErrorCode.RetainPlayer );

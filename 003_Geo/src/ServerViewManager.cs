@@ -319,11 +319,11 @@ public class ServerViewManager : SingletonDeletableMonoBehaviour<ServerViewManag
             return;
         }
 
-        // NoClick is handled like TapUp, so an arrow counts as pressed even when the release is
+        // Cancel is handled like Select, so an arrow counts as pressed even when the release is
         // not treated as a click.
         if (
-            _state == ButtonEventState.TapUp ||
-            _state == ButtonEventState.NoClick
+            _state == ButtonEventState.Select ||
+            _state == ButtonEventState.Cancel
             )
         {
             if (arrow_down == _gameobj)
@@ -707,11 +707,10 @@ public class ServerViewManager : SingletonDeletableMonoBehaviour<ServerViewManag
         {
             case FeedbackLevel.High:
                 return ServerState.Full;
-            case FeedbackLevel.Mid:
+            case FeedbackLevel.Normal:
                 return ServerState.Busy;
-            case FeedbackLevel.None:
+            case FeedbackLevel.Lowest:
             case FeedbackLevel.Low:
-            case FeedbackLevel.Empty:
                 return ServerState.Comfortable;
             default:
                 return ServerState.Stop;

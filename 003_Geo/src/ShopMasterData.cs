@@ -1,5 +1,4 @@
-using Norrarix.MasterData;
-using Norrarix.Global;
+using Geo.MasterData;
 
 [System.Serializable]
 public class ShopMasterData

@@ -1007,7 +1007,7 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 
 		// Both category display modes update the category label. Any other mode is treated as a
 		// filter.
-		if ( ItemCategoryAndFilterShowType.Category == this.category_filter_window.categoryShowType ||
+		if ( ItemCategoryAndFilterShowType.CategoryBuy == this.category_filter_window.categoryShowType ||
 			this.category_filter_window.categoryShowType == ItemCategoryAndFilterShowType.CategoryAll )
 		{
 			this.shop_menu_buttons.SetCategory( _type );

@@ -11,6 +11,8 @@ public enum OrbShopErrorCode {
 	PurchaseProductFailed = 20001,
 	PurchaseProductUpperLimited = 20002,
 	PurchaseProductNoCoin = 20003,
+	PurchaseNotProductNum = 20004,
+	BadResponse = 20005,
 }
 
 // 課金エラーコード

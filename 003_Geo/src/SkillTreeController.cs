@@ -723,16 +723,16 @@ public class SkillTreeSprite
         switch( _category_id )
         {
             case SkillCategoryID.ShortBlade:
-                category_sprite = SingletonMonoBehaviour< UIManager >.Instance.BtlSpriteManager.IconArms( Geo.Common.GameParameter.ArmsFormCategory.BLADE_ARMS_SRT );
+                category_sprite = SingletonMonoBehaviour< UIManager >.Instance.BtlSpriteManager.IconArms( Geo.Common.GameParameter.ArmsFormCategory.ShortBlade );
                 break;
             case SkillCategoryID.LongBlade:
-                category_sprite = SingletonMonoBehaviour< UIManager >.Instance.BtlSpriteManager.IconArms( Geo.Common.GameParameter.ArmsFormCategory.BLADE_ARMS_LNG );
+                category_sprite = SingletonMonoBehaviour< UIManager >.Instance.BtlSpriteManager.IconArms( Geo.Common.GameParameter.ArmsFormCategory.LongBlade );
                 break;
             case SkillCategoryID.BusterBlade:
-                category_sprite = SingletonMonoBehaviour< UIManager >.Instance.BtlSpriteManager.IconArms( Geo.Common.GameParameter.ArmsFormCategory.BLADE_ARMS_BST );
+                category_sprite = SingletonMonoBehaviour< UIManager >.Instance.BtlSpriteManager.IconArms( Geo.Common.GameParameter.ArmsFormCategory.BusterBlade );
                 break;
             case SkillCategoryID.BoostHammar:
-                category_sprite = SingletonMonoBehaviour< UIManager >.Instance.BtlSpriteManager.IconArms( Geo.Common.GameParameter.ArmsFormCategory.BLADE_ARMS_BST_HMR );
+                category_sprite = SingletonMonoBehaviour< UIManager >.Instance.BtlSpriteManager.IconArms( Geo.Common.GameParameter.ArmsFormCategory.BoostHammer );
                 break;
 
             case SkillCategoryID.Offense:

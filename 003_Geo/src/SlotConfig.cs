@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ActionButtons;
+using static ActionButtons;
 /// <summary>
 /// エモーションボタンの情報
 /// </summary>

@@ -1,4 +1,3 @@
-using Geo.GUI;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;

@@ -1,5 +1,4 @@
 using System;
-using Geo.GUI;
 using UnityEngine;
 
 public class SlotConfigMessageBox

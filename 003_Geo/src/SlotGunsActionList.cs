@@ -182,19 +182,19 @@ public class SlotGunsActionList
     // $dO{^Aɂ́AޔȈĂ𓱏oĂB
     main_bullet_item_parameter = SingletonDeletable< InventoryDataManager >.Instance.InventoryItem
                         (
-                          Geo.Common.GameParameter.InventoryType.Equips
+                          Geo.Common.GameParameter.InventoryType.Bag
                         , SingletonMonoBehaviour< GameManager >.Instance.GetEquipUniqueID
                           ( 
-                            Geo.Common.GameParameter.EquipPartsType.Main
+                            Geo.Common.GameParameter.EquipPartsType.BulletMain
                           )
                         );
 
     sub_bullet_item_parameter = SingletonDeletable< InventoryDataManager >.Instance.InventoryItem
                         (
-                          Geo.Common.GameParameter.InventoryType.Equips
+                          Geo.Common.GameParameter.InventoryType.Bag
                         , SingletonMonoBehaviour< GameManager >.Instance.GetEquipUniqueID
                           (
-                            Geo.Common.GameParameter.EquipPartsType.Sub
+                            Geo.Common.GameParameter.EquipPartsType.BulletSub
                           )
                         );
   }

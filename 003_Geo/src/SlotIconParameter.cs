@@ -158,11 +158,11 @@ public class SlotIconParameter
             case ActionButtons.ACTION_BUTTONS.ShotNormalMain:
                 // The main and sub shot slots are named after the bullet currently equipped in
                 // that part, not after the action.
-                instance.set_bullet_name(GameManager.Instance.GetEquipMasterID(EquipPartsType.WeponBullet_Main));
+                instance.set_bullet_name(GameManager.Instance.GetEquipMasterID(EquipPartsType.BulletMain));
                 break;
 
             case ActionButtons.ACTION_BUTTONS.ShotNormalSub:
-                instance.set_bullet_name(GameManager.Instance.GetEquipMasterID(EquipPartsType.WeponBullet_Sub));
+                instance.set_bullet_name(GameManager.Instance.GetEquipMasterID(EquipPartsType.BulletSub));
                 break;
 
             default:
@@ -197,6 +197,41 @@ public class SlotIconParameter
         }
 
         Name = Singleton<TextDataManager>.Instance.GetCategorizeTextData(WordsAndTextCategory.Bullet, master.NameID);
+    }
+
+    //-----------------------------------------------
+    /// <summary>
+    /// アイテム. 所持数は鞄の中の数. マスターIDが0以下は「なし」.
+    /// </summary>
+    /// <param name="_buttons"></param>
+    /// <param name="_item_master_id"></param>
+    /// <returns></returns>
+    public static SlotIconParameter CreateForItem(ActionButtons.ACTION_BUTTONS _buttons, int _item_master_id)
+    {
+        SlotIconParameter instance = new SlotIconParameter();
+
+        instance.actionButtons = _buttons;
+        instance.item_master_id = _item_master_id;
+
+        if (_item_master_id <= 0)
+        {
+            instance.Name = Singleton<TextDataManager>.Instance.GetMenuTextData(MenuTextID.NonCategory); // 未選択
+            return instance;
+        }
+
+        ItemMasterData master = Singleton<ItemMasterDataManager>.Instance.Find(_item_master_id);
+
+        // An unknown ID keeps the empty name and the invalid icon set in the constructor.
+        if (master == null)
+        {
+            return instance;
+        }
+
+        instance.Name = Singleton<TextDataManager>.Instance.GetItemNameText(master);
+        instance.itemIconParam = Singleton<ItemIconMasterDataManager>.Instance.CreateAndGetItemIconParam(master);
+        instance.itemAmount = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryHasAmount(InventoryType.Bag, _item_master_id);
+
+        return instance;
     }
 
     //-----------------------------------------------

@@ -101,7 +101,7 @@ public class SlotItemActionList
 	{
 		// アイテムを取得してくる
 		InventoryItemParameter[] inventory_items = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(
-			Geo.Common.GameParameter.InventoryType.normal_item);
+			Geo.Common.GameParameter.InventoryType.Bag);
 
 		List<SlotIconParameter> parameter_list = new List<SlotIconParameter>();
 

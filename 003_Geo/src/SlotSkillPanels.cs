@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using WordsAndText;
 
 using Geo.Common;
-using GameParameter = Geo.Common.GameParameter;
 
 /// <summary>
 /// スキルスロット画面のスキルパネルを管理
@@ -67,7 +66,7 @@ public class SlotSkillPanels
 	/// カレントページタイプ
 	/// </summary>
 	private UIBtlSpritesManager.PageType current_page_type =
-		UIBtlSpritesManager.PageType.NONE;
+		UIBtlSpritesManager.PageType.MAX;
 	/// <summary>
 	/// スキルパネル名
 	/// </summary>
@@ -326,7 +325,7 @@ public class SlotSkillPanels
 	{
 		//スロットの中身を更新
 		Singleton<PlayerPrefsManager>.Instance.InitArmsSlot
-			(GameParameter.ArmsModeType.Blade,
+			(GameParameter.ArmsModeType.Blades,
 			SingletonMonoBehaviour<GameManager>.Instance.controlPlayerId, out dic_blades_skill);
 		for(int i = 0; i < MAX_SKILL_BUTTON; ++i)
 		{
@@ -351,7 +350,7 @@ public class SlotSkillPanels
 	{
 		//データを更新
 		Singleton<PlayerPrefsManager>.Instance.InitArmsSlot
-			(GameParameter.ArmsModeType.Gun, 
+			(GameParameter.ArmsModeType.Guns, 
 			SingletonMonoBehaviour<GameManager>.Instance.controlPlayerId, out dic_guns_skill);
 		for(int i = 0; i < MAX_SKILL_BUTTON; ++i)
 		{
@@ -586,13 +585,13 @@ public class SlotSkillPanels
 		case UIBtlSpritesManager.PageType.BLADE:
 		{
 			Singleton<PlayerPrefsManager>.Instance.SaveResetArmsSlot(
-				GameParameter.ArmsModeType.Blade, control_player_id);
+				GameParameter.ArmsModeType.Blades, control_player_id);
 			break;
 		}
 		case UIBtlSpritesManager.PageType.GUN:
 		{
 			Singleton<PlayerPrefsManager>.Instance.SaveResetArmsSlot(
-				GameParameter.ArmsModeType.Gun, control_player_id);
+				GameParameter.ArmsModeType.Guns, control_player_id);
 			break;
 		}		
 		case UIBtlSpritesManager.PageType.CITY:
@@ -620,13 +619,13 @@ public class SlotSkillPanels
 		case UIBtlSpritesManager.PageType.BLADE:
 		{
 			Singleton<PlayerPrefsManager>.Instance.SaveArmsSlot(
-				GameParameter.ArmsModeType.Blade, control_player_id, dic_blades_skill);
+				GameParameter.ArmsModeType.Blades, control_player_id, dic_blades_skill);
 			break;	
 		}
 		case UIBtlSpritesManager.PageType.GUN:
 		{
 			Singleton<PlayerPrefsManager>.Instance.SaveArmsSlot(
-				GameParameter.ArmsModeType.Gun, control_player_id, dic_guns_skill);			
+				GameParameter.ArmsModeType.Guns, control_player_id, dic_guns_skill);			
 			break;
 		}
 		case UIBtlSpritesManager.PageType.CITY:

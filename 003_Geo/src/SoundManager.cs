@@ -80,6 +80,16 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 	public const int SE_SYS_WINDOW1	= 30006;
 	public const int SE_SYS_WINDOW2	= 30010;
 	public const int SE_SYS_SLEEP = 30031;
+
+	/// <summary>
+	/// 用途で呼ぶSE ID.
+	/// </summary>
+	public static class SoundId
+	{
+		public const int SE_SYSTEM_MENU_ENTER	= SE_SYS_ENTER1;
+		public const int SE_SYSTEM_MENU_CANCEL	= SE_SYS_CANCEL1;
+		public const int SE30002				= SE_SYS_ENTER1;
+	}
 	public const int SE_SYS_RUNE_KEY = 30032;
 	public const int SE_BTL_LVUPUI = 30028;
 	public const int SE_SYS_SCROLL = 30029;

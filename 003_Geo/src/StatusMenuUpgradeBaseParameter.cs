@@ -110,12 +110,12 @@ public class StatusMenuUpgradeBaseParameter {
 		}
 		int value_add = 0;
 		switch (_touch_state) {
-		case PlusMinusButtonSet.TouchState.First:
-		case PlusMinusButtonSet.TouchState.Up:
+		case PlusMinusButtonSet.TouchState.InitialTouch:
+		case PlusMinusButtonSet.TouchState.FastRepeat:
 		case PlusMinusButtonSet.TouchState.Repeat:
 			value_add = add_touch_up;
 			break;
-		case PlusMinusButtonSet.TouchState.Long:
+		case PlusMinusButtonSet.TouchState.ReallyFastRepeat:
 			value_add = add_far_long_touch;
 			break;
 		}

@@ -80,7 +80,7 @@ public class StatusMenuUpgradeWindow : IWindow
 	/// Indexed by StatusMenuParams.BaseParamType; a slot stays null when its "RightSide/Status_"
 	/// child is absent, and later loops over this array assume every slot is filled.
 	/// </summary>
-	StatusMenuUpgradeBaseParameter[]	a_base_parameter 	= new StatusMenuUpgradeBaseParameter[StatusMenuParams.BASE_PARAM_MAX];
+	StatusMenuUpgradeBaseParameter[]	a_base_parameter 	= new StatusMenuUpgradeBaseParameter[(int)StatusMenuParams.BaseParamType.Max];
 	ParamMessageBox 					param_message 		= new ParamMessageBox();
 
 	int									used_pap			= 0;
@@ -88,7 +88,7 @@ public class StatusMenuUpgradeWindow : IWindow
 	/// Pending increase per stat, same indexing as a_base_parameter; the sum of all entries always
 	/// equals used_pap.
 	/// </summary>
-	int									[]a_upgrade_value	= new int[StatusMenuParams.BASE_PARAM_MAX];
+	int									[]a_upgrade_value	= new int[(int)StatusMenuParams.BaseParamType.Max];
 
 	//文字
 	Color32 color_white = new Color32(255, 255, 255, 255);
@@ -123,7 +123,7 @@ public class StatusMenuUpgradeWindow : IWindow
 		set_label_text ( path_tips_label, Singleton<TextDataManager>.Instance.GetMenuTextData(MenuTextID.StatusUpgaradeTips) );
 
 		// ステ欲パラメータウィンドウ生成
-		for ( int i = 0 ; i < StatusMenuParams.BASE_PARAM_MAX ; i ++ ) {
+		for ( int i = 0 ; i < (int)StatusMenuParams.BaseParamType.Max ; i ++ ) {
 			GameObject base_parameter_object	= get_child_object( path_base_parameter + i.ToString() );
 			if ( null != base_parameter_object ) {
 				// The parameter child index doubles as the stat type, so the "Status_" children
@@ -160,7 +160,7 @@ public class StatusMenuUpgradeWindow : IWindow
 		set_label_text ( path_cancel_lavel, Singleton<TextDataManager>.Instance.GetChoiceText( ChoiceTextID.Cancel ));
 
 		// ステータスアップデート値の初期化
-		for ( int i = 0 ; i < StatusMenuParams.BASE_PARAM_MAX ; i ++ ) {
+		for ( int i = 0 ; i < (int)StatusMenuParams.BaseParamType.Max ; i ++ ) {
 			a_upgrade_value[i]	= 0;
 		}
 	}
@@ -185,7 +185,7 @@ public class StatusMenuUpgradeWindow : IWindow
 	public void OnEscape (){
 		cancel_update();
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SE_PlayList.SE.SystemCancel );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_CANCEL1 );
 		// パラメータウィンドウに移行するよう指示を出す
 		SingletonMonoBehaviour<StatusMenuManager>.Instance.ChangeWindow( StatusMenuManager.WindowState.Parameter );
 	}
@@ -264,31 +264,31 @@ public class StatusMenuUpgradeWindow : IWindow
 		a_base_parameter[id].SetValue( new_value, text_color );
 
 		// アップグレードボタンの活性判定を行う
-		for ( int i = 0 ; i < StatusMenuParams.BASE_PARAM_MAX ; i ++ ) {
+		for ( int i = 0 ; i < (int)StatusMenuParams.BaseParamType.Max ; i ++ ) {
 			// The plus button is re-evaluated for every stat, not just the changed one, because a
 			// step may have changed used_pap and the cap check uses each stat's own total.
 			if ( a_upgrade_value[i] + relay_status_value( (StatusMenuParams.BaseParamType)i ) >= base_param_max ) {
-				a_base_parameter[i].SetButtonActive( PlusMinusButtonSet.ButtonType.PLUS, false );
+				a_base_parameter[i].SetButtonActive( PlusMinusButtonSet.ButtonType.Plus, false );
 			}else{
-				a_base_parameter[i].SetButtonActive( PlusMinusButtonSet.ButtonType.PLUS, true );
+				a_base_parameter[i].SetButtonActive( PlusMinusButtonSet.ButtonType.Plus, true );
 			}
 		}
 
 		// upバリューが先端なら減らすボタンを有効にする
 		if ( is_add ) {
-			a_base_parameter[id].SetButtonActive( PlusMinusButtonSet.ButtonType.MINUS, true );
+			a_base_parameter[id].SetButtonActive( PlusMinusButtonSet.ButtonType.Minus, true );
 			// ポイントが無くなったらもう上げられない
 			if ( ( pap - used_pap ) <= 0 ) {
 				// Runs after the per-stat loop above, so running out of points overrides any plus
 				// button it just enabled.
 				foreach( StatusMenuUpgradeBaseParameter parameter in a_base_parameter ) {
-					parameter.SetButtonActive( PlusMinusButtonSet.ButtonType.PLUS, false );
+					parameter.SetButtonActive( PlusMinusButtonSet.ButtonType.Plus, false );
 				}
 			}
 		}else{
 			// もし下げるなら
 			if ( a_upgrade_value[id] <= 0 ) {
-				a_base_parameter[id].SetButtonActive( PlusMinusButtonSet.ButtonType.MINUS, false );
+				a_base_parameter[id].SetButtonActive( PlusMinusButtonSet.ButtonType.Minus, false );
 			}
 		}
 
@@ -301,7 +301,7 @@ public class StatusMenuUpgradeWindow : IWindow
 			cancel_button.SetDeactive();
 		}
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SE_PlayList.SE.MenuCursor );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_SELECT1 );
 	}
 
 	/// <summary>
@@ -338,8 +338,8 @@ public class StatusMenuUpgradeWindow : IWindow
 		bool is_active	= ( PlayerStatusManager.Instance.personalAbilityPoint <= 0 ) ? false : true;
 
 		foreach( StatusMenuUpgradeBaseParameter parameter in a_base_parameter ) {
-			parameter.SetButtonActive( PlusMinusButtonSet.ButtonType.MINUS, false );
-			parameter.SetButtonActive( PlusMinusButtonSet.ButtonType.PLUS, is_active );
+			parameter.SetButtonActive( PlusMinusButtonSet.ButtonType.Minus, false );
+			parameter.SetButtonActive( PlusMinusButtonSet.ButtonType.Plus, is_active );
 		}
 
 		decide_button.SetDeactive();
@@ -464,7 +464,7 @@ public class StatusMenuUpgradeWindow : IWindow
 		cancel_update ();
 
 		// 効果音を鳴らす
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SE_PlayList.SE.SystemCancel );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_CANCEL1 );
 
 		// パラメータウィンドウに移行するよう指示を出す
 		SingletonMonoBehaviour<StatusMenuManager>.Instance.ChangeWindow(StatusMenuManager.WindowState.Parameter );
@@ -481,7 +481,7 @@ public class StatusMenuUpgradeWindow : IWindow
 		SingletonMonoBehaviour<MessageBoxManager>.Instance.CreateMessageBox( param_message );
 
 		// 効果音を鳴らす
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SE_PlayList.SE.SystemDecide );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_ENTER1 );
 	}
 
 	/// <summary>
@@ -495,13 +495,13 @@ public class StatusMenuUpgradeWindow : IWindow
 		}
 
 		// 変更音鳴らす
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SE_PlayList.SE.SystemStyle );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_STRENG );
 
 		// ステータスアップパラメータ送信
 		ApplyBaseParameterReq req = new ApplyBaseParameterReq( );
 		// All six stats are sent, including zero entries.
 		req.Add( BaseParameterType.Power,			a_upgrade_value[(int)StatusMenuParams.BaseParamType.Power] );
-		req.Add( BaseParameterType.Technic,			a_upgrade_value[(int)StatusMenuParams.BaseParamType.Technic] );
+		req.Add( BaseParameterType.Technique,			a_upgrade_value[(int)StatusMenuParams.BaseParamType.Technic] );
 		req.Add( BaseParameterType.Mind,			a_upgrade_value[(int)StatusMenuParams.BaseParamType.Mind] );
 		req.Add( BaseParameterType.Vitality,		a_upgrade_value[(int)StatusMenuParams.BaseParamType.Vitality] );
 		req.Add( BaseParameterType.Intelligence,	a_upgrade_value[(int)StatusMenuParams.BaseParamType.Intelligence] );
@@ -509,7 +509,7 @@ public class StatusMenuUpgradeWindow : IWindow
 		
 		// Completion arrives in response_call_back; the loading overlay shown below is hidden
 		// there on every result.
-		ReqResTimeoutTask.Create( req, (int)PacketID.ApplyBaseParameter, response_call_back );
+		ReqResTimeoutTask.Create( req, Geo.Common.PacketCode.RequestCode.ApplyBaseParameter, response_call_back );
 
 		// ロード表示開始
 		SingletonMonoBehaviour<UILoadingManager>.Instance.Show();
@@ -523,7 +523,7 @@ public class StatusMenuUpgradeWindow : IWindow
 		decide_button.SetResponse( on_event_decide );
 
 		// 効果音を鳴らす
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SE_PlayList.SE.SystemCancel );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_CANCEL1 );
 	}
 
 	/// <summary>
@@ -580,7 +580,7 @@ public class StatusMenuUpgradeWindow : IWindow
 		cancel_update ();
 
 		// 効果音を鳴らす
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SE_PlayList.SE.SystemCancel );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_CANCEL1 );
 	}
 
 	/// <summary>
@@ -596,7 +596,7 @@ public class StatusMenuUpgradeWindow : IWindow
 		used_pap	= 0;
 
 		// アップグレード値を初期化
-		for ( int i = 0 ; i < StatusMenuParams.BASE_PARAM_MAX ; i ++ ) {
+		for ( int i = 0 ; i < (int)StatusMenuParams.BaseParamType.Max ; i ++ ) {
 			a_upgrade_value[i]	= 0;
 		}
 
@@ -661,7 +661,7 @@ public class StatusMenuUpgradeWindow : IWindow
 	public void SetBaseParamValue( StatusMenuParams.BaseParamType _type, int _value_base, int _value_bonus ) {
 		int index = (int)_type;
 		// Out-of-range types fall back to slot 0 rather than throwing.
-		if ( 0 > index || index >= StatusMenuParams.BASE_PARAM_MAX ) {
+		if ( 0 > index || index >= (int)StatusMenuParams.BaseParamType.Max ) {
 			index = 0;
 		}
 		

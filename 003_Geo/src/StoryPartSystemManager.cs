@@ -694,7 +694,7 @@ public class StoryPartSystemManager : SingletonDeletableMonoBehaviour<StoryPartS
         }
 
         param.SetOverwrite(ParamMessageBox.OverwriteMode.Enable);
-        param.SetParameters(type, string.Empty, false, ParamMessageBox.AlphaStrength.LIGHT);
+        param.SetParameters(type, string.Empty, false, ParamMessageBox.AlphaStrength.LIGHT, TextAnchor.MiddleCenter);
         SingletonMonoBehaviour<MessageBoxManager>.Instance.CreateMessageBox(param);
 
         //選択肢表示時のSE

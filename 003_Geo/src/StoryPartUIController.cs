@@ -89,7 +89,7 @@ public class StoryPartUIController
     /// </summary>
     public void SetBackImage(Sprite _sp, StoryPartAnimationSpeed _speed)
     {
-        if ( check_valid_range((int)_speed , (int)StoryPartAnimationSpeed.MAX) == false )
+        if ( check_valid_range((int)_speed , (int)StoryPartAnimationSpeed.MAX_COUNT) == false )
         {
             _speed = StoryPartAnimationSpeed.NORMAL;
         }
@@ -113,12 +113,12 @@ public class StoryPartUIController
             return;
         }
 
-        if ( check_valid_range( (int)_pos , (int)StoryPartCharacterPosition.MAX) == false )
+        if ( check_valid_range( (int)_pos , (int)StoryPartCharacterPosition.MAX_COUNT) == false )
         {
             _pos = StoryPartCharacterPosition.CENTER;
         }
 
-        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX) == false)
+        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX_COUNT) == false)
         {
             _speed = StoryPartAnimationSpeed.NORMAL;
         }
@@ -145,12 +145,12 @@ public class StoryPartUIController
             return;
         }
 
-        if (check_valid_range((int)_pos, (int)StoryPartCharacterPosition.MAX) == false)
+        if (check_valid_range((int)_pos, (int)StoryPartCharacterPosition.MAX_COUNT) == false)
         {
             _pos = StoryPartCharacterPosition.CENTER;
         }
 
-        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX) == false)
+        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX_COUNT) == false)
         {
             _speed = StoryPartAnimationSpeed.NORMAL;
         }
@@ -174,7 +174,7 @@ public class StoryPartUIController
             return;
         }
 
-        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX) == false)
+        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX_COUNT) == false)
         {
             _speed = StoryPartAnimationSpeed.NORMAL;
         }
@@ -188,7 +188,7 @@ public class StoryPartUIController
 
     public void SetText(string _text ,StoryPartTextSpeed _speed , StoryPartColor _color , StoryPartTextSize _size )
     {
-        if ( check_valid_range((int)_color , (int)StoryPartColor.MAX) == false )
+        if ( check_valid_range((int)_color , (int)StoryPartColor.MAX_COUNT) == false )
         {
             _color = StoryPartColor.WHITE;
         }
@@ -221,14 +221,14 @@ public class StoryPartUIController
 
     public void FadeIn( StoryPartAnimationSpeed _speed, StoryPartColor _color)
     {
-        if (check_valid_range((int)_color, (int)StoryPartColor.MAX) == false)
+        if (check_valid_range((int)_color, (int)StoryPartColor.MAX_COUNT) == false)
         {
             _color = StoryPartColor.WHITE;
         }
 
         int color_num = (int)_color;
 
-        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX) == false)
+        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX_COUNT) == false)
         {
             _speed = StoryPartAnimationSpeed.NORMAL;
         }
@@ -240,14 +240,14 @@ public class StoryPartUIController
 
     public void FadeOut(StoryPartAnimationSpeed _speed, StoryPartColor _color)
     {
-        if (check_valid_range((int)_color, (int)StoryPartColor.MAX) == false)
+        if (check_valid_range((int)_color, (int)StoryPartColor.MAX_COUNT) == false)
         {
             _color = StoryPartColor.WHITE;
         }
 
         int color_num = (int)_color;
 
-        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX) == false)
+        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX_COUNT) == false)
         {
             _speed = StoryPartAnimationSpeed.NORMAL;
         }
@@ -279,12 +279,12 @@ public class StoryPartUIController
             return;
         }
 
-        if (check_valid_range((int)_pos, (int)StoryPartCharacterPosition.MAX) == false)
+        if (check_valid_range((int)_pos, (int)StoryPartCharacterPosition.MAX_COUNT) == false)
         {
             _pos = StoryPartCharacterPosition.CENTER;
         }
 
-        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX) == false)
+        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX_COUNT) == false)
         {
             _speed = StoryPartAnimationSpeed.NORMAL;
         }
@@ -392,7 +392,7 @@ public class StoryPartUIController
 
     public void ExecIntervalFade( int _alpha_power ,  StoryPartAnimationSpeed _speed )
     {
-        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX) == false)
+        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX_COUNT) == false)
         {
             _speed = StoryPartAnimationSpeed.NORMAL;
         }
@@ -415,7 +415,7 @@ public class StoryPartUIController
             return;
         }
 
-        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX) == false)
+        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX_COUNT) == false)
         {
             _speed = StoryPartAnimationSpeed.NORMAL;
         }
@@ -437,7 +437,7 @@ public class StoryPartUIController
             return;
         }
 
-        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX) == false)
+        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX_COUNT) == false)
         {
             _speed = StoryPartAnimationSpeed.NORMAL;
         }
@@ -456,7 +456,7 @@ public class StoryPartUIController
             return;
         }
 
-        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX) == false)
+        if (check_valid_range((int)_speed, (int)StoryPartAnimationSpeed.MAX_COUNT) == false)
         {
             _speed = StoryPartAnimationSpeed.NORMAL;
         }

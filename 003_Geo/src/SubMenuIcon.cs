@@ -107,13 +107,13 @@ public class SubMenuIcon {
             PlayerController _player_ctrl = SingletonMonoBehaviour<GameManager>.Instance.playerController;
             if( null != _player_ctrl ) {
                 if( _player_ctrl.isSomethingAction){
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)Cri.SoundSheet.Sab27.Cue.SE_Error );
+                    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ERROR1 );
                     return;
                 }
             }
         }
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)Cri.SoundSheet.Sab27.Cue.SE_SUITEKI_1 );
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
         SingletonMonoBehaviour<SubMenuManager>.Instance.RunMenu( own_menu );
     }
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using Geo;
-using Geo.Server.Models;
 using Geo.Common;
 using Geo.Common.Packet;
 
@@ -899,7 +898,7 @@ public class SubMenuManager : SingletonMonoBehaviour<SubMenuManager>,IVisibleHan
 			break;
 		case SubMenu.Factor:		//スキルのメニュー呼び出し
 			SingletonMonoBehaviour<SkillMenuManager>.Instance.UISetActive(true);
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)SoundManager.SePreset.Cmn_InfoWindowOpen);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)SoundManager.SE_SYS_WINDOW1);
 			break;
 		case SubMenu.Slot:			//スロットのメニュー呼び出し
 			SingletonMonoBehaviour<SlotConfigMenuManager>.Instance.SetActive( true );
@@ -923,7 +922,7 @@ public class SubMenuManager : SingletonMonoBehaviour<SubMenuManager>,IVisibleHan
 
 				PartyManager.Position pos = SingletonMonoBehaviour<PartyManager>.Instance.GetMyPosition();
 				bool is_can_comm = false;
-				if( (byte)GuildIntentionStatus.NoIntention!=res.Intention ) { is_can_comm = true; }
+				if( (byte)PartyManager.Purpose.None!=res.Intention ) { is_can_comm = true; }
 				SingletonMonoBehaviour<PartyMenuManager>.Instance.Open( pos , is_can_comm );
 			});
 			break;
@@ -1107,7 +1106,7 @@ public class SubMenuManager : SingletonMonoBehaviour<SubMenuManager>,IVisibleHan
 	/// </summary>
 	private void se_select()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE( (int)SoundManager.SePreset.Cmn_CursorContact );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
 	}
 
 	/// <summary>
@@ -1115,7 +1114,7 @@ public class SubMenuManager : SingletonMonoBehaviour<SubMenuManager>,IVisibleHan
 	/// </summary>
 	private void se_enter()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE( (int)SoundManager.SePreset.Cmn_Decide );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 
 	/// <summary>
@@ -1123,7 +1122,7 @@ public class SubMenuManager : SingletonMonoBehaviour<SubMenuManager>,IVisibleHan
 	/// </summary>
 	private void se_cancel()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE( (int)SoundManager.SePreset.Cmn_Cancel );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 	}
 
 	/// <summary>
@@ -1131,7 +1130,7 @@ public class SubMenuManager : SingletonMonoBehaviour<SubMenuManager>,IVisibleHan
 	/// </summary>
 	private void se_window()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE( (int)SoundManager.SePreset.Cmn_InfoWindowOpen );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW1);
 	}
 
 	/// <summary> リソース表示ON/OFF </summary>

@@ -125,7 +125,7 @@ internal class TitleManager : SingletonDeletableMonoBehaviour<TitleManager>, IWi
 		string version_string = Singleton<TextDataManager>.Instance.GetMenuTextData(MenuTextID.Title_Version) + ApplicationSettings.TITLE_DEBUGING_MESSAGE;
 		// The menu text must hold a {0} placeholder; the version fills it. Braces in the appended
 		// debug text would also be read as format items.
-		version_string = string.Format( version_string , GeoSettings.bundleVersion );
+		version_string = string.Format( version_string , PluginUtility.Plugin().VersionName() );
 		Text version_text = find_ui_component<Text>( path_root + "/" + path_version + "/" + path_version_text );
 		version_text.text = version_string;
 
@@ -248,9 +248,9 @@ internal class TitleManager : SingletonDeletableMonoBehaviour<TitleManager>, IWi
 		_param.SetParameters(
 			MessageBoxType.Selections2,
 			window_text,
-			isDim : true,
-			alphaStrength : ParamMessageBox.AlphaStrength.MIDDLE,
-			textAnchor : TextAnchor.MiddleCenter
+			true,
+			ParamMessageBox.AlphaStrength.MIDDLE,
+			TextAnchor.MiddleCenter
 		);
 		string _choice_text = Singleton<TextDataManager>.Instance.GetChoiceText(ChoiceTextID.No);
 		_param.AddButtonParamater(

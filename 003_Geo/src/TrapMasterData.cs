@@ -1,4 +1,5 @@
 using Norrarix.MasterData;
+using Geo.MasterData;
 
 
 [System.Serializable]

@@ -24,7 +24,7 @@ public class Tutorial_01_StateBegin : TutorialStateBase
 	{
 		SingletonMonoBehaviour<GameManager>.Instance.playerController.SwitchEnableUsingStamina(false);
 		SingletonMonoBehaviour<GameManager>.Instance.buttonConfig.actionButtons.SetSlotDefault();
-		SingletonMonoBehaviour<GameManager>.Instance.playerController.ChangeArmsType(Geo.Common.GameParameter.ArmsModeType.BLADE);
+		SingletonMonoBehaviour<GameManager>.Instance.playerController.ChangeArmsType(Geo.Common.GameParameter.ArmsModeType.Blades);
 		SingletonMonoBehaviour<GameManager>.Instance.playerController.SetDefaultAnimation();
 		SingletonMonoBehaviour<GameManager>.Instance.playerController.SetDefaultArmsState();
 		SingletonDeletableMonoBehaviour<FieldManager>.Instance.ChangeSkillPanels();

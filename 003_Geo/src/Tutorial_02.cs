@@ -324,7 +324,7 @@ public class Tutorial_02 : TutorialBase
 		// 「中装備変更」メッセージ表示
 		if (is_message_arms_broke == false)
 		{
-			if (SingletonDeletable<InventoryDataManager>.Instance.IsArmsBroke(GameParameter.EquipPartsType.Main) == true)
+			if (SingletonDeletable<InventoryDataManager>.Instance.IsArmsBroke(GameParameter.EquipPartsType.Blades) == true)
 			{
 				SingletonMonoBehaviour<UIBtlNavigationWindow>.Instance.AddNavigation(5, 1, false);
 				is_message_arms_broke = true;

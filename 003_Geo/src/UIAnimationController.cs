@@ -165,18 +165,18 @@ public class UIAnimationController : MonoBehaviour
             {
                 if (null != image)
                 {
-                    image.color = Interpolator.ColorInterpolation(param.startColor, param.goalColor, current_time, param.animationTime, param.translateType);
+                    image.color = Interpolator.ColorInterpolation(param.startColor, param.goalColor, current_time, param.animationTime, param.colorType);
                 }
 
                 if (null != this.text_component)
                 {
-                    this.text_component.color = Interpolator.ColorInterpolation(param.startColor, param.goalColor, current_time, param.animationTime, param.translateType);
+                    this.text_component.color = Interpolator.ColorInterpolation(param.startColor, param.goalColor, current_time, param.animationTime, param.colorType);
                 }
             }
 
             if (this.param.isSizeAnimation)
             {
-                this.rect.sizeDelta = Interpolator.Vec2Interpolation(param.startSize, param.goalSize, current_time, param.animationTime, param.translateType);
+                this.rect.sizeDelta = Interpolator.Vec2Interpolation(param.startSize, param.goalSize, current_time, param.animationTime, param.colorType);
             }
 
             current_time += Time.deltaTime;

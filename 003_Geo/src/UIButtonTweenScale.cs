@@ -43,22 +43,22 @@ public class UIButtonTweenScale : MonoBehaviour {
 		this.finish_animation_time = this.animation_curve.keys[this.animation_curve.length-1].time;
 
 		// ボタンの状態初期化
-		this.button_state = ButtonEventState.NONE;
+		this.button_state = ButtonEventState.None;
 	}
 
 	void Update()
 	{
 		switch(this.button_state)
 		{
-		// In NONE the scale is not written, so the last scale stays in place.
-		case ButtonEventState.NONE:
+		// In None the scale is not written, so the last scale stays in place.
+		case ButtonEventState.None:
 		default:
 			return;
-		case ButtonEventState.PUSH:
-		case ButtonEventState.MOVED_PUSH:
+		case ButtonEventState.Touch:
+		case ButtonEventState.Press_In:
 		// While held, the curve is played up to hold_animation_time and then frozen there until
 		// release.
-		case ButtonEventState.STRAY_PUSH:
+		case ButtonEventState.Press_Out:
 			// ホールド済みの時
 			if(this.is_holded==true)
 			{
@@ -77,11 +77,11 @@ public class UIButtonTweenScale : MonoBehaviour {
 				this.is_holded = true;
 			}
 			break;
-		case ButtonEventState.FINISH_STRAY:
+		case ButtonEventState.Cancel:
 		// After release, the curve plays on from the hold point to its last key, then the state
-		// returns to NONE; its end value should match its start so the button returns to its rest
+		// returns to None; its end value should match its start so the button returns to its rest
 		// scale.
-		case ButtonEventState.FINISH_SUCCESS:
+		case ButtonEventState.Select:
 			// 経過時間 加算
 			this.delta_time += Time.deltaTime;
 			// ボタン終了時の完了時間を超えた時
@@ -90,7 +90,7 @@ public class UIButtonTweenScale : MonoBehaviour {
 				// 経過時間固定
 				this.delta_time = this.finish_animation_time;
 				// ボタン状態をなしに変更
-				this.button_state = ButtonEventState.NONE;
+				this.button_state = ButtonEventState.None;
 			}
 			break;
 		}
@@ -111,7 +111,7 @@ public class UIButtonTweenScale : MonoBehaviour {
 		this.button_state = _button_state;
 
 		// ボタンを押した時
-		if(this.button_state == ButtonEventState.PUSH)
+		if(this.button_state == ButtonEventState.Touch)
 		{
 			// 経過時間を初期化
 			this.delta_time = 0;

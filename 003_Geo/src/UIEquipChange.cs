@@ -330,7 +330,7 @@ public class UIEquipChange : MonoBehaviour , IWindow
 
 	private void on_callback_decide()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundDefines.SE.SE_344_KETTEI );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_ENTER1 );
 
 		SingletonMonoBehaviour<UILoadingManager>.Instance.Show();
 		
@@ -376,7 +376,7 @@ public class UIEquipChange : MonoBehaviour , IWindow
 	{
 		hide();
 		
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundDefines.SE.SE_345_CANCEL );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_CANCEL1 );
 		
 		if( callback_cancel != null )
 			callback_cancel();

@@ -48,7 +48,7 @@ public class UIEquipChangeManager : Singleton<UIEquipChangeManager>
 			
 			// 表示テキストを取得
 			string message = TextDataManager.Instance.GetMenuTextData( MenuTextID.NowCurrentEquip );
-			param.SetParameters( MessageBoxType.Selections1, message, true );
+			param.SetParameters( MessageBoxType.Selections1, message, true, ParamMessageBox.AlphaStrength.MIDDLE, TextAnchor.MiddleCenter );
 
 			param.AddButtonParamater
 			( 
@@ -67,19 +67,19 @@ public class UIEquipChangeManager : Singleton<UIEquipChangeManager>
 		// removal and goes straight to the dialog.
 		switch( _equip_parts_type ) {
 		// スロット
-		case EquipPartsType.SLOT_LEFT:
-        case EquipPartsType.SLOT_RIGHT:
+		case EquipPartsType.PredatorUnitsSub1:
+        case EquipPartsType.PredatorUnitsSub2:
 			// 装着を外す場合
 			if( _select_data == null )
 				break;
 
 			// 入れ替え先が天使核装備中なら
-            long angel_core_id = SingletonMonoBehaviour<GameManager>.Instance.GetEquipUniqueID(EquipPartsType.ANGEL_CORE);
+            long angel_core_id = SingletonMonoBehaviour<GameManager>.Instance.GetEquipUniqueID(EquipPartsType.PredatorUnits);
             // An item that is currently in the ANGEL_CORE slot cannot be moved into a left or
             // right slot.
             if (angel_core_id == _select_data.uniqueID)
             {
-				EquipMenuMessageBox.ShowEquipCanNotChange( EquipPartsType.ANGEL_CORE ,()=>{
+				EquipMenuMessageBox.ShowEquipCanNotChange( EquipPartsType.PredatorUnits ,()=>{
 						this.on_select_invelid_window(_callback_cancel);
 					});
 				return;
@@ -87,7 +87,7 @@ public class UIEquipChangeManager : Singleton<UIEquipChangeManager>
 			break;
 		
 		// 天使核
-		case EquipPartsType.ANGEL_CORE:
+		case EquipPartsType.PredatorUnits:
 			// 装着を外す場合
 			if( _select_data == null )
 				break;
@@ -121,7 +121,7 @@ public class UIEquipChangeManager : Singleton<UIEquipChangeManager>
 		}
 		
 		// アイテムの変更時の音
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundDefines.SE.SE_345_CANCEL );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_CANCEL1 );
 	}
 
 	#endregion
@@ -136,7 +136,7 @@ public class UIEquipChangeManager : Singleton<UIEquipChangeManager>
 		ParamMessageBox param = new ParamMessageBox();
 		string message = TextDataManager.Instance.GetMenuTextData( MenuTextID.DetachEquip );
 		
-		param.SetParameters( MessageBoxType.Selections2, message, true );
+		param.SetParameters( MessageBoxType.Selections2, message, true, ParamMessageBox.AlphaStrength.MIDDLE, TextAnchor.MiddleCenter );
 		param.AddButtonParamater( TextDataManager.Instance.GetChoiceText( ChoiceTextID.No ), true, ()=>{ on_remove_cancel();} );
 		param.AddButtonParamater( TextDataManager.Instance.GetChoiceText( ChoiceTextID.Yes ), true, ()=>{ on_remove_decide( _equip_parts_type ); }, false );
 		SingletonMonoBehaviour<MessageBoxManager>.Instance.CreateMessageBox( param );

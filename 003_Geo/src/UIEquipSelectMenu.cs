@@ -134,7 +134,7 @@ public class UIEquipSelectMenu : MonoBehaviour, IWindow
 	{
 		SingletonMonoBehaviour<SubMenuManager>.Instance.RegisterInitialize(callback_scene_initalize);
 		equip_menu_window = GameObjectExtention.GetComponentWithAdd<PopUpWindow>(base.gameObject);
-		equip_menu_window.SetTranslate(Vector2.zero, Vector2.zero);
+		equip_menu_window.SetTranslate(Vector2.zero, Vector2.zero, InterpolationType.Linear);
 		equip_menu_window.HideImmediately();
 		// The title label and the popups need menu text, so setup waits here until TextDataManager
 		// is ready.

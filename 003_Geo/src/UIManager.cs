@@ -46,7 +46,7 @@ class UIManager : SingletonMonoBehaviour<UIManager>
 	UIBtlSpritesManager sprite_man;
 	FontManager font_man;
 	FlickUpdater flick_update = new FlickUpdater();
-	private GameObject[] a_root_ui=new GameObject[ (int)UIIndex.MAX];
+	private GameObject[] a_root_ui=new GameObject[ (int)UIIndex.Total];
 	bool is_ready = false;
 	UICanvasManager canvas_manager = null;
 	MenuExecutorManager menu_executor;

@@ -4,33 +4,6 @@ using UnityEngine;
 
 using UnityEngine.UI;
 
-/// <summary>
-/// ミッションタイプ
-/// </summary>
-public enum MissionTextType
-{
-	/// <summary>
-	/// ミッション開始
-	/// </summary>
-	Start = 0,
-	/// <summary>
-	/// ミッション成功
-	/// </summary>
-	Success,
-	/// <summary>
-	/// ミッション失敗
-	/// </summary>
-	Failure,
-	/// <summary>
-	/// オーダークリア
-	/// </summary>
-	OrderClear,
-	/// <summary>
-	/// オーダー失敗
-	/// </summary>
-	OrderFailure,
-}
-
 public class UIMissionText : SingletonMonoBehaviour<UIMissionText>
 {
 	/// <summary>

@@ -95,39 +95,39 @@ public class UIProductPurchaseDialog
 
         switch (_type)
         {
-            case SystemProductId.ContinueProductReviveUsedByDead:       // アビス中に倒れた際の使用回復
+            case SystemProductId.Revive:       // アビス中に倒れた際の使用回復
                 result = Singleton<TextDataManager>.Instance.GetMenuTextData(MenuTextID.PurchaseProductRevive);             // 復活
                 break;
 
-            case SystemProductId.ContinueProductTerminationAbyss:       // アビス猶予中に中断する
+            case SystemProductId.GetAllRewards:       // アビス猶予中に中断する
                 result = Singleton<TextDataManager>.Instance.GetMenuTextData(MenuTextID.PurchaseProductGetAllRewards);      // アビス中断報酬回収
                 break;
 
-            case SystemProductId.ContinueProductFullEternalPoint:      // ミッションポイントを埋める
+            case SystemProductId.FullMissionPoint:      // ミッションポイントを埋める
                 result = Singleton<TextDataManager>.Instance.GetMenuTextData(MenuTextID.PurchaseProductFullMissionPoint);   // ミッションポイント全快
                 break;
 
-            case SystemProductId.ContinueProductExpandAbyssPartymemberCount:    // BOXの拡張
+            case SystemProductId.ExpandStorage:    // BOXの拡張
                 result = Singleton<TextDataManager>.Instance.GetMenuTextData(MenuTextID.PurchaseProductExpandStorage);      // BOX拡張
                 break;
 
-            case SystemProductId.ContinueProductExpandPresetPartySlot:      // プリセットスロットの拡張
+            case SystemProductId.ExpandCharSlot:      // プリセットスロットの拡張
                 result = Singleton<TextDataManager>.Instance.GetMenuTextData(MenuTextID.PurchaseProductExpandCharSlot);     // プリセット拡張
                 break;
 
-            case SystemProductId.ContinueProductResetRealtimePVPParameter:      // RTPのリセット
+            case SystemProductId.ResetPAP:      // RTPのリセット
                 result = Singleton<TextDataManager>.Instance.GetMenuTextData(MenuTextID.PurchaseProductResetPAP);           // PAPリセット
                 break;
 
-            case SystemProductId.ContinueProductResetAbyssPoint:    // 深淵ポイントリセット
+            case SystemProductId.ResetAbyssPoint:    // 深淵ポイントリセット
                 result = Singleton<TextDataManager>.Instance.GetMenuTextData(MenuTextID.PurchaseProductResetAbyssPoint);    // アビスポイントリセット
                 break;
 
-            case SystemProductId.ContinueProductResetLeaderSkill:    // 冒険リーダースキルリセット
+            case SystemProductId.ResetLeaderSkill:    // 冒険リーダースキルリセット
                 result = Singleton<TextDataManager>.Instance.GetMenuTextData(MenuTextID.PurchaseProductResetLeaderSkill);    // 冒険リーダースキルリセット
                 break;
 
-            case SystemProductId.ContinueProductExpandBag:
+            case SystemProductId.ExpandBag:
                 result = Singleton<TextDataManager>.Instance.GetMenuTextData(MenuTextID.PurchaseProductExpandBag);
                 break;
 

@@ -155,13 +155,13 @@ public class UIScroll
 		switch( _state )
 		{
 			//制御を取ったとき
-			case ButtonEventState.ControlStart :
+			case ButtonEventState.Touch :
 				isScroll = false;
 				break;
 
 			//押されていて、動作をしているか
-			case ButtonEventState.PressMove :
-			case ButtonEventState.ButtonMoveStay :
+			case ButtonEventState.Press_In :
+			case ButtonEventState.Press_Out :
 				Vector2 delta = flick.GetMovedPos();
 				if( Mathf.Abs( delta.y ) >= move_margin )
 				{
@@ -170,7 +170,7 @@ public class UIScroll
 				break;
 
 			//ボタンが離させれて、動かしていない場合、
-			case ButtonEventState.ButtonUp :
+			case ButtonEventState.Select :
 				// Only a release without scrolling selects; the item index is found by matching
 				// the released object.
 				if( !isScroll )

@@ -56,21 +56,21 @@ public class UIScrollBar : MonoBehaviour {
 		// transform.Find returns null when no child is named "IconTouch", so this object must have
 		// that child.
 		if(null == gobj_bar) {
-			Log.Error("Don't Find! scroll bar. : " + name);
+			Debug.LogError("Don't Find! scroll bar. : " + name);
 		}
 		rect_scrollbar = gobj_bar.GetComponent<RectTransform>();
 
 		// スクロールバー画像を取得
 		Transform trans_icon = rect_scrollbar.GetChild(0);
 		if(null == trans_icon) {
-			Log.Error("Don't Find! scroll bar icon. : " + name);
+			Debug.LogError("Don't Find! scroll bar icon. : " + name);
 		}
 		size_scrollbar_icon = trans_icon.GetComponent<RectTransform>();
 
 		// スクロールバー背景を取得
 		var gobj_base = transform.Find(str_scrollbar_base).gameObject;
 		if(null == gobj_base) {
-			Log.Error("Don't Find! scroll base. : " + name);
+			Debug.LogError("Don't Find! scroll base. : " + name);
 		}
 		rect_scrollbase = gobj_base.GetComponent<RectTransform>();
 

@@ -2,21 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using ActionControl;
-using OperationUnit;
-using ContinuousInteraction;
 
 #region Stateパターン：状態遷移クラス
-#region Stateパターンで使う状態遷移の基底クラス
-/// <summary>
-/// Contract for one tutorial step: Execute is run as a coroutine, and IsNextState reports true only
-/// after Execute has reached its end, so the driver can move on to the next step.
-/// </summary>
-public interface TutorialStateBase
-{
-    bool IsNextState();
-    IEnumerator Execute();
-}
-#endregion
 
 #region 自作イベント
 public class Tutorial_01_StateVirtualStick : TutorialReceiveEvent, TutorialStateBase
@@ -485,7 +472,7 @@ public class Tutorial_01_StatePredator : TutorialReceiveEvent, TutorialStateBase
         // Control is disabled and the motion reset, so the character cannot keep moving or
         // attacking while the tips box is open.
         SingletonMonoBehaviour<GameManager>.Instance.playerController.SwitchEnableControl(false);
-        SingletonMonoBehaviour<GameManager>.Instance.playerController.ResetMotion();
+        SingletonMonoBehaviour<GameManager>.Instance.playerController.ResetMotion(0.0f);
 
         // ウザいメッセージ
         UIMessageBoxImageManager.Instance.Open(Singleton<TextDataManager>.Instance.GetTipsText(3), PATH_MESSAGE_BOX_IMAGE, Singleton<TextDataManager>.Instance.GetTipsText(4));
@@ -655,7 +642,7 @@ public class Tutorial_01_StateMovie : TutorialStateBase
         // The player and the virtual stick are disabled for the whole movie. The stick's input is
         // not turned back on in this step, only control is.
         SingletonMonoBehaviour<GameManager>.Instance.playerController.SwitchEnableControl(false);
-        SingletonMonoBehaviour<GameManager>.Instance.playerController.ResetMotion();
+        SingletonMonoBehaviour<GameManager>.Instance.playerController.ResetMotion(0.0f);
         UIVirtualStick.Instance.SetControllActive(false);
 
 

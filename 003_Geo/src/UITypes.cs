@@ -129,3 +129,125 @@ enum UIIndex {
 	/// </summary>
 	Total = 38,
 }
+
+// ボタンイベント状態
+// ButtonListManager.Element.Run produces these, one per frame and button.
+public enum ButtonEventState {
+	/// <summary>No event for the button this frame.</summary>
+	None = 0,
+	/// <summary>A press started on the button.</summary>
+	Touch = 1,
+	/// <summary>The press is held with the finger inside the button.</summary>
+	Press_In = 2,
+	/// <summary>The press is held with the finger outside the button.</summary>
+	Press_Out = 3,
+	/// <summary>The press ended inside the button: a click.</summary>
+	Select = 4,
+	/// <summary>The press ended outside the button.</summary>
+	Cancel = 5,
+}
+
+// ボタンイベントコールバック( UIManager.AddButtonEvent で登録 )
+public delegate void OnButtonEvent( ButtonEventState _state, GameObject _game_object, int _id );
+
+// 表示切替の対象となるUIの種類
+// All matches every handler; the others match only handlers registered under the same type.
+public enum UI_VIEW_TYPES {
+	All = 0,
+	VirtualStick = 1,
+	SkillPanels = 2,
+	ItemBelt = 3,
+	MissionTime = 4,
+	StatusBar = 5,
+	BuffIcon = 6,
+	BurstGauge = 7,
+	MiniMap = 8,
+	BigMap = 9,
+	BuffList = 10,
+	MemberInfo = 11,
+	LockOnTarget = 12,
+	AimCursor = 13,
+	NavigationWindow = 14,
+	SubMenu = 15,
+	ChatWindow = 16,
+	ToastMessage = 17,
+}
+
+// ウインドウの優先度
+// WindowFocusManager gives focus and the escape key to the open window with the highest value.
+public enum WindowPriority {
+	None = 0,
+	// シーン
+	Title = 10,
+	ResourceDownload,
+	CharacterSelect,
+	CharacterCreate,
+	CharacterCreatePopup,
+	CharacterCreatePopupSex,
+	CharacterCreatePopupVoice,
+	Briefing,
+	Field3D,
+	// ワールド
+	AreaMap = 100,
+	MissionChapter,
+	MissionStory,
+	StoryPart,
+	InfoMenu,
+	GarageMenu,
+	ShopMenuRoot,
+	LoginBonusBaseWindow,
+	// サブメニュー
+	SubMenu = 200,
+	SubMenuOrder,
+	SubMenuParty,
+	SubMenuPartyPurposeSelect,
+	SubMenuPartyFindRecruitMenuUI,
+	SubMenuPartyRecruitment,
+	SubMenuPartyRecruitmentWindow,
+	OrderReceiveCategory,
+	OrderReceiveDifficultyList,
+	OrderReceiveOrderList,
+	OrderReceiveTeamEdit,
+	OrderInfoWindow,
+	ItemMenuRoot,
+	ItemCategory,
+	ItemCategoryAndFilter,
+	ItemMenuEquipPartsSelect,
+	EquipMenuRoot,
+	EquipMenuSelectList,
+	EquipChange,
+	EquipDetail,
+	StatusMenu,
+	StatusMenuUpgrade,
+	FactorMenuRoot,
+	FactorMenuCategorySelector,
+	FactorMenuTreeWindow,
+	SlotConfigMenu,
+	SlotConfigMessage,
+	CommunityMenuRoot,
+	CommunityMenuPlayedHistory,
+	FriendWindow,
+	FriendListWindow,
+	MailWindow,
+	OtherPlayerInfo,
+	// 工房
+	ForgeWindow = 300,
+	ArmsCraftMenu,
+	ArmsDismantleMenu,
+	ArmsGradeupMenu,
+	ArmsImproveMenu,
+	ArmsSortWindow,
+	GashaResult,
+	// ポップアップ
+	ItemAmountSelect = 400,
+	Explanation,
+	// システム
+	MessageBoxScroll = 500,
+	MessageBoxImage,
+	MessageBox,
+	AccountLinking,
+	UserPolicy,
+	ErrorDialog,
+	Loading,
+	CommonFade,
+}

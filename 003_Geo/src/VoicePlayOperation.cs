@@ -1,5 +1,4 @@
 using UnityEngine;
-using STATE_VOICE_PLAY_OPERATION = VoicePlayManager.STATE_VOICE_PLAY_OPERATION;
 
 /// <summary>
 /// Record of one voice playback; only State may change after construction, so id, management id and

@@ -6,7 +6,7 @@ using Geo.Data;
 using Geo.PacketUserData;
 using Geo;
 using SmartPhone;
-using Packet;
+using Geo.Common.Packet;
 #if SDK_GREE
 using GreeBatlleApi;
 #endif

@@ -1,6 +1,7 @@
 using System.Xml.Serialization;
 using System.Xml;
 using System.Collections.Generic;
+using EnemyParts = Geo.Common.ExportableEnemyUnitParts;
 
 namespace Geo.Common
 {

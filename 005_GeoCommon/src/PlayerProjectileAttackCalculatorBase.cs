@@ -8,7 +8,7 @@ namespace Geo.Common
 	/// <summary>
 	/// 当たり判定を持つ弾丸（近接・射撃）ダメージ計算機
 	/// </summary>
-	public abstract class PlayerProjectileAttackCalculatorBase : PlayerAttackDamageCalculatorBase, IPlayerMeleeAttackCalculator
+	public abstract class PlayerProjectileAttackCalculatorBase : PlayerAttackDamageCalculatorBase
 	{
 
 		#region アビメラ攻撃記述エリア

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using ActionButtons;
+using static ActionButtons;
 
 namespace ActionControl {
 	/// <summary>

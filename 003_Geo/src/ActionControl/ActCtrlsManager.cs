@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Geo.Common;
-using GameParameter = Geo.Common.GameParameter;
 
 namespace ActionControl
 {
@@ -1400,7 +1399,7 @@ namespace ActionControl
 
 			if( is_playing_abyss_drive && executor.ExistsAbyssDriveMethod() ) 
 				{
-					if( executor.GetAbyssDriveInputType() != ABYSSDRIVE_INPUTTYPE.AbyssDriveInputType_None )
+					if( executor.GetAbyssDriveInputType() != AbyssDriveInputType.AbyssDriveInputType_None )
 				{
 				return true;
 					}

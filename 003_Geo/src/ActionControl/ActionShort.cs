@@ -1,5 +1,5 @@
 using UnityEngine;
-using ActionButtons;
+using static ActionButtons;
 
 
 namespace ActionControl

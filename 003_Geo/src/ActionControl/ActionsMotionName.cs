@@ -4,23 +4,6 @@ using UnityEngine;
 namespace ActionControl
 {
 	/// <summary>
-	/// 各アクションメソッドの種類
-	/// </summary>
-	public enum MotionsRelativity
-	{
-		/// <summary>
-		/// 含まず
-		/// </summary>
-		None,
-
-		/// <summary>
-		/// 分割モーション
-		/// </summary>
-		Separated,
-	}
-
-	
-	/// <summary>
 	/// 各アクションメソッドが持つモーション名管理オブジェクト
 	/// </summary>
 	public class ActionsMotionName
@@ -48,7 +31,7 @@ namespace ActionControl
 		{
 			string motion_name = string.Empty;
 
-			if(Relativity != MotionsRelativity.None)
+			if(Relativity != MotionsRelativity.Single)
 			{
 				return motion_name;
 			}
@@ -76,7 +59,7 @@ namespace ActionControl
 		{
 			int motion_id = 0;
 
-			if(Relativity != MotionsRelativity.None)
+			if(Relativity != MotionsRelativity.Single)
 			{
 				return motion_id;
 			}

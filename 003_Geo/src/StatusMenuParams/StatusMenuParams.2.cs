@@ -1,7 +1,4 @@
 using Geo;
-using Geo.User;
-using Geo.Tables;
-using Geo.Menu.Common;
 
 /// <summary>
 /// ステータスメニューのパラメータ一覧など

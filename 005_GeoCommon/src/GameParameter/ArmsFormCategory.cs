@@ -20,5 +20,7 @@ namespace Geo.Common.GameParameter {
 		BucklerShield,
 		Shield,
 		TowerShield,
+		AugmentationArm,
+		Main,
 	}
 }

@@ -26,6 +26,11 @@ namespace Geo.Common.GameParameter {
         public const Int32 FriendlyLevelMax = 50;
 
         /// <summary>
+        /// フレンド度 最小レベル
+        /// </summary>
+        public const Int32 FriendlyLevelMin = 1;
+
+        /// <summary>
         /// フレンド申請メールタイトル
         /// </summary>
         public const String FriendRequestMailSubject = "フレンド申請が届きました";

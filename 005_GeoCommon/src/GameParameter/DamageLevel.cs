@@ -19,5 +19,6 @@ namespace Geo.Common.GameParameter
 		UltraHeavyContinuous,
 
 		SuperArmor,
+		LV0 = None,
 	}
 }

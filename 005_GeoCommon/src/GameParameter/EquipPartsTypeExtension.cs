@@ -20,7 +20,7 @@ namespace Geo.Common.GameParameter
 		//! <summary>スキル持ちパーツ種類</summary>
 		public static readonly EquipPartsType[] HasArmsSkillPartsTypes =
 		{
-			EquipPartsType.None,
+			EquipPartsType.Blades,
 			EquipPartsType.Guns,
 			EquipPartsType.Shields,
 			EquipPartsType.PredatorUnits,

@@ -1,4 +1,5 @@
 using System;
+using BasicProfileParameter = Geo.Common.GameParameter.CommunityParameter;
 
 namespace Geo.Common.GameParameter
 {

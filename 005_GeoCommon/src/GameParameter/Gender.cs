@@ -1,4 +1,4 @@
-using Geo.Common.Player.LooksParameters;
+using static Geo.Common.Player.LooksParameters;
 
 namespace Geo.Common.GameParameter
 {

@@ -9,5 +9,10 @@ namespace Geo.Common.GameParameter
 		Normal,
 		Just,
 		Parry,
+		LV0 = None,
+		NONE = None,
+		Nothing = None,
+		NoGuard = None,
+		Parrying = Parry,
 	}
 }

@@ -7,7 +7,7 @@ namespace Geo.Common.GameParameter
 	/// <summary>
 	/// Base for mail packets; each subclass reports which mail command it carries.
 	/// </summary>
-	public abstract class MailPacketBase : PacketBase
+	public abstract class MailPacketBase : Geo.Common.Packet.PacketContainerBase
 	{
 		#region Constructor
 

@@ -14,5 +14,12 @@ namespace Geo.Common.GameParameter
 		MissionPoint,
 		ReservePoint,
 		RecoveryPoint,
+		Hp = HitPoint,
+		HP = HitPoint,
+		OP = OraclePoint,
+		Exp = ExperiencePoint,
+		EXP = ExperiencePoint,
+		OP_RESERVE = ReservePoint,
+		RECOVERY_POINT = RecoveryPoint,
 	}
 }

@@ -11,7 +11,7 @@ namespace Geo.Common.GameParameter
     /// パーティメンバーのステータス取得時に使用するパケットです。
     /// </summary>
     [PacketAutoSerialize]
-    public class PartyMemberStatusPacket : PacketBase ,IPartyMember
+    public class PartyMemberStatusPacket : Geo.Common.Packet.PacketContainerBase ,IPartyMember
     {
         /// <summary>
         /// パラメータに使うコード

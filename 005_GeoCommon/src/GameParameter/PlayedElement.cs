@@ -9,7 +9,7 @@ namespace Geo.Common.GameParameter
     /// プレイした経験のあるプレイヤーの情報
     /// </summary>
     [PacketAutoSerialize]
-    public class PlayedElement : PacketBase, IPlayedElement
+    public class PlayedElement : Geo.Common.Packet.PacketContainerBase, IPlayedElement
     {
 
         /// <summary>

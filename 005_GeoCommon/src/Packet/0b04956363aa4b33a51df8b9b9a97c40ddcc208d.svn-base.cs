@@ -529,8 +529,8 @@ namespace Geo.Common.Packet {
       // A fresh two-slot array is assigned on each call. A dictionary already returned by
       // GetPacket keeps the old array and is not changed.
       MissionPointPacket = CurrentAndMaxValue.CreatePairArray();
-      MissionPointPacket[(int)CurrentAndMaxValue.PacketIndex.Current] = _current;
-      MissionPointPacket[(int)CurrentAndMaxValue.PacketIndex.Max] = _max;
+      MissionPointPacket[(int)CurrentAndMaxValue.Type.Current] = _current;
+      MissionPointPacket[(int)CurrentAndMaxValue.Type.Max] = _max;
     }
 
     /// <summary>
@@ -538,8 +538,8 @@ namespace Geo.Common.Packet {
     /// </summary>
     public void SetHP( int _current, int _max ) {
       HPPacket = CurrentAndMaxValue.CreatePairArray();
-      HPPacket[(int)CurrentAndMaxValue.PacketIndex.Current] = _current;
-      HPPacket[(int)CurrentAndMaxValue.PacketIndex.Max] = _max;
+      HPPacket[(int)CurrentAndMaxValue.Type.Current] = _current;
+      HPPacket[(int)CurrentAndMaxValue.Type.Max] = _max;
     }
 
     /// <summary>
@@ -547,8 +547,8 @@ namespace Geo.Common.Packet {
     /// </summary>
     public void SetOP( int _current, int _max ) {
       OPPacket = CurrentAndMaxValue.CreatePairArray();
-      OPPacket[(int)CurrentAndMaxValue.PacketIndex.Current] = _current;
-      OPPacket[(int)CurrentAndMaxValue.PacketIndex.Max] = _max;
+      OPPacket[(int)CurrentAndMaxValue.Type.Current] = _current;
+      OPPacket[(int)CurrentAndMaxValue.Type.Max] = _max;
     }
 
     /// <summary>
@@ -556,8 +556,8 @@ namespace Geo.Common.Packet {
     /// </summary>
     public void SetOPReserve( int _current, int _max ) {
       OPReservePacket = CurrentAndMaxValue.CreatePairArray();
-      OPReservePacket[(int)CurrentAndMaxValue.PacketIndex.Current] = _current;
-      OPReservePacket[(int)CurrentAndMaxValue.PacketIndex.Max] = _max;
+      OPReservePacket[(int)CurrentAndMaxValue.Type.Current] = _current;
+      OPReservePacket[(int)CurrentAndMaxValue.Type.Max] = _max;
     }
 
     /// <summary>
@@ -565,8 +565,8 @@ namespace Geo.Common.Packet {
     /// </summary>
     public void SetExp( int _current, int _max ) {
       ExpPacket = CurrentAndMaxValue.CreatePairArray();
-      ExpPacket[(int)CurrentAndMaxValue.PacketIndex.Current] = _current;
-      ExpPacket[(int)CurrentAndMaxValue.PacketIndex.Max] = _max;
+      ExpPacket[(int)CurrentAndMaxValue.Type.Current] = _current;
+      ExpPacket[(int)CurrentAndMaxValue.Type.Max] = _max;
     }
 
     /// <summary>
@@ -574,8 +574,8 @@ namespace Geo.Common.Packet {
     /// </summary>
     public void SetRecoveryPoint( int _current, int _max ) {
       RecoveryPointPacket = CurrentAndMaxValue.CreatePairArray();
-      RecoveryPointPacket[(int)CurrentAndMaxValue.PacketIndex.Current] = _current;
-      RecoveryPointPacket[(int)CurrentAndMaxValue.PacketIndex.Max] = _max;
+      RecoveryPointPacket[(int)CurrentAndMaxValue.Type.Current] = _current;
+      RecoveryPointPacket[(int)CurrentAndMaxValue.Type.Max] = _max;
     }
 
     /// <summary>

@@ -21,14 +21,22 @@ namespace Geo.Common.Packet
         /// </summary>
         public enum ResultCode : byte
         {
-            /// <summary>成功. ※武具クラフトの成功とは違うので注意</summary> Success = 0x00,
-            /// <summary>パラメータが不正です</summary> InvalidParameter,
-            /// <summary>インベントリがいっぱいです</summary> InventoryFull,
-            /// <summary>虹金が足りません</summary> NotEnoughTaldavexCredit,
-            /// <summary>クラフトに必要な素材の数が足りません</summary> NotEnoughMaterial,
-            /// <summary>ゲーム内通貨が足りません</summary> NotEnoughVirtualMoney,
-            /// <summary>任務をクリアしていません</summary> NotClearedMission,
-            /// <summary>不明なエラー</summary> UnknownError,
+            /// <summary>成功. ※武具クラフトの成功とは違うので注意</summary>
+            Success = 0x00,
+            /// <summary>パラメータが不正です</summary>
+            InvalidParameter,
+            /// <summary>インベントリがいっぱいです</summary>
+            InventoryFull,
+            /// <summary>虹金が足りません</summary>
+            NotEnoughTaldavexCredit,
+            /// <summary>クラフトに必要な素材の数が足りません</summary>
+            NotEnoughMaterial,
+            /// <summary>ゲーム内通貨が足りません</summary>
+            NotEnoughVirtualMoney,
+            /// <summary>任務をクリアしていません</summary>
+            NotClearedMission,
+            /// <summary>不明なエラー</summary>
+            UnknownError,
         }
 
         /// <summary>
@@ -36,12 +44,18 @@ namespace Geo.Common.Packet
         /// </summary>
         enum ParameterCode : byte
         {
-            /// <summary>クラフトを行うのに使用したレシピのID. (Int)</summary> RecipeId = 0,
-            /// <summary>作成できたアイテムのパラメータリスト. (Dictionary)</summary> Item = 1,
-            /// <summary>素材不足時に不足した素材のマスターIdリスト. (Int[])</summary> LostMaterials = 2,
-            /// <summary>クラフトにより生成されたアイテムが配置されたインベントリの種類 (InventoryType)</summary> InventoryType = 3,
-            /// <summary>リクエスト結果情報. ResultCode参照.(Byte)</summary> Result = 4,
-            /// <summary>詳細クラフト結果. CraftItemResult参照.(Byte)</summary> CraftItemResult = 5,
+            /// <summary>クラフトを行うのに使用したレシピのID. (Int)</summary>
+            RecipeId = 0,
+            /// <summary>作成できたアイテムのパラメータリスト. (Dictionary)</summary>
+            Item = 1,
+            /// <summary>素材不足時に不足した素材のマスターIdリスト. (Int[])</summary>
+            LostMaterials = 2,
+            /// <summary>クラフトにより生成されたアイテムが配置されたインベントリの種類 (InventoryType)</summary>
+            InventoryType = 3,
+            /// <summary>リクエスト結果情報. ResultCode参照.(Byte)</summary>
+            Result = 4,
+            /// <summary>詳細クラフト結果. CraftItemResult参照.(Byte)</summary>
+            CraftItemResult = 5,
         }
 
         /// <summary>
@@ -49,10 +63,14 @@ namespace Geo.Common.Packet
         /// </summary>
         public enum CraftItemResult : byte
         {
-            /// <summary>失敗</summary> Failure = 0x00,
-            /// <summary>成功</summary> Success = 1,
-            /// <summary>大成功</summary> GreatSuccess = 2,
-            /// <summary>大成功 + スキルをセットするためのサーバー時間制限付きユリティ武具を作る</summary> GreatSuccessWithSelectArmsSkill = 3,
+            /// <summary>失敗</summary>
+            Failure = 0x00,
+            /// <summary>成功</summary>
+            Success = 1,
+            /// <summary>大成功</summary>
+            GreatSuccess = 2,
+            /// <summary>大成功 + スキルをセットするためのサーバー時間制限付きユリティ武具を作る</summary>
+            GreatSuccessWithSelectArmsSkill = 3,
         }
         #endregion
 

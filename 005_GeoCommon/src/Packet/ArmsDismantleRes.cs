@@ -18,13 +18,20 @@ namespace Geo.Common.Packet
         /// </summary>
         public enum ResultCode : byte
         {
-            /// <summary>成功</summary> Success = 0x00,
-            /// <summary>アイテム解体エラー : 武具以外のアイテムは解体できません</summary> IsEquipItem,
-            /// <summary>アイテム解体エラー : 無効な解体アイテムです</summary> InvalidDismantleItem,
-            /// <summary>アイテム解体エラー : インベントリがいっぱいです</summary> InventoryFull,
-            /// <summary>アイテム生成エラー : 虹金が不足しています</summary> NotEnoughTaldavexCredit,
-            /// <summary>アイテム存在エラー : 武具が見つかりません</summary> CanNotFoundItem,
-            /// <summary>不明なエラー</summary> UnknownError,
+            /// <summary>成功</summary>
+            Success = 0x00,
+            /// <summary>アイテム解体エラー : 武具以外のアイテムは解体できません</summary>
+            IsEquipItem,
+            /// <summary>アイテム解体エラー : 無効な解体アイテムです</summary>
+            InvalidDismantleItem,
+            /// <summary>アイテム解体エラー : インベントリがいっぱいです</summary>
+            InventoryFull,
+            /// <summary>アイテム生成エラー : 虹金が不足しています</summary>
+            NotEnoughTaldavexCredit,
+            /// <summary>アイテム存在エラー : 武具が見つかりません</summary>
+            CanNotFoundItem,
+            /// <summary>不明なエラー</summary>
+            UnknownError,
         }
 
         /// <summary>
@@ -32,9 +39,12 @@ namespace Geo.Common.Packet
         /// </summary>
         enum ParameterCode : byte
         {
-            /// <summary>応答結果コード．ResultCode参照．(Byte)</summary> Result = 0,
-            /// <summary>素材として入手できるアイテムのマスタID，配列．(Int[])</summary> ItemMasterIds = 1,
-            /// <summary>↑の入手個数，配列．(Int[])</summary> ItemAmounts = 2,
+            /// <summary>応答結果コード．ResultCode参照．(Byte)</summary>
+            Result = 0,
+            /// <summary>素材として入手できるアイテムのマスタID，配列．(Int[])</summary>
+            ItemMasterIds = 1,
+            /// <summary>↑の入手個数，配列．(Int[])</summary>
+            ItemAmounts = 2,
         }
         #endregion
 

@@ -132,7 +132,7 @@ namespace Geo.Common.Packet
 		/// so HitPassShot is true for it.
 		/// </summary>
 		public BurstBeginEvent(FieldObjectId _objectId)
-			: this(Geo.Common.BurstType.Break, _objectId, FieldObjectId.InvalidFieldObjectId, 0, 1.0f)
+			: this(Geo.Common.Packet.BurstType.Break, _objectId, FieldObjectId.InvalidFieldObjectId, 0, 1.0f)
 		{
 		}
 

@@ -13,6 +13,7 @@ namespace Geo.Common.Packet
         OtherPlayerPass,
         Item,
         LevelUp,
-        Script
+        Script,
+        Break
     }
 }

@@ -12,6 +12,14 @@ namespace Geo.Common.Packet
     [PacketAutoSerialize]
     public class EquipListReq : RetryableRequestPacketBase
     {
+        /// <summary>
+        /// パラメータコード
+        /// </summary>
+        private enum ParameterCode : byte
+        {
+            TargetPlayerID = 0,
+        }
+
         #region # 通信
 
         /// <summary>

@@ -13,6 +13,15 @@ namespace Geo.Common.Packet
     [PacketAutoSerialize]
     public class EquipListRes : ResponsePacketBase
     {
+        /// <summary>
+        /// パラメータコード
+        /// </summary>
+        private enum ParameterCode : byte
+        {
+            PlayerId = 0,
+            EquipListParameter = 1,
+        }
+
         #region # 通信
 
         /// <summary>

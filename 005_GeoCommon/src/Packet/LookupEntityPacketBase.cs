@@ -6,7 +6,7 @@ namespace Geo.Common.Packet
 	/// <summary>
 	/// エンティティを Lookup するパケットの抽象クラス
 	/// </summary>
-	public abstract class LookupEntityPacketBase : PacketBase
+	public abstract class LookupEntityPacketBase : Geo.Common.Packet.PacketContainerBase
 	{
 		/// <summary>
 		/// 変換したい対象の名前

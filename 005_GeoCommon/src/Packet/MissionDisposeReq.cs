@@ -11,6 +11,14 @@ namespace Geo.Common.Packet
 	[PacketAutoSerialize]
 	public class MissionDisposeReq : RequestPacketBase
 	{
+		/// <summary>
+		/// パラメータコード
+		/// </summary>
+		private enum ParameterCode : byte
+		{
+			MissionId = 0,
+		}
+
 		/// <summary>無効なミッションID</summary>
 		public int INVALID_MISSION_ID = 0;
 

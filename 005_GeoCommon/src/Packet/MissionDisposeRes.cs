@@ -12,6 +12,14 @@ namespace Geo.Common.Packet
 	public class MissionDisposeRes : ResponsePacketBase
 	{
 		/// <summary>
+		/// パラメータコード
+		/// </summary>
+		private enum ParameterCode : byte
+		{
+			ResultCode = 0,
+		}
+
+		/// <summary>
 		/// 結果コード
 		/// </summary>
 		public enum Result : byte

@@ -16,6 +16,17 @@ namespace Geo.Common.Packet
 	[PacketAutoSerialize]
 	public class MissionListRes : ResponsePacketBase, IMissionDataPacket, IMissionStatusData
 	{
+		/// <summary>
+		/// パラメータコード
+		/// </summary>
+		private enum ParameterCode : byte
+		{
+			MissionId = 0,
+			FirstTimeReceive = 1,
+			MaxRank = 2,
+			ReceivingMissionId = 3,
+		}
+
 		/// <summary>無効なミッションID</summary>
 		private const int INVALID_MISSION_ID = 0;
 

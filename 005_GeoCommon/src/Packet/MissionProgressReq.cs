@@ -12,6 +12,14 @@ namespace Geo.Common.Packet
 	public class MissionProgressReq : RetryableRequestPacketBase
 	{
 		/// <summary>
+		/// パラメータコード
+		/// </summary>
+		private enum ParameterCode : byte
+		{
+			ProgressType = 0,
+		}
+
+		/// <summary>
 		/// パケットコード
 		/// </summary>
 		public override RequestCode PacketCode

@@ -13,6 +13,15 @@ namespace Geo.Common.Packet
 	public class MissionProgressRes : ResponsePacketBase
 	{
 		/// <summary>
+		/// パラメータコード
+		/// </summary>
+		private enum ParameterCode : byte
+		{
+			ResultCode = 0,
+			LimitTimeToSec = 1,
+		}
+
+		/// <summary>
 		/// 結果コード
 		/// </summary>
 		public enum Result : byte

@@ -12,6 +12,16 @@ namespace Geo.Common.Packet
 	[PacketAutoSerialize]
 	public class MissionReceiveReq : RetryableRequestPacketBase
 	{
+		/// <summary>
+		/// パラメータコード
+		/// </summary>
+		private enum ParameterCode : byte
+		{
+			MissionId = 0,
+			JoinPlayersNumber = 1,
+			EntrantToFieldId = 2,
+		}
+
 		/// <summary>ジョインプレイヤーＩＤ条件の最大</summary>
 		public const int JOIN_PLAYERS_NUM_MAX = 1;
 

@@ -12,6 +12,15 @@ namespace Geo.Common.Packet
 	[PacketAutoSerialize]
 	public class MissionRewardReq : RetryableRequestPacketBase
 	{
+		/// <summary>
+		/// パラメータコード
+		/// </summary>
+		private enum ParameterCode : byte
+		{
+			RequestType = 0,
+			SelectNumber = 1,
+		}
+
 		#region 構造体・クラス
 
 		/// <summary>
@@ -45,13 +54,13 @@ namespace Geo.Common.Packet
 		/// <summary>
 		/// リクエストの種類
 		/// </summary>
-		[Garnorex.Photon.Packet.PacketParameter(Code = (byte)RequestParameterCode.Type)]
+		[Garnorex.Photon.Packet.PacketParameter(Code = (byte)ParameterCode.RequestType)]
 		public RequestType Type { get; set; }
 
 		/// <summary>
 		/// 選択番号
 		/// </summary>
-		[Garnorex.Photon.Packet.PacketParameter(Code = (byte)RequestParameterCode.SlectNumber)]
+		[Garnorex.Photon.Packet.PacketParameter(Code = (byte)ParameterCode.SelectNumber)]
 		public int SlectNumber { get; set; }
 
 		/// <summary>

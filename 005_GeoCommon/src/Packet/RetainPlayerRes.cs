@@ -11,7 +11,7 @@ namespace Geo.Common.Packet
     /// attribute says IsOptional, and SetValue and GetPacket must stay in step with each other.
     /// </summary>
     [PacketAutoSerialize]
-    public class RetainPlayerRes : ResponsePacketBase, Geo.Common.IErrorDispatch
+    public class RetainPlayerRes : ResponsePacketBase, IErrorDispatch
     {
         /// <summary>
         /// These values are the dictionary keys on the wire and must match the Code in each

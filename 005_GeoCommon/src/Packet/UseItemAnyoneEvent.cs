@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Collections.Generic;
+using GameModel = Geo.Common;
 
 namespace Geo.Common.Packet
 {

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
+using GameModel = Geo.Common;
 
 namespace Geo.Common.Packet
 {

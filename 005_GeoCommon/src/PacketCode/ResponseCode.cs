@@ -121,7 +121,11 @@ namespace Geo.Common.PacketCode
 		/// </summary>
 		AvaterSkillInstall = 34,
 
-		MissionRetire = 145
+		MissionRetire = 145,
+		// The same codes under the names the packet factory and the client use.
+		ApplyBaseParameter = ApplyBaseparameter,
+		LookUp = LookUpEntity,
+		AvatarSkillInstall = AvaterSkillInstall,
 	}
 
 }

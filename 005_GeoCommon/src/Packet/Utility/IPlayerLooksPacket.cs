@@ -1,5 +1,5 @@
 using Geo.Common.GameParameter;
-using Geo.Common.Player.LooksParameters;
+using static Geo.Common.Player.LooksParameters;
 
 namespace Geo.Common.Packet.Utility
 {

@@ -7,7 +7,7 @@ namespace Geo.Common.Packet.Utility
 	/// 深淵反射習得通知
     /// </summary>
     [PacketAutoSerialize]
-    public class LearnAbyssFactorPacket : PacketBase
+    public class LearnAbyssFactorPacket : Geo.Common.Packet.PacketContainerBase
     {
         /// <summary>@</summary>
         protected enum ParameterCode : byte
@@ -20,7 +20,7 @@ namespace Geo.Common.Packet.Utility
 
         /// <summary>ostpsck,ꐬ</summary>
         [PacketAutoSerialize]
-        public class UnitPacket : PacketBase
+        public class UnitPacket : Geo.Common.Packet.PacketContainerBase
         {
             /// <summary>@</summary>
             protected enum ParameterCode : byte

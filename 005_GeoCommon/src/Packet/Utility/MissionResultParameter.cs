@@ -8,7 +8,7 @@ namespace Geo.Common.Packet.Utility
     /// Mission result packet parameter
     /// </summary>
     [PacketAutoSerialize]
-    public class MissionResultParameter : PacketBase
+    public class MissionResultParameter : Geo.Common.Packet.PacketContainerBase
     {
         /// <summary>
         /// Parameter code.

@@ -10,7 +10,7 @@ namespace Geo.Common.Packet.Utility
     /// ppacket pbg
     /// </summary>
     [PacketAutoSerialize]
-    public class PlayerEquipPacketParameter : PacketBase
+    public class PlayerEquipPacketParameter : Geo.Common.Packet.PacketContainerBase
     {
         /// <summary>
         /// @

@@ -2,7 +2,7 @@ using System.Collections.Generic;           // Dictionary
 
 using Geo.Common.Player;
 using Garnorex.Photon.Packet;
-using Geo.Common.Player.LooksParameters;
+using static Geo.Common.Player.LooksParameters;
 // ゲームクライアントで例外的な参照（パケットパラメータは全部この下に定義する）
 using Geo.Common.GameParameter;
 

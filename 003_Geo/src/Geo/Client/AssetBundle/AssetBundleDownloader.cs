@@ -67,10 +67,7 @@ public class AssetBundleDownloader {
 		// CRC
 		uint crc = Singleton<AssetBundleManager>.Instance.GetServerCrc( asset_bundle_name );
 		
-		// Cache-only loads use the no-cache content type; others may also store the download.
-		HttpManager.ContentType	content_type = is_cache_only
-			? HttpManager.ContentType.PutOnlyMemoryNoCache
-			: HttpManager.ContentType.PutOnlyMemory;
+		HttpManager.ContentType	content_type = HttpManager.ContentType.AssetBundle;
 
 		// http　で、キャッシュ空チェック
 		AsyncLoadOperation	http_operation

@@ -26,6 +26,7 @@ namespace Geo.Client.Comm
 		public readonly MasterPeerListener MasterServerPeer = new MasterPeerListener();
 
 		private Thread photon_thread;
+		private volatile bool is_photon_thread_stop;
 		private int pause_elapsed_ms;
 
 		private int service_counter;
@@ -45,7 +46,7 @@ namespace Geo.Client.Comm
 		#region State
 
 		public ConnectionState State { get { return this.main_peer_listener.State; } }
-		public bool isConnected { get { return (this.State != ConnectionState.None && this.State != ConnectionState.WaitForConnect); } }
+		public bool isConnected { get { return (this.State != ConnectionState.Disconnected && this.State != ConnectionState.WaitForConnect); } }
 		public bool isDisconnected { get { return (this.State == ConnectionState.Disconnected); } }
 		public bool IsNotConnectedState { get { return this.State == ConnectionState.WaitForConnect || this.State == ConnectionState.Disconnected; } }
 
@@ -258,6 +259,8 @@ namespace Geo.Client.Comm
 			if (this.photon_thread == null)
 			{
 				this.photon_thread = new Thread(new ThreadStart(thread_work));
+				// A background thread, so the running thread does not keep the process alive at exit.
+				this.photon_thread.IsBackground = true;
 				this.photon_thread.Start();
 			}
 		}
@@ -269,7 +272,8 @@ namespace Geo.Client.Comm
 		{
 			if (this.photon_thread != null)
 			{
-				this.photon_thread.Abort();
+				// Thread.Abort is not supported by this runtime; the loop ends at its next pass.
+				this.is_photon_thread_stop = true;
 				this.photon_thread = null;
 			}
 		}
@@ -279,7 +283,7 @@ namespace Geo.Client.Comm
 		 */
 		void thread_work()
 		{
-			while (true)
+			while (!this.is_photon_thread_stop)
 			{
 				try
 				{

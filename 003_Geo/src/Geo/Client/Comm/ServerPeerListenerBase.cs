@@ -122,7 +122,7 @@ namespace Geo.Client.Comm
 		/// オペレーション実行要求
 		/// </summary>
 		/// <param name="packet">パケット.</param>
-		public bool SendOperation(PacketBase packet, byte channelId)
+		public bool SendOperation(PacketBase packet, byte channelId = 0)
 		{
 			// Returns false without sending when there is no peer or the current state blocks
 			// sending; callers must handle that as "not sent".
@@ -207,7 +207,7 @@ namespace Geo.Client.Comm
 		private void enqueue_event(byte code, Dictionary<byte,object> parameters)
 		{
 			// パケットが束ねられていたら分解(パケットコレクション)
-			if(code == (byte)(EventCode.PACKET_COLLECTION))
+			if(code == (byte)(EventCode.PacketCollection))
 			{
 				// パケット分解用の情報を渡す
 				PacketCollection collection = new PacketCollection(parameters);
@@ -387,7 +387,7 @@ namespace Geo.Client.Comm
 		private void log_send_operation(RequestCode _operation_code, Dictionary<byte,object> _parameter)
 		{
 			//MoveQueue以外
-			if( _operation_code == RequestCode.MOVEQUEUE ) return;
+			if( _operation_code == RequestCode.Move ) return;
 
 			StringBuilder builder = new StringBuilder();
 			builder.AppendFormat("SendOperation {0}:" , _operation_code);

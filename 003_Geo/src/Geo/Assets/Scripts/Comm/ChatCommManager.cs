@@ -6,7 +6,6 @@ using Garnorex.Photon.Packet;
 using Geo.Client;
 using Geo.Client.App;
 using Geo.Client.Comm;
-using Geo.Client.Debug;
 
 using Geo.Common;
 using Geo.Common.Packet;

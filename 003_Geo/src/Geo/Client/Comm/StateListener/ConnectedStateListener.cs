@@ -49,7 +49,7 @@ namespace Geo.Client.Comm.StateListener
 			ConnectionState return_state = ConnectionState.NoChange;
 			// Compares a RequestCode against the response code by casting both, so the login
 			// request and response codes must hold the same number.
-			if( IsSuccess( _returncode ) && ( (ResponseCode)Geo.Common.PacketCode.RequestCode.LOGIN == (ResponseCode)(_packet.Code) ) )
+			if( IsSuccess( _returncode ) && ( (ResponseCode)Geo.Common.PacketCode.RequestCode.Login == (ResponseCode)(_packet.Code) ) )
 			{
 				// This direct cast throws if a LOGIN-coded packet is not a LoginRes.
 				LoginRes p = (LoginRes)_packet;

@@ -23,7 +23,7 @@ namespace Geo.Client.Comm.StateListener
 		public DisconnectedStateListener()
 		{
 			// 状態を「未接続」に変更
-			SetState(Common.ConnectionState.Disconnected);
+			SetState(ConnectionState.Disconnected);
 		}
 
 		//================================================

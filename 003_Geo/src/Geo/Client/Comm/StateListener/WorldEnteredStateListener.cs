@@ -38,7 +38,7 @@ namespace Geo.Client.Comm.StateListener
 			ConnectionState return_state = ConnectionState.NoChange;
 			// Logout moves the state back to Connected after the handlers run; the registered
 			// delegates live on this instance.
-			if( IsSuccess( _returncode ) && ( (ResponseCode)Geo.Common.PacketCode.RequestCode.LOGOUT == (ResponseCode)(_packet.Code) ) )
+			if( IsSuccess( _returncode ) && ( (ResponseCode)Geo.Common.PacketCode.RequestCode.Logout == (ResponseCode)(_packet.Code) ) )
 			{
 				return_state = ConnectionState.Connected;	//Logoutが帰ってくると、Connectedに移行する
 			}

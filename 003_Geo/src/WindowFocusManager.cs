@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// 開いているウインドウのフォーカス管理.
+/// The open window with the highest WindowPriority has the focus (the later opened one among equal
+/// priorities) and receives the escape key, when its controls are enabled.
+/// </summary>
+public class WindowFocusManager : Singleton<WindowFocusManager>
+{
+	private List<IWindow> list_window = new List<IWindow>();
+
+	/// <summary>
+	/// ウインドウが開いた
+	/// </summary>
+	public void OpenWindow( IWindow _window )
+	{
+		if( null == _window || list_window.Contains( _window ) )
+		{
+			return;
+		}
+		list_window.Add( _window );
+	}
+
+	/// <summary>
+	/// ウインドウが閉じた
+	/// </summary>
+	public void CloseWindow( IWindow _window )
+	{
+		list_window.Remove( _window );
+	}
+
+	/// <summary>
+	/// 戻るキー: フォーカス中のウインドウに伝える
+	/// </summary>
+	public void OnEscapeEvent()
+	{
+		IWindow focus = focus_window();
+		if( null == focus || !focus.IsEnableControll )
+		{
+			return;
+		}
+		focus.OnEscape();
+	}
+
+	private IWindow focus_window()
+	{
+		IWindow focus = null;
+		for( int i = 0; i < list_window.Count; ++i )
+		{
+			if( null == focus || list_window[ i ].Priority >= focus.Priority )
+			{
+				focus = list_window[ i ];
+			}
+		}
+		return focus;
+	}
+}

@@ -1,0 +1,73 @@
+using System;
+using Geo.Common.Tools;
+using Geo.MasterData;
+using UnityEngine;
+using Xunit;
+
+// The client's core as the program joins it: scenes, resources and master data, prefs.
+public class CoreTests
+{
+	// JOBS 2: SceneManager.ChangeScene refuses Startup, busy and same-scene changes, and a change
+	// runs the old scene's finalise and the new scene's initialise over frames.
+	[Fact]
+	public void ChangeScene_FinalisesOldSceneAndInitialisesNew()
+	{
+		EngineHost.Reset();
+		SceneManager scenes = SingletonMonoBehaviour<SceneManager>.Instance;
+		EngineHost.Frame();
+		Assert.True(SingletonDeletableMonoBehaviour<StartupManager>.IsEntityInstance);
+
+		Assert.False(scenes.ChangeScene(Scenes.Startup));
+		Assert.True(scenes.ChangeScene(Scenes.Empty, SceneManager.ChangeType.Immediate));
+		EngineHost.Frame();
+		Assert.False(scenes.ChangeScene(Scenes.Title));
+
+		for (int i = 0; i < 600 && !(scenes.isCurrentScene(Scenes.Empty) && scenes.isIdle); i++) EngineHost.Frame();
+
+		Assert.True(scenes.isCurrentScene(Scenes.Empty));
+		Assert.False(SingletonDeletableMonoBehaviour<StartupManager>.IsEntityInstance);
+		Assert.True(SingletonDeletableMonoBehaviour<EmptyManager>.IsEntityInstance);
+		Assert.False(scenes.ChangeScene(Scenes.Empty));
+	}
+
+	// JOBS 9: a master-data table is read from Resources through ResourceManager; a missing one
+	// reports not loaded.
+	[Theory]
+	[InlineData("Data/MasterData/SystemSEData", true)]
+	[InlineData("Data/MasterData/NoSuchTable", false)]
+	public void AsyncMasterDataLoader_ReadsTableFromResources(string _path, bool _exists)
+	{
+		EngineHost.Reset();
+		AsyncMasterDataLoader<SEData> loader = new AsyncMasterDataLoader<SEData>();
+		SEData[] rows = null;
+		bool called = false;
+		loader.LoadFromResources(_path, TSVTextDataImporter.ImportType.AutoDetect, (_rows) => { called = true; rows = _rows; return _rows != null; });
+		for (int i = 0; i < 10 && !called; i++)
+		{
+			Singleton<ResourceManager>.Instance.Update();
+			EngineHost.Frame();
+		}
+
+		Assert.True(called);
+		Assert.Equal(_exists, loader.IsLoadEnd);
+		if (_exists) Assert.Contains(rows, _row => _row.SEID == 30002 && _row.FileName == "SE_SYS_ENTER1");
+	}
+
+	// JOBS 9: a prefs value is stored encrypted and read back from storage by a fresh manager.
+	[Fact]
+	public void PlayerPrefsManager_StoresPasscodeEncryptedAndReadsItBack()
+	{
+		EngineHost.Reset();
+		const string PASSCODE = "12345678901-secret";
+		PlayerPrefsManager writer = new PlayerPrefsManager();
+		writer.LoadGeoAuthData();
+		writer.GeoAuthSaveOnCreate(PASSCODE);
+
+		EngineHost.Reset();
+		Assert.DoesNotContain(PASSCODE, PlayerPrefs.GetString("GeoAuthData"));
+		PlayerPrefsManager reader = new PlayerPrefsManager();
+		reader.LoadGeoAuthData();
+		Assert.Equal(PASSCODE, reader.GeoAuthGetPasscord());
+		Assert.Equal("12345678901", reader.GeoAuthGetGarnorexId());
+	}
+}

@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// JOBS 1: the start, from the first scene's SysManagerDummyObj through the host's frame loop.
+public class StartTests
+{
+	private const int MAX_FRAMES = 60 * 60;
+
+	// A web folder of this machine for the version and maintenance checks.
+	private static string web_root(string _versions, bool _is_maintenance)
+	{
+		string root = Path.Combine(Path.GetTempPath(), "GeoStartTests", Guid.NewGuid().ToString("N"));
+		string cdn = Path.Combine(root, "cdn", "oeg", "jp", "rel", "0001", "Android", "web");
+		string www = Path.Combine(root, "www", "ignition");
+		Directory.CreateDirectory(cdn);
+		Directory.CreateDirectory(www);
+		File.WriteAllText(Path.Combine(cdn, "appversion.txt"), _versions);
+		File.WriteAllText(Path.Combine(www, "gamemaintenance"), "{\"is_game_maintenance\":" + (_is_maintenance ? "true" : "false") + "}");
+		return root;
+	}
+
+	private static SceneManager start(string _web_root, string _resources_root)
+	{
+		EngineHost.Reset();
+		EngineHost.ResourcesRoot = _resources_root;
+		GeoHost.PointWebAt(_web_root);
+		GeoHost.CreateFirstScene();
+		EngineHost.Frame();
+		return SingletonMonoBehaviour<SceneManager>.Instance;
+	}
+
+	[Fact]
+	public void Start_LoadsMasterDataAndLeavesStartupForWebLogin()
+	{
+		SceneManager scenes = start(web_root(Application.version, false), Path.Combine(AppContext.BaseDirectory, "Resources"));
+		for (int i = 0; i < MAX_FRAMES && scenes.isCurrentScene(Scenes.Startup); i++) EngineHost.Frame();
+
+		Assert.True(SingletonMonoBehaviour<SysManager>.IsEntity);
+		Assert.True(SingletonMonoBehaviour<SoundManager>.IsEntity);
+		Assert.True(SingletonMonoBehaviour<NetworkManager>.IsEntity);
+		Assert.True(Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup);
+		Assert.True(scenes.isCurrentScene(Scenes.WebLogin));
+	}
+
+	// A table missing from Resources, a version not in the server's list or the maintenance flag
+	// stop the start in the Startup scene.
+	[Theory]
+	[InlineData("SystemSEData", false, false)]
+	[InlineData(null, true, false)]
+	[InlineData(null, false, true)]
+	public void Start_StopsInStartup(string _missing_table, bool _bad_version, bool _is_maintenance)
+	{
+		string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
+		if (_missing_table != null)
+		{
+			string copy = Path.Combine(Path.GetTempPath(), "GeoStartTests", Guid.NewGuid().ToString("N"));
+			string tables = Path.Combine(copy, "Data", "MasterData");
+			Directory.CreateDirectory(tables);
+			foreach (string file in Directory.GetFiles(Path.Combine(resources, "Data", "MasterData")))
+			{
+				if (Path.GetFileNameWithoutExtension(file) != _missing_table) File.Copy(file, Path.Combine(tables, Path.GetFileName(file)));
+			}
+			resources = copy;
+		}
+		SceneManager scenes = start(web_root(_bad_version ? "0.0.0" : Application.version, _is_maintenance), resources);
+		EngineHost.Frames(MAX_FRAMES);
+
+		Assert.Equal(_missing_table == null, Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup);
+		Assert.True(scenes.isCurrentScene(Scenes.Startup));
+		Assert.True(scenes.isIdle);
+	}
+}

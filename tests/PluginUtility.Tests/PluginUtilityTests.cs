@@ -1,0 +1,15 @@
+using Xunit;
+
+public class PluginUtilityTests
+{
+    [Fact]
+    public void Plugin_OnStandalone_AnswersFromStandaloneClass()
+    {
+        PluginUtilityInterface plugin = PluginUtility.Plugin();
+
+        Assert.IsType<PluginUtilityStandalone>(plugin);
+        Assert.Equal("JP", plugin.CountryCode());
+        Assert.Equal(UnityEngine.Application.version, plugin.VersionName());
+        Assert.Equal("fromEditor", plugin.DeviceId());
+    }
+}
