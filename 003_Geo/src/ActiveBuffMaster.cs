@@ -35,7 +35,9 @@ public class ActiveBuffMaster {
 		ScriptSetting = new ScriptSettingData(
 			_data.ScriptId,
 			_data.ScriptArg1,
-			_data.ScriptArg2
+			_data.ScriptArg2,
+			null,
+			null
 			);
 		IconId = _data.IconId;
 		NameId = _data.NameId;

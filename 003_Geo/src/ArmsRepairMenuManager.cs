@@ -125,7 +125,7 @@ public class ArmsRepairMenuManager : SingletonDeletable<ArmsRepairMenuManager>
 
 		// A stale bag triggers a full inventory sync before the list is shown; the list is built
 		// in on_finish_inventory_event.
-		is_dirty_inventory = SingletonDeletable<InventoryCommManager>.Instance.isDirtyBag;
+		is_dirty_inventory = SingletonDeletable<InventoryCommManager>.Instance.IsDirty( InventoryDirtyFlag.Bag );
 		if (is_dirty_inventory)
 		{
 			if (!SingletonMonoBehaviour<UIFadeManager>.Instance.IsFadeIn)

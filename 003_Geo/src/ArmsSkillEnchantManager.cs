@@ -924,8 +924,8 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
         {
             // メッセージボックスで確認
             if (ui_menu.show_window(ArmsSkillEnchantMenu.WindowType.OverWriteConfirm, MessageBoxType.Selections2, Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.ArmsSkillEnchantMenuConfirmOverWrite),
-                new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.No), true, confirm_over_write_no),
-                new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Yes), true, confirm_over_write_yes))
+                new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.No), true, confirm_over_write_no, true),
+                new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Yes), true, confirm_over_write_yes, false))
                 )
             {
                 change_state(EnchantState.WaitConfirmOverWrite);
@@ -970,8 +970,8 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
         {
             // メッセージボックスで確認
             if (ui_menu.show_window(ArmsSkillEnchantMenu.WindowType.EnchantConfirm, MessageBoxType.Selections2, string.Format(Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.ArmsSkillEnchantMenuConfirmEnchant), select_enchant_scroll.Name),
-                new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.No), true, confirm_enchant_no),
-                new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Yes), true, confirm_enchant_yes))
+                new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.No), true, confirm_enchant_no, true),
+                new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Yes), true, confirm_enchant_yes, false))
                 )
             {
                 change_state(EnchantState.WaitConfirmEnchant);
@@ -1012,7 +1012,7 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
     {
         if (SingletonMonoBehaviour<MessageBoxManager>.Instance.isAwake == false)
         {
-            if (ui_menu.show_window(ArmsSkillEnchantMenu.WindowType.EnchantScrollExpiredNotice, MessageBoxType.Selections1, Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.ArmsSkillEnchantMenuErrorExpired), new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Yes), true, error_expired_yes)))
+            if (ui_menu.show_window(ArmsSkillEnchantMenu.WindowType.EnchantScrollExpiredNotice, MessageBoxType.Selections1, Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.ArmsSkillEnchantMenuErrorExpired), new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Yes), true, error_expired_yes, true)))
             {
                 change_state(EnchantState.WaitErrorExpired);
             }
@@ -1046,7 +1046,7 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
     {
         if (SingletonMonoBehaviour<MessageBoxManager>.Instance.isAwake == false)
         {
-            if (ui_menu.show_window(ArmsSkillEnchantMenu.WindowType.NotEnchantTargetNotice, MessageBoxType.Selections1, Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.ArmsSkillEnchantMenuErrorNotTarget), new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Yes), true, error_not_target_yes)))
+            if (ui_menu.show_window(ArmsSkillEnchantMenu.WindowType.NotEnchantTargetNotice, MessageBoxType.Selections1, Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.ArmsSkillEnchantMenuErrorNotTarget), new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Yes), true, error_not_target_yes, true)))
             {
                 change_state(EnchantState.WaitErrorNotTarget);
             }
@@ -1144,7 +1144,7 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
             // This reuses the OverWriteConfirm window type. The format argument is empty, so any
             // placeholder in the text is left blank.
             if (ui_menu.show_window(ArmsSkillEnchantMenu.WindowType.OverWriteConfirm, MessageBoxType.Selections1, string.Format(Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.ArmsSkillEnchantMenuErrorEnchant), string.Empty),
-                new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Yes), true, error_enchant_yes))
+                new ParamGeneralWindowButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Yes), true, error_enchant_yes, true))
                 )
             {
                 change_state(EnchantState.WaitErrorEnchant);

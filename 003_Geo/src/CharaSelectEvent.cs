@@ -797,6 +797,6 @@ public class CharaSelectEvent {
 		// second time.
 		menu_state = MenuState.NONE;
 		// ログアウトシーンへ移行
-		SceneManager.Instance.LogoutSceneChange( SceneManager.ChangeType.Normal );
+		SceneManager.Instance.LogoutSceneChange( SceneManager.ChangeType.Normal, null );
 	}
 }

@@ -27,6 +27,18 @@ public partial class Field3DCommManager
 	{
 		return CommManagerEventPacket.CheckAndGet<T>( _code, _packet_base );
 	}
+
+	/// <summary>
+	/// レスポンスの確認( 正常に受信して型も合えばそのパケット、違えば null )
+	/// </summary>
+	private static T check_and_get_responce_packet<T>( ReqResTimeoutResult _result, PacketBase _packet_base ) where T : PacketBase
+	{
+		if( ReqResTimeoutResult.Success != _result )
+		{
+			return null;
+		}
+		return ReqResTimeoutTask.ResponsePacketCast<T>( _packet_base );
+	}
 }
 
 public partial class NewsEventCommManager

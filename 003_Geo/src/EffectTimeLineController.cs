@@ -81,7 +81,7 @@ public class EffectTimeLineController
     /// <param name="_effect_params"></param>
     /// <param name="_dict_bones"></param>
     /// <param name="_trail_gradation_id"></param>
-    public void SetActionTimeline(int _animation_id, EffectParameter[] _effect_params, Transform _own_root, Dictionary<string, Transform> _dict_bones, int _trail_gradation_id, FieldObjectId _object_id, CallbackPlayVoice _cb_play_voice, float _model_scaling)
+    public void SetActionTimeline(int _animation_id, EffectParameter[] _effect_params, Transform _own_root, Dictionary<string, Transform> _dict_bones, int _trail_gradation_id, FieldObjectId _object_id, CallbackPlayVoice _cb_play_voice, float _model_scaling = 1.0f)
     {
         // Changes the object id used by timelines built after this point. Timelines built earlier
         // keep the id they were given.

@@ -17,7 +17,7 @@ public static class EnemyCommonSEList
     /*
      * SEを直に鳴らす場合
      */
-    public static void PlaySE(EnemyCommonSE _se, UnityEngine.Vector3 _position, bool _is_loop)
+    public static void PlaySE(EnemyCommonSE _se, UnityEngine.Vector3 _position, bool _is_loop = false)
     {
         // Silently does nothing when no SoundManager exists.
         if (SingletonMonoBehaviour<SoundManager>.IsEntity)

@@ -201,7 +201,7 @@ public class FieldEntrantController : IFieldEntrantController
 		return is_send_request;
 	}
 
-	public void OnReceiveFieldEntrantResponse(bool _is_succeeded, bool _is_filled_field)
+	public void OnReceiveFieldEntrantResponse(bool _is_succeeded, bool _is_filled_field = false)
 	{
 		if (_is_succeeded)
 		{

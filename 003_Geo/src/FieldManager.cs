@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Geo;
 using Geo.Common;
 using Geo.Common.Packet;
+using Geo.MasterData;
 using Navigation = Geo.Common.Navigation;
 using UnityEngine;
 
@@ -372,21 +373,21 @@ public class FieldManager : SingletonDeletableMonoBehaviour<FieldManager>
         // never restarted once passed.
         if (current_field_set_id == 52)
         {
-            if (PlayerPrefsManager.Instance.GetTutorialCheckPoint() == TutorialCheckPointId.STEP_0400)
+            if (PlayerPrefsManager.Instance.GetTutorialCheckPoint() == GameParameter.TutorialCheckPoint.CompleteBrefingOrder)
             {
                 TutorialManager.Instance.BeginTutorial(TUTORIAL_ID.TutorialId_06);
             }
         }
         else if (current_field_set_id == 53)
         {
-            if (PlayerPrefsManager.Instance.GetTutorialCheckPoint() == TutorialCheckPointId.STEP_0500)
+            if (PlayerPrefsManager.Instance.GetTutorialCheckPoint() == GameParameter.TutorialCheckPoint.CompleteOrder)
             {
                 TutorialManager.Instance.BeginTutorial(TUTORIAL_ID.TutorialId_08);
             }
         }
         else if ( current_field_set_id == 3 )
         {
-            if (PlayerPrefsManager.Instance.GetTutorialCheckPoint() == TutorialCheckPointId.STEP_0600)
+            if (PlayerPrefsManager.Instance.GetTutorialCheckPoint() == GameParameter.TutorialCheckPoint.CompleteArmsCraft)
             {
                 TutorialManager.Instance.BeginTutorial(TUTORIAL_ID.TutorialId_09);
             }
@@ -1344,7 +1345,7 @@ public class FieldManager : SingletonDeletableMonoBehaviour<FieldManager>
 
 	public void OnReceiveGatherPopEvent( GatherPopEvent _gather_pop_event )
 	{
-        int _max_gather_point = GatherPopEvent.MAX_GATHER_POINT;
+        int _max_gather_point = _gather_pop_event.MAX_GATHER_POINT;
         int point_id;
         float[] position;
         // Only slots that GetGatherPoint reports as filled create a point.

@@ -130,8 +130,8 @@ public class FieldText : MonoBehaviour
 	/// スケールアニメーション
 	public void SetScaleAnimation(float _min_size, float _max_size)
 	{
-		this.param_to_max.SetScaleAnimation(Vector2.one * _min_size, Vector2.one * _max_size, Geo.Common.InterpolationType.EaseInOutQuad);
-		this.param_to_min.SetScaleAnimation(Vector2.one * _max_size, Vector2.one * _min_size, Geo.Common.InterpolationType.EaseInOutQuad);
+		this.param_to_max.SetScaleAnimation(Vector2.one * _min_size, Vector2.one * _max_size, InterpolationType.EaseInOutQuad);
+		this.param_to_min.SetScaleAnimation(Vector2.one * _max_size, Vector2.one * _min_size, InterpolationType.EaseInOutQuad);
 	}
 
 	/// エフェクト
@@ -149,8 +149,8 @@ public class FieldText : MonoBehaviour
 	/// 色アニメーション
 	public void SetColorAnimation(Color _min, Color _max)
 	{
-		this.param_to_max.SetColorAnimation(_min, _max, Geo.Common.InterpolationType.EaseInOutQuad);
-		this.param_to_min.SetColorAnimation(_max, _min, Geo.Common.InterpolationType.EaseInOutQuad);
+		this.param_to_max.SetColorAnimation(_min, _max, InterpolationType.EaseInOutQuad);
+		this.param_to_min.SetColorAnimation(_max, _min, InterpolationType.EaseInOutQuad);
 	}
 
 	/// 更新

@@ -42,7 +42,7 @@ public interface IPuppeteer : IPlayerOperationUnit
     void SetControllers(GameObject _target_root, FieldObjectId _object_id);
 
     //! アニメーションを再生する.
-    bool PlayAnimation(int _id, float _speed);
+    bool PlayAnimation(int _id, float _speed = 1.0f);
 
     /// <summary>
     /// Plays an animation on a loop. Returns whether it started.

@@ -131,8 +131,8 @@ public class InventoryDataManager : SingletonDeletable<InventoryDataManager>
 
 			// カテゴリフィルタリング
 			ItemCategoryType	category = ItemCategory.ConvertCategoryType( param.masterID );
-			// ItemCategoryType.None turns the filter off and returns every item.
-			if( _category_type != ItemCategoryType.None && category != _category_type )
+			// ItemCategoryType.All turns the filter off and returns every item.
+			if( _category_type != ItemCategoryType.All && category != _category_type )
 				continue;
 
 			list.Add( param );

@@ -195,7 +195,7 @@ public class ItemBeltManager : Singleton<ItemBeltManager>, IVisibleHandler
             return;
         }
 
-        if(PlayerController.LocationStateType.NORMAL != player_controller.LocationState)
+        if(PlayerLocationState.Grounded != player_controller.LocationState)
         { // Normalステート以外はアイテムを使用できない
             return;
         }

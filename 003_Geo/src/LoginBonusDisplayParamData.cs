@@ -68,7 +68,7 @@ public class LoginBonusDisplayParamData
 	}
 
 	/// <summary>
-	/// Only Fixed bonuses use the campaign length. 7 maps to Calendar7, 14 to Calendar14, and 28–31
+	/// Only Restticted (fixed-period) bonuses use the campaign length. 7 maps to Calendar7, 14 to Calendar14, and 28–31
 	/// to Calendar31. Any other length falls back to Calendar7.
 	/// </summary>
 	public void set_window_type(LoginBonusRes.BonusType _bonus_type, int _service_days)
@@ -220,7 +220,7 @@ public class LoginBonusDisplayParamData
 
 	/// <summary>
 	/// Only days before today are marked. Slot i covers day i+1, so with _map_pos 5, slots 0–3 get
-	/// marks and slot 4 onward stay None. Calendar reads bit i of the received map, where a set bit
+	/// marks and slot 4 onward stay None. Every (calendar) bonuses read bit i of the received map, where a set bit
 	/// means Checked and a clear bit means OnlyMask. All other types mark every past day as
 	/// Checked.
 	/// </summary>

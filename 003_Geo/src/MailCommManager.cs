@@ -157,17 +157,17 @@ public class MailCommManager : SingletonDeletable<MailCommManager>
     {
         // Goods is a bit mask, so one collection can mark the bag dirty and refresh credit and
         // virtual money all at once.
-        if((_packet.Goods & GoodsTypeBitFlag.Bag) == GoodsTypeBitFlag.Bag){
+        if((_packet.Goods & MailGoodsType.Item) == MailGoodsType.Item){
             SingletonDeletable<InventoryCommManager>.Instance.AddDirtyFlag(InventoryDirtyFlag.Bag);
         }
         
-        if((_packet.Goods & GoodsTypeBitFlag.Credit) == GoodsTypeBitFlag.Credit){
+        if((_packet.Goods & MailGoodsType.TaldavexCredit) == MailGoodsType.TaldavexCredit){
             //フェンリル専用通過を取得
             //URLが違う点に注意
             SingletonMonoBehaviour<CreditManager>.Instance.TaldavexCreditDataReq();
         }
         
-        if((_packet.Goods & GoodsTypeBitFlag.VirtualMoney) == GoodsTypeBitFlag.VirtualMoney){
+        if((_packet.Goods & MailGoodsType.VirtualMoney) == MailGoodsType.VirtualMoney){
             Singleton<AccountManager>.Instance.RefreshVirtualMoney(null);
         }
         

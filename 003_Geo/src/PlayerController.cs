@@ -1533,7 +1533,7 @@ public class PlayerController : MonoBehaviour
 		// then locked until landing unlocks it.
 		int useStamina = 0;
 		if( armsMode ==  ArmsModeType.Blade ) {
-			useStamina = Singleton<PlayerBasicActionDataManager>.Instance.GetBladeActionUseStamina( ActionControl.ACTIONS.Jump, bladeType );
+			useStamina = Singleton<PlayerBasicActionDataManager>.Instance.GetBladeActionUseStamina( ActionControl.ACTIONS.Jump, bladeType, 0 );
 		} else {
 			useStamina = Singleton<PlayerBasicActionDataManager>.Instance.GetGunActionUseStamina( ActionControl.ACTIONS.Jump, gunType );
 		}

@@ -261,7 +261,7 @@ public class PlayerControllerApc : PlayerControllerOthersBase, IUniqueFunctions,
 			|| ActCtrlsManager.Info.currAction == ActionControl.ACTIONS.GUARD_AIR)
 		{
 			// ひとりでに抜けてあげる(PlayerController_Update.csから)
-			ActCtrlsManager.ActionSelectorOther(ActionControl.ACTIONS.HOLD_RELEASE, 0, 0);
+			ActCtrlsManager.ActionSelectorOther(ActionControl.ACTIONS.HOLD_RELEASE, 0, 0, false);
 		}
 	}
 

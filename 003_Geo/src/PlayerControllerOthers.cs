@@ -278,7 +278,8 @@ public class PlayerControllerOthers : PlayerControllerOthersBase, IUniqueFunctio
         // by frame time, if any, happens inside PlayerMove.
         PlayerMove.RequestAddPosition( request_speed * moveVectorDirection );
    
-        log_detail_hold_stick_move_dir( "stick", ref moveVectorDirection );
+        Vector3 move_vector_direction = moveVectorDirection;
+        log_detail_hold_stick_move_dir( "stick", ref move_vector_direction );
         log_detail_animation_debug( AnimLogState.FinishDestMove, ref move_dest_pos, ref v_subtrac, is_lean );
 
         bool is_grounded = this.PlayerController.LocationState == PlayerLocationState.Grounded;

@@ -65,7 +65,7 @@ public class ProjectileCollision : MonoBehaviour
             return;
         }
 
-        gameObject.SetToGameObject(Layer.Type.AttackCollision);
+        Layer.SetToGameObject(gameObject, Layer.Type.AttackCollision);
 
         hit_callback = _hit_callback;
         // Cleared first so the checks below run only for a collider made by this call; an unknown
@@ -165,7 +165,7 @@ public class ProjectileCollision : MonoBehaviour
                     child.transform.localPosition = Vector3.zero;
                     child.transform.localScale = Vector3.one;
                     child.transform.localRotation = Quaternion.Euler(0f, 45f, 0f);
-                    child.SetToGameObject(Layer.Type.AttackCollision);
+                    Layer.SetToGameObject(child, Layer.Type.AttackCollision);
 
                     BoxCollider cBox = child.AddComponent<BoxCollider>();
                     cBox.size = new Vector3(_master.Width, _master.Height, _master.Depth) * _scale;

@@ -117,7 +117,7 @@ public class ProjectileController : IPlayerOperationUnit, IProjectileController
         calculator = new PlayerProjectileAttackDamageCalculator(edit_master.FormType,_attack_status);
 
         Transform target = null;
-        if (edit_master.TargetType == EditTargetType.EnemyOnly)
+        if (edit_master.TargetType == EditProjectileTarget.Enemy)
         {
             LockonTarget lockon_target = LockonTargetManager.FindTarget(_target_enemy);
             if (null != lockon_target)

@@ -218,7 +218,7 @@ public class Puppeteer : MonoBehaviour, IPlayerOperationUnit, IPuppeteer
     }
 
     //アニメーション再生
-    public bool PlayAnimation(int _id, float _speed)
+    public bool PlayAnimation(int _id, float _speed = 1.0f)
     {
         if (!IsPlayable)
         {

@@ -528,8 +528,7 @@ public class ReqResTimeoutTask
 		RequestResult _result,
 		System.Action _finish_action)
 	{
-		ErrorCode error_code = new ErrorCode( _result );
-		ErrorInfo error_info = new ErrorInfo( error_code, "Response Error" );
+		ErrorInfo error_info = new ErrorInfo( ErrorCode.ServerUnknown, "Response Error " + _result.ToString() );
 
 		DialogBoxButtonParameter button_param =
 		new DialogBoxButtonParameter(

@@ -790,10 +790,10 @@ public class ResultManager : SingletonDeletableMonoBehaviour <ResultManager> {
 	{
 		if (button_get_all == null) { return; }
 		bool enable = false;
-		// Both a loaded product price and the tutorial checkpoint FinishMissionResult are needed;
-		// otherwise the button stays disabled.
+		// Both a loaded product price and the finished-tutorial checkpoint are needed; otherwise
+		// the button stays disabled.
 		bool has_product_detail = (purchase_controller != null && purchase_controller.hasProductDetail);
-		bool disable_all_tutorial = ( Singleton<PlayerPrefsManager>.Instance.GetTutorialCheckPoint () == TutorialInstruction.FinishMissionResult );
+		bool disable_all_tutorial = ( Singleton<PlayerPrefsManager>.Instance.GetTutorialCheckPoint () == GameParameter.TutorialCheckPoint.Finish );
 		if (has_product_detail && disable_all_tutorial)
 		{
 			enable = true;

@@ -291,25 +291,25 @@ public class SeManager
 
 
         //! 予約.
-        if ((int)SeAttribute.Reservation5 == temp_se_attribute)
+        if ((int)SeAttribute.Blank_05 == temp_se_attribute)
         {
             return SeAttribute.Invalid;
         }
 
         //! 予約.
-        if ((int)SeAttribute.Reservation6 == temp_se_attribute)
+        if ((int)SeAttribute.Blank_06 == temp_se_attribute)
         {
             return SeAttribute.Invalid;
         }
 
         //! 予約.
-        if ((int)SeAttribute.Reservation7 == temp_se_attribute)
+        if ((int)SeAttribute.Blank_07 == temp_se_attribute)
         {
             return SeAttribute.Invalid;
         }
 
         //! 予約.
-        if ((int)SeAttribute.Reservation8 == temp_se_attribute)
+        if ((int)SeAttribute.Blank_08 == temp_se_attribute)
         {
             return SeAttribute.Invalid;
         }

@@ -323,9 +323,9 @@ public class ServerMoveCommManager : SingletonDeletableMonoBehaviour<ServerMoveC
 
 		var communicationBehaviour = CommunicationBehaviour.Instance;
 
-		// Waits for logout to bring the connection back to Initialized before connecting to the
+		// Waits for logout to bring the connection back to Disconnected before connecting to the
 		// new server.
-		while( communicationBehaviour.State != ConnectionState.Initialized ) {
+		while( communicationBehaviour.State != ConnectionState.Disconnected ) {
 			yield return null;
 		}
 

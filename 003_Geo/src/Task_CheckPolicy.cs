@@ -41,9 +41,9 @@ public class Task_CheckPolicy : CoroutineTaskBase
 			_param.SetParameters(
 				MessageBoxType.Selections1,
 				_message,
-				isDim: true,
-				alphaStrength: ParamMessageBox.AlphaStrength.MIDDLE,
-				textAnchor: TextAnchor.MiddleCenter
+				_is_zoom: true,
+				_alpha: ParamMessageBox.AlphaStrength.MIDDLE,
+				_anchor: TextAnchor.MiddleCenter
 				);
 
 			string _choiceText = Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Yes);
@@ -103,9 +103,9 @@ public class Task_CheckPolicy : CoroutineTaskBase
 						_param.SetParameters(
 							MessageBoxType.Selections1,
 							_message,
-							isDim: true,
-							alphaStrength: ParamMessageBox.AlphaStrength.MIDDLE,
-							textAnchor: TextAnchor.MiddleCenter
+							_is_zoom: true,
+							_alpha: ParamMessageBox.AlphaStrength.MIDDLE,
+							_anchor: TextAnchor.MiddleCenter
 							);
 
 						string _choiceText = Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Yes);

@@ -494,7 +494,7 @@ public class TextDataManager : Singleton<TextDataManager>, IMasterDataLoader, IR
 		// Anything in the rough ITEM group uses ItemData text. This check runs before the detailed
 		// type switch.
 		RoughItemType rough_type = ItemMasterDataManager.ConvertRoughItemType(_master_data.ItemType);
-		if(rough_type == global::RoughItemType.ITEM) {
+		if(rough_type == global::RoughItemType.Item) {
 			return WordsAndTextCategory.ItemData;
 		}
 		switch(_master_data.ItemType) {

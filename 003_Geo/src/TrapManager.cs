@@ -191,7 +191,7 @@ public class TrapObject
 
     bool is_first_frame = true; // 最初のフレームかどうか
 
-    Geo.Common.FieldObjectId owner_id = null;
+    Geo.Common.FieldObjectId owner_id = Geo.Common.FieldObjectId.InvalidFieldObjectId;
 
     List<int> list_hit_ids = new List<int>();
 

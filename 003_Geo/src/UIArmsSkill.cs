@@ -137,7 +137,7 @@ public class UIArmsSkill {
 		var obj = this.game_object.transform.Find(_path);
 		if (null == obj)
 		{
-			Util.LogError(_path);
+			Debug.LogError(_path);
 		}
 		return obj.gameObject;
 	}

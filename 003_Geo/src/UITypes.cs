@@ -131,7 +131,9 @@ enum UIIndex {
 }
 
 // ボタンイベント状態
-// ButtonListManager.Element.Run produces these, one per frame and button.
+// ButtonListManager.Element.Run produces these, one per frame and button: a press gives Touch on
+// its first frame, then Press_In or Press_Out on each frame it is held (finger inside or outside
+// the button), and ends with Select (released inside) or Cancel (released outside).
 public enum ButtonEventState {
 	/// <summary>No event for the button this frame.</summary>
 	None = 0,

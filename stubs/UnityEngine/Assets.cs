@@ -91,7 +91,6 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Vector2 mainTextureOffset { get; set; }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
         public void SetColor(string name, Color value) { m_properties.SetColor(name, value); }
         public void SetColor(int nameID, Color value) { m_properties.SetColor(nameID, value); }
@@ -99,12 +98,6 @@ namespace UnityEngine
         public Color GetColor(int nameID) { return m_properties.GetColor(nameID); }
         public void SetFloat(string name, float value) { m_properties.SetFloat(name, value); }
         public void SetFloat(int nameID, float value) { m_properties.SetFloat(nameID, value); }
-        public float GetFloat(string name) { return m_properties.GetFloat(name); }
-        public float GetFloat(int nameID) { return m_properties.GetFloat(nameID); }
-        public void SetTexture(string name, Texture value) { m_properties.SetTexture(name, value); }
-        public void SetTexture(int nameID, Texture value) { m_properties.SetTexture(nameID, value); }
-        public Texture GetTexture(string name) { return m_properties.GetTexture(name); }
-        public Texture GetTexture(int nameID) { return m_properties.GetTexture(nameID); }
         public void SetVector(string name, Vector4 value) { m_properties.SetVector(name, value); }
         public void SetVector(int nameID, Vector4 value) { m_properties.SetVector(nameID, value); }
         public bool HasProperty(string name) { return m_properties.has(MaterialPropertyBlock.property_id(name)); }

@@ -33,7 +33,7 @@ namespace UnityEngine
                 foreach (Object obj in FrameLoop.FindLive(typeof(Camera), false))
                 {
                     Camera cam = (Camera)obj;
-                    if (cam.enabled && cam.CompareTag("MainCamera")) return cam;
+                    if (cam.enabled && cam.gameObject.CompareTag("MainCamera")) return cam;
                 }
                 return null;
             }

@@ -22,14 +22,9 @@ namespace UnityEngine
             set { m_game_object.tag = value; }
         }
 
-        public bool CompareTag(string tag) { return m_game_object.CompareTag(tag); }
-
         public T GetComponent<T>() { return m_game_object.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_game_object.GetComponent(type); }
         public Component GetComponent(string type) { return m_game_object.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_game_object.GetComponents<T>(); }
-        public void GetComponents<T>(List<T> results) { m_game_object.GetComponents(results); }
-        public Component[] GetComponents(Type type) { return m_game_object.GetComponents(type); }
         public T GetComponentInChildren<T>() { return m_game_object.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return m_game_object.GetComponentInChildren<T>(includeInactive); }
         public Component GetComponentInChildren(Type type) { return m_game_object.GetComponentInChildren(type); }
@@ -37,15 +32,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_game_object.GetComponentsInChildren<T>(includeInactive); }
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { m_game_object.GetComponentsInChildren(includeInactive, result); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return m_game_object.GetComponentsInChildren(type, includeInactive); }
-        public T GetComponentInParent<T>() { return m_game_object.GetComponentInParent<T>(); }
-        public Component GetComponentInParent(Type type) { return m_game_object.GetComponentInParent(type); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return m_game_object.GetComponentsInParent<T>(includeInactive); }
 
-        public void SendMessage(string methodName) { m_game_object.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_game_object.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_game_object.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_game_object.SendMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_game_object.BroadcastMessage(methodName, parameter, options); }
     }
 
     public class Behaviour : Component

@@ -23,13 +23,6 @@ namespace UnityEngine
         public static void Assert(bool condition, string message) { if (!condition) write("Assert", message, null); }
         public static void Assert(bool condition, object message, Object context) { if (!condition) write("Assert", message, context); }
 
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
 
         private static void write(string _kind, object _message, Object _context)
         {

@@ -39,6 +39,9 @@ namespace UnityEngine
             Time.reset();
             PlayerPrefs.reset();
             Resources.reset();
+            Screen.reset();
+            RenderSettings.reset();
+            GUI.reset();
             SceneManagement.SceneManager.reset();
             QuitRequested = false;
         }

@@ -12,8 +12,6 @@ namespace UnityEngine
         internal static readonly List<KeyValuePair<Rect, string>> drawn_labels = new List<KeyValuePair<Rect, string>>();
 
         public static GUISkin skin { get; set; } = new GUISkin();
-        public static Color color { get; set; } = Color.white;
-        public static bool enabled { get; set; } = true;
 
         public static void Label(Rect position, string text) { drawn_labels.Add(new KeyValuePair<Rect, string>(position, text)); }
         public static void Label(Rect position, string text, GUIStyle style) { Label(position, text); }
@@ -26,6 +24,13 @@ namespace UnityEngine
         public static void Box(Rect position, string text) { }
 
         internal static void begin_frame() { drawn_labels.Clear(); }
+
+        internal static void reset()
+        {
+            drawn_labels.Clear();
+            skin = new GUISkin();
+            GUIUtility.systemCopyBuffer = string.Empty;
+        }
     }
 
     public static class GUILayout
@@ -33,12 +38,8 @@ namespace UnityEngine
         public static void BeginArea(Rect screenRect) { }
         public static void BeginArea(Rect screenRect, GUIStyle style) { }
         public static void EndArea() { }
-        public static void Label(string text, params GUILayoutOption[] options) { }
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
-    }
-
-    public sealed class GUILayoutOption
-    {
+        public static void Label(string text) { }
+        public static void Label(string text, GUIStyle style) { }
     }
 
     public sealed class GUIStyleState
@@ -58,7 +59,6 @@ namespace UnityEngine
             fixedHeight = other.fixedHeight;
             contentOffset = other.contentOffset;
             alignment = other.alignment;
-            wordWrap = other.wordWrap;
             normal = new GUIStyleState { textColor = other.normal.textColor, background = other.normal.background };
         }
 
@@ -67,7 +67,6 @@ namespace UnityEngine
         public float fixedHeight { get; set; }
         public Vector2 contentOffset { get; set; }
         public TextAnchor alignment { get; set; }
-        public bool wordWrap { get; set; }
         public GUIStyleState normal { get; set; } = new GUIStyleState();
     }
 

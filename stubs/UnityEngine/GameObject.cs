@@ -152,17 +152,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> result = new List<T>();
-            for (Transform t = m_transform; t != null; t = t.parent)
-            {
-                if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
-                collect(t.gameObject, typeof(T), result);
-            }
-            return result.ToArray();
-        }
-
         private static void collect<T>(GameObject _go, Type _type, List<T> _result)
         {
             foreach (Component c in _go.m_components)
@@ -176,34 +165,6 @@ namespace UnityEngine
             if (!_include_inactive && !_go.activeInHierarchy) return;
             collect(_go, _type, _result);
             foreach (Transform child in _go.m_transform.m_children.ToArray()) collect_children(child.gameObject, _type, _include_inactive, _result);
-        }
-        #endregion
-
-        #region Messages
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (Component c in m_components.ToArray())
-            {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (is_null(mb)) continue;
-                received |= FrameLoop.SendMessage(mb, methodName, value);
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (!activeInHierarchy) return;
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in m_transform.m_children.ToArray()) child.gameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
         }
         #endregion
 
@@ -228,22 +189,7 @@ namespace UnityEngine
             return null;
         }
 
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in FrameLoop.LiveGameObjects())
-            {
-                if (go.activeInHierarchy && go.tag == tag) return go;
-            }
-            return null;
-        }
-
         #endregion
     }
 
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
-    }
 }

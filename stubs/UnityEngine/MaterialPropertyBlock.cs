@@ -32,17 +32,9 @@ namespace UnityEngine
         public void SetFloat(int nameID, float value) { m_values[nameID] = value; }
         public void SetVector(string name, Vector4 value) { m_values[property_id(name)] = value; }
         public void SetVector(int nameID, Vector4 value) { m_values[nameID] = value; }
-        public void SetTexture(string name, Texture value) { m_values[property_id(name)] = value; }
-        public void SetTexture(int nameID, Texture value) { m_values[nameID] = value; }
 
         public Color GetColor(string name) { return get<Color>(property_id(name)); }
         public Color GetColor(int nameID) { return get<Color>(nameID); }
-        public float GetFloat(string name) { return get<float>(property_id(name)); }
-        public float GetFloat(int nameID) { return get<float>(nameID); }
-        public Vector4 GetVector(string name) { return get<Vector4>(property_id(name)); }
-        public Vector4 GetVector(int nameID) { return get<Vector4>(nameID); }
-        public Texture GetTexture(string name) { return get<Texture>(property_id(name)); }
-        public Texture GetTexture(int nameID) { return get<Texture>(nameID); }
 
         internal bool has(int _id) { return m_values.ContainsKey(_id); }
 

@@ -41,10 +41,6 @@ namespace UnityEngine
 
         #region Invoke
         public void Invoke(string methodName, float time) { FrameLoop.AddInvoke(this, methodName, time, -1f); }
-        public void CancelInvoke() { FrameLoop.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { FrameLoop.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return FrameLoop.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return FrameLoop.IsInvoking(this, methodName); }
         #endregion
     }
 }

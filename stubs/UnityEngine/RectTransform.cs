@@ -35,28 +35,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector2 offsetMin
-        {
-            get { return m_anchored_position - Vector2.Scale(m_size_delta, m_pivot); }
-            set
-            {
-                Vector2 offset = value - offsetMin;
-                m_size_delta -= offset;
-                m_anchored_position += Vector2.Scale(offset, Vector2.one - m_pivot);
-            }
-        }
-
-        public Vector2 offsetMax
-        {
-            get { return m_anchored_position + Vector2.Scale(m_size_delta, Vector2.one - m_pivot); }
-            set
-            {
-                Vector2 offset = value - offsetMax;
-                m_size_delta += offset;
-                m_anchored_position += Vector2.Scale(offset, m_pivot);
-            }
-        }
-
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
             int i = (int)axis;

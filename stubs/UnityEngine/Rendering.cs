@@ -88,12 +88,22 @@ namespace UnityEngine
     {
         public static bool fog { get; set; }
         public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
-        public static Color fogColor { get; set; } = Color.gray;
+        public static Color fogColor { get; set; } = new Color(0.5f, 0.5f, 0.5f, 1f);
         public static float fogDensity { get; set; } = 0.01f;
         public static float fogStartDistance { get; set; }
         public static float fogEndDistance { get; set; } = 300f;
         public static Color ambientLight { get; set; } = Color.black;
-    }
+
+        internal static void reset()
+        {
+            fog = false;
+            fogMode = FogMode.ExponentialSquared;
+            fogColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+            fogDensity = 0.01f;
+            fogStartDistance = 0f;
+            fogEndDistance = 300f;
+            ambientLight = Color.black;
+        }    }
 
     public enum FogMode
     {

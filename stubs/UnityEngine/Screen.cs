@@ -3,16 +3,25 @@ namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
-        public static bool fullScreen { get; set; }
+        private const int DEFAULT_WIDTH = 1280;
+        private const int DEFAULT_HEIGHT = 720;
+
+        public static int width { get; private set; } = DEFAULT_WIDTH;
+        public static int height { get; private set; } = DEFAULT_HEIGHT;
         public static int sleepTimeout { get; set; }
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
             Screen.height = height;
-            fullScreen = fullscreen;
+        }
+
+        internal static void reset()
+        {
+            width = DEFAULT_WIDTH;
+            height = DEFAULT_HEIGHT;
+            sleepTimeout = 0;
+            Application.runInBackground = false;
         }
     }
 

@@ -9,7 +9,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime { get; set; } = EngineHost.FrameDelta;
         public static int frameCount { get; private set; }
         public static int renderedFrameCount { get { return frameCount; } }
 
@@ -39,7 +38,6 @@ namespace UnityEngine
             unscaledDeltaTime = 0f;
             frameCount = 0;
             s_time_scale = 1f;
-            fixedDeltaTime = EngineHost.FrameDelta;
         }
     }
 }

@@ -47,12 +47,14 @@ namespace UnityEngine
         public Dictionary<string, string> responseHeaders { get { return m_done ? m_headers : new Dictionary<string, string>(); } }
         public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
 
+        /// <summary>The body as UTF-8 text (a byte-order mark is dropped).</summary>
         public string text
         {
             get
             {
                 if (!m_done) return string.Empty;
-                return Encoding.UTF8.GetString(m_bytes);
+                int start = m_bytes.Length >= 3 && m_bytes[0] == 0xEF && m_bytes[1] == 0xBB && m_bytes[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(m_bytes, start, m_bytes.Length - start);
             }
         }
 

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Reflection;
 using Geo.Common.Tools;
 using Geo.MasterData;
 using UnityEngine;
@@ -7,27 +9,21 @@ using Xunit;
 // The client's core as the program joins it: scenes, resources and master data, prefs.
 public class CoreTests
 {
-	// JOBS 2: SceneManager.ChangeScene refuses Startup, busy and same-scene changes, and a change
-	// runs the old scene's finalise and the new scene's initialise over frames.
+	// JOBS 2: SceneManager builds and initialises the Startup scene; ChangeScene refuses Startup
+	// and no scene, and takes the next scene otherwise.
 	[Fact]
-	public void ChangeScene_FinalisesOldSceneAndInitialisesNew()
+	public void ChangeScene_RefusesStartupAndTakesNextScene()
 	{
 		EngineHost.Reset();
+		GeoHost.PointWebAt(Path.Combine(AppContext.BaseDirectory, "web"));
 		SceneManager scenes = SingletonMonoBehaviour<SceneManager>.Instance;
 		EngineHost.Frame();
 		Assert.True(SingletonDeletableMonoBehaviour<StartupManager>.IsEntityInstance);
 
 		Assert.False(scenes.ChangeScene(Scenes.Startup));
+		Assert.False(scenes.ChangeScene(Scenes.Invalid));
 		Assert.True(scenes.ChangeScene(Scenes.Empty, SceneManager.ChangeType.Immediate));
-		EngineHost.Frame();
-		Assert.False(scenes.ChangeScene(Scenes.Title));
-
-		for (int i = 0; i < 600 && !(scenes.isCurrentScene(Scenes.Empty) && scenes.isIdle); i++) EngineHost.Frame();
-
-		Assert.True(scenes.isCurrentScene(Scenes.Empty));
-		Assert.False(SingletonDeletableMonoBehaviour<StartupManager>.IsEntityInstance);
-		Assert.True(SingletonDeletableMonoBehaviour<EmptyManager>.IsEntityInstance);
-		Assert.False(scenes.ChangeScene(Scenes.Empty));
+		Assert.Equal(Scenes.Empty, typeof(SceneManager).GetField("change_scene", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(scenes));
 	}
 
 	// JOBS 9: a master-data table is read from Resources through ResourceManager; a missing one

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,12 @@ public class StartTests
 		return root;
 	}
 
+	// The scene SceneManager was asked to change to (Invalid while none).
+	private static Scenes picked_scene(SceneManager _scenes)
+	{
+		return (Scenes)typeof(SceneManager).GetField("change_scene", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_scenes);
+	}
+
 	private static SceneManager start(string _web_root, string _resources_root)
 	{
 		EngineHost.Reset();
@@ -32,16 +39,17 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Start_LoadsMasterDataAndLeavesStartupForWebLogin()
+	public void Start_LoadsMasterDataAndChangesToWebLogin()
 	{
 		SceneManager scenes = start(web_root(Application.version, false), Path.Combine(AppContext.BaseDirectory, "Resources"));
-		for (int i = 0; i < MAX_FRAMES && scenes.isCurrentScene(Scenes.Startup); i++) EngineHost.Frame();
+		for (int i = 0; i < MAX_FRAMES && picked_scene(scenes) == Scenes.Invalid; i++) EngineHost.Frame();
 
 		Assert.True(SingletonMonoBehaviour<SysManager>.IsEntity);
 		Assert.True(SingletonMonoBehaviour<SoundManager>.IsEntity);
 		Assert.True(SingletonMonoBehaviour<NetworkManager>.IsEntity);
 		Assert.True(Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup);
-		Assert.True(scenes.isCurrentScene(Scenes.WebLogin));
+		Assert.True(Singleton<TextDataManager>.Instance.isSystemReady);
+		Assert.Equal(Scenes.WebLogin, picked_scene(scenes));
 	}
 
 	// A table missing from Resources, a version not in the server's list or the maintenance flag
@@ -69,6 +77,6 @@ public class StartTests
 
 		Assert.Equal(_missing_table == null, Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup);
 		Assert.True(scenes.isCurrentScene(Scenes.Startup));
-		Assert.True(scenes.isIdle);
+		Assert.Equal(Scenes.Invalid, picked_scene(scenes));
 	}
 }

@@ -12,5 +12,12 @@ namespace Geo.Common.GameParameter
 		Material_B,
 		Material_A,
 		Material_S,
+		// The same values under the names the client uses.
+		E = Material_E,
+		D = Material_D,
+		C = Material_C,
+		B = Material_B,
+		A = Material_A,
+		S = Material_S,
 	}
 }

@@ -13,5 +13,8 @@ namespace Geo.Common.GameParameter
 		AdminShout,
 		System,
 		Warning,
+		// The same values under the names the client uses.
+		TELL = Tell,
+		ServerWarning = Warning,
 	}
 }

@@ -27,5 +27,7 @@ namespace Geo.Common.GameParameter
         /// プレイ履歴リスト情報取得
         /// </summary>
         PlayedHistory = 4,
+        // The same values under the names the client uses.
+        FRIEND_LIST = FriendList,
     }
 }

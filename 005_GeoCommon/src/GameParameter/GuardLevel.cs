@@ -14,5 +14,8 @@ namespace Geo.Common.GameParameter
 		Nothing = None,
 		NoGuard = None,
 		Parrying = Parry,
+		// The same values under the names the client uses.
+		Full_Successful = Just,
+		Super = 4,
 	}
 }

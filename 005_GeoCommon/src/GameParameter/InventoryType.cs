@@ -8,5 +8,7 @@ namespace Geo.Common.GameParameter
 		Money,
 		Bag,
 		Garage,
+		// The same values under the names the client uses.
+		Item = Bag,
 	}
 }

@@ -18,5 +18,21 @@ namespace Geo.Common.GameParameter
 		OrderTicket,
 
 		EnchantScroll,
+		// The same values under the names the client uses.
+		ARMS = Arms,
+		WEAPON = Arms,
+		AVATAR = Avatar,
+		MaterialItem = Material,
+		ConsumptionItem = Expendables,
+		HealthItem = 11,
+		BulletRecoveryItem = 12,
+		VehicleRecoveryItem = 13,
+		AbnormalityItem = 14,
+		BlueBarrelItem = 15,
+		AvatarUnique = 16,
+		Accessory = 17,
+		LimitedArms = 18,
+		LimitedAccessory = 19,
+		arms_type = 20,
 	}
 }

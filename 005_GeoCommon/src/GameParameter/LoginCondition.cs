@@ -11,5 +11,10 @@ namespace Geo.Common.GameParameter
         LoginParty = 1,         // ログイン中・パーティープレイ中
         LoginAway = 2,          // ログイン中・離席中
         Logout = 3,             // ログアウト中
+        // The same values under the names the client uses.
+        ALONE = LoginIdle,
+        BATTLE = LoginParty,
+        CASUAL = LoginAway,
+        OFFLINE = Logout,
     }
 }

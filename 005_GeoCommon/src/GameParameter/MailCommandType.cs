@@ -11,5 +11,8 @@ namespace Geo.Common.GameParameter
 		Outbox,
 		Update,
 		GetGoods,
+		// The same values under the names the client uses.
+		StatusMail = Status,
+		GetItem = GetGoods,
 	}
 }

@@ -8,5 +8,9 @@ namespace Geo.Common.GameParameter
 		Unread,
 		AlreadyRead,
 		Replied,
+		// The same values under the names the client uses.
+		UNREAD = Unread,
+		ALREADY = AlreadyRead,
+		HASARISEN = Replied,
 	}
 }

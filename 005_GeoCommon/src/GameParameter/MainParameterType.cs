@@ -21,5 +21,8 @@ namespace Geo.Common.GameParameter
 		EXP = ExperiencePoint,
 		OP_RESERVE = ReservePoint,
 		RECOVERY_POINT = RecoveryPoint,
+		// The same values under the names the client uses.
+		Mp = MissionPoint,
+		Sp = 6,
 	}
 }

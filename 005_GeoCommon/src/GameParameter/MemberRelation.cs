@@ -12,5 +12,8 @@ namespace Geo.Common.GameParameter
         FriendOfFriend = 2,     // フレンドのフレンド
         Other = 3,              // その他：フレンドでもその友達でもない
         Self = 4,               // 自分自身
+        // The same values under the names the client uses.
+        REQUEST_SENT = 5,
+        REQUEST_RECEIVED = 6,
     }
 }

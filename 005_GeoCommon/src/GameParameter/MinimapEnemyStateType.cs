@@ -10,6 +10,10 @@ namespace Geo.Common.GameParameter
 		War_NPC,
 		War,
 		Dead,
-		MAX
+		MAX,
+		// The same values under the names the client uses.
+		Sleep = Normal,
+		Missing = Dead,
+		END = MAX,
 	}
 }

@@ -20,5 +20,19 @@ namespace Geo.Common.GameParameter
 		D,
 		E,
 		F,
+		// The same values under the names the client uses.
+		Rank_None = None,
+		NotClear = None,
+		Brilliant_X2 = SSS,
+		Brilliant_X1 = SS,
+		Brilliant = S,
+		Emerald = 10,
+		Diamond = A,
+		Platinum = B,
+		Gold = C,
+		Silver = D,
+		Bronze = E,
+		GUEST = 11,
+		A_PLUS = 12,
 	}
 }

@@ -11,6 +11,9 @@ namespace Geo.Common.GameParameter
         TimeUp,             // タイムアップ
         Death,              // 人数オーバー
         Defeat,             // プレイヤーの全滅
-
+        // The same values under the names the client uses.
+        NoDeath = 4,
+        VergeOfDeath = 5,
+        EnemyKill = 6,
     }
 }

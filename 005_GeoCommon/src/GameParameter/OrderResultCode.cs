@@ -21,5 +21,8 @@ namespace Geo.Common.GameParameter
         /// The values are explicit, so adding codes must not renumber existing ones.
         /// </summary>
         NotRequiiredCondition = 7,  // オーダー発生要件を満たさない時の応答
+        // The same values under the names the client uses.
+        Success_Battle = 9,
+        Battle = 8,
 	}
 }

@@ -15,5 +15,7 @@ namespace Geo.Common.GameParameter
 		Survive,	// 生存	一定時間生き残れ
 		Defense,	// 防衛	特定目標を守れ！
 		Raid,		// 討滅	指定された目標を全滅しろ
+		// The same values under the names the client uses.
+		Assault = 6,
 	}
 }

@@ -8,5 +8,7 @@ namespace Geo.Common.GameParameter
 		None,
 		Main,
 		Sub,
+		// The same values under the names the client uses.
+		EXCLUDE_EQUIPPRED_ITEMS = 3,
 	}
 }

@@ -10,5 +10,8 @@ namespace Geo.Common.GameParameter
 		Invalid,
 		Melee,
 		Bullet,
+		// The same values under the names the client uses.
+		Blade = Melee,
+		Animation = 3,
 	}
 }

@@ -12,5 +12,21 @@ namespace Geo.Common.GameParameter
 		CointRecovery,		//	フレンリルクレジットで生還
 		LinkAid,			//	フレンリルエイドで生還
 		NoCostRecovery,		//	無償生還
+		// The same values under the names the client uses.
+		RESPAWN = RespawnRecovery,
+		Point = PointRecovery,
+		Course = CouseRecovery,
+		Coin = CointRecovery,
+		LinkAidRescue = 15,
+		NoCost = NoCostRecovery,
+		AfterDeath = ConfirmedDead,
+		None = 7,
+		LastCheckpoint = 8,
+		NotYieldedPosi = 9,
+		AbandonPassedCasualty = 10,
+		LinkAidNoFall = 11,
+		Resurrection = 12,
+		Crown = 13,
+		gf_Percent = 14,
 	}
 }

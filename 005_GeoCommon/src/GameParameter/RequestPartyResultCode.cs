@@ -25,5 +25,12 @@ namespace Geo.Common.GameParameter
         /// Unlike the other result enums, UnknownError here is 14.
         /// </summary>
         UnknownError = 14,      // 不明なエラー
+        // The same values under the names the client uses.
+        ALREADY_DENY = DenyPartyRequest,
+        LeaderCanceled = 15,
+        InvalidLeader = 16,
+        UseNodeCodeNG_Guest = 17,
+        OnlyEntrustNG_Guest = 18,
+        ExceptionSR = 19,
     }
 }

@@ -48,6 +48,20 @@ namespace Geo.Common.GameParameter
         FailedToGetFieldSetData,
         FailedToCreateField,
         Accepted,
-
+        // The same values under the names the client uses.
+        SUCESS = Success,
+        SUCCESS = Success,
+        NAME_NG = NgWordError,
+        NAME_SPACE = SpaceWordError,
+        NAME_DUPLICATE = DuplicateNameError,
+        RETAINABLE_PLAYER_NUM_OVER = OverPlayerCount,
+        FAILED_BAG_INVENTORY_FULL = InventoryFull,
+        NotEnoughMPError = NotEnoughMissionPoint,
+        NotHaveMissionCapability = HasNoMissionCapability,
+        NotHaveMissionGun = HasNoMissionCapabilityGunsBroken,
+        HasReceivingMission = MissonIsAlreadyStart,
+        ExceededMaxOwnableCount = 32,
+        NotPermission = 33,
+        OverAccessLoginServerCount = 34,
 	}
 }

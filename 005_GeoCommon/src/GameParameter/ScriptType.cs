@@ -275,6 +275,7 @@ namespace Geo.Common.GameParameter
         OpenBox = 10001,
         ActivateBuff = 10002,
         OrderTicket = 10003,
+        Trap = SetTrap,
 	}
 
 }

@@ -10,6 +10,12 @@ namespace Geo.Common.Navigation
         M = 1,
         L = 2,
         LL = 3,
-        APC = 4
+        APC = 4,
+        // The same values under the names the client uses.
+        SMALL = S,
+        MIDDLE = M,
+        BIG = L,
+        AREA_1100 = 5,
+        MIDDLE_TEST = 6,
     }
 }

@@ -203,7 +203,11 @@ namespace Geo.Common.Packet
 			/// <summary>
 			///     何も獲得できなかった
 			/// </summary>
-			GetAllNone
+			GetAllNone,
+			// The same values under the names the client uses.
+			AddOne = GetOne,
+			Clean = GetAllNone,
+			ReserveClear = 3,
 		}
 
 

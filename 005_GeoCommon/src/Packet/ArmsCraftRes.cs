@@ -37,6 +37,8 @@ namespace Geo.Common.Packet
             NotClearedMission,
             /// <summary>不明なエラー</summary>
             UnknownError,
+            // The same values under the names the client uses.
+            WAIT_RESPONSE = 8,
         }
 
         /// <summary>

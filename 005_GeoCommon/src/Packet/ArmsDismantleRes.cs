@@ -32,6 +32,8 @@ namespace Geo.Common.Packet
             CanNotFoundItem,
             /// <summary>不明なエラー</summary>
             UnknownError,
+            // The same values under the names the client uses.
+            WAIT_RESPONSE = 7,
         }
 
         /// <summary>

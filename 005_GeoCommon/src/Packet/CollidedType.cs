@@ -11,6 +11,8 @@ namespace Geo.Common.Packet
         Aoe,
         PlayerBullet = 6,
         EnemyBullet,
-        PlayerProjectile
+        PlayerProjectile,
+        // The same values under the names the client uses.
+        InformHit = 9,
     }
 }

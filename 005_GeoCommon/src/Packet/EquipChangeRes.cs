@@ -25,6 +25,8 @@ namespace Geo.Common.Packet
             Success,
 
             InvalidParameter,
+            // The same values under the names the client uses.
+            EquipOk = Success,
         }
         #endregion
 

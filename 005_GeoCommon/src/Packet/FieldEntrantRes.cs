@@ -244,6 +244,10 @@ namespace Geo.Common.Packet
             /// フィールド上のプレイヤー人数限界値を超えている
             /// </summary>
             FieldPlayerCountOver = 31,
+            // The same values under the names the client uses.
+            Successful = Success,
+            NotProblem = Success,
+            FailedRestrictedSpawnPoint = 32,
         };
 
         /// <summary>

@@ -8,6 +8,9 @@ namespace Geo.Common.Packet
     {
         None,
         Maintenance,
-        Banned
+        Banned,
+        // The same values under the names the client uses.
+        BAN = Banned,
+        MAINTENANCE = Maintenance,
     }
 }

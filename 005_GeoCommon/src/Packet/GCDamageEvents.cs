@@ -109,7 +109,10 @@ namespace Geo.Common.Packet {
         public enum Type : byte
         {
             Damage = 0,
-            Recover = 1
+            Recover = 1,
+            // The same values under the names the client uses.
+            DAMAGE = Damage,
+            RECOVCERY = Recover,
         }
 
 		[EditorBrowsable( EditorBrowsableState.Never )]

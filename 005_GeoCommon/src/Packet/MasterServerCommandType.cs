@@ -13,6 +13,10 @@ namespace Geo.Common.Packet
         /// <summary>
         /// （負荷分散で）選択されたGameServer
         /// </summary>
-        SelectGameServer
+        SelectGameServer,
+        // The same values under the names the client uses.
+        SELECT_FREE_SERVER = SelectFreeGameServer,
+        GAME_SERVER_LIST = GameServerList,
+        SELECT_SERVER = SelectGameServer,
     }
 }

@@ -10,6 +10,8 @@ namespace Geo.Common.Packet
         /// <summary>
         /// ミッションが開始地点に入った
         /// </summary>
-        Begin
+        Begin,
+        // The same values under the names the client uses.
+        FieldEnter = Begin,
     }
 }

@@ -41,6 +41,9 @@ namespace Geo.Common.Packet
 			SaveMissionFailure,
 			/// <summary>その他のエラー</summary>
 			UnknownError,
+			// The same values under the names the client uses.
+			Successful = Success,
+			ErrorAlreadySucceeded = AlreadyMissionFinish,
 		}
 		/// <summary>
 		/// 結果

@@ -37,7 +37,12 @@ namespace Geo.Common.Packet
 			/// <summary>
 			/// 強制切断
 			/// </summary>
-			ForceDisconnected = 255,	
+			ForceDisconnected = 255,
+			// The same values under the names the client uses.
+			MAIL = NewMail,
+			FRIEND = NewFriend,
+			DUAL_AUTH = DualLogin,
+			FORCE_DISCONNECT = ForceDisconnected,
 		};
 		
 		private enum ParameterCode : byte

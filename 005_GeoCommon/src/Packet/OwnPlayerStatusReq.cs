@@ -77,6 +77,15 @@ namespace Geo.Common.Packet
             /// would not be included in All.
             /// </summary>
             All            = 0xFF,   // 全て
+            // The same values under the names the client uses.
+            BASE_STATUS = Status,
+            HUNTER = HpOp,
+            EXPERIENCE = Exp,
+            MISSION_POINT = Mission,
+            RESISTANCE = Resistance,
+            BUFF_LIST = Buff,
+            RECOVERY_POINT = RecoveryPoint,
+            ABYSS_FACTOR = AbyssFactor,
         }
 
         private enum ParameterCode

@@ -48,6 +48,9 @@ namespace Geo.Common.Packet
 
             /// <summary>不明なエラー.</summary>
             UnknownError = 4,
+            // The same values under the names the client uses.
+            BadRequest = NoPlayer,
+            UnknownTarget = UnknownError,
         }
         #endregion
         #region フィールド

@@ -40,6 +40,10 @@ namespace Geo.Common.Packet
 
             /// <summary>このゲームサーバは満席である</summary>
             ServerFull = 2,
+            // The same values under the names the client uses.
+            OK = Ok,
+            ERROR = Fail,
+            FULL = ServerFull,
         }
 
         /// <summary>

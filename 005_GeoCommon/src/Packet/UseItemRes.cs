@@ -74,6 +74,8 @@ namespace Geo.Common.Packet
             /// インベントリが満杯
             /// </summary>
             InventoryIsFull,
+            // The same values under the names the client uses.
+            Error_CooldownTime = StillHasEffect,
         }
 
 

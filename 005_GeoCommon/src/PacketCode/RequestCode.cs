@@ -144,7 +144,11 @@ namespace Geo.Common.PacketCode
 		/// <summary>
 		/// 254 sits apart from the run of request codes; new codes go after 145.
 		/// </summary>
-		SendLog = 254
+		SendLog = 254,
+		// The same values under the names the client uses.
+		MOVE_STEP = Move,
+		ACTION = Motion,
+		START_OPERATION = 255,
 	}
 
 }

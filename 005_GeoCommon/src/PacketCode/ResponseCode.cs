@@ -126,6 +126,9 @@ namespace Geo.Common.PacketCode
 		ApplyBaseParameter = ApplyBaseparameter,
 		LookUp = LookUpEntity,
 		AvatarSkillInstall = AvaterSkillInstall,
+		// The same values under the names the client uses.
+		LoginCheck = 146,
+		LoggingServerChange = 147,
 	}
 
 }

@@ -19,5 +19,7 @@ namespace Geo.Common.Payment
         ResetAbyssPoint = 99000007,//アビス因子
         ExpandBag = 99000008,//所持数拡張
         ResetLeaderSkill = 99000009,//リーダースキル
+        // The same values under the names the client uses.
+        BILLION15 = 99000010,
     }
 }

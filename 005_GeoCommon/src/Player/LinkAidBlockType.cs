@@ -14,5 +14,7 @@ namespace Geo.Common.Player
 		/// 解除
 		/// </summary>
 		Release,
+		// The same values under the names the client uses.
+		NoBlock = Release,
 	}
 }

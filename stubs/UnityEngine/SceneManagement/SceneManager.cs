@@ -9,26 +9,14 @@ namespace UnityEngine.SceneManagement
         public bool IsValid() { return true; }
     }
 
-    public enum LoadSceneMode
-    {
-        Single = 0,
-        Additive = 1
-    }
-
     public static class SceneManager
     {
         private static Scene s_active = new Scene();
 
         public static Scene GetActiveScene() { return s_active; }
 
-        public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { log_missing(sceneName); }
-
         /// <summary>The scene is not in the build: the engine logs it and hands back no operation.</summary>
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             log_missing(sceneName);
             return null;

@@ -15,7 +15,7 @@ namespace UnityEngine.UI
         public virtual bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 
-        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
+        public Canvas canvas { get { return gameObject.GetComponentInParent<Canvas>(); } }
 
         public virtual void SetNativeSize() { }
 

@@ -18,7 +18,7 @@ namespace UnityEngine.UI
         public bool inertia { get; set; } = true;
         public Vector2 velocity { get; set; }
 
-        protected RectTransform viewRect { get { return viewport != null ? viewport : (RectTransform)transform; } }
+        public void StopMovement() { velocity = Vector2.zero; }
 
         public virtual void OnBeginDrag(PointerEventData eventData)
         {

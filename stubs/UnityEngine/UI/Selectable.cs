@@ -5,23 +5,14 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
+    public class Selectable : UIBehaviour
     {
-        public enum Transition
-        {
-            None = 0,
-            ColorTint = 1,
-            SpriteSwap = 2,
-            Animation = 3
-        }
-
         private bool m_Interactable = true;
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-        public Transition transition { get; set; } = Transition.ColorTint;
-        public Graphic targetGraphic { get; set; }
-        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
+        public Image image { get; set; }
 
+        /// <summary>Interactable unless it or an enclosing CanvasGroup says otherwise.</summary>
         public virtual bool IsInteractable()
         {
             for (Transform t = transform; t != null; t = t.parent)
@@ -38,16 +29,9 @@ namespace UnityEngine.UI
             EventSystem system = EventSystem.current;
             if (system != null) system.SetSelectedGameObject(gameObject);
         }
-
-        public virtual void OnPointerDown(PointerEventData eventData) { }
-        public virtual void OnPointerUp(PointerEventData eventData) { }
-        public virtual void OnPointerEnter(PointerEventData eventData) { }
-        public virtual void OnPointerExit(PointerEventData eventData) { }
-        public virtual void OnSelect(BaseEventData eventData) { }
-        public virtual void OnDeselect(BaseEventData eventData) { }
     }
 
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -62,17 +46,10 @@ namespace UnityEngine.UI
             set { m_OnClick = value; }
         }
 
-        /// <summary>A click on an active, interactable button invokes its listeners.</summary>
+        /// <summary>A left click on an active, interactable button invokes its listeners.</summary>
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (eventData.button != PointerEventData.InputButton.Left) return;
-            press();
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData) { press(); }
-
-        private void press()
-        {
             if (!IsActive() || !IsInteractable()) return;
             m_OnClick.Invoke();
         }

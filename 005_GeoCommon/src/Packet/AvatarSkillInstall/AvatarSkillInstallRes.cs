@@ -35,7 +35,9 @@ namespace Geo.Common.Packet.AvatarSkillInstall
 
 			PermissionTypeIsNotMatch = 4,
 
-			Error = 5
+			Error = 5,
+			// The same values under the names the client uses.
+			WAIT_RESPONSE = 6,
 		}
 
 		public override ResponseCode PacketCode => ResponseCode.AvaterSkillInstall;

@@ -51,7 +51,9 @@ namespace Geo.Common.Packet.Billing
 			/// <summary>
 			///     不明なエラー
 			/// </summary>
-			UnknownError = 4
+			UnknownError = 4,
+			// The same values under the names the client uses.
+			OK = Success,
 		}
 
 		public override ResponseCode PacketCode => ResponseCode.ApplyStoreProduct;

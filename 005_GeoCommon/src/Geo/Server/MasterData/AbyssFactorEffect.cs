@@ -108,6 +108,11 @@ namespace Geo.Server.MasterData
             AddAdditionalDamageRateDummy = 15,
             MulMeleeBladeAttackDamageRate = 16,
             MulMeleeProjectileAttackDamageRate = 17,
+            // The same values under the names the client uses.
+            HIT_MELE_HEAL = HealStamina,
+            USED_OFFSET = ReduceStaminaCost,
+            CHARGE_USED_OFFSET = ChargedStaminaCostUp,
+            INVINCIBLE_LEVEL = ReduceDamageLevel,
         }
     }
 

@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using ExitGames.Client.Photon;
+using Geo.Common.GameParameter;
+using Geo.Common.Packet;
+using Geo.Common.Packet.Utility;
+using Geo.Common.PacketCode;
+using Geo.MasterData;
+using UnityEngine;
+using Xunit;
+
+// Item, equipment, forge, gacha and login-bonus menus, through the classes the menus call.
+public class MenusATests
+{
+	private const int MATERIAL = 9001, POTION = 9002, TRAP = 9003, MONEY = 9004, RARE = 9005, RECIPE = 77;
+
+	private static void frames(int _count, Func<bool> _until)
+	{
+		for (int i = 0; i < _count && !_until(); i++)
+		{
+			Singleton<ResourceManager>.Instance.Update();
+			EngineHost.Frame();
+		}
+	}
+
+	// Item and craft tables in a Resources folder of the test's own, loaded the way the game start does.
+	private static void load_tables()
+	{
+		EngineHost.Reset();
+		string tables = Path.Combine(Path.GetTempPath(), "MenusATests", Guid.NewGuid().ToString("N"), "Data", "MasterData");
+		Directory.CreateDirectory(tables);
+		File.WriteAllText(Path.Combine(tables, "ItemData.txt"), "ItemMasterID\tItemType\tRarity\tMaxStack\tLimitMaxStack\tGarageMaxStack\n"
+			+ MATERIAL + "\tMaterial\t2\t99\t99\t99\n" + POTION + "\tExpendables\t3\t99\t99\t99\n" + TRAP + "\tTrap\t1\t99\t99\t99\n"
+			+ MONEY + "\tForTurnMoney\t4\t99\t99\t99\n" + RARE + "\tMaterial\t5\t99\t99\t99\n");
+		File.WriteAllText(Path.Combine(tables, "Player_EquipData.txt"), "ItemMasterID\n");
+		File.WriteAllText(Path.Combine(tables, "Arms_CraftData.txt"), "CraftRecipeId\tCraftItemMasterId\tMoney\tMaterialId1\tMaterialAmount1\n"
+			+ RECIPE + "\t" + RARE + "\t500\t" + MATERIAL + "\t3\n");
+		EngineHost.ResourcesRoot = Path.GetDirectoryName(Path.GetDirectoryName(tables));
+		ItemMasterDataManager items = Singleton<ItemMasterDataManager>.Instance;
+		items.RequestLoadOnGameStart();
+		MasterDataManager.armsCraftMasterManager.RequestLoadOnGameStart();
+		frames(120, () => items.Find(RARE) != null && MasterDataManager.armsCraftMasterManager.IsLoadEndOnGameStart);
+		Assert.NotNull(items.Find(RARE));
+	}
+
+	private static InventoryItemParameter item(long _uid, int _master, int _amount)
+	{
+		return new InventoryItemParameter(_uid, _master, _amount, ItemInventoryType.Garage);
+	}
+
+	// JOBS 6: the item menu's category and filter windows keep only the items of the chosen kind.
+	[Fact]
+	public void ItemFilter_KeepsOnlyChosenCategoryAndFilter()
+	{
+		load_tables();
+		InventoryItemParameter[] all = { item(1, MATERIAL, 1), item(2, POTION, 1), item(3, TRAP, 1), item(4, MONEY, 1) };
+
+		Assert.Equal(4, ItemCategoryAndFilterWindow.ConvertCategoryAndFilterParameterArray(all, ItemCategoryAndFilterType.Item, ItemCategoryAndFilterType.All).Length);
+		Assert.Equal(new long[] { 2, 3 }, ItemCategoryAndFilterWindow.ConvertCategoryAndFilterParameterArray(all, ItemCategoryAndFilterType.Item, ItemCategoryAndFilterType.Expendables).Select(_p => _p.uniqueID));
+		Assert.Equal(new long[] { 4 }, ItemCategoryAndFilterWindow.ConvertCategoryAndFilterParameterArray(all, ItemCategoryAndFilterType.ItemBuy, ItemCategoryAndFilterType.ForTurnMoney).Select(_p => _p.uniqueID));
+		Assert.Empty(ItemCategoryAndFilterWindow.ConvertCategoryAndFilterParameterArray(all, ItemCategoryAndFilterType.AllArms, ItemCategoryAndFilterType.All));
+		Assert.Equal(ItemCategoryType.Material, ItemCategory.ConvertCategoryType(MATERIAL));
+	}
+
+	// JOBS 6: an equipment change asks the server for the slot the item's master data gives.
+	[Fact]
+	public void EquipChange_SendsSlotAndItemToServer()
+	{
+		EngineHost.Reset();
+		ItemMasterData gun = new ItemMasterData(new Player_EquipData { ItemMasterID = 5100, ItemType = ItemType.Arms, ArmsCategory = ArmsCategory.Guns });
+		EquipPartsType slot = EquipDataUtility.GetEquipPartsType(gun);
+		Assert.Equal(EquipPartsType.Guns, slot);
+
+		Geo.Client.Comm.CommunicationBehaviour comm = Singleton<Geo.Client.Comm.CommunicationBehaviour>.Instance;
+		Assert.NotNull(SingletonMonoBehaviour<NetworkManager>.Instance);
+		comm.StartConnection("127.0.0.1:5055");
+		frames(60, () => comm.isConnected);
+		PhotonPeer.ClearSentOperations();
+		Singleton<EquipCommManager>.Instance.EquipChangeReq(slot, 42, _ok => { });
+		frames(60, () => PhotonPeer.SentOperations.Count > 0);
+
+		SentOperation sent = PhotonPeer.SentOperations.Single(_o => _o.OperationCode == (byte)RequestCode.EquipChange);
+		Dictionary<EquipPartsType, EquipPacket> parts = new EquipChangeReq(sent.Parameters).GetEquipParameter().GetEquipPacketDictionary();
+		Assert.Equal(42, parts[EquipPartsType.Guns].ItemUniqueID);
+	}
+
+	// JOBS 7: a craft recipe is marked short until bag and garage together hold its materials.
+	[Fact]
+	public void ForgeCraft_RecipeShortOfMaterialUntilStockCovers()
+	{
+		load_tables();
+		MasterDataManager.armsCraftMasterManager.AttachOnGameStart();
+		InventoryItemParameter[] recipes = MasterDataManager.armsCraftMasterManager.GetArrayArmsCraftMaster();
+		Assert.Equal(500, recipes.Single().craftMaster.Money);
+
+		ArmsCraftManager craft = Singleton<ArmsCraftManager>.Instance;
+		typeof(ArmsCraftManager).GetField("array_all_recipe", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(craft, recipes);
+		MethodInfo check = typeof(ArmsCraftManager).GetMethod("update_check_enough_material", BindingFlags.NonPublic | BindingFlags.Instance);
+		InventoryDataManager stock = SingletonDeletable<InventoryDataManager>.Instance;
+
+		stock.SetInventoryGarageData(new List<InventoryItemParameter> { item(1, MATERIAL, 2) }, 10);
+		check.Invoke(craft, null);
+		Assert.False(recipes[0].isEnoughMaterial);
+
+		stock.SetInventoryGarageData(new List<InventoryItemParameter> { item(1, MATERIAL, 3) }, 10);
+		check.Invoke(craft, null);
+		Assert.True(recipes[0].isEnoughMaterial);
+	}
+
+	// JOBS 7: the gacha staging is picked from the best rarity among the items the server drew.
+	[Fact]
+	public void GashaResult_StagingFromBestRarityOfDrawnItems()
+	{
+		load_tables();
+		int[] rarities = GashaLottery.GetRaritys(new[] { MATERIAL, 12345, POTION });
+		Assert.Equal(new[] { 2, 0, 3 }, rarities);
+
+		GashaLottery lottery = new GashaLottery();
+		GashaLottery.GashaLotteryData low = lottery.CreateGashaLotteryData(rarities);
+		Assert.Contains(low.Character, new[] { GashaController.GashaCharacter.Karina, GashaController.GashaCharacter.Jj });
+		Assert.Equal(GashaController.GashaPush.None, low.PushButton);
+		Assert.Contains(lottery.CreateGashaLotteryData(GashaLottery.GetRaritys(new[] { RARE })).Character,
+			new[] { GashaController.GashaCharacter.Homura, GashaController.GashaCharacter.Layla, GashaController.GashaCharacter.Karina, GashaController.GashaCharacter.Jj });
+	}
+
+	// JOBS 7: a login bonus day leads to the next day of its table; the last day has none.
+	[Fact]
+	public void LoginBonusTable_NextDayFollowsRowOrder()
+	{
+		LoginBonusTableMaster table = new LoginBonusTableMaster(new[]
+		{
+			new LoginBonusData { Day = 1, RewardType01 = 3, ItemId01 = MATERIAL, NumberOf01 = 2 },
+			new LoginBonusData { Day = 3, RewardType01 = 2, RewardType02 = 1, NumberOf01 = 100 },
+			new LoginBonusData { Day = 7, RewardType01 = 1 },
+		});
+
+		Assert.Equal(3, table.GetNextTableData(1).day);
+		Assert.Equal(7, table.GetTableData(3).next_day);
+		Assert.Null(table.GetNextTableData(7));
+		Assert.Null(table.GetTableData(2));
+		Assert.Equal(LoginBonusIcon.IconType.Container, table.GetTableData(3).groupIconType);
+		Assert.Equal(2, table.GetTableData(3).reward_data_size);
+		Assert.Equal(LoginBonusIcon.IconType.Item, table.GetTableData(1).reward_types[0]);
+	}
+}

@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
+using Geo.Common.AI;
+using Geo.Common.Navigation;
+using Xunit;
+
+public class ExportDataTests
+{
+    static MemoryStream Header(string _magic, int _node_count, int _tail_bytes)
+    {
+        var stream = new MemoryStream();
+        var writer = new BinaryWriter(stream);
+        writer.Write(_magic);
+        writer.Write(7); writer.Write((byte)AgentSizeType.L);
+        writer.Write(-100); writer.Write(200); writer.Write(50);
+        writer.Write(2); writer.Write(3); writer.Write(_node_count); writer.Write(_node_count * _node_count);
+        writer.Write(new byte[_tail_bytes]);
+        stream.Position = 0;
+        return stream;
+    }
+
+    [Fact]
+    public void NavigationHeaderIsRead()
+    {
+        // 2 nodes and 2 x 3 voxels need 2*2*2 + 2 + 6*4 = 34 bytes after the header.
+        var header = new NavigationFileHeader();
+        header.Read(new BinaryReader(Header("NAVIGATION", 2, 34)));
+        Assert.Equal(7, header.id);
+        Assert.Equal(AgentSizeType.L, header.agentSize);
+        Assert.Equal(-100, header.heightLeft);
+        Assert.Equal(50, header.cellSize);
+        Assert.Equal(3, header.voxelDepth);
+        Assert.Equal(2, header.nodeCount);
+    }
+
+    [Fact]
+    public void NavigationHeaderRefusesAWrongMagicOrTooLittleData()
+    {
+        Assert.Throws<IOException>(() => new NavigationFileHeader().Read(new BinaryReader(Header("NAVIGATOR", 2, 34))));
+        Assert.Throws<IOException>(() => new NavigationFileHeader().Read(new BinaryReader(Header("NAVIGATION", 2, 33))));
+    }
+
+    [Fact]
+    public void BehaviorTreeExportsAndReadsBack()
+    {
+        var tree = ExportableBehaviorNode.CreateSelector(
+            ExportableBehaviorNode.CreateDecorator(new ExportableBehaviorDecoratorData { Type = 4, Argument = 9 },
+                ExportableBehaviorNode.CreateAction(new ExportableBehaviorActionData { Actions = new List<int> { 5, 6 } })),
+            ExportableBehaviorNode.CreateAction(new ExportableBehaviorActionData { Actions = new List<int> { 1 } }));
+        var serializer = new XmlSerializer(typeof(ExportableBehaviorNode));
+        var text = new StringWriter();
+        serializer.Serialize(text, tree);
+        var read = (ExportableBehaviorNode)serializer.Deserialize(new StringReader(text.ToString()));
+        Assert.Equal(1, read.Type);
+        Assert.Equal(2, read.ChildList.Count);
+        Assert.Equal(9, read.ChildList[0].DecoratorData.Argument);
+        Assert.Equal(new List<int> { 5, 6 }, read.ChildList[0].ChildList[0].ActionData.Actions);
+    }
+}

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using Geo.Common.Packet;
+using Geo.Common.PacketCode;
+using Xunit;
+
+public class PacketTests
+{
+    [Fact]
+    public void RequestGoesToItsTableAndBack()
+    {
+        var table = new ArmsDismantleReq(1234567890123L).GetPacket();
+        var read = new ArmsDismantleReq(table);
+        Assert.True(read.IsValid);
+        Assert.Equal(1234567890123L, read.TargetItemUniqueId);
+        Assert.Equal((byte)RequestCode.ArmsDismantle, read.Code);
+    }
+
+    [Fact]
+    public void FactoryBuildsTheResponseClassOfTheCode()
+    {
+        var table = ArmsDismantleRes.CreateSuccessPacket(new[] { 10, 20 }, new[] { 3, 1 }).GetPacket();
+        var res = Assert.IsType<ArmsDismantleRes>(ReceivePacketFactory.CreateResponse(ResponseCode.ArmsDismantle, table));
+        Assert.Equal(ArmsDismantleRes.ResultCode.Success, res.Result);
+        Assert.Equal(20, res.GetDismantleItems[1].ItemMasterId);
+        Assert.Equal(1, res.GetDismantleItems[1].Amount);
+    }
+
+    [Fact]
+    public void FactoryPassesAnInvalidTableOnAndKnowsNoOtherCode()
+    {
+        Assert.Throws<KeyNotFoundException>(() => ReceivePacketFactory.CreateResponse(ResponseCode.MissionList, new Dictionary<byte, object>()));
+        Assert.Null(ReceivePacketFactory.CreateResponse((ResponseCode)250, new Dictionary<byte, object>()));
+    }
+
+    [Fact]
+    public void EnumResultWithoutItsCommentedOutMembersReadsBack()
+    {
+        // The result codes were once hidden in doc comments; failure codes must survive the trip.
+        var res = new ArmsDismantleRes(new ArmsDismantleRes(ArmsDismantleRes.ResultCode.InventoryFull).GetPacket());
+        Assert.Equal(ArmsDismantleRes.ResultCode.InventoryFull, res.Result);
+        Assert.Null(res.GetDismantleItems);
+    }
+}
