@@ -318,6 +318,14 @@ public enum FieldChangePointID
 public enum FieldEventAreaID
 {
 	Invalid = 0,
+	AREA_VIRTUAL_STICK = 1,				// チュートリアル1：移動
+	TUTORIAL_01_JUMP_BEFORE = 2,		// チュートリアル1：ジャンプ前
+	AREA_JUMP = 3,						// チュートリアル1：ジャンプ
+	AREA_BATTLE_TUTORIAL_BEFORE = 4,	// チュートリアル1：戦闘前
+	TUTORIAL_01_BATTLE_AFTER = 5,		// チュートリアル1：戦闘後
+	TUTORIAL_01_PREDATOR = 6,			// チュートリアル1：捕喰
+	fa_7 = 7,
+	fa_8 = 8,
 }
 
 public enum FieldModelAttribute

@@ -259,7 +259,7 @@ public class DeadStateManager : SingletonDeletableMonoBehaviour<DeadStateManager
 				{
 					Singleton<SoundManager>.Instance.PlayOneShotSE(30002);
 
-					SceneManager.Instance.LogoutSceneChange(SceneManager.ChangeType.Force);
+					SceneManager.Instance.LogoutSceneChange(SceneManager.ChangeType.Force, null);
 				});
 
 			//ダイアログを生成する

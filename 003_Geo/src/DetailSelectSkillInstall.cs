@@ -156,13 +156,13 @@ public class DetailSelectSkillInstall : MonoBehaviour
 		{
 			list_selected_slot_number.Remove( _slot_num );
 			UI_object.imageCheck.enabled = false;
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SEType.MenuPushCheckBox );
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 		}
 		else if(list_selected_slot_number.Count < MAX_ARMS_SKILL_NUM)
 		{
 			list_selected_slot_number.Add( _slot_num );
 			UI_object.imageCheck.enabled = true;
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SEType.MenuPushCheckBox );
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 		}
 	}
 

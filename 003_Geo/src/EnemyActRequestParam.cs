@@ -29,7 +29,7 @@ public class EnemyActRequestParam
     static bool isValidActTypeAndCmd(EnemyActRequestCmd _cmd)
     {
         if ((int)_cmd <= (int)EnemyActRequestCmd.Invalid ||
-            (int)EnemyActRequestCmd.Max <= (int)_cmd)
+            (int)EnemyActRequestCmd.MAX <= (int)_cmd)
         {
             return false;
         }

@@ -92,7 +92,7 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 			BuffEvent buff2 = new BuffEvent(enemyPopEvent2.BuffDict);
 			// Snapshot creation uses Normal rather than Pop, unlike OnReceiveEnemyPopEvent, so
 			// enemies already on the field appear in place.
-			this.CreateEnemy(enemyPopEvent2.MasterId, enemyPopEvent2.PopId, enemyPopEvent2.GroupId, enemyPopEvent2.FieldObjectId, vPos, enemyPopEvent2.RotationY, enemyPopEvent2.BrokenPartsIds, (!enemyPopEvent2.IsDead) ? CreateEnemyState.Normal : CreateEnemyState.Dead, buff2);
+			this.CreateEnemy(enemyPopEvent2.MasterId, enemyPopEvent2.PopId, enemyPopEvent2.GroupId, enemyPopEvent2.FieldObjectId, vPos, enemyPopEvent2.RotationY, enemyPopEvent2.BrokenPartsIds, (!enemyPopEvent2.IsDead) ? CreateEnemyState.Alive : CreateEnemyState.Dead, buff2);
 		}
 		return true;
 	}
@@ -325,7 +325,7 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 	private void request_load_effect()
 	{
 		EnemyEditorDataManager instance = Singleton<EnemyEditorDataManager>.Instance;
-		EnemyMasterDataManager enemyData = MasterDataManager.enemyData;
+		EnemyDataManager enemyData = MasterDataManager.enemyData;
 		EnemyAngerDataManager enemyAngerData = MasterDataManager.enemyAngerData;
 		AragamiBulletDataManager aragamiBulletData = MasterDataManager.aragamiBulletData;
 		foreach (EnemyID enemyID in this.field_pop_enemy_id_set)

@@ -35,7 +35,7 @@ public class EnemyResistanceStatus : ITargetEnemyData , IBattleEnemyData
             param   = param + _parts_master.brokenResistance;
         }
 
-        if ( _voltage != EnemyAngerVoltage.Normal ) {
+        if ( _voltage != EnemyAngerVoltage.None ) {
             param   = param + _parts_master.angerResistance;
         }
         resistance_param    = param;

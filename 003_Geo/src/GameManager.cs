@@ -187,6 +187,63 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 	}
 
 	/// <summary>
+	/// 装備中のマスターID
+	/// </summary>
+	public int GetEquipMasterID( GameParameter.EquipPartsType _parts_type )
+	{
+		return chara_param.GetEquipMasterID( _parts_type );
+	}
+
+	/// <summary>
+	/// ボタンの見た目を初期化( 剣形態のスロット )
+	/// </summary>
+	public void InitButtonConfig()
+	{
+		buttonConfig.actionButtons.SetupDefault();
+	}
+
+	/// <summary>
+	/// 自キャラのモデルに現在の装備を反映する( 装備の無い部位はデフォルトに戻す )
+	/// </summary>
+	public void InitEquipSetting()
+	{
+		if( null == playerController )
+		{
+			return;
+		}
+		IPlayerModelController model_controller = playerController.GetOperationUnit<IPlayerModelController>( OperationUnitType.PlayerModelController );
+		for( int i = 0; i < (int)GameParameter.EquipPartsType.MAX; i++ )
+		{
+			GameParameter.EquipPartsType parts_type = (GameParameter.EquipPartsType)i;
+			ItemMasterData master_data = ItemMasterDataManager.Instance.Find( chara_param.GetEquipMasterID( parts_type ) );
+			if( null == master_data )
+			{
+				model_controller.RemoveAvatarEquip( parts_type );
+				continue;
+			}
+			ReceivedPlayersParameter.EquipPartsData equip_data = new ReceivedPlayersParameter.EquipPartsData( parts_type, master_data );
+			if( GameParameter.ItemType.ARMS == equip_data.itemType )
+			{
+				model_controller.ChangeArms( equip_data.armsCategory, equip_data.armsFormCategory, equip_data.modelId );
+			}
+			else
+			{
+				model_controller.ChangeAvatarEquip( equip_data.avatarType, equip_data.modelId );
+			}
+		}
+		playerController.SetDefaultArmsState();
+	}
+
+	/// <summary>
+	/// ストーリーパートを開始する
+	/// </summary>
+	public void StartStoryPart( int _story_id, StoryPartSystemManager.StoryPartInitializeCallback _initialize_callback, StoryPartSystemManager.StoryPartFinalizeCallback _finalize_callback )
+	{
+		SingletonDeletableMonoBehaviour<StoryPartSystemManager>.CreateInstance();
+		SingletonDeletableMonoBehaviour<StoryPartSystemManager>.Instance.StartStory( _story_id, _initialize_callback, _finalize_callback );
+	}
+
+	/// <summary>
 	/// 装備中のアイテムか
 	/// </summary>
 	public bool IsEquipParts( long _unique_id )

@@ -24,7 +24,7 @@ public class GunParam {
     {
         get
         {
-            if( (int)this.Bullet >= (int)UIBtlSpritesManager.BulletType.ARROW )
+            if( (int)this.Bullet >= (int)UIBtlSpritesManager.BulletType.ARGM_S )
             {
                 return Num.ToString();
             }

@@ -27,7 +27,7 @@ public class Mission
 
 		this.missionID = _mission_enable_data.missionID;
 		// Any mission that is not a story mission is treated as a quest.
-		this.missionType = Singleton<MissionDataManager>.Instance.IsMissionStory( this.missionID ) ?  MissionType.Story : MissionType.Quest;
+		this.missionType = Singleton<MissionDataManager>.Instance.IsMissionStory( this.missionID ) ?  MissionType.STORY : MissionType.FREE;
 		this.missionName = Singleton<MissionDataManager>.Instance.GetMissionName( this.missionID );
 		this.staminaValue = Singleton<MissionDataManager>.Instance.GetStamina( this.missionID );
 		this.fieldName = Singleton<MissionDataManager>.Instance.GetFieldName( this.missionID );

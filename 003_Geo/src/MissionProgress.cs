@@ -724,7 +724,7 @@ public class MissionProgress
     {
         SingletonMonoBehaviour<SoundManager>.Instance.StopBGM( FADE_BGM_TIME, true );
         SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30034);
-        SystemVoiceId _voice_id = _is_own_retire ? SystemVoiceId.VOICE12 : SystemVoiceId.VOICE13;
+        SystemVoiceId _voice_id = _is_own_retire ? SystemVoiceId.MissionRetire : SystemVoiceId.MissionFaile;
         // Own retire plays VOICE12, any other failure VOICE13.
         SingletonMonoBehaviour<GameManager>.Instance.playerController.PlaySystemVoice(_voice_id);
     }

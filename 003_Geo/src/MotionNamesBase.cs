@@ -478,7 +478,7 @@ public class MotionNamesBase
     /// </summary>
     public void SetFieldType(StayingFieldType _field_type)
     {
-        this.isCityFieldMotion = (_field_type == StayingFieldType.CITY) ? true : false;
+        this.isCityFieldMotion = (_field_type == StayingFieldType.City) ? true : false;
     }
 
     public void RenewNames()

@@ -135,7 +135,7 @@ public class NpcManager : SingletonDeletableMonoBehaviour<NpcManager> {
 		Vector3 npc_offset_pos = new Vector3 (npc_data.MinimapWorldOffsetPosX, 0.0f, npc_data.MinimapWorldOffsetPosZ);
 		Vector3 world_pos = _npc_controller.transform.position + npc_offset_pos;
 
-		if (npc_data.MiniMapIconType != (int)PlayerIconType.NONE) {
+		if (npc_data.MiniMapIconType != (int)PlayerIconType.Invalid) {
 			SingletonMonoBehaviour<UIBtlMinimap>.Instance.CreateNpcIcon(world_pos, 0.0f, (PlayerIconType)npc_data.MiniMapIconType);
 		}
 	}

@@ -290,7 +290,7 @@ public class PlayerButtonEvent : IPlayerButtonEvent, IPlayerOperationUnit
                 if (is_ground == false)
                 {
                     if ((player_controller.armsMode == GameParameter.ArmsModeType.Blade) &&
-                        (player_controller.bladeType == PlayerBladeType.Turning))
+                        (player_controller.bladeType == BLADE_TYPE.Scythe))
                     {
                         action            = ActionControl.ACTIONS.AERIAL_EVASIVE;
                         can_select_action = true;
@@ -416,7 +416,7 @@ public class PlayerButtonEvent : IPlayerButtonEvent, IPlayerOperationUnit
                 case ActionButtons.ACTION_BUTTONS.Dodge:
                     // Aerial dodge is allowed only in Turning blade form, matching the aerial
                     // branch in on_down_event.
-                    if (player_controller.bladeType != PlayerBladeType.Turning)
+                    if (player_controller.bladeType != BLADE_TYPE.Scythe)
                     {
                         is_cancel = true;
                     }

@@ -1381,7 +1381,7 @@ public partial class PlayerCamera : MonoBehaviour, ICameraShake, ICameraSuppress
             return;
         }
 
-        PlayerCommonSEType se_type = _is_aim_mode ? PlayerCommonSEType.AimMode : PlayerCommonSEType.AimModeOut;
+        PlayerCommonSEType se_type = _is_aim_mode ? PlayerCommonSEType.AIM_ON : PlayerCommonSEType.AIM_OFF;
         PlayerCommonSEList.PlaySE(se_type, target_trs.position);
     }
 

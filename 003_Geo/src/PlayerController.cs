@@ -1368,8 +1368,8 @@ public class PlayerController : MonoBehaviour
 		aerial_state.ResetCount();
 		ArmsMotion.ARMS_FORM form 
 		= ( this.armsMode == ArmsModeType.Blade )
-		? ArmsMotion.ARMS_FORM.BLADE
-		: ArmsMotion.ARMS_FORM.GUN;
+		? ArmsMotion.ARMS_FORM.Blade
+		: ArmsMotion.ARMS_FORM.Gun;
 		arms_controller.ChangeArmsFormDirectly( form );
 
 		// 重力を反映しないように
@@ -1516,7 +1516,7 @@ public class PlayerController : MonoBehaviour
 
 		// 飛べる回数によって、一回飛べる JUMP と、空中で飛ぶ JUMP_2 
 		PlayerAerialState.JumpType jump_type = this.aerial_state.CurrentJumpType;
-		int jump_motion_no = ( jump_type == PlayerAerialState.JumpType.Jump )
+		int jump_motion_no = ( jump_type == PlayerAerialState.JumpType.First )
 							? motion_names_base.Jump
 							: motion_names_base.JumpSecond;
         
@@ -2549,7 +2549,7 @@ public class PlayerController : MonoBehaviour
 		if ( null == field_text ) {
 			// The board is created on first use with priority by player type, then reused with new
 			// text.
-			FieldTextManager.ViewPriority priority = isOwnPlayer ? FieldTextManager.ViewPriority.OWNPLAYER : FieldTextManager.ViewPriority.OTHERPLAYER;
+			FieldTextManager.ViewPriority priority = isOwnPlayer ? FieldTextManager.ViewPriority.PlayerName : FieldTextManager.ViewPriority.StrangerName;
 			field_text = FieldPlayerNameCreater.CreateTextBoard( text, priority );
 			this.SetUINameActive( this.isVisibleRenderer );
 		}

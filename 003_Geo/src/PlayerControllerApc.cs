@@ -823,7 +823,7 @@ public class PlayerControllerApc : PlayerControllerOthersBase, IUniqueFunctions,
 			case ActionControl.ACTIONS.STRONG:
 			case ActionControl.ACTIONS.DEFAULT_JUMP:
 			case ActionControl.ACTIONS.AIR_STRONG:
-				if (_blade_type == BLADE_TYPE.Rapier)
+				if (_blade_type == BLADE_TYPE.Short)
 				{
 					_branch_time = Singleton<PlayerBasicActionDataManager>.Instance.GetAdvancedBranchTime(_blade_type, _current_action, _data_index);
 					if (0 < _branch_time)

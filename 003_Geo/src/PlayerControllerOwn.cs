@@ -1,5 +1,7 @@
 using UnityEngine;
 using Geo.Common;
+using Geo.Common.GameParameter;
+using Geo.Common.Packet;
 
 /// <summary>
 /// 自プレイヤー固有の処理. 仮想スティックの入力を移動方向にし、選んだ行動をアクション制御へ渡し、

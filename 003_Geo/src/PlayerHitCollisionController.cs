@@ -341,7 +341,7 @@ public class PlayerHitCollisionController : IPlayerHitCollisionController, IPlay
 			bool _is_subweapon = false;
 			PlayerLocationState locationState = this.player_controller.LocationState;
 			// Off the ground the sub-weapon cost is used.
-			if (locationState != PlayerLocationState.Ground)
+			if (locationState != PlayerLocationState.Grounded)
 			{
 				_is_subweapon = true;
 			}

@@ -173,7 +173,7 @@ public class PlayerLoopMotionEventController : IPlayerLoopMotionEventController,
 		{
 			return;
 		}
-		if (this.player_controller.LocationState != PlayerLocationState.Ground)
+		if (this.player_controller.LocationState != PlayerLocationState.Grounded)
 		{
 			return;
 		}

@@ -64,7 +64,7 @@ public class PlusMinusValueUI : MonoBehaviour {
         if( _select_button == PlusMinusButtonSet.ButtonType.Minus ){
             _add_value *= -1;
         }
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)Cri.SoundSheet.Sab27.Cue.SE_SUITEKI_1 );
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
         // The sound plays even when the press lands on the value already shown, because the
         // unchanged-value check happens later in change_value.
         change_value( current_value + _add_value, false );

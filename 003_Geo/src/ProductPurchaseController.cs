@@ -2,6 +2,7 @@ using Geo.Common;
 using Geo.Common.Packet;
 using Geo.Common.Packet.Billing;
 using Geo.Common.Payment;
+using ApplicationSetting = Geo.Common.ApplicationSetting;
 using System;
 using UnityEngine;
 using Garnorex.Photon.Packet;

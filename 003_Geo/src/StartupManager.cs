@@ -23,6 +23,9 @@ public class StartupManager : SingletonDeletableMonoBehaviour<StartupManager>
 	private void init_startup_task()
 	{
 		task_manager.AddTask( this.launch_task() );
+		// 文言とダイアログを使うので読み込みの後
+		task_manager.AddTask( new StartupTask_CheckAppVersion() );
+		task_manager.AddTask( new StartupTask_CheckMaintenance() );
 	}
 
 	/// <summary>
@@ -54,6 +57,12 @@ public class StartupManager : SingletonDeletableMonoBehaviour<StartupManager>
 		this.init_startup_task();
 
 		yield return base.StartCoroutine( task_manager.Run() );
+
+		// バージョン、メンテナンスの確認で止まったら起動を続けない
+		if( task_manager.IsError )
+		{
+			yield break;
+		}
 
 		// 設定サウンドのロード
 		setting_sound();

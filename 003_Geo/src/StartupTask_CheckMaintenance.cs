@@ -63,8 +63,7 @@ public class StartupTask_CheckMaintenance : CoroutineTaskBase
 		MantecheckJson	resultJson = JsonFx.Json.JsonReader.Deserialize<MantecheckJson>( mante_load.Content as string );
 		bool	_is_game_maintenance = resultJson.is_game_maintenance;
 
-		// During maintenance the task still completes normally. The error is set only later, when
-		// the dialog callback runs.
+		// During maintenance the task waits until the dialog callback sets the error.
 		if (true == _is_game_maintenance)
 		{
 			//レスポンス毎にローディング表示していたらローディングを消す
@@ -78,6 +77,15 @@ public class StartupTask_CheckMaintenance : CoroutineTaskBase
 			{
 				this.SetError(new ErrorInfo(ErrorCode.Unknown, "Error Task_CheckMaintenance !!"));
 			});
+
+			while(true)
+			{
+				if( Error != null )
+				{
+					yield break;
+				}
+				yield return null;
+			}
 		}
 		
 		this.task_count++;

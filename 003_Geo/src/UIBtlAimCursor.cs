@@ -54,7 +54,7 @@ public class UIBtlAimCursor : SingletonMonoBehaviour<UIBtlAimCursor>, IVisibleHa
                 transform_root.anchoredPosition = ZOOM_POSITION;
                 this.show();
                 break;
-            case CameraState.LookOn:
+            case CameraState.Normal:
             default:
                 this.Hide();
                 break;

@@ -47,7 +47,7 @@ class UIBtlSkillPanels : SingletonMonoBehaviour<UIBtlSkillPanels>, IVisibleHandl
     private bool is_finished_load_color_material_default; //!< materilaのロードが終わったかの判定
     private bool is_finished_load_color_material_setting; //!< materilaのロードが終わったかの判定
 
-    private UIBtlSpritesManager.PageType page_type = UIBtlSpritesManager.PageType.ACTION;  // アイコンのページ
+    private UIBtlSpritesManager.PageType page_type = UIBtlSpritesManager.PageType.DEFAULT;  // アイコンのページ
     private bool b_init_skill_buttons_info = false;          // スキルボタン情報を初期化した
     private bool is_init_button_config = false;              // ボタン設定初期化済みか？
     private SkillButtonInfo[] a_skill_buttons = null;        // スキルボタン情報
@@ -876,7 +876,7 @@ class UIBtlSkillPanels : SingletonMonoBehaviour<UIBtlSkillPanels>, IVisibleHandl
         else if (_bullet == UIBtlSpritesManager.BulletType.ARGM_PASS)
         {
             _info.image_icon_base.color = action_base_color;
-            _info.image_icon.color = a_element_color[(int)UIBtlSpritesManager.ElementType.THUNDER];
+            _info.image_icon.color = a_element_color[(int)UIBtlSpritesManager.ElementType.LIGHTNING];
             // A pass-through bullet is always coloured with the thunder element colour. Its
             // element is forced to NONE so no element badge is shown.
             _element = UIBtlSpritesManager.ElementType.NONE;
@@ -990,7 +990,7 @@ class UIBtlSkillPanels : SingletonMonoBehaviour<UIBtlSkillPanels>, IVisibleHandl
     private void set_size_text(SkillButtonInfo _info, BulletSize _size)
     {
         // BulletSize.None shows an empty label. Any other value shows its enum name.
-        string text = _size == BulletSize.None ? string.Empty : _size.ToString();
+        string text = _size == BulletSize.NONE ? string.Empty : _size.ToString();
         _info.text_size.text = text;
     }
 

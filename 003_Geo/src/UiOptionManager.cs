@@ -168,7 +168,10 @@ public class UiOptionManager : SingletonMonoBehaviour<UiOptionManager>
 		tab_list.SetSelectTab(OptionMenuType.SOUND);
 		show_page(OptionMenuType.SOUND);
 		control_panel.LockButtonOk();
-		close_button.SetResponse(new CommonButton.CommonCallback(on_press_close));
+		if (close_button != null)
+		{
+			close_button.SetResponse(new CommonButton.CommonCallback(on_press_close));
+		}
 
 		SingletonMonoBehaviour<SubMenuManager>.Instance.SetUpPopWindow(true);
 		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30006);
@@ -197,13 +200,12 @@ public class UiOptionManager : SingletonMonoBehaviour<UiOptionManager>
 			return true;
 		}
 		option_menu = UIManager.FindChildObject(PATH_OPTION_MENU);
-		GameObject close_object = UIManager.FindChildObject(PATH_CLOSE_BUTTON);
-		if (option_menu == null || close_object == null)
+		if (option_menu == null)
 		{
-			option_menu = null;
 			return false;
 		}
-		close_button = close_object.GetComponent<CommonButton>();
+		GameObject close_object = UIManager.FindChildObject(PATH_CLOSE_BUTTON);
+		close_button = (close_object != null) ? close_object.GetComponent<CommonButton>() : null;
 
 		tab_list = new OptionTabList(on_change_tab);
 		control_panel = new OptionControlPanel(on_press_default, on_press_ok);
@@ -422,7 +424,10 @@ public class UiOptionManager : SingletonMonoBehaviour<UiOptionManager>
 
 	private void on_press_close()
 	{
-		close_button.SetResponse(new CommonButton.CommonCallback(on_press_close));
+		if (close_button != null)
+		{
+			close_button.SetResponse(new CommonButton.CommonCallback(on_press_close));
+		}
 		if (!is_changed)
 		{
 			close_menu();

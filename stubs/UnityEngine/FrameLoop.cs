@@ -30,7 +30,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
         private static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
         private static readonly List<DestroyEntry> s_destroys = new List<DestroyEntry>();
-        private static readonly Dictionary<string, MethodInfo> s_method_cache = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> s_method_cache = new Dictionary<(Type, string, int), MethodInfo>();
         private static bool s_quit_sent;
         private static bool s_in_end_of_frame;
 
@@ -403,7 +403,7 @@ namespace UnityEngine
         #region Messages
         private static MethodInfo find_method(Type _type, string _name, int _param_count)
         {
-            string key = _type.AssemblyQualifiedName + "|" + _name + "|" + _param_count;
+            var key = (_type, _name, _param_count);
             MethodInfo found;
             if (s_method_cache.TryGetValue(key, out found)) return found;
             for (Type t = _type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)

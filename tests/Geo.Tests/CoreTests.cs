@@ -1,6 +1,12 @@
 using System;
 using System.IO;
 using System.Reflection;
+using ExitGames.Client.Photon;
+using Garnorex.Photon.Packet;
+using Geo.Client.Comm;
+using Geo.Common.GameParameter;
+using Geo.Common.Packet;
+using Geo.Common.PacketCode;
 using Geo.Common.Tools;
 using Geo.MasterData;
 using UnityEngine;
@@ -24,6 +30,46 @@ public class CoreTests
 		Assert.False(scenes.ChangeScene(Scenes.Invalid));
 		Assert.True(scenes.ChangeScene(Scenes.Empty, SceneManager.ChangeType.Immediate));
 		Assert.Equal(Scenes.Empty, typeof(SceneManager).GetField("change_scene", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(scenes));
+	}
+
+	// JOBS 3: a *CommManager request reaches the peer stand-in as its packet's table; the server's
+	// answer, delivered through the peer listener, reaches the request's callback; after the
+	// time-out an answer no longer does.
+	[Theory]
+	[InlineData(0f, true)]
+	[InlineData(ReqResTimeoutTask.TIME_OUT_SECONDS + 1f, false)]
+	public void CommManager_RequestReachesPeerAndAnswerReachesCallback(float _answer_after_seconds, bool _answered)
+	{
+		EngineHost.Reset();
+		GeoHost.PointWebAt(Path.Combine(AppContext.BaseDirectory, "web"));
+		CommunicationBehaviour comm = Singleton<CommunicationBehaviour>.Instance;
+		MainPeerListener listener = (MainPeerListener)typeof(CommunicationBehaviour).GetField("main_peer_listener", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(comm);
+		comm.StopConnection();
+		comm.StartConnection();
+		listener.UpdateService();
+		answer(listener, new LoginRes(RequestResult.SUCCESS, LoginRes.ResultType.Ok));
+		comm.Update();
+		Assert.Equal(ConnectionState.WorldEntered, comm.State);
+
+		bool called = false;
+		LookUpRes received = null;
+		Assert.True(Singleton<LookUpCommManager>.Instance.LookUpPlayerIdReq("someone", (_res) => { called = true; received = _res; }));
+		EngineHost.Frame();
+		SentOperation sent = PhotonPeer.SentOperations[PhotonPeer.SentOperations.Count - 1];
+		Assert.Equal((byte)RequestCode.LookUpEntity, sent.OperationCode);
+		Assert.Equal(new LookUpReq(new LookUpPlayerNameToPlayerId("someone")).GetPacket(), sent.Parameters);
+
+		EngineHost.Frames((int)(_answer_after_seconds / EngineHost.FrameDelta));
+		answer(listener, new LookUpRes(new LookUpPlayerNameToPlayerId(42)));
+		comm.Update();
+		Assert.Equal(_answered, called);
+		Assert.Equal(_answered, received != null);
+	}
+
+	// The server's answer as the SDK hands it to the peer listener.
+	private static void answer(MainPeerListener _listener, PacketBase _packet)
+	{
+		_listener.OnOperationResponse(new OperationResponse { OperationCode = _packet.Code, ReturnCode = 0, Parameters = _packet.GetPacket() });
 	}
 
 	// JOBS 9: a master-data table is read from Resources through ResourceManager; a missing one

@@ -17,11 +17,13 @@ public class MenusATests
 {
 	private const int MATERIAL = 9001, POTION = 9002, TRAP = 9003, MONEY = 9004, RARE = 9005, RECIPE = 77;
 
+	// One frame as SysManager runs it; a failing load callback is logged and the loop goes on.
 	private static void frames(int _count, Func<bool> _until)
 	{
 		for (int i = 0; i < _count && !_until(); i++)
 		{
-			Singleton<ResourceManager>.Instance.Update();
+			try { Singleton<ResourceManager>.Instance.Update(); } catch (Exception _e) { Debug.LogException(_e); }
+			Singleton<Geo.Client.Comm.CommunicationBehaviour>.Instance.Update();
 			EngineHost.Frame();
 		}
 	}
@@ -77,7 +79,11 @@ public class MenusATests
 		Geo.Client.Comm.CommunicationBehaviour comm = Singleton<Geo.Client.Comm.CommunicationBehaviour>.Instance;
 		Assert.NotNull(SingletonMonoBehaviour<NetworkManager>.Instance);
 		comm.StartConnection("127.0.0.1:5055");
-		frames(60, () => comm.isConnected);
+		for (int i = 0; i < 200 && !comm.isConnected; i++) { System.Threading.Thread.Sleep(5); frames(1, () => false); }
+		// The server's login answer, as the SDK hands it to the client's own listener.
+		IPhotonPeerListener server = (IPhotonPeerListener)typeof(Geo.Client.Comm.CommunicationBehaviour).GetField("main_peer_listener", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(comm);
+		server.OnOperationResponse(new OperationResponse { OperationCode = (byte)ResponseCode.Login, Parameters = new LoginRes(RequestResult.Success, LoginRes.ResultType.Ok).GetPacket() });
+		frames(1, () => false);
 		PhotonPeer.ClearSentOperations();
 		Singleton<EquipCommManager>.Instance.EquipChangeReq(slot, 42, _ok => { });
 		frames(60, () => PhotonPeer.SentOperations.Count > 0);

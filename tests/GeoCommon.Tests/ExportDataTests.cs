@@ -58,3 +58,22 @@ public class ExportDataTests
         Assert.Equal(new List<int> { 5, 6 }, read.ChildList[0].ChildList[0].ActionData.Actions);
     }
 }
+
+public class XmlDispatchTests
+{
+    [Fact]
+    public void ResistanceReadsBackThroughItsElementDispatcher()
+    {
+        var resistance = new Geo.Common.EnemyResistance();
+        resistance.Normal.Fire = 10;
+        resistance.Broken.Fire = 5;
+        resistance.Burst.Fire = -3;
+        var serializer = new XmlSerializer(typeof(Geo.Common.EnemyResistance));
+        var text = new StringWriter();
+        serializer.Serialize(text, resistance);
+        var read = (Geo.Common.EnemyResistance)serializer.Deserialize(new StringReader(text.ToString()));
+        Assert.Equal(10, read.GetResistance(Geo.Common.EnemyResistanceId.Fire, false, false));
+        Assert.Equal(12, read.GetResistance(Geo.Common.EnemyResistanceId.Fire, true, true));
+        Assert.Equal(0, read.GetResistance(Geo.Common.EnemyResistanceId.Ice, true, true));
+    }
+}

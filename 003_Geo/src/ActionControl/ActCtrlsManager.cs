@@ -1464,7 +1464,7 @@ namespace ActionControl
 		{
 			switch( ctrl_info.currAction ) {
 				case ACTIONS.ACTION_CHARGE_BOOST:
-					if( ctrl_info.chargePart == CHARGE_PART.Start || 
+					if( ctrl_info.chargePart == CHARGE_PART.ChargeStart || 
 						ctrl_info.chargePart == CHARGE_PART.ChargeLoop ) {
 						return true;
 					}

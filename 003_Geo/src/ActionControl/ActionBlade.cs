@@ -444,7 +444,7 @@ namespace ActionControl
                 return;
             }
 
-            if (actionInfo.eatPart == EAT_PART.Null)
+            if (actionInfo.eatPart == EAT_PART.Charge)
             {
                 // Before the bite is set, letting go of SlashVEat or pressing another button
                 // cancels the charge. It also reserves GuardEnd to sync.

@@ -76,6 +76,10 @@ namespace Geo.Common
         int Level { get; }
         PlayerStatusSet Status { get; }
         VolatileCondition Condition { get; }
+        /// <summary>
+        /// Damage levels at or below this one are taken without staggering.
+        /// </summary>
+        GameParameter.DamageLevel ReduceStagger { get; set; }
         GameParameter.DamageLevel CalcDamageLevel(GameParameter.DamageLevel _level);
     }
 }

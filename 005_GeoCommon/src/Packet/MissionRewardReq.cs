@@ -38,6 +38,8 @@ namespace Geo.Common.Packet
 			FinishResult,
 			/// <summary>５５ランダム報酬全取得要求</summary>
 			GetAllRandomReward,
+			// The same values under the names the client uses.
+			Randam = SelectRandomReward,
 		}
 
 		#endregion

@@ -10,6 +10,19 @@ namespace Geo.MasterData
 	public class NpcData
 	{
 		/// <summary>
+		/// NpcChoiceId の値( 話しかけた時の選択肢 )
+		/// </summary>
+		public enum NPC_CHOICE
+		{
+			NONE = 0,
+			TERMINAL,
+			SHOP_ASSISTANT,
+			ENGINEER,
+			TUTORIAL,
+			TERMINAL_No2,
+		}
+
+		/// <summary>
 		/// マスターファイルの名前の基礎の部分
 		/// </summary>
 		public static readonly string MASTER_BASE_NAME = "NpcData";

@@ -177,6 +177,14 @@ namespace Geo.Client.Comm
 		}
 
 		/// <summary>
+		/// 送信の指定( Send のチャンネルに渡す。None は既定のチャンネル )
+		/// </summary>
+		public static class RequestOptionFlags
+		{
+			public const byte None = DEFAULT_SEND_CHANNEL;
+		}
+
+		/// <summary>
 		/// レスポンスの代理メソッドを登録します
 		/// 複数呼ぶと上書きされます
 		/// </summary>
