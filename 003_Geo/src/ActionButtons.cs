@@ -357,6 +357,13 @@ public class ActionButtons {
 
 	}
 
+	/// <summary>
+	/// 武器の破損状態が変わった後(修理など)に、表示中のページを描き直す
+	/// </summary>
+	public void ArmsBrokeRefreshPanel() {
+		SetPanels( SingletonMonoBehaviour<UIBtlSkillPanels>.Instance.spritePageType );
+	}
+
 	//パラメータから枠状態を判定するためのメソッド
 	public UIBtlSpritesManager.FrameType FrameType( ACTION_BUTTONS _action_button ) {
 		return UIBtlSpritesManager.FrameType.Normal;

@@ -24,7 +24,7 @@ public class AsyncResourceLoader<Type> : AsyncLoaderBase<int> where Type : Unity
 	protected override void begin_load_async()
 	{
 		// Loads from built-in Resources; the request is polled each frame by the base class.
-		req_resource = Resources.LoadAsync(path);
+		req_resource = Resources.LoadAsync<Type>(path);
 	}
 
 	protected override void update_progress()
@@ -40,8 +40,6 @@ public class AsyncResourceLoader<Type> : AsyncLoaderBase<int> where Type : Unity
 
 	protected override ResourceHolder get_loaded_object()
 	{
-		// The cast to Type fails to null when the asset has a different type, which is treated as
-		// a failed load.
 		Type _data = req_resource.asset as Type;
 		if(null == _data)
 		{

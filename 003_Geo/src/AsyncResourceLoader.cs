@@ -22,7 +22,7 @@ public class AsyncResourceLoader<Type, T_KickbackId> : AsyncLoaderBase<T_Kickbac
     protected override void begin_load_async()
     {
         // Resources.LoadAsync takes a path under a Resources folder, without extension.
-        req_resource = Resources.LoadAsync(path);
+        req_resource = Resources.LoadAsync<Type>(path);
     }
 
     /// <summary> 進捗状態更新 </summary>
@@ -41,8 +41,6 @@ public class AsyncResourceLoader<Type, T_KickbackId> : AsyncLoaderBase<T_Kickbac
     /// <summary> 読み込み終了後の取得オブジェクト </summary>
     protected override ResourceHolder get_loaded_object()
     {
-        // An asset of another type casts to null and is reported as a failure, even though it
-        // loaded.
         Type asset = req_resource.asset as Type;
         if (null == asset)
         {

@@ -86,18 +86,21 @@ public class CommunityWindowButtons : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 操作可否. 有効にする時もパラメータで無効指定のボタンは無効のまま.
+	/// 操作可否. 有効にする時もパラメータで無効指定のボタンは無効表示のまま.
+	/// _is_refresh_color が false の時は、押せなくするだけで表示の色は変えない.
 	/// </summary>
-	public void SetEnable(bool _is_enable, bool _is_immediate)
+	public void SetEnable(bool _is_enable, bool _is_refresh_color)
 	{
 		for (int i = 0; i < a_button.Length && i < a_parameter.Length; ++i)
 		{
-			bool is_enable = _is_enable && a_parameter[i].isEnable;
-			a_button[i].SetEnable(is_enable, _is_immediate);
-			if (is_enable)
+			if (_is_enable && a_parameter[i].isEnable)
 			{
 				int id = a_parameter[i].id;
 				a_button[i].SetResponse(new CommonButton.CommonCallback(() => on_select(id)));
+			}
+			else if (_is_refresh_color && !a_parameter[i].isEnable)
+			{
+				a_button[i].SetDeactive();
 			}
 			else
 			{

@@ -13,3 +13,11 @@ namespace Garnorex.Network { }
 namespace Garnorex.NetworkSystem { }
 namespace Garnorex.Device { }
 namespace Garnorex.Utility { }
+// Shared-library namespaces the client names in using directives; an empty namespace of another
+// assembly does not reach this one, so they are declared here too.
+namespace Geo.Common.Util { }
+namespace Geo.Common.World { }
+namespace Geo.Common.UI { }
+namespace Geo.Common.Unity { }
+namespace Geo.Common.Utils { }
+namespace Geo.Common.Packet.Order.Request { }

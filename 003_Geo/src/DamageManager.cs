@@ -606,7 +606,7 @@ public class DamageManager : IDamageManager, IPlayerOperationUnit
 		StartDamage(_level, _direction);
 
 		// NOTICE:ダメージ時に持っていた武器を攻撃の形にする
-		if (player_controller.armsMode == ArmsModeType.Buki)
+		if (player_controller.armsMode == ArmsModeType.Blade)
 		{
 			arms_controller.ChangeArmsFormDirectly(ArmsMotion.ARMS_FORM.Blade);
 		}

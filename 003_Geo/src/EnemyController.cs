@@ -340,7 +340,7 @@ public class EnemyController:MonoBehaviour
 			break;
 		case CreateEnemyState.Pop:
 			is_already_done_first_action = true;
-			state_handler.ExecForceChangeState(GameParameter.EnemyActionID.FadeInBegin);
+			state_handler.ExecForceChangeState(GameParameter.EnemyActionID.SpawnTask);
 			SetVisible(false);
 			// Only sizes above Normal request the ring animation, judged by the enum's numeric
 			// order.

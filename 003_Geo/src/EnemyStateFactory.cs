@@ -31,7 +31,7 @@ internal class EnemyStateFactory {
 			// 登場タスク
 			case Geo.Common.GameParameter.EnemyActionID.SpawnTask:
 				return new StateTaskEntry( _handler, _param );
-			case Geo.Common.GameParameter.EnemyActionID.DieTask:
+			case Geo.Common.GameParameter.EnemyActionID.IdleDead:
 				return new StateTaskDeath( _handler, _param );
 			// An invalid action id is handled as a rotation.
 			case Geo.Common.GameParameter.EnemyActionID.Invalid:

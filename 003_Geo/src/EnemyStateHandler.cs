@@ -120,7 +120,7 @@ public class EnemyStateHandler
     {
         get
         {
-            return EnemyActionID.EnemyCome == CurrentState();
+            return EnemyActionID.SpawnTask == CurrentState();
         }
     }
 

@@ -262,7 +262,7 @@ public class LoginController
         var _button_return2 = new DialogBoxButtonParameter(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.JumpOfficialSite), () => {
             SingletonMonoBehaviour<SceneManager>.Instance.ChangeScene(Scenes.WebLogin, SceneManager.ChangeType.Force);
             Singleton<CommunicationBehaviour>.Instance.StopConnection();
-            Application.OpenURL(WordsAndText.URLText.OfficialSite);
+            Application.OpenURL(ApplicationSettings.OFFICIAL_SITE_URL);
         });
         _parameter.AddButtonParameter(_button_return2);
         SingletonMonoBehaviour<ErrorDialogManager>.Instance.CreateDialogBox(_parameter);
@@ -535,7 +535,7 @@ public class LoginController
         DialogBoxButtonParameter _button_return = new DialogBoxButtonParameter(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Close), () => { return; }, true);
         _parameter.AddButtonParameter(_button_return);
 
-        var _button_return2 = new DialogBoxButtonParameter(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.JumpOfficialSite), () => { Application.OpenURL(WordsAndText.URLText.OfficialSite); });
+        var _button_return2 = new DialogBoxButtonParameter(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.JumpOfficialSite), () => { Application.OpenURL(ApplicationSettings.OFFICIAL_SITE_URL); });
         _parameter.AddButtonParameter(_button_return2);
 
         SingletonMonoBehaviour<ErrorDialogManager>.Instance.CreateDialogBox(_parameter);

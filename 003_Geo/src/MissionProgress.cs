@@ -130,7 +130,7 @@ public class MissionProgress
         if (null != SingletonMonoBehaviour<GameManager>.Instance.playerController)
         {
             // ミッションの前に武装切り替え。
-            SingletonMonoBehaviour<GameManager>.Instance.playerController.ChangeArmsType(ArmsModeType.Main);
+            SingletonMonoBehaviour<GameManager>.Instance.playerController.ChangeArmsType(ArmsModeType.Blade);
         }
 
         //新規ミッション開始、フィールド入場処理

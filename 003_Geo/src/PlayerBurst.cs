@@ -28,7 +28,7 @@ public class PlayerBurst : IPlayerBurst {
 
 	private UnityEngine.Transform	trs_body;
 	private UnityEngine.Transform	trs_arms;
-	private GameParameter.ArmsModeType	current_arms_type		=	GameParameter.ArmsModeType.ROD;
+	private GameParameter.ArmsModeType	current_arms_type		=	GameParameter.ArmsModeType.Blade;
 
 	private Vector3 buster_effect_pos		= new Vector3( 0, 0, 120 );
 	private Vector3 short_effect_pos		= new Vector3( 0, 0, 100 );
@@ -118,7 +118,7 @@ public class PlayerBurst : IPlayerBurst {
 		get{
 			Vector3	pos	=	Vector3.zero;
 			switch( current_arms_type ){
-				case GameParameter.ArmsModeType.ROD		:	switch( player_ctrl.bladeType ){
+				case GameParameter.ArmsModeType.Blade		:	switch( player_ctrl.bladeType ){
 																case BLADE_TYPE.Buster	:	pos	=	buster_effect_pos;		break;
 																case BLADE_TYPE.Long	:	pos	=	long_effect_pos;		break;
 																case BLADE_TYPE.Short	:	pos	=	short_effect_pos;		break;

@@ -1400,7 +1400,7 @@ public partial class PlayerCamera : MonoBehaviour, ICameraShake, ICameraSuppress
             return;
         }
         // ノーマルアーム以外の武器でエイムかズームをしている場合はエイムを解除
-        if (SingletonMonoBehaviour<GameManager>.Instance.playerController.armsMode != ArmsModeType.NormalArms) {
+        if (SingletonMonoBehaviour<GameManager>.Instance.playerController.armsMode != ArmsModeType.Gun) {
             play_aim_se(false);
 
             set_camera_state(CameraState.Normal);

@@ -48,6 +48,6 @@ public class TutorialCheckPointComm : Singleton<TutorialCheckPointComm>
         }
         SendLogReq _packet = SendLogReq.CreateTutorialCheckPoint( _send_check_point );
         // Sends on channel 0.
-        Singleton<CommunicationBehaviour>.Instance.Send( _packet, 0 );
+        Singleton<CommunicationBehaviour>.Instance.Send( _packet, (byte)0 );
     }
 }

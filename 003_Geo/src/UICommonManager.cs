@@ -3,8 +3,10 @@ using UnityEngine;
 /// <summary>
 /// 共通UI( サブメニュー、チャット、トースト )の管理クラス
 /// </summary>
-class UICommonManager : SingletonMonoBehaviour<UICommonManager>
+class UICommonManager : SingletonMonoBehaviour<UICommonManager>, IVisibleHandler
 {
+	private const string PATH_CHAT_WINDOW = "ChatWindow";
+
 	VisibleHandlerManager visible_handler_manager;
 
 	/// <summary>UIManager から渡された画面の拡大率</summary>
@@ -23,6 +25,8 @@ class UICommonManager : SingletonMonoBehaviour<UICommonManager>
 		visible_handler_manager = new VisibleHandlerManager();
 		visible_handler_manager.Register( SingletonMonoBehaviour<SubMenuManager>.Instance, UI_VIEW_TYPES.SubMenu );
 		visible_handler_manager.Register( SingletonMonoBehaviour<UIToastMessage>.Instance, UI_VIEW_TYPES.ToastMessage );
+		// The chat window has no handler of its own, so its root is handed over from here.
+		visible_handler_manager.Register( this, UI_VIEW_TYPES.ChatWindow );
 	}
 
 	public bool Visible
@@ -44,5 +48,14 @@ class UICommonManager : SingletonMonoBehaviour<UICommonManager>
 	public void UpdateRootUIScale( float _scale )
 	{
 		rootUIScale = _scale;
+	}
+
+	public GameObject AttachVisibleHandler( VisibleHandler _visible_handler, UI_VIEW_TYPES _type )
+	{
+		if( UI_VIEW_TYPES.ChatWindow != _type )
+		{
+			return null;
+		}
+		return UIManager.FindChildObject( PATH_CHAT_WINDOW );
 	}
 }

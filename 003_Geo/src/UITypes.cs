@@ -134,6 +134,7 @@ enum UIIndex {
 // ButtonListManager.Element.Run produces these, one per frame and button: a press gives Touch on
 // its first frame, then Press_In or Press_Out on each frame it is held (finger inside or outside
 // the button), and ends with Select (released inside) or Cancel (released outside).
+// Callers name the same states in other ways; those names stand as aliases below.
 public enum ButtonEventState {
 	/// <summary>No event for the button this frame.</summary>
 	None = 0,
@@ -147,6 +148,34 @@ public enum ButtonEventState {
 	Select = 4,
 	/// <summary>The press ended outside the button.</summary>
 	Cancel = 5,
+
+	NONE = None,
+	Free = None,
+	Idel = None,
+	RELEASE = None,
+	Down = Touch,
+	DOWN = Touch,
+	PUSH = Touch,
+	IsPressStarted = Touch,
+	IsPressDown = Touch,
+	COMMAND_BEGIN = Touch,
+	Press = Press_In,
+	Hold = Press_In,
+	IsPressed = Press_In,
+	PRESSING = Press_In,
+	PressWhile = Press_Out,
+	Interrupt = Press_Out,
+	Up = Select,
+	UP = Select,
+	TAP = Select,
+	PRESSED = Select,
+	PressUp = Select,
+	TaskCompletion = Select,
+	RELEASING = Select,
+	Cansel = Cancel,
+	UP_OUTSIDE = Cancel,
+	IsPressCanceled = Cancel,
+	TaskInterruption = Cancel,
 }
 
 // ボタンイベントコールバック( UIManager.AddButtonEvent で登録 )

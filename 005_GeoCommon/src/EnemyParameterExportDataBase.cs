@@ -1,7 +1,7 @@
 using System.Xml.Serialization;
 using System.Xml;
 using System.Collections.Generic;
-using EnemyParts = Geo.Common.ExportableEnemyUnitParts;
+using EnemyParts = Geo.Common.ExportableEnemySpeciesParts;
 
 namespace Geo.Common
 {

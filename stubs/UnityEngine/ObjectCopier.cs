@@ -86,7 +86,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in type.GetFields(FIELD_FLAGS))
                 {
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-                    if (!engine_type && !f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                    if (!engine_type && ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || !is_serializable(f.FieldType))) continue;
                     f.SetValue(_to, copy_value(f.GetValue(_from), _map, 0));
                 }
             }
@@ -130,6 +130,19 @@ namespace UnityEngine
                 return copy;
             }
             return _value;
+        }
+
+        /// <summary>The kinds of field the engine serializes: others keep the value the new object starts with.</summary>
+        private static bool is_serializable(Type _type)
+        {
+            if (_type.IsPrimitive || _type.IsEnum || _type == typeof(string)) return true;
+            if (typeof(Object).IsAssignableFrom(_type)) return true;
+            if (_type.IsArray) return _type.GetArrayRank() == 1 && is_serializable(_type.GetElementType());
+            if (_type.IsGenericType && _type.GetGenericTypeDefinition() == typeof(List<>)) return is_serializable(_type.GetGenericArguments()[0]);
+            if (_type.Assembly == typeof(Object).Assembly && _type.IsValueType) return true;
+            if (_type.IsInterface || _type.IsAbstract || typeof(Delegate).IsAssignableFrom(_type)) return false;
+            if (_type.Assembly == typeof(object).Assembly) return false;
+            return _type.IsDefined(typeof(SerializableAttribute), false);
         }
 
         private static readonly MethodInfo s_memberwise_clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);

@@ -6,6 +6,7 @@ using Garnorex.Photon.Packet;
 using Geo.Client.Comm;
 using Geo.Common.GameParameter;
 using Geo.Common.Packet;
+using Geo.Common.Packet.Utility;
 using Geo.Common.PacketCode;
 using Geo.Common.Tools;
 using Geo.MasterData;
@@ -51,19 +52,18 @@ public class CoreTests
 		comm.Update();
 		Assert.Equal(ConnectionState.WorldEntered, comm.State);
 
+		const int PLAYER_ID = 7;
 		bool called = false;
-		LookUpRes received = null;
-		Assert.True(Singleton<LookUpCommManager>.Instance.LookUpPlayerIdReq("someone", (_res) => { called = true; received = _res; }));
+		Singleton<EquipCommManager>.Instance.EquipListReq(PLAYER_ID, (_is_received) => { called = _is_received; });
 		EngineHost.Frame();
 		SentOperation sent = PhotonPeer.SentOperations[PhotonPeer.SentOperations.Count - 1];
-		Assert.Equal((byte)RequestCode.LookUpEntity, sent.OperationCode);
-		Assert.Equal(new LookUpReq(new LookUpPlayerNameToPlayerId("someone")).GetPacket(), sent.Parameters);
+		Assert.Equal((byte)RequestCode.EquipList, sent.OperationCode);
+		Assert.Equal(new EquipListReq(PLAYER_ID).GetPacket(), sent.Parameters);
 
 		EngineHost.Frames((int)(_answer_after_seconds / EngineHost.FrameDelta));
-		answer(listener, new LookUpRes(new LookUpPlayerNameToPlayerId(42)));
+		answer(listener, new EquipListRes(PLAYER_ID, new PlayerEquipPacketParameter()));
 		comm.Update();
 		Assert.Equal(_answered, called);
-		Assert.Equal(_answered, received != null);
 	}
 
 	// The server's answer as the SDK hands it to the peer listener.

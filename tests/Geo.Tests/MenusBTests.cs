@@ -7,13 +7,21 @@ using Xunit;
 // Menus reached from the main and sub menus, shop purchase and story parts, as the menus call them.
 public class MenusBTests
 {
+	// The program as the host starts it, the web servers it names pointed at an empty folder. The
+	// first scene's UI canvas is made in the engine's editor, not held here: it stands bare.
+	private static void start()
+	{
+		EngineHost.Reset();
+		GeoHost.PointWebAt(Path.Combine(Path.GetTempPath(), "menusb_no_web"));
+		GameObject canvas = new GameObject("Canvas");
+		canvas.AddComponent<Canvas>();
+		canvas.transform.SetParent(new GameObject("UGuiRoot").transform);
+		GeoHost.CreateFirstScene();
+	}
+
 	private static void frames(int _count, Func<bool> _until)
 	{
-		for (int i = 0; i < _count && !_until(); i++)
-		{
-			Singleton<ResourceManager>.Instance.Update();
-			EngineHost.Frame();
-		}
+		for (int i = 0; i < _count && !_until(); i++) EngineHost.Frame();
 	}
 
 	// JOBS 7: a purchase starts only once the shop has priced the product; a shop that answers
@@ -21,9 +29,7 @@ public class MenusBTests
 	[Fact]
 	public void ProductPurchase_RefusedWhileShopGivesNoDetail()
 	{
-		EngineHost.Reset();
-		GeoHost.PointWebAt(Path.Combine(Path.GetTempPath(), "menusb_no_shop"));
-		GeoHost.CreateFirstScene();
+		start();
 		ProductPurchaseController controller = new ProductPurchaseController(SystemProductId.ExpandBag);
 		bool? detail = null;
 		controller.RequestProductDetail(_ok => detail = _ok);
@@ -42,7 +48,7 @@ public class MenusBTests
 	[Fact]
 	public void StoryPart_StepsThroughCommandList()
 	{
-		EngineHost.Reset();
+		start();
 		string story = Path.Combine(EngineHost.ResourcesRoot, "Data", "Story");
 		Directory.CreateDirectory(Path.Combine(story, "Script"));
 		Directory.CreateDirectory(Path.Combine(story, "Scenario"));

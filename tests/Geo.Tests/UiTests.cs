@@ -116,5 +116,29 @@ namespace Geo.Tests
                                  "sub:suspend", "err:open", "err:force", "sub:force" }, log);
             Assert.False(executor.CloseCurrentMenu());
         }
+
+        private class Window : IWindow
+        {
+            public int escapes;
+            public Window(WindowPriority _priority) { Priority = _priority; }
+            public WindowPriority Priority { get; private set; }
+            public bool IsEnableControll { get { return true; } }
+            public void OnEscape() { escapes++; }
+        }
+
+        [Fact]
+        public void WindowFocus_EscapeGoesToTheHighestPriorityOpenWindow()
+        {
+            var focus = new WindowFocusManager();
+            var dialog = new Window(WindowPriority.ErrorDialog);
+            var menu = new Window(WindowPriority.SubMenu);
+            focus.OpenWindow(dialog);
+            focus.OpenWindow(menu);
+            focus.OnEscapeEvent();
+            focus.CloseWindow(dialog);
+            focus.OnEscapeEvent();
+            Assert.Equal(1, dialog.escapes);
+            Assert.Equal(1, menu.escapes);
+        }
     }
 }

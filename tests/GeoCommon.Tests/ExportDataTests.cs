@@ -64,14 +64,23 @@ public class XmlDispatchTests
     [Fact]
     public void ResistanceReadsBackThroughItsElementDispatcher()
     {
+        // The dispatchers read and write the content; the caller writes the enclosing element.
         var resistance = new Geo.Common.EnemyResistance();
         resistance.Normal.Fire = 10;
         resistance.Broken.Fire = 5;
         resistance.Burst.Fire = -3;
-        var serializer = new XmlSerializer(typeof(Geo.Common.EnemyResistance));
         var text = new StringWriter();
-        serializer.Serialize(text, resistance);
-        var read = (Geo.Common.EnemyResistance)serializer.Deserialize(new StringReader(text.ToString()));
+        using (var writer = System.Xml.XmlWriter.Create(text))
+        {
+            writer.WriteStartElement("Resistance");
+            resistance.WriteXml(writer);
+            writer.WriteEndElement();
+        }
+        var read = new Geo.Common.EnemyResistance();
+        var reader = System.Xml.XmlReader.Create(new StringReader(text.ToString()));
+        reader.MoveToContent();
+        reader.ReadStartElement("Resistance");
+        read.ReadXml(reader);
         Assert.Equal(10, read.GetResistance(Geo.Common.EnemyResistanceId.Fire, false, false));
         Assert.Equal(12, read.GetResistance(Geo.Common.EnemyResistanceId.Fire, true, true));
         Assert.Equal(0, read.GetResistance(Geo.Common.EnemyResistanceId.Ice, true, true));

@@ -107,7 +107,7 @@ namespace ActionControl
 				branch_time = branchTimings.GetBranchTimingAttack(player.armsMode, info.currAction, _action, _combo_count);
 				// The advanced time is updated only in Bottom mode; other modes keep the last
 				// value.
-				if(Geo.Common.GameParameter.ArmsModeType.Bottom == player.armsMode)
+				if(Geo.Common.GameParameter.ArmsModeType.Blade == player.armsMode)
 				{
 					advanced_branch_time = branchTimings.GetAdvancedBranchTiming(info.currAction, _combo_count);
 				}
@@ -319,10 +319,10 @@ namespace ActionControl
 			{
 				switch(player.armsMode)
 				{
-				case Geo.Common.GameParameter.ArmsModeType.Bottom:
+				case Geo.Common.GameParameter.ArmsModeType.Blade:
 					enable_branch = PlayerBasicActionDataManager.Instance.GetBranchFlag(player.bladeType, info.currAction, next_action_temp, info.comboCount);
 					break;
-				case Geo.Common.GameParameter.ArmsModeType.SingleShot:
+				case Geo.Common.GameParameter.ArmsModeType.Gun:
 					enable_branch = PlayerBasicActionDataManager.Instance.GetBranchFlag(player.gunType, info.currAction, next_action_temp, info.comboCount);
 					break;
 				}

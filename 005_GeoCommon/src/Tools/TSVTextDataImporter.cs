@@ -69,7 +69,8 @@ namespace Geo.Common.Tools
             }
 
             List<string> lines = new List<string>();
-            foreach (string line in _src_data.Split(SEPARATOR_LINE))
+            // A byte order mark left at the head of the text is not part of the first column name.
+            foreach (string line in _src_data.TrimStart('\uFEFF').Split(SEPARATOR_LINE))
             {
                 string trimmed = line.TrimEnd('\r');
                 if (trimmed.Trim().Length == 0)

@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using ActionControl;
+using Geo.Common;
+using Geo.Common.Enemy;
+using Geo.Common.GameParameter;
+using UnityEngine;
+using Xunit;
+
+// Player battle and enemies through the classes the field joins: action control, the melee
+// calculator with an enemy part's resistance, stamina.
+public class FieldTests
+{
+	private static object field(object _owner, string _name)
+	{
+		return _owner.GetType().GetField(_name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_owner);
+	}
+
+	// A player as the field creates one, with its operation units registered.
+	private static PlayerController create_player()
+	{
+		EngineHost.Reset();
+		GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
+		canvas.transform.SetParent(new GameObject("UGuiRoot").transform);
+		// The battle UI's stamina gauge, the one part of the battle UI the player writes to here.
+		Transform parent = canvas.transform;
+		foreach (string name in "BattleUI/StatusBar/base/frame/gauge_frm_st/gauge_st".Split('/'))
+		{
+			GameObject node = new GameObject(name, typeof(RectTransform));
+			node.transform.SetParent(parent);
+			parent = node.transform;
+		}
+		PlayerController player = PlayerControllerUtilities.CreatePlayerController(new GameObject("GameManager").transform);
+		player.InitAtJustCreated(PlayerController.PlayerType.Own, 1, FieldObjectId.CreateFieldObjectIdFromPlayerId(1), BLADE_TYPE.Short,
+			Geo.Common.Player.LooksParameters.SexTypeCode.Male, FieldObjectId.InvalidFieldObjectId);
+		return player;
+	}
+
+	// JOBS 4: a button pressed during an action branches to the action its table row names; a
+	// row with no timing for it refuses the branch.
+	[Theory]
+	[InlineData(0.5f, true)]
+	[InlineData(0f, false)]
+	public void ActionControl_InputBranchesToTheActionItsTableNames(float _timing_to_guard, bool _branches)
+	{
+		PlayerController player = create_player();
+		string tables = Path.Combine(Path.GetTempPath(), "FieldTests", Guid.NewGuid().ToString("N"), "Data", "MasterData");
+		Directory.CreateDirectory(tables);
+		File.WriteAllText(Path.Combine(tables, "PlayerBasicActionData.txt"), "ArmsID\tActionID\tComboCount\tTimingToGuard\n"
+			+ "1\t" + (int)ACTIONS.ACTION00 + "\t1\t" + _timing_to_guard.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\n");
+		string resources = EngineHost.ResourcesRoot;
+		EngineHost.ResourcesRoot = Path.GetDirectoryName(Path.GetDirectoryName(tables));
+		PlayerBasicActionDataManager table = Singleton<PlayerBasicActionDataManager>.Instance;
+		table.RequestLoadOnGameStart();
+		for (int i = 0; i < 60 && !table.isReady; i++) { Singleton<ResourceManager>.Instance.Update(); EngineHost.Frame(); }
+		EngineHost.ResourcesRoot = resources;
+		Assert.True(table.isReady);
+
+		ActCtrlsManager actions = player.GetOperationUnit<ActCtrlsManager>(OperationUnitType.ActCtrlsManager);
+		Puppeteer puppeteer = new GameObject("Model").AddComponent<Puppeteer>();
+		puppeteer.SetControllers(puppeteer.gameObject, player.FieldObjectId);
+		actions.SetActCtrlInfo(BLADE_TYPE.Short, GUN_TYPE.Bluster, null, puppeteer);
+		actions.Info.SelectAction(ACTIONS.ACTION00, BLADE_TYPE.Short);
+		actions.Info.comboCount = 1;
+
+		ActCtrlBranch branch = (ActCtrlBranch)field(actions, "branch");
+		ACTIONS next = branch.GetNextAction(ActionButtons.ACTION_BUTTONS.Guard, false);
+		Assert.Equal(_branches ? ACTIONS.GUARD : ACTIONS.Max, next);
+	}
+
+	private static EnemyResistanceStatus enemy_part(bool _blade_damage, int _sunder, int _broken_sunder, bool _is_broken)
+	{
+		EnemyResistanceDataExporterParts data = new EnemyResistanceDataExporterParts();
+		data.Id = (EnemyPartsId)1;
+		data.EnableBladeDamage = _blade_damage;
+		data.normalResistance = new EnemyResistanceDataExporterPartsState { BladeSunder = _sunder };
+		data.brokenResistance = new EnemyResistanceDataExporterPartsState { BladeSunder = _broken_sunder };
+		return new EnemyResistanceStatus(new EnemyResistancePartsMaster(data), _is_broken, EnemyAngerVoltage.None,
+			EnemySize.SMALL, new EnemyBuffManager(null), EnemyActionID.Idle);
+	}
+
+	private static int melee_damage(EnemyResistanceStatus _target)
+	{
+		PlayerAttackStatus attacker = new PlayerAttackStatus();
+		attacker.EnchantDamageStream = new List<IDamageStream>();
+		attacker.MotionMagnification = 1.0f;
+		attacker.Status.BindEquipStatusEvent((_p, _status, _c) => { _status.Melee.Sunder[StatusCategory.Addition] = 200; });
+		attacker.Status.Refresh(PlayerStatusSet.RefreshType.Temporary, new VolatileCondition(), attacker.Level);
+		PlayerMeleeAttackDamageCalculator calculator = new PlayerMeleeAttackDamageCalculator(attacker, _target);
+		calculator.Calculate();
+		return calculator.damages[0];
+	}
+
+	// JOBS 4, 5: a melee hit's damage comes from the shared calculator with the hit part's
+	// resistance; once the part is broken its broken resistance adds in, and a part that takes no
+	// blade damage takes none.
+	[Fact]
+	public void MeleeHit_DamageFollowsThePartsResistanceAndBreakState()
+	{
+		EngineHost.Reset();
+		int normal = melee_damage(enemy_part(true, 20, -30, false));
+		int broken = melee_damage(enemy_part(true, 20, -30, true));
+		Assert.True(normal > 0);
+		// Resistance 20 leaves 80% of the hit; broken, 20 - 30 = -10 lets 110% through.
+		Assert.InRange(broken, normal * 110 / 80 - 1, normal * 110 / 80 + 1);
+		Assert.Equal(0, melee_damage(enemy_part(false, 20, -30, false)));
+	}
+
+	// JOBS 4: stamina spent by an action is refilled over frames while standing, 100 per 0.1 s,
+	// up to the maximum; spending more than is left empties it.
+	[Fact]
+	public void Stamina_UseLowersItAndRecoveryRefillsItOverFrames()
+	{
+		PlayerController player = create_player();
+		IPlayerStamina stamina = player.GetOperationUnit<IPlayerStamina>(OperationUnitType.PlayerStamina);
+		PlayerParameter param = (PlayerParameter)field(player, "param");
+		Assert.Equal(10000, param.stamina);
+
+		player.UseStamina(StaminaReduceType.Common, 3000);
+		Assert.Equal(7000, param.stamina);
+
+		for (int i = 0; i < 60; i++) { EngineHost.Frame(); stamina.UpdateRecovery(PlayerController.MOVE_STATE.Stand); }
+		Assert.InRange(param.stamina, 7800, 8000);
+
+		for (int i = 0; i < 600; i++) { EngineHost.Frame(); stamina.UpdateRecovery(PlayerController.MOVE_STATE.Stand); }
+		Assert.Equal(10000, param.stamina);
+
+		player.UseStamina(StaminaReduceType.Common, 20000);
+		Assert.Equal(0, param.stamina);
+		Assert.True(stamina.isEmpty);
+	}
+
+	// JOBS 5: a popped enemy's state task runs over frames: the spawn task keeps it hidden for a
+	// third of a second (20 frames), then shows it and hands over to the next state.
+	[Fact]
+	public void EnemyStateTask_SpawnRunsItsTimeOverFramesThenHandsOver()
+	{
+		EngineHost.Reset();
+		GameObject body = new GameObject("Enemy");
+		foreach (string name in new[] { "Chara", "Move" }) { new GameObject(name, typeof(Animation)).transform.SetParent(body.transform); }
+		SkinnedMeshRenderer mesh = new GameObject("mesh", typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>();
+		mesh.transform.SetParent(body.transform);
+		Puppeteer puppeteer = body.AddComponent<Puppeteer>();
+		puppeteer.SetControllers(body, FieldObjectId.CreateFieldObjectId(1, FieldObjectType.Enemy));
+		EnemyController enemy = body.AddComponent<EnemyController>();
+		enemy.SetCreationId(new EnemyID(EnemySize.SMALL, 1), 1, 1);
+		enemy.AttachAnimationWrapper(puppeteer);
+		EngineHost.Frame();
+
+		enemy.OnPopEvent(Vector3.zero, 0f, new EnemyPartsId[0], CreateEnemyState.Pop, FieldObjectId.CreateFieldObjectId(1, FieldObjectType.Enemy), null);
+		Assert.Equal(EnemyActionID.SpawnTask, enemy.CurrentState());
+		Assert.False(mesh.enabled);
+		int frames = 1;
+		while (enemy.CurrentState() == EnemyActionID.SpawnTask && frames < 120) { EngineHost.Frame(); frames++; }
+		Assert.InRange(frames, 19, 22);
+		Assert.True(mesh.enabled);
+	}
+}
