@@ -22,6 +22,8 @@ public enum CollisionTimelineEventAttribute
     DrawWeapon,
     //刺突を行うメッセージを送る
     Stick,
+    Parry,
+    SuperArmor,
 
     Length
 }

@@ -8,6 +8,15 @@ public class CommunityMenuManager : Singleton<CommunityMenuManager>
 {
 	public delegate void CallbackCreatedObject( UICommunityMenu _ui_community_menu, int _kickback_id );
 
+	/// <summary>
+	/// Field set ids of the permanent fields an order returns to (the tutorial's as TutorialCharacterSelect names it).
+	/// </summary>
+	public enum FieldArea : ushort
+	{
+		PublicA			= 1,
+		FinishTutorial	= 53,
+	}
+
 	private const string PATH_PREFAB				= "Prefabs/SubMenu/CommunityMenu/CommunityMenu";
 	private const string PATH_HIERARCHY				= "SubMenu/CommunityMenu";
 

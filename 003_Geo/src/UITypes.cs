@@ -148,6 +148,8 @@ public enum ButtonEventState {
 	Select = 4,
 	/// <summary>The press ended outside the button.</summary>
 	Cancel = 5,
+	/// <summary>The first frame of a press, as the action inputs name it.</summary>
+	JustDown = 6,
 
 	NONE = None,
 	Free = None,

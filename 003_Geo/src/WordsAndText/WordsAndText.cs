@@ -816,6 +816,8 @@ namespace WordsAndText
 		NotFoundPlayer = 538, 
 		To = 539, 
 		From = 540, 
+		TellSend = To,
+		TellReceive = From,
 		Dismantle = 541, 
 		DismantleResult = 542, 
 		DismantleConfirm = 543, 
