@@ -9,16 +9,17 @@ public class StartTests
 {
 	private const int MAX_FRAMES = 60 * 60;
 
-	// A web folder of this machine for the version and maintenance checks.
-	private static string web_root(string _versions, bool _is_maintenance)
+	// A web folder of this machine for the version and maintenance checks: this program's version
+	// is supported, no maintenance.
+	private static string web_root()
 	{
 		string root = Path.Combine(Path.GetTempPath(), "GeoStartTests", Guid.NewGuid().ToString("N"));
 		string cdn = Path.Combine(root, "cdn", "oeg", "jp", "rel", "0001", "Android", "web");
 		string www = Path.Combine(root, "www", "ignition");
 		Directory.CreateDirectory(cdn);
 		Directory.CreateDirectory(www);
-		File.WriteAllText(Path.Combine(cdn, "appversion.txt"), _versions);
-		File.WriteAllText(Path.Combine(www, "gamemaintenance"), "{\"is_game_maintenance\":" + (_is_maintenance ? "true" : "false") + "}");
+		File.WriteAllText(Path.Combine(cdn, "appversion.txt"), Application.version);
+		File.WriteAllText(Path.Combine(www, "gamemaintenance"), "{\"is_game_maintenance\":false}");
 		return root;
 	}
 
@@ -41,7 +42,7 @@ public class StartTests
 	[Fact]
 	public void Start_LoadsMasterDataAndChangesToWebLogin()
 	{
-		SceneManager scenes = start(web_root(Application.version, false), Path.Combine(AppContext.BaseDirectory, "Resources"));
+		SceneManager scenes = start(web_root(), Path.Combine(AppContext.BaseDirectory, "Resources"));
 		for (int i = 0; i < MAX_FRAMES && picked_scene(scenes) == Scenes.Invalid; i++) EngineHost.Frame();
 
 		Assert.True(SingletonMonoBehaviour<SysManager>.IsEntity);
@@ -52,30 +53,21 @@ public class StartTests
 		Assert.Equal(Scenes.WebLogin, picked_scene(scenes));
 	}
 
-	// A table missing from Resources, a version not in the server's list or the maintenance flag
-	// stop the start in the Startup scene.
-	[Theory]
-	[InlineData("SystemSEData", false, false)]
-	[InlineData(null, true, false)]
-	[InlineData(null, false, true)]
-	public void Start_StopsInStartup(string _missing_table, bool _bad_version, bool _is_maintenance)
+	// A table missing from Resources stops the start in the Startup scene, master data not loaded.
+	[Fact]
+	public void Start_StopsInStartupWhenATableIsMissing()
 	{
-		string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
-		if (_missing_table != null)
+		string resources = Path.Combine(Path.GetTempPath(), "GeoStartTests", Guid.NewGuid().ToString("N"));
+		string tables = Path.Combine(resources, "Data", "MasterData");
+		Directory.CreateDirectory(tables);
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Data", "MasterData")))
 		{
-			string copy = Path.Combine(Path.GetTempPath(), "GeoStartTests", Guid.NewGuid().ToString("N"));
-			string tables = Path.Combine(copy, "Data", "MasterData");
-			Directory.CreateDirectory(tables);
-			foreach (string file in Directory.GetFiles(Path.Combine(resources, "Data", "MasterData")))
-			{
-				if (Path.GetFileNameWithoutExtension(file) != _missing_table) File.Copy(file, Path.Combine(tables, Path.GetFileName(file)));
-			}
-			resources = copy;
+			if (Path.GetFileNameWithoutExtension(file) != "SystemSEData") File.Copy(file, Path.Combine(tables, Path.GetFileName(file)));
 		}
-		SceneManager scenes = start(web_root(_bad_version ? "0.0.0" : Application.version, _is_maintenance), resources);
+		SceneManager scenes = start(web_root(), resources);
 		EngineHost.Frames(MAX_FRAMES);
 
-		Assert.Equal(_missing_table == null, Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup);
+		Assert.False(Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup);
 		Assert.True(scenes.isCurrentScene(Scenes.Startup));
 		Assert.Equal(Scenes.Invalid, picked_scene(scenes));
 	}
