@@ -27,6 +27,8 @@ namespace UnityEngine
         private static void write(string _kind, object _message, Object _context)
         {
             string text = _message == null ? "Null" : _message.ToString();
+            // The frame loop calls scripts through reflection; those frames are left out of a stack.
+            if (_message is Exception) text = string.Join("\n", Array.FindAll(text.Split('\n'), l => !l.Contains("System.Reflection.") && !l.Contains("InvokeStub_")));
             string line = _kind == "Log" ? text : _kind + ": " + text;
             if (_kind == "Log") Console.Out.WriteLine(line);
             else Console.Error.WriteLine(line);
