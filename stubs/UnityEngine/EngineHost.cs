@@ -44,6 +44,7 @@ namespace UnityEngine
             GUI.reset();
             SceneManagement.SceneManager.reset();
             QuitRequested = false;
+            s_resources_root = null;
         }
     }
 }
