@@ -1,80 +1,19 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Geo.Common.GameParameter;
 
 /// <summary>
 /// ミッション中の瀕死メニュー. リスポンでの再開と、失敗時の生還を選べる.
-/// ボタンを選ぶとリンクエイドをブロックし、確定したら確認ダイアログを出す. はいで蘇生方法を通知し、
-/// いいえならブロックを解いてメニューへ戻る.
 /// </summary>
-public class MissionDeadStateMenu : DeadStateMenuBase
+public class MissionDeadStateMenu : ChoiceDeadStateMenu
 {
-	private class ButtonSetting
-	{
-		public WordsAndText.MenuTextID textId;
-		public WordsAndText.MenuTextID messageId;
-		public RecoveryType recoveryType;
-		public ButtonSetting( WordsAndText.MenuTextID _text_id, WordsAndText.MenuTextID _message_id, RecoveryType _recovery_type )
-		{
-			textId = _text_id;
-			messageId = _message_id;
-			recoveryType = _recovery_type;
-		}
-	}
-
 	private static readonly ButtonSetting[] BUTTONS = {
 		new ButtonSetting( WordsAndText.MenuTextID.RestartRespawn, WordsAndText.MenuTextID.ConfirmDeadMessage, RecoveryType.RespawnRecovery ),
 		new ButtonSetting( WordsAndText.MenuTextID.UseRecoverCourse, WordsAndText.MenuTextID.ConfirmDeadMessage, RecoveryType.CouseRecovery ),
 	};
 
-	private bool is_block_finished = false;
-
-	public MissionDeadStateMenu( GameObject _menu_prefab, GameObject _fade_prefab ) : base( _menu_prefab, _fade_prefab, false )
+	public MissionDeadStateMenu( GameObject _menu_prefab, GameObject _fade_prefab ) : base( _menu_prefab, _fade_prefab, false, BUTTONS )
 	{
 	}
 
 	public override DeadStateMenuType MenuType { get { return DeadStateMenuType.Mission; } }
-
-	protected override List<DeadStateButtonParameter> CreateDeadMenuButtonParam()
-	{
-		List<DeadStateButtonParameter> list = new List<DeadStateButtonParameter>();
-		for( int i = 0; i < BUTTONS.Length; ++i ) {
-			list.Add( new DeadStateButtonParameter( i, Singleton<TextDataManager>.Instance.GetMenuTextData( BUTTONS[i].textId ) ) );
-		}
-		return list;
-	}
-
-	protected override void OnFinishLinkAidBlock( int _select_dead_menu_button_id )
-	{
-		is_block_finished = true;
-	}
-
-	protected override void OnUpdateShowDialog( int _button_id )
-	{
-		// リンクエイドのブロックが確定するまで待つ
-		if( !is_block_finished || _button_id < 0 || BUTTONS.Length <= _button_id ) {
-			return;
-		}
-
-		ButtonSetting setting = BUTTONS[ _button_id ];
-		string message = Singleton<TextDataManager>.Instance.GetMenuTextData( setting.messageId );
-		if( ShowDialog( message, () => on_select_yes( setting ), on_select_no ) ) {
-			is_block_finished = false;
-			ChangeSelectDialogNextUI( UIType.None );
-		}
-	}
-
-	private void on_select_yes( ButtonSetting _setting )
-	{
-		if( _setting.recoveryType == RecoveryType.CointRecovery && useRevivePurchase ) {
-			RequestRevivePurchase();
-			return;
-		}
-		ExecuteEvent( _setting.recoveryType );
-	}
-
-	private void on_select_no()
-	{
-		RequestLinkAidBlockRelease();
-	}
 }
