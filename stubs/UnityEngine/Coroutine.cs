@@ -17,6 +17,7 @@ namespace UnityEngine
         internal string m_method_name;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal bool m_done;
+        internal bool m_failed;
         internal object m_wait;
         internal int m_resume_frame;
         internal float m_resume_time;

@@ -513,6 +513,9 @@ namespace UnityEngine
                 catch (Exception e)
                 {
                     Debug.LogException(e, _c.m_owner);
+                    // As in the engine, a coroutine ended by an exception never completes for the
+                    // coroutines waiting on it: they stay suspended.
+                    _c.m_failed = true;
                     finish(_c);
                     return;
                 }
@@ -544,7 +547,7 @@ namespace UnityEngine
             if (wait is WaitForEndOfFrame || wait is WaitForFixedUpdate) return false;
             if (wait is WaitForSeconds) return Time.time >= _c.m_resume_time;
             Coroutine other = wait as Coroutine;
-            if (other != null) return other.m_done;
+            if (other != null) return other.m_done && !other.m_failed;
             AsyncOperation op = wait as AsyncOperation;
             if (op != null) return op.isDone && Time.frameCount >= _c.m_resume_frame;
             return Time.frameCount >= _c.m_resume_frame;

@@ -11,15 +11,15 @@ public class StartTests
 
 	// A web folder of this machine for the version and maintenance checks: this program's version
 	// is supported, no maintenance.
-	private static string web_root()
+	private static string web_root(string _version = null, bool _maintenance = false)
 	{
 		string root = Path.Combine(Path.GetTempPath(), "GeoStartTests", Guid.NewGuid().ToString("N"));
 		string cdn = Path.Combine(root, "cdn", "oeg", "jp", "rel", "0001", "Android", "web");
 		string www = Path.Combine(root, "www", "ignition");
 		Directory.CreateDirectory(cdn);
 		Directory.CreateDirectory(www);
-		File.WriteAllText(Path.Combine(cdn, "appversion.txt"), Application.version);
-		File.WriteAllText(Path.Combine(www, "gamemaintenance"), "{\"is_game_maintenance\":false}");
+		File.WriteAllText(Path.Combine(cdn, "appversion.txt"), _version ?? Application.version);
+		File.WriteAllText(Path.Combine(www, "gamemaintenance"), "{\"is_game_maintenance\":" + (_maintenance ? "true" : "false") + "}");
 		return root;
 	}
 
@@ -68,6 +68,20 @@ public class StartTests
 		EngineHost.Frames(MAX_FRAMES);
 
 		Assert.False(Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup);
+		Assert.True(scenes.isCurrentScene(Scenes.Startup));
+		Assert.Equal(Scenes.Invalid, picked_scene(scenes));
+	}
+
+	// A version the server does not list, or the maintenance flag, stops the start in Startup.
+	[Theory]
+	[InlineData("9.9.9", false)]
+	[InlineData(null, true)]
+	public void Start_StopsInStartupWhenACheckFails(string _version, bool _maintenance)
+	{
+		SceneManager scenes = start(web_root(_version, _maintenance), Path.Combine(AppContext.BaseDirectory, "Resources"));
+		EngineHost.Frames(MAX_FRAMES);
+
+		Assert.True(Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup);
 		Assert.True(scenes.isCurrentScene(Scenes.Startup));
 		Assert.Equal(Scenes.Invalid, picked_scene(scenes));
 	}
