@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Garnorex.Photon.Packet;
-using Geo.Common.GameParameter;
 using Geo.Common.Packet.Utility;
 using Geo.Common.PacketCode;
 
@@ -10,42 +9,12 @@ namespace Geo.Common.Packet
     /// 武具スキル選択のレスポンス: the result and the crafted arms with the chosen skill.
     /// </summary>
     [PacketAutoSerialize]
-    public class ArmsSkillSelectRes : ResponsePacketBase
+    public class ArmsSkillSelectRes : ArmsItemResBase
     {
-        public enum ResultCode : byte
-        {
-            Success = 0x00,
-            InvalidParameter,
-            InventoryFull,
-            NotEnoughMaterial,
-            UnknownError,
-            /// <summary>No answer has been read into the packet.</summary>
-            WAIT_RESPONSE,
-            SUCCESS = Success,
-            UNKNOWN = UnknownError,
-        }
-
-        private enum ParameterCode : byte
-        {
-            Result = 0,
-            Item = 1,
-            InventoryType = 2,
-        }
-
-        [PacketParameter(Code = (byte)ParameterCode.Result, IsOptional = true)]
-        public ResultCode Result { get; set; }
-
-        [PacketParameter(Code = (byte)ParameterCode.Item, IsOptional = true)]
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        public Dictionary<byte, object> ItemPacket { get; set; }
-
-        [PacketParameter(Code = (byte)ParameterCode.InventoryType, IsOptional = true)]
-        public InventoryType InventoryType { get; set; }
-
         /// <summary>
         /// The arms after the change; a response without one gives null.
         /// </summary>
-        public ItemPacketParameter Item { get { return (ItemPacket == null ? null : new ItemPacketParameter(ItemPacket)); } }
+        public ItemPacketParameter Item { get { return changed_item; } }
 
         public override ResponseCode PacketCode { get { return ResponseCode.ArmsSkillSelect; } }
 
