@@ -311,8 +311,8 @@ public class PlayerButtonEvent : IPlayerButtonEvent, IPlayerOperationUnit
                 break;
             case ActionButtons.ACTION_BUTTONS.Change:
                 {
-                    // Holding a move direction switches bullets; a neutral stick switches arms
-                    // mode.
+                    // Holding a move direction changes arms on the move (ChangeMove); a neutral
+                    // stick changes them standing (Change).
                     if (input_move_direction != Vector3.zero)
                     {
                         action = ActionControl.ACTIONS.CHANGE_BULLET;

@@ -38,10 +38,11 @@ namespace ActionControl
 	}
 
 	/// <summary>
-	/// ACTIONS の表に無い追加アクション. 値は ACTIONS.Max の後ろに続く.
+	/// ACTIONS のアクションの別名. B1_GENOCIDE_ATTACK は追撃の通知 (ACTIONS.ACTION_PURSUIT) で、
+	/// 受けた側は送られたコンボ数まで再生する.
 	/// </summary>
 	public enum ACTIONSEXTRA
 	{
-		B1_GENOCIDE_ATTACK = ACTIONS.Max + 1,
+		B1_GENOCIDE_ATTACK = ACTIONS.ACTION_PURSUIT,
 	}
 }
