@@ -32,8 +32,10 @@ public class DefenseStatus : StatusContainer
         this.Thunder = this.Add(new IntParameter(0, 0, 0, int.MaxValue));
         this.God = this.Add(new IntParameter(0, 0, 0, int.MaxValue));
 
-        this.DamageReduceRate = this.Add(new FloatParameter(0, 0, 0, float.MaxValue));
-        this.GuardDamageReduceRate = this.Add(new FloatParameter(0, 0, 0, float.MaxValue));
+        // The reduce rates lower damage as negative values (a tower shield's guard rate is -0.9), and
+        // the enemy damage calculator stops its rate at 0 itself, so they have no floor of 0.
+        this.DamageReduceRate = this.Add(new FloatParameter(0, 0, float.MinValue, float.MaxValue));
+        this.GuardDamageReduceRate = this.Add(new FloatParameter(0, 0, float.MinValue, float.MaxValue));
     }
 
     /// <summary>
