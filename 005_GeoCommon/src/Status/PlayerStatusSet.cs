@@ -10,9 +10,9 @@ namespace Geo.Common
         {
             /// <summary>Only the Volatile part, for one attack.</summary>
             Battle = 0,
-            /// <summary>Addition and Volatile parts.</summary>
+            /// <summary>Base from level and points, Addition and Volatile parts.</summary>
             Temporary,
-            /// <summary>Addition and Volatile parts.</summary>
+            /// <summary>Base from level and points, Addition and Volatile parts.</summary>
             REFRESH_STATUS,
         }
 
@@ -50,13 +50,17 @@ namespace Geo.Common
 
         /// <summary>
         /// Clears the parts _type names and has the bound handlers write them again for
-        /// _condition. Base values (level and points) are left as they are.
+        /// _condition. Other than Battle, it first adds what _level and the primary points give to
+        /// the Base part, which holds them from then on: the client refreshes so once per status it
+        /// builds.
         /// </summary>
         public void Refresh(RefreshType _type, VolatileCondition _condition, int _level)
         {
             this.Condition = _condition;
             if (_type != RefreshType.Battle)
             {
+                this.Secondary.CalculateFromLevel(_level);
+                this.Secondary.CalculateFromPrimary(this.Primary, StatusCategory.Base);
                 this.Secondary.Clear(StatusCategory.Addition);
                 if (this.equip_status_event != null)
                 {
