@@ -90,6 +90,11 @@ namespace Geo.Common.Navigation
 		public virtual bool Load(Stream stream, float triangleCollisionCost, float aabbCollisionCost)
 		{
 			this.Read(stream);
+			// OnRead reads the triangles last and leaves them unset when the data could not be read.
+			if (this.Triangles == null)
+			{
+				return false;
+			}
 			TTri2[] tri2s = ToTriangle2D(this.Triangles);
 
 			this.AabbTree = CreateTAabbTree(triangleCollisionCost, aabbCollisionCost);
