@@ -24,7 +24,7 @@ public class ImportTests
     public void TabSeparatedTextBecomesItsClassAndAMalformedRowIsLeftOut()
     {
         var importer = new Importer();
-        var rows = importer.Convert<Row>("Id\tName\tRate\tForm\tEnable\r\n1\tblade\t0.5\tLongBlade\t1\nx\tbad\t1\tSniper\t0\n\n3\tgun\t2\t7\ttrue\n", TSVTextDataImporter.ImportType.MasterData);
+        var rows = importer.Convert<Row>("Id\tName\tRate\tForm\tEnable\r\n1\tblade\t0.5\tLongBlade\t1\n\nx\tbad\t1\tSniper\t0\n3\tgun\t2\t7\ttrue\n", TSVTextDataImporter.ImportType.MasterData);
         Assert.Equal(2, rows.Length);
         Assert.Equal("blade", rows[0].Name);
         Assert.Equal(0.5f, rows[0].Rate);
@@ -32,7 +32,8 @@ public class ImportTests
         Assert.True(rows[0].Enable && rows[1].Enable);
         Assert.Equal(ArmsFormCategory.Sniper, rows[1].Form);
         Assert.Single(importer.Errors);
-        Assert.Contains("line 3", importer.Errors[0]);
+        // The bad row stands on the text's fourth line, after an empty one.
+        Assert.Contains("line 4", importer.Errors[0]);
     }
 
     [Fact]

@@ -69,15 +69,19 @@ namespace Geo.Common.Tools
             }
 
             List<string> lines = new List<string>();
+            // The line of each kept line in the text, counting the empty ones, for the error report.
+            List<int> line_numbers = new List<int>();
             // A byte order mark left at the head of the text is not part of the first column name.
-            foreach (string line in _src_data.TrimStart('\uFEFF').Split(SEPARATOR_LINE))
+            string[] src_lines = _src_data.TrimStart('\uFEFF').Split(SEPARATOR_LINE);
+            for (int i = 0; i < src_lines.Length; i++)
             {
-                string trimmed = line.TrimEnd('\r');
+                string trimmed = src_lines[i].TrimEnd('\r');
                 if (trimmed.Trim().Length == 0)
                 {
                     continue;
                 }
                 lines.Add(trimmed);
+                line_numbers.Add(i + 1);
             }
 
             PropertyInfo[] columns;
@@ -101,7 +105,7 @@ namespace Geo.Common.Tools
             for (int i = first_row; i < lines.Count; i++)
             {
                 T row;
-                if (this.convert_row<T>(lines[i], i + 1, columns, out row))
+                if (this.convert_row<T>(lines[i], line_numbers[i], columns, out row))
                 {
                     result.Add(row);
                 }
