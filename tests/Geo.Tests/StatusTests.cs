@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Geo.Common;
+using Geo.Common.GameParameter;
+using Geo.Common.Item;
+using Geo.Common.MasterData;
+using Geo.Common.Player;
+using UnityEngine;
+using Xunit;
+
+// The player's status as the client builds it in PlayerAttackStatus, the enemy damage it takes, and
+// the field's navigation data load.
+public class StatusTests
+{
+	private class Enemy : IAttackerEnemyData
+	{
+		public int Level { get { return 10; } }
+		public float GetAngerDamageRate() { return 1.0f; }
+	}
+
+	// An enemy attack of 100 sunder only.
+	private class Attack : IEnemyAttackParameter
+	{
+		public int Sunder => 100;
+		public int Pierce => 0; public int Crush => 0; public int Fire => 0; public int Ice => 0; public int Thunder => 0; public int God => 0;
+		public int Venom => 0; public int DeadlyVenom => 0; public int Leak => 0; public int FatalLeak => 0; public int Jamming => 0; public int Stun => 0; public int Heal => 0;
+		public int EnemyId => 0; public int ParameterId => 0; public int CriticalRate => 0; public DamageLevel DamageLevel => DamageLevel.None;
+	}
+
+	// The player hit, at the enemy's level.
+	private class Target : ITargetPlayerData
+	{
+		public float DamageRate { get; set; }
+		public GuardLevel GuardLevel { get; set; }
+		public DamageLevel DamageLevel { get; set; }
+		public IDefenseBattleStatus DefenseStatus { get { return null; } }
+		public IEnumerable<IDamageStream> GetDefenseEffects() { return new IDamageStream[0]; }
+		public IEnumerable<IDamageStream> GetMotionDefenseEffects() { return new IDamageStream[0]; }
+		public bool OnAttackCollisionReceive(IBattleDamageCalculator _attacker_parameter) { return true; }
+		public int Level { get { return 10; } }
+		public PlayerStatusSet Status { get; set; }
+		public VolatileCondition Condition { get; set; }
+		public DamageLevel ReduceStagger { get; set; }
+		public DamageLevel CalcDamageLevel(DamageLevel _level) { return _level; }
+	}
+
+	private class EnemyDamage : EnemyAttackDamageCalculatorBase
+	{
+		public int[] damages;
+		public EnemyDamage(Parameter _param) : base(_param) {}
+		protected override IDamageExecutor CreateDamageExecutor(int[] _damages) { damages = _damages; return null; }
+	}
+
+	// The status the client builds in PlayerController.GetPlayerAttackStatus: points, level, the
+	// equipment handler, then the Temporary refresh.
+	private static PlayerAttackStatus player_status(int[] _points, int _level, PlayerStatusSet.StatusEvent _equip)
+	{
+		PlayerAttackStatus s = new PlayerAttackStatus();
+		s.Level = _level;
+		s.Status.Primary.ApplyPoint(_points);
+		s.Status.BindEquipStatusEvent(_equip);
+		s.Status.BindVolatileStatusEvent((_p, _status, _c) => {});
+		s.Status.Refresh(PlayerStatusSet.RefreshType.Temporary, new VolatileCondition(), s.Level);
+		return s;
+	}
+
+	// An enemy hit of 100 sunder at equal levels on no defense deals 100 * (1.1 + 10 * 0.05) = 160;
+	// a normal guard scales it by 1 + the shield's guard rate, a damage-reduce rate (percent) by
+	// 1 + rate / 100.
+	[Theory]
+	[InlineData(GuardLevel.None, ArmsFormCategory.TowerShield, 0f, 160)]
+	[InlineData(GuardLevel.Normal, ArmsFormCategory.TowerShield, 0f, 16)]
+	[InlineData(GuardLevel.None, ArmsFormCategory.TowerShield, -30f, 112)]
+	public void EnemyHit_GuardWithAShieldAndDamageReduceLowerTheDamage(GuardLevel _guard, ArmsFormCategory _shield, float _reduce, int _damage)
+	{
+		PlayerAttackStatus player = player_status(new int[0], 10, (_p, _status, _c) => {
+			_status.Defense.GuardDamageReduceRate[StatusCategory.Addition] = ArmsUniqueStatusUtility.GetStatus(_shield).GuardDamageReduceRate;
+			_status.Defense.DamageReduceRate[StatusCategory.Addition] = _reduce;
+		});
+		Target target = new Target { GuardLevel = _guard, Status = player.Status };
+		EnemyDamage calculator = new EnemyDamage(new EnemyAttackDamageCalculatorBase.Parameter(new Enemy(), new Attack(), target));
+		calculator.Calculate();
+		Assert.Equal(new[] { _damage }, calculator.damages);
+	}
+
+	// The Temporary refresh derives the secondary status from the points and the level; the
+	// per-attack Battle refresh keeps it.
+	[Fact]
+	public void Refresh_DerivesTheSecondaryStatusFromPointsAndLevel()
+	{
+		// power, vitality, intelligence, mind, technique, luck
+		PlayerAttackStatus player = player_status(new[] { 0, 50, 0, 200, 0, 40 }, 30, (_p, _status, _c) => {});
+		player.Status.Refresh(PlayerStatusSet.RefreshType.Battle, new VolatileCondition(), player.Level);
+		PlayerSecondaryStatus secondary = player.Status.Secondary;
+		// CalcEatPower(200) = 700, and the level adds 30.
+		Assert.Equal(730, secondary.EatAttackPower.Sum);
+		Assert.Equal(StatusCalculator.CalcMaxHp(50) + 30, secondary.MaxHitPoint.Sum);
+		Assert.Equal(StatusCalculator.CalcMaxOp(200) + 15, secondary.MaxOraclePoint.Sum);
+		Assert.Equal(StatusCalculator.CalcCriticalRate(40), secondary.CriticalHitRate.Sum);
+		Assert.Equal(StatusCalculator.CalcMeleePower(0) + 30, secondary.MeleeAttackPower.Sum);
+	}
+
+	// A navigation file that cannot be read ends its load, invalid, as FieldManager waits for it.
+	[Fact]
+	public void NavigationData_ABrokenFileEndsTheLoadInvalid()
+	{
+		EngineHost.Reset();
+		string root = Path.Combine(Path.GetTempPath(), "StatusTests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(root, "Data", "NavigationData"));
+		File.WriteAllBytes(Path.Combine(root, "Data", "NavigationData", "Navigation_0001_apc.bytes"), new byte[] { 10, 1, 2, 3 });
+		string resources = EngineHost.ResourcesRoot;
+		EngineHost.ResourcesRoot = root;
+		FieldNavigationData navigation = new FieldNavigationData(1.0f, 1.0f);
+		navigation.LoadFromResourceAsync("Data/NavigationData/Navigation_0001_apc");
+		for (int i = 0; i < 30 && !navigation.isEndResourceLoad; i++) { Singleton<ResourceManager>.Instance.Update(); EngineHost.Frame(); }
+		EngineHost.ResourcesRoot = resources;
+		Assert.True(navigation.isEndResourceLoad);
+		Assert.False(navigation.Valid);
+	}
+}
