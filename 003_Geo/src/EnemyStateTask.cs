@@ -3,6 +3,38 @@ using UnityEngine;
 using Geo.Common;
 using Geo.Common.GameParameter;
 
+#if false // stands also in IEnemyStateTask.cs; that copy is built: EnemyStateHandler calls TargetPosition, UpdateProgressTime, CommonRunPrev, CommonRunAfter and SetActRequestParam, which only that copy declares, and StateTaskAction has no Param, HasAdditionalMoveWithValue, isStayGrounded or OnGrounded
+public interface IEnemyStateTask {
+	EnemyStateParam Param { get; }
+
+	bool IsFinish { get; }
+
+	EnemyActionID ActionId { get; }
+
+	FieldObjectId TargetObjectId { get; }
+
+	short ActionUniqueId { get; }
+
+	bool HasAdditionalMoveWithValue( out Vector3 v );
+
+	bool isStayGrounded { get; }
+
+	bool IsCollideWall { get; }
+
+	void Init();
+
+	void Run();
+
+	void OnAnimationEnd();
+
+	void OnGrounded();
+
+	void OnFinishTask();
+
+	void OnCancelTask();
+}
+#endif
+
 /// <summary>
 /// Base for one enemy action. The handler and param stay null if either constructor argument is
 /// null, and every accessor that checks them then falls back to an invalid or zero value.

@@ -2,6 +2,13 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
+#if false // stands also in IPartyListSelectorNotifier.cs; that copy is built
+public interface IPartyListSelectorNotifier
+{
+	void OnSelectContentEvent( PartyListData _data );
+}
+#endif
+
 /// <summary>
 /// Maps the scroll's data indices onto a fixed pool of row objects, looked up by GameObject name.
 /// </summary>

@@ -4,6 +4,35 @@ using UnityEngine;
 
 using UnityEngine.UI;
 
+#if false // stands also in MissionTypes.cs, which adds Max; that copy is built
+/// <summary>
+/// ミッションタイプ
+/// </summary>
+public enum MissionTextType
+{
+	/// <summary>
+	/// ミッション開始
+	/// </summary>
+	Start = 0,
+	/// <summary>
+	/// ミッション成功
+	/// </summary>
+	Success,
+	/// <summary>
+	/// ミッション失敗
+	/// </summary>
+	Failure,
+	/// <summary>
+	/// オーダークリア
+	/// </summary>
+	OrderClear,
+	/// <summary>
+	/// オーダー失敗
+	/// </summary>
+	OrderFailure,
+}
+#endif
+
 public class UIMissionText : SingletonMonoBehaviour<UIMissionText>
 {
 	/// <summary>

@@ -4,6 +4,19 @@ using System.Collections.Generic;
 using ActionControl;
 
 #region Stateパターン：状態遷移クラス
+#region Stateパターンで使う状態遷移の基底クラス
+#if false // stands also in TutorialTypes.cs; that copy is built
+/// <summary>
+/// Contract for one tutorial step: Execute is run as a coroutine, and IsNextState reports true only
+/// after Execute has reached its end, so the driver can move on to the next step.
+/// </summary>
+public interface TutorialStateBase
+{
+    bool IsNextState();
+    IEnumerator Execute();
+}
+#endif
+#endregion
 
 #region 自作イベント
 public class Tutorial_01_StateVirtualStick : TutorialReceiveEvent, TutorialStateBase

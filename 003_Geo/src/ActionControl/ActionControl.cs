@@ -20,6 +20,7 @@ namespace ActionControl {
 	/// </summary>
 	public enum MotionsRelativity {
 		Single = 0,			//関連する前後のモーション無し
+		None = Single,		//ActionsMotionName での呼び名
 		Separated = 1,		//関連前後のモーション有り
 	}
 	

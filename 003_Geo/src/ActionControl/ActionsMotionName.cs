@@ -3,6 +3,25 @@ using UnityEngine;
 
 namespace ActionControl
 {
+#if false // stands also in ActionControl.cs, where None is an alias of Single; that copy is built
+	/// <summary>
+	/// 各アクションメソッドの種類
+	/// </summary>
+	public enum MotionsRelativity
+	{
+		/// <summary>
+		/// 含まず
+		/// </summary>
+		None,
+
+		/// <summary>
+		/// 分割モーション
+		/// </summary>
+		Separated,
+	}
+#endif
+
+	
 	/// <summary>
 	/// 各アクションメソッドが持つモーション名管理オブジェクト
 	/// </summary>
@@ -31,7 +50,7 @@ namespace ActionControl
 		{
 			string motion_name = string.Empty;
 
-			if(Relativity != MotionsRelativity.Single)
+			if(Relativity != MotionsRelativity.None)
 			{
 				return motion_name;
 			}
@@ -59,7 +78,7 @@ namespace ActionControl
 		{
 			int motion_id = 0;
 
-			if(Relativity != MotionsRelativity.Single)
+			if(Relativity != MotionsRelativity.None)
 			{
 				return motion_id;
 			}
