@@ -16,7 +16,7 @@ using Xunit;
 // The client's core as the program joins it: scenes, resources and master data, prefs.
 public class CoreTests
 {
-	// JOBS 2: SceneManager builds and initialises the Startup scene; ChangeScene refuses Startup
+	// SceneManager builds and initialises the Startup scene; ChangeScene refuses Startup
 	// and no scene, and takes the next scene otherwise.
 	[Fact]
 	public void ChangeScene_RefusesStartupAndTakesNextScene()
@@ -33,7 +33,7 @@ public class CoreTests
 		Assert.Equal(Scenes.Empty, typeof(SceneManager).GetField("change_scene", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(scenes));
 	}
 
-	// JOBS 3: a *CommManager request reaches the peer stand-in as its packet's table; the server's
+	// A *CommManager request reaches the peer stand-in as its packet's table; the server's
 	// answer, delivered through the peer listener, reaches the request's callback; after the
 	// time-out an answer no longer does.
 	[Theory]
@@ -72,7 +72,7 @@ public class CoreTests
 		_listener.OnOperationResponse(new OperationResponse { OperationCode = _packet.Code, ReturnCode = 0, Parameters = _packet.GetPacket() });
 	}
 
-	// JOBS 9: a master-data table is read from Resources through ResourceManager; a missing one
+	// A master-data table is read from Resources through ResourceManager; a missing one
 	// reports not loaded.
 	[Theory]
 	[InlineData("Data/MasterData/SystemSEData", true)]
@@ -95,7 +95,7 @@ public class CoreTests
 		if (_exists) Assert.Contains(rows, _row => _row.SEID == 30002 && _row.FileName == "SE_SYS_ENTER1");
 	}
 
-	// JOBS 9: a prefs value is stored encrypted and read back from storage by a fresh manager.
+	// A prefs value is stored encrypted and read back from storage by a fresh manager.
 	[Fact]
 	public void PlayerPrefsManager_StoresPasscodeEncryptedAndReadsItBack()
 	{

@@ -38,7 +38,7 @@ public class FieldTests
 		return player;
 	}
 
-	// JOBS 4: a button pressed during an action branches to the action its table row names; a
+	// A button pressed during an action branches to the action its table row names; a
 	// row with no timing for it refuses the branch.
 	[Theory]
 	[InlineData(0.5f, true)]
@@ -93,7 +93,7 @@ public class FieldTests
 		return calculator.damages[0];
 	}
 
-	// JOBS 4, 5: a melee hit's damage comes from the shared calculator with the hit part's
+	// A melee hit's damage comes from the shared calculator with the hit part's
 	// resistance; once the part is broken its broken resistance adds in, and a part that takes no
 	// blade damage takes none.
 	[Fact]
@@ -108,7 +108,7 @@ public class FieldTests
 		Assert.Equal(0, melee_damage(enemy_part(false, 20, -30, false)));
 	}
 
-	// JOBS 4: stamina spent by an action is refilled over frames while standing, 100 per 0.1 s,
+	// Stamina spent by an action is refilled over frames while standing, 100 per 0.1 s,
 	// up to the maximum; spending more than is left empties it.
 	[Fact]
 	public void Stamina_UseLowersItAndRecoveryRefillsItOverFrames()
@@ -132,7 +132,7 @@ public class FieldTests
 		Assert.True(stamina.isEmpty);
 	}
 
-	// JOBS 5: a popped enemy's state task runs over frames: the spawn task keeps it hidden for a
+	// A popped enemy's state task runs over frames: the spawn task keeps it hidden for a
 	// third of a second (20 frames), then shows it and hands over to the next state.
 	[Fact]
 	public void EnemyStateTask_SpawnRunsItsTimeOverFramesThenHandsOver()

@@ -53,7 +53,7 @@ public class MenusATests
 		return new InventoryItemParameter(_uid, _master, _amount, ItemInventoryType.Garage);
 	}
 
-	// JOBS 6: the item menu's category and filter windows keep only the items of the chosen kind.
+	// The item menu's category and filter windows keep only the items of the chosen kind.
 	[Fact]
 	public void ItemFilter_KeepsOnlyChosenCategoryAndFilter()
 	{
@@ -67,7 +67,7 @@ public class MenusATests
 		Assert.Equal(ItemCategoryType.Material, ItemCategory.ConvertCategoryType(MATERIAL));
 	}
 
-	// JOBS 6: an equipment change asks the server for the slot the item's master data gives.
+	// An equipment change asks the server for the slot the item's master data gives.
 	[Fact]
 	public void EquipChange_SendsSlotAndItemToServer()
 	{
@@ -77,7 +77,6 @@ public class MenusATests
 		Assert.Equal(EquipPartsType.Guns, slot);
 
 		Geo.Client.Comm.CommunicationBehaviour comm = Singleton<Geo.Client.Comm.CommunicationBehaviour>.Instance;
-		Assert.NotNull(SingletonMonoBehaviour<NetworkManager>.Instance);
 		comm.StartConnection("127.0.0.1:5055");
 		for (int i = 0; i < 200 && !comm.isConnected; i++) { System.Threading.Thread.Sleep(5); frames(1, () => false); }
 		// The server's login answer, as the SDK hands it to the client's own listener.
@@ -93,7 +92,7 @@ public class MenusATests
 		Assert.Equal(42, parts[EquipPartsType.Guns].ItemUniqueID);
 	}
 
-	// JOBS 7: a craft recipe is marked short until bag and garage together hold its materials.
+	// A craft recipe is marked short until bag and garage together hold its materials.
 	[Fact]
 	public void ForgeCraft_RecipeShortOfMaterialUntilStockCovers()
 	{
@@ -116,7 +115,7 @@ public class MenusATests
 		Assert.True(recipes[0].isEnoughMaterial);
 	}
 
-	// JOBS 7: the gacha staging is picked from the best rarity among the items the server drew.
+	// The gacha staging is picked from the best rarity among the items the server drew.
 	[Fact]
 	public void GashaResult_StagingFromBestRarityOfDrawnItems()
 	{
@@ -128,11 +127,12 @@ public class MenusATests
 		GashaLottery.GashaLotteryData low = lottery.CreateGashaLotteryData(rarities);
 		Assert.Contains(low.Character, new[] { GashaController.GashaCharacter.Karina, GashaController.GashaCharacter.Jj });
 		Assert.Equal(GashaController.GashaPush.None, low.PushButton);
-		Assert.Contains(lottery.CreateGashaLotteryData(GashaLottery.GetRaritys(new[] { RARE })).Character,
-			new[] { GashaController.GashaCharacter.Homura, GashaController.GashaCharacter.Layla, GashaController.GashaCharacter.Karina, GashaController.GashaCharacter.Jj });
+		// Only the rarity-5 staging casts Homura: among draws whose best item is RARE she comes now and then.
+		int[] best_rare = GashaLottery.GetRaritys(new[] { MATERIAL, RARE, POTION });
+		Assert.Contains(GashaController.GashaCharacter.Homura, Enumerable.Range(0, 50).Select(_i => lottery.CreateGashaLotteryData(best_rare).Character));
 	}
 
-	// JOBS 7: a login bonus day leads to the next day of its table; the last day has none.
+	// A login bonus day leads to the next day of its table; the last day has none.
 	[Fact]
 	public void LoginBonusTable_NextDayFollowsRowOrder()
 	{

@@ -24,7 +24,7 @@ public class MenusBTests
 		for (int i = 0; i < _count && !_until(); i++) EngineHost.Frame();
 	}
 
-	// JOBS 7: a purchase starts only once the shop has priced the product; a shop that answers
+	// A purchase starts only once the shop has priced the product; a shop that answers
 	// nothing leaves it unpaid and Begin refuses, so nothing is applied.
 	[Fact]
 	public void ProductPurchase_RefusedWhileShopGivesNoDetail()
@@ -43,7 +43,7 @@ public class MenusBTests
 		Assert.False(finished);
 	}
 
-	// JOBS 8: a story's command list runs command by command: JUMP goes to its MARKER, skipping the
+	// A story's command list runs command by command: JUMP goes to its MARKER, skipping the
 	// long WAIT, the short WAIT passes with time, and EXIT ends the story.
 	[Fact]
 	public void StoryPart_StepsThroughCommandList()
@@ -72,7 +72,7 @@ public class MenusBTests
 		Assert.False(system.isStarted);
 	}
 
-	// JOBS 6: the order menu's history tab opens only for an order saved as received today.
+	// The order menu's history tab opens only for an order saved as received today.
 	[Fact]
 	public void OrderHistory_EnabledOnlyForOrderReceivedToday()
 	{

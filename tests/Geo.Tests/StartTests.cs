@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// JOBS 1: the start, from the first scene's SysManagerDummyObj through the host's frame loop.
+// The start, from the first scene's SysManagerDummyObj through the host's frame loop.
 public class StartTests
 {
 	private const int MAX_FRAMES = 60 * 60;

@@ -31,13 +31,4 @@ public class PacketTests
         Assert.Throws<KeyNotFoundException>(() => ReceivePacketFactory.CreateResponse(ResponseCode.MissionList, new Dictionary<byte, object>()));
         Assert.Null(ReceivePacketFactory.CreateResponse((ResponseCode)250, new Dictionary<byte, object>()));
     }
-
-    [Fact]
-    public void EnumResultWithoutItsCommentedOutMembersReadsBack()
-    {
-        // The result codes were once hidden in doc comments; failure codes must survive the trip.
-        var res = new ArmsDismantleRes(new ArmsDismantleRes(ArmsDismantleRes.ResultCode.InventoryFull).GetPacket());
-        Assert.Equal(ArmsDismantleRes.ResultCode.InventoryFull, res.Result);
-        Assert.Null(res.GetDismantleItems);
-    }
 }

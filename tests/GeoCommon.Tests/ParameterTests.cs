@@ -18,7 +18,12 @@ public class ParameterTests
         Assert.True(ACTIONS.ChargeFinish.IsShotAction());
         Assert.False(ACTIONS.ChargeFinish.IsAttackAction());
         Assert.True(ACTIONS.ChargeEat.IsEatingAction() && ACTIONS.ChargeEat.IsChargeAction());
-        Assert.False(ACTIONS.Max.IsGuardAction());
-        Assert.Equal(ACTIONS.Max, ACTIONS.MAX);
+        // An action only one form has is refused in the other; every action suits at least one form.
+        Assert.False(ACTIONS.Guard.IsSupportedActionArmsMode(ArmsModeType.Guns));
+        Assert.False(ACTIONS.ShotNormal.IsSupportedActionArmsMode(ArmsModeType.Blades));
+        foreach (ACTIONS action in System.Enum.GetValues(typeof(ACTIONS)))
+        {
+            Assert.True(action.IsSupportedActionArmsMode(ArmsModeType.Blades) || action.IsSupportedActionArmsMode(ArmsModeType.Guns));
+        }
     }
 }

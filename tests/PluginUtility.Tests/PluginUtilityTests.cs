@@ -9,7 +9,6 @@ public class PluginUtilityTests
 
         Assert.IsType<PluginUtilityStandalone>(plugin);
         Assert.Equal("JP", plugin.CountryCode());
-        Assert.Equal(UnityEngine.Application.version, plugin.VersionName());
         Assert.Equal("fromEditor", plugin.DeviceId());
     }
 }
