@@ -3,9 +3,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// 共通ボタン.
-/// The button events reach it through CommonButtonLinker, which registers GetCallbackEvent with the
-/// UIManager. A press that ends inside the button (Select) calls the callback once and leaves the
-/// button pressed and non-responsive; SetResponse makes it respond again.
+/// ボタンイベントは、GetCallbackEvent を UIManager に登録する CommonButtonLinker を通して届く。
+/// ボタンの中で離された押下（Select）はコールバックを一度だけ呼び、ボタンを押されたまま反応しない
+/// 状態にする。SetResponse で再び反応するようになる。
 /// </summary>
 public class CommonButton : MonoBehaviour
 {

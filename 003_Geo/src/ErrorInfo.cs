@@ -1,8 +1,8 @@
 using System;
 
 /// <summary>
-/// エラーの種類. The names follow WordsAndText.ErrorTextID, so each code shows the error text of the
-/// same name.
+/// エラーの種類. 名前は WordsAndText.ErrorTextID に揃えてあり、各コードは同じ名前のエラーテキストを
+/// 表示する。
 /// </summary>
 public enum ErrorCode
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// GameObject の拡張: a component is fetched, or added when the object has none.
+/// GameObject の拡張: コンポーネントを取得し、無ければ追加する。
 /// </summary>
 public static class GameObjectExtention
 {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 補間の種類. Callers name the same curve in several ways; those names stand as aliases of one
-/// curve each.
+/// 補間の種類. 呼び出し側は同じ曲線をいくつかの名前で呼ぶ。それらの名前はそれぞれ一つの曲線の別名として
+/// 並ぶ。
 /// </summary>
 public enum InterpolationType
 {
@@ -79,7 +79,7 @@ public enum InterpolationType
 }
 
 /// <summary>
-/// 補間計算. The time is clamped to 0..period, so a finished animation stays on its goal.
+/// 補間計算. 時間は 0..period に収めるので、終わったアニメーションは目標値に留まる。
 /// </summary>
 public static class Interpolator
 {

@@ -176,7 +176,7 @@ public class InventoryItemParameter
 	}
 
 	/// <summary>
-	/// 武器の耐久値 (server's ArmsHP; the master default until a packet sets it)
+	/// 武器の耐久値（サーバーの ArmsHP。パケットで設定されるまではマスターの既定値）
 	/// </summary>
 	public int			armsDurability { get; private set; }
 
@@ -189,7 +189,7 @@ public class InventoryItemParameter
 	}
 
 	/// <summary>
-	/// 修理費 (master repair price scaled by the missing durability)
+	/// 修理費（マスターの修理価格を、減った耐久値に応じて掛けたもの）
 	/// </summary>
 	public int repairPrice
 	{

@@ -4,7 +4,7 @@ using Geo.Common.Packet;
 using Geo.Common.PacketCode;
 
 /// <summary>
-/// 所持金要求: asks the server for the player's current credit; it answers with MoneyDataResponse.
+/// 所持金要求: サーバーにプレイヤーの現在の所持金を求める。応答は MoneyDataResponse。
 /// </summary>
 [PacketAutoSerialize]
 public class MoneyDataRequest : RequestPacketBase

@@ -4,7 +4,7 @@ using Geo.Common.Packet;
 using Geo.Common.PacketCode;
 
 /// <summary>
-/// 所持金応答: the player's whole credit (CreditManager replaces its value with it).
+/// 所持金応答: プレイヤーの所持金の全額（CreditManager はこの値で置き換える）。
 /// </summary>
 [PacketAutoSerialize]
 public class MoneyDataResponse : ResponsePacketBase

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// ＋－ボタンのセット.
-/// A press reports InitialTouch at once; held inside the button it then reports Repeat, and after
-/// longer holds FastRepeat and ReallyFastRepeat, until the finger is lifted or leaves the button.
+/// 押すとすぐ InitialTouch を通知し、ボタンの中で押し続けると Repeat、さらに長く押すと FastRepeat、
+/// ReallyFastRepeat を、指が離れるかボタンから外れるまで通知する。
 /// </summary>
 public class PlusMinusButtonSet : MonoBehaviour
 {

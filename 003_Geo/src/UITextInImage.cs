@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// 画像を挟んだテキスト( 前テキスト・画像・後テキスト ).
-/// RefreshTextPosition lines the visible parts up side by side, centred on this object.
+/// RefreshTextPosition は表示中の部品を、このオブジェクトを中心に横に並べる。
 /// </summary>
 public class UITextInImage : MonoBehaviour
 {

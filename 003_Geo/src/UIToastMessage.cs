@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// トーストメッセージ.
-/// Messages queue up and are shown one at a time in the text under the ToastMessage root: each
-/// fades in, stays, fades out, then the next one follows.
+/// メッセージは順に溜まり、ToastMessage ルートの下のテキストに一つずつ表示される。それぞれフェードイン、
+/// 表示、フェードアウトの後に次のメッセージが続く。
 /// </summary>
 public class UIToastMessage : SingletonMonoBehaviour<UIToastMessage>, IVisibleHandler
 {

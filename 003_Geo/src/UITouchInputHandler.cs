@@ -4,9 +4,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// UGUI のタッチ入力.
-/// Each frame UpdateInputEvent hands every finger (or the mouse when no finger touches) that
-/// pressed an object holding a click handler to the listeners: the button list first, then the
-/// flick listeners until one takes it. The object is the one the press began on.
+/// UpdateInputEvent は毎フレーム、クリックハンドラを持つオブジェクトを押した指（指が触れていなければ
+/// マウス）をリスナーに渡す。先にボタンリスト、次にフリックのリスナーへ、どれかが受け取るまで渡す。
+/// オブジェクトは押し始めた時のもの。
 /// </summary>
 public class UITouchInputHandler : MonoBehaviour
 {

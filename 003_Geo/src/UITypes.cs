@@ -131,10 +131,10 @@ enum UIIndex {
 }
 
 // ボタンイベント状態
-// ButtonListManager.Element.Run produces these, one per frame and button: a press gives Touch on
-// its first frame, then Press_In or Press_Out on each frame it is held (finger inside or outside
-// the button), and ends with Select (released inside) or Cancel (released outside).
-// Callers name the same states in other ways; those names stand as aliases below.
+// ButtonListManager.Element.Run がボタンごと、フレームごとに一つ作る: 押した最初のフレームに Touch、
+// 押している間は毎フレーム Press_In か Press_Out（指がボタンの内か外か）、最後に Select（内で離した）
+// か Cancel（外で離した）。
+// 呼び出し側が別の名前で呼ぶ状態は、下に別名として並ぶ。
 public enum ButtonEventState {
 	/// <summary>No event for the button this frame.</summary>
 	None = 0,
@@ -184,7 +184,7 @@ public enum ButtonEventState {
 public delegate void OnButtonEvent( ButtonEventState _state, GameObject _game_object, int _id );
 
 // 表示切替の対象となるUIの種類
-// All matches every handler; the others match only handlers registered under the same type.
+// All はすべてのハンドラに一致し、その他は同じ種類で登録されたハンドラにだけ一致する。
 public enum UI_VIEW_TYPES {
 	All = 0,
 	VirtualStick = 1,
@@ -207,7 +207,7 @@ public enum UI_VIEW_TYPES {
 }
 
 // ウインドウの優先度
-// WindowFocusManager gives focus and the escape key to the open window with the highest value.
+// WindowFocusManager は、開いているウインドウのうち値が最も大きいものにフォーカスとエスケープキーを渡す。
 public enum WindowPriority {
 	None = 0,
 	// シーン

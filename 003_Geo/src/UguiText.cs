@@ -33,8 +33,7 @@ public class UguiText : IUguiText, IUguiRectTransform
 }
 
 /// <summary>
-/// 背景画像付きの UguiText. The image is the parent of the text, so position, size, pivot and
-/// visibility act on the image.
+/// 背景画像付きの UguiText. 画像がテキストの親なので、位置・サイズ・ピボット・表示は画像に対して働く。
 /// </summary>
 public class UguiTextWithSprite : UguiText, IUguiSprite
 {

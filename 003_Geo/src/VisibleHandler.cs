@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 表示ハンドラ.
-/// Shows and hides the root object an IVisibleHandler hands over for one view type.
+/// IVisibleHandler がビューの種類ごとに渡すルートオブジェクトを表示・非表示にする。
 /// </summary>
 public class VisibleHandler
 {
@@ -22,7 +22,7 @@ public class VisibleHandler
 	}
 
 	/// <summary>
-	/// 対象にハンドラをアタッチする. Returns null when the target has no object for the type.
+	/// 対象にハンドラをアタッチする. 対象にその種類のオブジェクトが無い時は null を返す。
 	/// </summary>
 	public static VisibleHandler Attach( IVisibleHandler _target, UI_VIEW_TYPES _view_type )
 	{

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// 開いているウインドウのフォーカス管理.
-/// The open window with the highest WindowPriority has the focus (the later opened one among equal
-/// priorities) and receives the escape key, when its controls are enabled.
+/// WindowPriority が最も高い開いたウインドウ（同じ優先度なら後から開いたもの）がフォーカスを持ち、
+/// 操作が有効な時にエスケープキーを受け取る。
 /// </summary>
 public class WindowFocusManager : Singleton<WindowFocusManager>
 {

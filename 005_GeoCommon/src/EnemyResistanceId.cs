@@ -1,7 +1,7 @@
 namespace Geo.Common
 {
     /// <summary>
-    /// 耐性ID. The value is the slot index in EnemyResistanceElement (0 to 9).
+    /// 耐性ID. 値は EnemyResistanceElement のスロット番号（0〜9）。
     /// </summary>
     public enum EnemyResistanceId
     {

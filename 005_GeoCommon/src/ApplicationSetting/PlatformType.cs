@@ -1,7 +1,7 @@
 namespace Geo.Common.ApplicationSetting
 {
 	/// <summary>
-	/// プラットフォーム種別. AndroidRelease is the Android platform of a release build.
+	/// プラットフォーム種別. AndroidRelease はリリースビルドの Android プラットフォーム。
 	/// </summary>
 	public enum PlatformType : byte
 	{

@@ -1,7 +1,7 @@
 namespace Geo.Common
 {
     /// <summary>
-    /// 属性値: the four elemental values.
+    /// The four elemental values.
     /// </summary>
     public interface IAttributeStatusData
     {
@@ -12,7 +12,7 @@ namespace Geo.Common
     }
 
     /// <summary>
-    /// 物理属性値: the three physical values.
+    /// The three physical values.
     /// </summary>
     public interface IPhysicalAttributeStatusData
     {
@@ -22,7 +22,7 @@ namespace Geo.Common
     }
 
     /// <summary>
-    /// 状態異常値: the bad-status values.
+    /// The bad-status values.
     /// </summary>
     public interface IDebuffAttributeStatusData
     {

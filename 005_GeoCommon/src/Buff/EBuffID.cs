@@ -3,7 +3,7 @@ using Geo.Common.GameParameter;
 namespace Geo.Common.Buff
 {
     /// <summary>
-    /// バフID of the enemy buffs, the values of SystemEnemyBuffType under the client's names.
+    /// 敵のバフのバフID. SystemEnemyBuffType の値をクライアントの名前で並べたもの。
     /// </summary>
     public enum EBuffID
     {

@@ -1,7 +1,7 @@
 namespace Geo.Common.Enemy
 {
     /// <summary>
-    /// 敵アクションパートの種類. The export data names a part by its member name.
+    /// 敵アクションパートの種類. エクスポートデータはパートをメンバー名で指す。
     /// </summary>
     public enum EnemyActionPartType
     {

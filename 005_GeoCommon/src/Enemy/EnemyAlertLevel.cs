@@ -1,7 +1,7 @@
 namespace Geo.Common.Enemy
 {
     /// <summary>
-    /// 敵の警戒レベル. The packets carry it as a byte; a packet without one reads as 0.
+    /// 敵の警戒レベル. パケットでは byte で運ばれ、持たないパケットは 0 と読む。
     /// </summary>
     public enum EnemyAlertLevel : byte
     {

@@ -1,7 +1,7 @@
 namespace Geo.Common.Enemy
 {
     /// <summary>
-    /// 敵部位ID. The packets carry it as a byte; Body is the whole body.
+    /// 敵部位ID. パケットでは byte で運ばれる。Body は体全体。
     /// </summary>
     public enum EnemyPartsId : byte
     {

@@ -1,8 +1,8 @@
 namespace Geo.Common.Enemy
 {
     /// <summary>
-    /// 敵サイズ: the enemy master id divided by EnemyDefine.SizeRegion. Bigger sizes have bigger
-    /// values; each size also goes by the other names the client uses.
+    /// 敵サイズ: 敵マスターIDを EnemyDefine.SizeRegion で割った値。大きいサイズほど値が大きい。各サイズは
+    /// クライアントが使う別の名前でも呼ばれる。
     /// </summary>
     public enum EnemySize
     {

@@ -1,7 +1,7 @@
 namespace Geo.Common.GameParameter
 {
     /// <summary>
-    /// 物理属性: the physical attack kinds.
+    /// 物理属性: 物理攻撃の種類。
     /// </summary>
     public enum PhysicsAttribute
     {
@@ -11,7 +11,7 @@ namespace Geo.Common.GameParameter
     }
 
     /// <summary>
-    /// 属性: the elemental attack kinds.
+    /// 属性: 属性攻撃の種類。
     /// </summary>
     public enum AttributeType
     {

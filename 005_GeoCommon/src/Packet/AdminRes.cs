@@ -7,7 +7,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 管理コマンドのレスポンス: it carries nothing but its code.
+    /// 管理コマンドのレスポンス: コードのほかは何も運ばない。
     /// </summary>
     [PacketAutoSerialize]
     public class AdminRes : ResponsePacketBase

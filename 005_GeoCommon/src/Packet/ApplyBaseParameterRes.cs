@@ -7,7 +7,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 基礎ステータス割り振りのレスポンス: the result and, on success, the player status after it.
+    /// Response to a base status distribution: the result and, on success, the player status after it.
     /// </summary>
     [PacketAutoSerialize]
     public class ApplyBaseParameterRes : ResponsePacketBase

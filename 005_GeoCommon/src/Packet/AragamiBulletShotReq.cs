@@ -6,7 +6,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// アラガミバレット発射: the bullet, its target (as its int id) and whether it is a pass shot.
+    /// アラガミバレット発射: バレット、その対象（int の ID）、パスショットかどうか。
     /// </summary>
     [PacketAutoSerialize]
     public class AragamiBulletShotReq : RequestPacketBase

@@ -6,7 +6,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 武具属性強化リクエスト: the arms, the attribute and the value it is to reach.
+    /// 武具属性強化リクエスト: 武具、属性、到達させる値。
     /// </summary>
     [PacketAutoSerialize]
     public class ArmsAttributeEnhanceReq : RequestPacketBase

@@ -6,7 +6,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 武具属性強化のレスポンス: the result and the enhanced arms.
+    /// Response to an arms attribute enhance: the result and the enhanced arms.
     /// </summary>
     [PacketAutoSerialize]
     public class ArmsAttributeEnhanceRes : ArmsItemResBase

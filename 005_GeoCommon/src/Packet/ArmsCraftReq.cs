@@ -6,7 +6,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 武具製作リクエスト: the recipe and whether virtual money pays for it.
+    /// 武具製作リクエスト: レシピと、仮想通貨で支払うかどうか。
     /// </summary>
     [PacketAutoSerialize]
     public class ArmsCraftReq : RequestPacketBase

@@ -6,7 +6,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 武具強化のレスポンス: the result and the graded-up arms.
+    /// Response to an arms grade-up: the result and the graded-up arms.
     /// </summary>
     [PacketAutoSerialize]
     public class ArmsGradeUpRes : ArmsItemResBase

@@ -7,8 +7,8 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 武具を変えるレスポンスの共通部: the result and the changed arms (grade-up, repair, attribute
-    /// enhance, skill select and install answer alike).
+    /// The common part of the responses that change an arms: the result and the changed arms (grade-up,
+    /// repair, attribute enhance, skill select and install answer alike).
     /// </summary>
     public abstract class ArmsItemResBase : ResponsePacketBase
     {

@@ -6,7 +6,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 武具修理リクエスト: the arms to repair.
+    /// 武具修理リクエスト: 修理する武具。
     /// </summary>
     [PacketAutoSerialize]
     public class ArmsRepairReq : RequestPacketBase

@@ -6,7 +6,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 武具修理のレスポンス: the result and the repaired arms.
+    /// Response to an arms repair: the result and the repaired arms.
     /// </summary>
     [PacketAutoSerialize]
     public class ArmsRepairRes : ArmsItemResBase

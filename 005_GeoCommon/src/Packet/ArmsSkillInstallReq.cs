@@ -6,7 +6,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 武具スキル装着リクエスト: the target arms, the material arms and the skills to move over.
+    /// 武具スキル装着リクエスト: 対象の武具、素材の武具、移すスキル。
     /// </summary>
     [PacketAutoSerialize]
     public class ArmsSkillInstallReq : RequestPacketBase

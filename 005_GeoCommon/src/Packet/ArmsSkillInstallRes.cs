@@ -6,7 +6,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 武具スキル装着のレスポンス: the result and the arms with the skill installed.
+    /// Response to an arms skill install: the result and the arms with the skill installed.
     /// </summary>
     [PacketAutoSerialize]
     public class ArmsSkillInstallRes : ArmsItemResBase

@@ -6,7 +6,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 武具スキル選択リクエスト: the crafted arms and the skills chosen for it.
+    /// 武具スキル選択リクエスト: 製作した武具と、それに選んだスキル。
     /// </summary>
     [PacketAutoSerialize]
     public class ArmsSkillSelectReq : RequestPacketBase

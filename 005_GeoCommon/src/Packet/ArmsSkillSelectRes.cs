@@ -6,7 +6,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 武具スキル選択のレスポンス: the result and the crafted arms with the chosen skill.
+    /// Response to an arms skill select: the result and the crafted arms with the chosen skill.
     /// </summary>
     [PacketAutoSerialize]
     public class ArmsSkillSelectRes : ArmsItemResBase

@@ -4,7 +4,7 @@ using Garnorex.Photon.Packet;
 namespace Geo.Common.Packet
 {
 	/// <summary>
-	/// 手持ち一覧リクエスト: the inventory list request for the bag.
+	/// 手持ち一覧リクエスト: 手持ちのインベントリ一覧の要求。
 	/// </summary>
 	[PacketAutoSerialize]
     public class BagListReq : InventoryListReq

@@ -7,7 +7,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 発言のレスポンス: whether the speech was accepted.
+    /// 発言のレスポンス: 発言が受け付けられたかどうか。
     /// </summary>
     [PacketAutoSerialize]
     public class ChatSpeechRes : ResponsePacketBase

@@ -4,7 +4,7 @@ using Geo.Common.GameParameter;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 衝突情報: one collision a client reports in CollidedFieldObjectReq.
+    /// Collision information: one collision a client reports in CollidedFieldObjectReq.
     /// </summary>
     public class FieldObjectCollided : IFieldObjectCollided
     {

@@ -5,8 +5,8 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// インベントリ一覧リクエスト: asks for the items of one inventory (GameParameter.InventoryType,
-    /// sent as its byte under key 0).
+    /// インベントリ一覧リクエスト: 一つのインベントリ（GameParameter.InventoryType、キー 0 に byte で送る）の
+    /// アイテムを求める。
     /// </summary>
     [PacketAutoSerialize]
     public class InventoryListReq : RequestPacketBase

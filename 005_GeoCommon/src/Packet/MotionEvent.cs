@@ -8,8 +8,8 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// モーションイベント: an action of a player or of an enemy, sent to the others in the field.
-    /// Object ids travel as their int values; a key that is absent leaves its default.
+    /// Motion event: an action of a player or of an enemy, sent to the others in the field. Object
+    /// ids travel as their int values; a key that is absent leaves its default.
     /// </summary>
     [PacketAutoSerialize]
     public class MotionEvent : EventPacketBase, IPlayerMotionEvent, IEnemyMotionEvent

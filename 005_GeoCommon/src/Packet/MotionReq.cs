@@ -5,8 +5,8 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// モーションリクエスト: an action the own player (or an APC it leads) starts. Object ids travel
-    /// as their int values.
+    /// Motion request: an action the own player (or an APC it leads) starts. Object ids travel as their
+    /// int values.
     /// </summary>
     [PacketAutoSerialize]
     public class MotionReq : RequestPacketBase

@@ -4,8 +4,8 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 移動イベント: one field object's position and facing. The object id travels as its int
-    /// value; Position holds x, y, z.
+    /// Move event: one field object's position and facing. The object id travels as its int value;
+    /// Position holds x, y, z.
     /// </summary>
     [PacketAutoSerialize]
     public class MoveEvent : EventPacketBase, IPlayerMoveEvent, IEnemyMoveEvent

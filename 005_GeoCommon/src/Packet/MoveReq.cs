@@ -6,7 +6,8 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet
 {
     /// <summary>
-    /// 移動リクエスト: the own player's (or a led APC's) position and facing; the APC id travels as its int value, the invalid id for the player.
+    /// 移動リクエスト: 自プレイヤー（または率いる APC）の位置と向き。APC の ID は int の値で運ばれ、
+    /// プレイヤーの時は無効な ID。
     /// </summary>
     [PacketAutoSerialize]
     public class MoveReq : RequestPacketBase

@@ -5,7 +5,7 @@ using Geo.Common.GameParameter;
 namespace Geo.Common.Packet
 {
 	/// <summary>
-	/// オーダー一覧: one OrderInfoPacket table per order on offer.
+	/// Order list: one OrderInfoPacket table per order on offer.
 	/// </summary>
 	[PacketAutoSerialize]
 	public class OrderListRes : OrderPacketBase

@@ -5,7 +5,7 @@ using Garnorex.Photon.Packet;
 namespace Geo.Common.Packet
 {
 	/// <summary>
-	/// オーダー開始準備: whether the player is ready (true) or takes it back (false).
+	/// オーダー開始準備: 準備ができた（true）か、取り消す（false）か。
 	/// </summary>
 	[PacketAutoSerialize]
 	public class OrderReadyReq : OrderPacketBase

@@ -6,7 +6,7 @@ using Garnorex.Photon.Packet;
 namespace Geo.Common.Packet
 {
 	/// <summary>
-	/// 受注中オーダー情報要求: it carries no parameter; the command alone tells the server what to do.
+	/// 受注中オーダー情報要求: パラメータは持たない。コマンドだけでサーバーに用件を伝える。
 	/// </summary>
 	[PacketAutoSerialize]
 	public class OrderReceiveInfoReq : OrderPacketBase

@@ -6,7 +6,7 @@ using Garnorex.Photon.Packet;
 namespace Geo.Common.Packet
 {
 	/// <summary>
-	/// オーダー結果要求: it carries no parameter; the command alone tells the server what to do.
+	/// オーダー結果要求: パラメータは持たない。コマンドだけでサーバーに用件を伝える。
 	/// </summary>
 	[PacketAutoSerialize]
 	public class OrderResultReq : OrderPacketBase

@@ -9,7 +9,7 @@ namespace Geo.Common.Player
     public class LooksParameters : IPlayerLooks, Geo.Common.Packet.Utility.IPlayerLooksPacket
     {
         /// <summary>
-        /// 性別コード. The packets carry it as this enum.
+        /// Gender code. The packets carry it as this enum.
         /// </summary>
         public enum SexTypeCode : byte
         {

@@ -1,7 +1,7 @@
 namespace Geo.Common
 {
     /// <summary>
-    /// 基礎能力値: the six points a player distributes; the secondary status is derived from them.
+    /// Primary status: the six points a player distributes; the secondary status is derived from them.
     /// </summary>
     public class PlayerPrimaryStatus : StatusContainer
     {

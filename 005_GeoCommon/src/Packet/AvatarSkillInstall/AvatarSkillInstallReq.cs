@@ -6,7 +6,7 @@ using Geo.Common.PacketCode;
 namespace Geo.Common.Packet.AvatarSkillInstall
 {
     /// <summary>
-    /// アバタースキル装着リクエスト: the item the skill comes from and the item it goes to.
+    /// アバタースキル装着リクエスト: スキルの元のアイテムと、移す先のアイテム。
     /// </summary>
     [PacketAutoSerialize]
     public class AvatarSkillInstallReq : RequestPacketBase
