@@ -39,23 +39,17 @@ public class FieldTests
 	}
 
 	// JOBS 4: a button pressed during an action branches to the action its table row names; a
-	// row with no timing for it refuses the branch.
+	// row with no timing for it refuses the branch (the shipped table: the short blade's first
+	// combo step has a guard timing, its second none).
 	[Theory]
-	[InlineData(0.5f, true)]
-	[InlineData(0f, false)]
-	public void ActionControl_InputBranchesToTheActionItsTableNames(float _timing_to_guard, bool _branches)
+	[InlineData(1, true)]
+	[InlineData(2, false)]
+	public void ActionControl_InputBranchesToTheActionItsTableNames(int _combo_count, bool _branches)
 	{
 		PlayerController player = create_player();
-		string tables = Path.Combine(Path.GetTempPath(), "FieldTests", Guid.NewGuid().ToString("N"), "Data", "MasterData");
-		Directory.CreateDirectory(tables);
-		File.WriteAllText(Path.Combine(tables, "PlayerBasicActionData.txt"), "ArmsID\tActionID\tComboCount\tTimingToGuard\n"
-			+ "1\t" + (int)ACTIONS.ACTION00 + "\t1\t" + _timing_to_guard.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\n");
-		string resources = EngineHost.ResourcesRoot;
-		EngineHost.ResourcesRoot = Path.GetDirectoryName(Path.GetDirectoryName(tables));
 		PlayerBasicActionDataManager table = Singleton<PlayerBasicActionDataManager>.Instance;
 		table.RequestLoadOnGameStart();
 		for (int i = 0; i < 60 && !table.isReady; i++) { Singleton<ResourceManager>.Instance.Update(); EngineHost.Frame(); }
-		EngineHost.ResourcesRoot = resources;
 		Assert.True(table.isReady);
 
 		ActCtrlsManager actions = player.GetOperationUnit<ActCtrlsManager>(OperationUnitType.ActCtrlsManager);
@@ -63,7 +57,7 @@ public class FieldTests
 		puppeteer.SetControllers(puppeteer.gameObject, player.FieldObjectId);
 		actions.SetActCtrlInfo(BLADE_TYPE.Short, GUN_TYPE.Bluster, null, puppeteer);
 		actions.Info.SelectAction(ACTIONS.ACTION00, BLADE_TYPE.Short);
-		actions.Info.comboCount = 1;
+		actions.Info.comboCount = _combo_count;
 
 		ActCtrlBranch branch = (ActCtrlBranch)field(actions, "branch");
 		ACTIONS next = branch.GetNextAction(ActionButtons.ACTION_BUTTONS.Guard, false);

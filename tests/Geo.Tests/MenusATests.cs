@@ -15,7 +15,7 @@ using Xunit;
 // Item, equipment, forge, gacha and login-bonus menus, through the classes the menus call.
 public class MenusATests
 {
-	private const int MATERIAL = 9001, POTION = 9002, TRAP = 9003, MONEY = 9004, RARE = 9005, RECIPE = 77;
+	private const int MATERIAL = 1003, POTION = 1001, TRAP = 1002, MONEY = 1005, RARE = 1004;
 
 	// One frame as SysManager runs it; a failing load callback is logged and the loop goes on.
 	private static void frames(int _count, Func<bool> _until)
@@ -28,19 +28,10 @@ public class MenusATests
 		}
 	}
 
-	// Item and craft tables in a Resources folder of the test's own, loaded the way the game start does.
+	// The shipped item and craft tables, loaded the way the game start does.
 	private static void load_tables()
 	{
 		EngineHost.Reset();
-		string tables = Path.Combine(Path.GetTempPath(), "MenusATests", Guid.NewGuid().ToString("N"), "Data", "MasterData");
-		Directory.CreateDirectory(tables);
-		File.WriteAllText(Path.Combine(tables, "ItemData.txt"), "ItemMasterID\tItemType\tRarity\tMaxStack\tLimitMaxStack\tGarageMaxStack\n"
-			+ MATERIAL + "\tMaterial\t2\t99\t99\t99\n" + POTION + "\tExpendables\t3\t99\t99\t99\n" + TRAP + "\tTrap\t1\t99\t99\t99\n"
-			+ MONEY + "\tForTurnMoney\t4\t99\t99\t99\n" + RARE + "\tMaterial\t5\t99\t99\t99\n");
-		File.WriteAllText(Path.Combine(tables, "Player_EquipData.txt"), "ItemMasterID\n");
-		File.WriteAllText(Path.Combine(tables, "Arms_CraftData.txt"), "CraftRecipeId\tCraftItemMasterId\tMoney\tMaterialId1\tMaterialAmount1\n"
-			+ RECIPE + "\t" + RARE + "\t500\t" + MATERIAL + "\t3\n");
-		EngineHost.ResourcesRoot = Path.GetDirectoryName(Path.GetDirectoryName(tables));
 		ItemMasterDataManager items = Singleton<ItemMasterDataManager>.Instance;
 		items.RequestLoadOnGameStart();
 		MasterDataManager.armsCraftMasterManager.RequestLoadOnGameStart();

@@ -11,7 +11,7 @@ public class StartTests
 
 	// A web folder of this machine for the version and maintenance checks: this program's version
 	// is supported, no maintenance.
-	private static string web_root(string _version = null, bool _maintenance = false)
+	internal static string web_root(string _version = null, bool _maintenance = false)
 	{
 		string root = Path.Combine(Path.GetTempPath(), "GeoStartTests", Guid.NewGuid().ToString("N"));
 		string cdn = Path.Combine(root, "cdn", "oeg", "jp", "rel", "0001", "Android", "web");

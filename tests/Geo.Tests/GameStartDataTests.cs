@@ -1,0 +1,68 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The game-start load: the resource-download scene's managers task reading the master data that
+// ships under Resources.
+public class GameStartDataTests
+{
+	private const int MAX_FRAMES = 60 * 60;
+
+	// A bare object tree under _parent along _path (names split by '/'), the last with _components.
+	private static GameObject node(Transform _parent, string _path, params Type[] _components)
+	{
+		GameObject last = null;
+		string[] names = _path.Split('/');
+		for (int i = 0; i < names.Length; i++)
+		{
+			Transform found = _parent != null ? _parent.Find(names[i]) : null;
+			last = found != null ? found.gameObject : new GameObject(names[i], i == names.Length - 1 ? _components : new Type[0]);
+			if (found == null && _parent != null) last.transform.SetParent(_parent);
+			_parent = last.transform;
+		}
+		return last;
+	}
+
+	// From the start to the resource-download scene's managers task, run in the scene's task
+	// manager as its run_task runs it: the task asks MasterDataManager for the game-start load,
+	// waits for it, then for the initial data. The scene's download tasks before it stop at the
+	// asset-bundle manifest, whose bundle format the engine stand-in does not read, so the scene
+	// object is kept from its Start here. The UI canvas and the scene's progress screen are made in
+	// the engine's editor, not held here: they stand bare.
+	[Fact]
+	public void ResourceDownloadScene_ManagersTaskLoadsEveryGameStartTable()
+	{
+		EngineHost.Reset();
+		GeoHost.PointWebAt(StartTests.web_root());
+		node(null, "UGuiRoot/Canvas", typeof(RectTransform), typeof(Canvas));
+		GeoHost.CreateFirstScene();
+		for (int i = 0; i < MAX_FRAMES && !Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup; i++) EngineHost.Frame();
+
+		GameObject progress = node(null, "ResourceDownloadUI");
+		foreach (string name in new[] { "loading_text", "title", "message", "indivisual_progress_text", "overall_progress_text" })
+		{
+			node(progress.transform, "UI/" + name, typeof(RectTransform), typeof(Text));
+		}
+		node(progress.transform, "UI/overall_progress_bar", typeof(RectTransform), typeof(Image));
+		ResourceDownloadSceneManager scene = new GameObject("ResourceDownload").AddComponent<ResourceDownloadSceneManager>();
+		scene.enabled = false;
+		TaskManager tasks = scene.gameObject.AddComponent<TaskManager>();
+		tasks.AddTask((IEnumerator)typeof(ResourceDownloadSceneManager).GetMethod("initialize_managers_task", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(scene, null));
+		IEnumerator run = tasks.Run();
+		scene.StartCoroutine(run);
+		Text count = progress.transform.Find("UI/overall_progress_text").GetComponent<Text>();
+		for (int i = 0; i < MAX_FRAMES && count.text != "2/2"; i++) EngineHost.Frame();
+
+		Assert.True(Singleton<MasterDataManager>.Instance.IsLoadEndOnGameStart);
+		Assert.Equal("2/2", count.text);
+		// The tables name each other: the field's pop group to its enemy, a spawn point to its
+		// field's name, the tips to their text.
+		EnemyID enemy = Assert.Single(Singleton<FieldDataManager>.Instance.GetAllEnemyIdsInField(1));
+		Assert.NotNull(MasterDataManager.enemyData.GetData(enemy.enemyServerId));
+		Assert.NotEmpty(Singleton<FieldDataManager>.Instance.GetFieldName(FieldPlayerSpawnID.ID_10));
+		Assert.NotEmpty(Singleton<TextDataManager>.Instance.GetTipsText(MasterDataManager.tipsDataManager.FindTipsDataRandom().TextId));
+	}
+}
