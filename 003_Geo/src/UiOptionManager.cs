@@ -36,6 +36,8 @@ public class UiOptionManager : SingletonMonoBehaviour<UiOptionManager>
 		private int min;
 		private int max;
 		private Action on_change;
+		/// <summary> 表示の初期化中か（初期化での通知は利用者の変更ではない） </summary>
+		private bool is_refreshing = false;
 
 		public ValueItem(PlusMinusValueUI _ui, int _min, int _max, Func<int> _getter, Action<int> _setter, Action _on_change)
 		{
@@ -55,14 +57,19 @@ public class UiOptionManager : SingletonMonoBehaviour<UiOptionManager>
 		{
 			if (ui != null)
 			{
+				is_refreshing = true;
 				ui.Initialize(getter(), min, max);
+				is_refreshing = false;
 			}
 		}
 
 		public void OnChangeValue(int _value)
 		{
 			setter(_value);
-			on_change();
+			if (!is_refreshing)
+			{
+				on_change();
+			}
 		}
 	}
 
