@@ -276,7 +276,9 @@ public class UiOptionManager : SingletonMonoBehaviour<UiOptionManager>
 	{
 		sound_data = Singleton<PlayerPrefsManager>.Instance.GetOptionSoundData();
 		camera_data = Singleton<PlayerPrefsManager>.Instance.GetOptionCameraData();
-		visible_resriction_data = Singleton<PlayerPrefsManager>.Instance.GetOptionVisibleResrictionData();
+		// 表示制限は OptionPrefs が持つ物がそのまま返るので、写しを編集する（捨てた変更が残らないように）
+		UiOptionVisibleResrictionData saved_resriction = Singleton<PlayerPrefsManager>.Instance.GetOptionVisibleResrictionData();
+		visible_resriction_data = UiOptionVisibleResrictionData.ConvertOptionVisibleResrictionData(saved_resriction.GetOptionDataList());
 	}
 
 	private void show_page(OptionMenuType _type)
