@@ -7,14 +7,16 @@ using Geo.Assets.Scripts.Comm;
 
 /// <summary>
 /// 画面共通のチャット. ログ窓（ChatWindow）と発言欄（ChatSelector）の表示、窓の大きさ、
-/// 発言できるチャット種別、Tell の相手と履歴を受け持つ. ログの文字は ChatTextManager が入れる.
+/// 発言できるチャット種別、Tell の相手と履歴、入力した文の送信を受け持つ. ログの文字は ChatTextManager が入れる.
 /// </summary>
 public class UICommonChatWindow : SingletonMonoBehaviour<UICommonChatWindow>
 {
 	private const string PATH_WINDOW			= "ChatWindow/window";
 	private const string PATH_SCROLL_VIEW		= "ChatWindow/window/ScrollView";
 	private const string PATH_SELECTOR			= "ChatSelector";
+	private const string PATH_CHAT_TYPE			= "ChatSelector/ChatType";
 	private const string PATH_CHAT_TYPE_TEXT	= "ChatSelector/ChatType/Text";
+	private const string PATH_INPUT				= "ChatSelector/Input";
 	private const string PATH_TELL_TARGET_TEXT	= "ChatSelector/TellTarget/Text";
 
 	/// <summary> Tell 履歴の最大数（古いものから消える） </summary>
@@ -53,6 +55,7 @@ public class UICommonChatWindow : SingletonMonoBehaviour<UICommonChatWindow>
 	private Transform selector_default_parent;
 	private Text chat_type_text;
 	private Text tell_target_text;
+	private CommonButton chat_type_button;
 	private UIAnimationController selector_animation;
 	private UIAnimationController window_animation;
 
@@ -102,6 +105,21 @@ public class UICommonChatWindow : SingletonMonoBehaviour<UICommonChatWindow>
 		}
 		chat_type_text = find_text(PATH_CHAT_TYPE_TEXT);
 		tell_target_text = find_text(PATH_TELL_TARGET_TEXT);
+
+		// チャット種別を押すと次の種別へ、入力欄で決定した文はその種別で送る
+		GameObject chat_type_object = UIManager.FindChildObject(PATH_CHAT_TYPE);
+		chat_type_button = (null != chat_type_object) ? chat_type_object.GetComponent<CommonButton>() : null;
+		if (null != chat_type_button)
+		{
+			chat_type_button.SetResponse(new CommonButton.CommonCallback(on_press_chat_type));
+		}
+		GameObject input_object = UIManager.FindChildObject(PATH_INPUT);
+		TextInputFieldWithCommonButton input_field = (null != input_object) ? input_object.GetComponent<TextInputFieldWithCommonButton>() : null;
+		if (null != input_field)
+		{
+			input_field.RegisterInputEvent(null, send_chat);
+			input_field.SetEnable(true);
+		}
 	}
 
 	#region 表示
@@ -215,7 +233,7 @@ public class UICommonChatWindow : SingletonMonoBehaviour<UICommonChatWindow>
 	}
 
 	/// <summary>
-	/// Tell の履歴に加える（同じ相手は新しい位置へ移す）. _is_send は自分から送った時.
+	/// Tell の履歴に加える（同じ相手は新しい位置へ移す）. _is_send は自分から送る相手に選んだ時で、その相手にする.
 	/// 受け取った時、まだ相手が決まっていなければ返信先にする.
 	/// </summary>
 	public void AddTellHistory(int _player_id, string _name, bool _is_send)
@@ -226,11 +244,25 @@ public class UICommonChatWindow : SingletonMonoBehaviour<UICommonChatWindow>
 		{
 			tell_history.RemoveAt(0);
 		}
-		if (!_is_send && null == tell_target)
+		if (_is_send || null == tell_target)
 		{
 			tell_target = tell_history[tell_history.Count - 1];
 			InitializeText();
 		}
+	}
+
+	/// <summary> 入力された文を今のチャット種別で送る（Tell は相手へ） </summary>
+	private void send_chat(string _text)
+	{
+		bool is_tell = (ChatType.Tell == ChatCommManager.Instance.SpeechChatType) && (null != tell_target);
+		ChatCommManager.Instance.SendChat(_text, is_tell ? tell_target.playerId : ChatCommManager.INVALID_PLAYER_ID);
+	}
+
+	private void on_press_chat_type()
+	{
+		chat_type_button.SetResponse(new CommonButton.CommonCallback(on_press_chat_type));
+		ChatCommManager.Instance.FlipSpeechChatType();
+		InitializeText();
 	}
 
 	#endregion
