@@ -373,10 +373,10 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
     private void UpdateEnchantScrollItemList()
     {
         list_enchant_scroll.Clear();
-        // Scrolls can sit in both the Arms and Item inventories, so both are scanned with the same
-        // item-type filter. Arms entries are added first.
+        // Scrolls can sit in both the bag and the garage, so both are scanned with the same
+        // item-type filter. Bag entries are added first.
         InventoryItemParameter[] weapons = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.Bag, delegate_find_enchant_scroll);
-        InventoryItemParameter[] items = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.Bag, delegate_find_enchant_scroll); 
+        InventoryItemParameter[] items = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData(Geo.Common.GameParameter.InventoryType.Garage, delegate_find_enchant_scroll); 
         AddEnchantScrollItemList(weapons);
         AddEnchantScrollItemList(items);
     }
@@ -431,12 +431,12 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
     private bool delegate_find_enchant_target(InventoryItemParameter _param)
     {
         ItemType item_type = _param.itemType;
-        // A recipe with no PermissionType, or no recipe selected yet, admits any ST_ARMS_WEAPON. A
+        // A recipe with no PermissionType, or no recipe selected yet, admits any arms item. A
         // recipe with a PermissionType admits only items whose AvatarTypeID matches it, and the
         // item type is not checked in that case. The && binds tighter than ||, which gives exactly
         // these two cases.
         AvatarType avatar_type = select_enchant_scroll_recipe == null ? AvatarType.None : (AvatarType)select_enchant_scroll_recipe.PermissionType;
-		if (item_type == ItemType.Avatar && avatar_type == AvatarType.None
+		if (item_type == ItemType.Arms && avatar_type == AvatarType.None
             || (avatar_type != AvatarType.None && avatar_type == _param.masterData.AvatarTypeID))
         {
 			return true;
