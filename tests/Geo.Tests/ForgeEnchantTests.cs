@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Geo.Common.GameParameter;
+using Geo.Common.Packet;
+using Geo.Common.Packet.Utility;
+using UnityEngine;
+using Xunit;
+
+// The skill enchant menu's lists, built from the inventory the server delivered.
+public class ForgeEnchantTests
+{
+	private const int SCROLL = 9101, BLADE = 9102;
+
+	// A scroll held once in the bag is listed once; a bag's arms item is a target while no scroll
+	// recipe narrows the targets.
+	[Fact]
+	public void EnchantLists_ScrollOnceAndBagArmsAsTarget()
+	{
+		EngineHost.Reset();
+		string tables = Path.Combine(Path.GetTempPath(), "ForgeEnchantTests", Guid.NewGuid().ToString("N"), "Data", "MasterData");
+		Directory.CreateDirectory(tables);
+		File.WriteAllText(Path.Combine(tables, "ItemData.txt"), "ItemMasterID\tItemType\tRarity\tMaxStack\tLimitMaxStack\tGarageMaxStack\n"
+			+ SCROLL + "\tEnchantScroll\t1\t99\t99\t99\n" + BLADE + "\tArms\t1\t1\t1\t1\n");
+		File.WriteAllText(Path.Combine(tables, "Player_EquipData.txt"), "ItemMasterID\n");
+		EngineHost.ResourcesRoot = Path.GetDirectoryName(Path.GetDirectoryName(tables));
+		ItemMasterDataManager items = Singleton<ItemMasterDataManager>.Instance;
+		items.RequestLoadOnGameStart();
+		for (int i = 0; i < 120 && items.Find(BLADE) == null; i++)
+		{
+			Singleton<ResourceManager>.Instance.Update();
+			EngineHost.Frame();
+		}
+
+		InventoryDataManager inventory = SingletonDeletable<InventoryDataManager>.Instance;
+		inventory.SetInventoryGarageData(new List<InventoryItemParameter>(), 10);
+		inventory.SetInventoryBagData(new InventoryListRes(new[]
+		{
+			new ItemPacketParameter { ItemUniqueID = 1, ItemMasterID = SCROLL, Amount = 1 },
+			new ItemPacketParameter { ItemUniqueID = 2, ItemMasterID = BLADE, Amount = 1 },
+		}, InventoryType.Bag, 10));
+
+		ArmsSkillEnchantManager enchant = Singleton<ArmsSkillEnchantManager>.Instance;
+		const BindingFlags PRIVATE = BindingFlags.NonPublic | BindingFlags.Instance;
+		typeof(ArmsSkillEnchantManager).GetMethod("UpdateEnchantScrollItemList", PRIVATE).Invoke(enchant, null);
+		typeof(ArmsSkillEnchantManager).GetMethod("UpdateEnchantTargetItemList", PRIVATE).Invoke(enchant, null);
+
+		List<InventoryItemParameter> scrolls = (List<InventoryItemParameter>)typeof(ArmsSkillEnchantManager).GetField("list_enchant_scroll", PRIVATE).GetValue(enchant);
+		List<InventoryItemParameter> targets = (List<InventoryItemParameter>)typeof(ArmsSkillEnchantManager).GetField("list_enchant_target", PRIVATE).GetValue(enchant);
+		Assert.Equal(1L, Assert.Single(scrolls).uniqueID);
+		Assert.Equal(2L, Assert.Single(targets).uniqueID);
+	}
+}
