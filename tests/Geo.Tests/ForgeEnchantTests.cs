@@ -11,7 +11,7 @@ using Xunit;
 // The skill enchant menu's lists, built from the inventory the server delivered.
 public class ForgeEnchantTests
 {
-	private const int SCROLL = 9101, BLADE = 9102;
+	private const int SCROLL = 1007, BLADE = 2001;
 
 	// A scroll held once in the bag is listed once; a bag's arms item is a target while no scroll
 	// recipe narrows the targets.
@@ -19,12 +19,6 @@ public class ForgeEnchantTests
 	public void EnchantLists_ScrollOnceAndBagArmsAsTarget()
 	{
 		EngineHost.Reset();
-		string tables = Path.Combine(Path.GetTempPath(), "ForgeEnchantTests", Guid.NewGuid().ToString("N"), "Data", "MasterData");
-		Directory.CreateDirectory(tables);
-		File.WriteAllText(Path.Combine(tables, "ItemData.txt"), "ItemMasterID\tItemType\tRarity\tMaxStack\tLimitMaxStack\tGarageMaxStack\n"
-			+ SCROLL + "\tEnchantScroll\t1\t99\t99\t99\n" + BLADE + "\tArms\t1\t1\t1\t1\n");
-		File.WriteAllText(Path.Combine(tables, "Player_EquipData.txt"), "ItemMasterID\n");
-		EngineHost.ResourcesRoot = Path.GetDirectoryName(Path.GetDirectoryName(tables));
 		ItemMasterDataManager items = Singleton<ItemMasterDataManager>.Instance;
 		items.RequestLoadOnGameStart();
 		for (int i = 0; i < 120 && items.Find(BLADE) == null; i++)
