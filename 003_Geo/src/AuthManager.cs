@@ -54,7 +54,7 @@ public class AuthManager : SingletonMonoBehaviour<AuthManager>
 		get { return Singleton<PlayerPrefsManager>.Instance.GeoAuthGetGarnorexId(); }
 	}
 
-	/// <summary>認証が終わったか( 成功 )</summary>
+	/// <summary>認証が終わったか( 成功・失敗とも。失敗は IsFailed で見分ける )</summary>
 	public bool IsDone { get; private set; }
 
 	/// <summary>認証に失敗したか</summary>
@@ -96,7 +96,7 @@ public class AuthManager : SingletonMonoBehaviour<AuthManager>
 		IsDone		= false;
 		IsFailed	= false;
 		ErrorCode	= string.Empty;
-		StartCoroutine( auth_coroutine() );
+		StartCoroutine( run_auth() );
 	}
 
 	/// <summary>
@@ -152,6 +152,20 @@ public class AuthManager : SingletonMonoBehaviour<AuthManager>
 		XigncodeErrorCode	= ERROR_CODE_XIGNCODE + ( null == res ? _result.ToString() : res.Result.ToString() );
 	}
 
+	/// <summary>
+	/// 認証を行い、成功・失敗とも最後に IsDone を立てる
+	/// 失敗の時は IsFailed を 1 フレーム先に立てる( 終わる前に IsFailed を見る呼び出し元と、終わってから見る呼び出し元がある )
+	/// </summary>
+	private IEnumerator run_auth()
+	{
+		yield return StartCoroutine( auth_coroutine() );
+		if( IsFailed )
+		{
+			yield return null;
+		}
+		IsDone = true;
+	}
+
 	private IEnumerator auth_coroutine()
 	{
 		// パスコードが無ければ発行してもらう
@@ -197,7 +211,6 @@ public class AuthManager : SingletonMonoBehaviour<AuthManager>
 			Singleton<PlayerPrefsManager>.Instance.GeoAuthSaveLegacyToken( login_result.legacy_token );
 		}
 		GarnorexToken	= login_result.token;
-		IsDone			= true;
 	}
 
 	/// <summary>
