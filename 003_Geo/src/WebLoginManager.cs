@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Webログインシーンの管理
-/// ネットワーク確認、マーケットSDK初期化、Webログイン、認証を順に行い、終わったらタイトルへ移る
+/// ネットワーク確認、マーケットSDK初期化、利用規約確認、Webログイン、認証を順に行い、終わったらタイトルへ移る
 /// 途中でエラーになった場合は( メッセージを閉じた後 )最初からやり直す
 /// </summary>
 public class WebLoginManager : SingletonDeletableMonoBehaviour<WebLoginManager>
@@ -22,6 +22,7 @@ public class WebLoginManager : SingletonDeletableMonoBehaviour<WebLoginManager>
 			task_manager = this.gameObject.AddComponent<TaskManager>();
 			task_manager.AddTask( new Task_CheckInternetAccess() );
 			task_manager.AddTask( new Task_MarcketSDKInit() );
+			task_manager.AddTask( new Task_CheckPolicy( this ) );
 			task_manager.AddTask( new Task_WebLogin() );
 			task_manager.AddTask( new Task_Auth() );
 
