@@ -62,7 +62,7 @@ public class OrbShopManager : SingletonMonoBehaviour<OrbShopManager>
 
 	#endregion
 
-	/// <summary> ウォレット窓を閉じた時の通知（ログインからの再開用に保持） </summary>
+	/// <summary> ウォレット窓を閉じた時の通知. 購入を頼まれてから窓が閉じられるまで持つ（持つ間はWebログイン後に窓を開き直す） </summary>
 	private Action purchase_window_close_callback;
 
 	/// <summary> プレミアムショップ窓を開いているか </summary>
@@ -135,19 +135,19 @@ public class OrbShopManager : SingletonMonoBehaviour<OrbShopManager>
 	public void OpenOrbPurchaseWebviewWindow(Action _close_callback)
 	{
 		purchase_window_close_callback = _close_callback;
-		InitiatePurchase();
+		open_purchase_window();
 	}
 
 	/// <summary>
-	/// ウォレット窓を開く（Webログイン後の再開もここから）.
+	/// Webログイン後の再開. 購入を頼まれて待っている時だけウォレット窓を開き直す.
 	/// </summary>
 	public void InitiatePurchase()
 	{
-		var button = new UIWebViewButton[] {
-			new UIWebViewButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Close),
-			50, 440, on_close_purchase_window)};
-		UIWebViewManager.Instance.SetLayout(string.Empty, button);
-		UIWebViewManager.Instance.Open(ApplicationSettings.SHOP_DOMAIN + PATH_WALLET);
+		if (null == purchase_window_close_callback)
+		{
+			return;
+		}
+		open_purchase_window();
 	}
 
 	/// <summary>
@@ -176,6 +176,18 @@ public class OrbShopManager : SingletonMonoBehaviour<OrbShopManager>
 	#endregion
 
 	#region private method
+
+	/// <summary>
+	/// ウォレット窓を開く.
+	/// </summary>
+	private void open_purchase_window()
+	{
+		var button = new UIWebViewButton[] {
+			new UIWebViewButton(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Close),
+			50, 440, on_close_purchase_window)};
+		UIWebViewManager.Instance.SetLayout(string.Empty, button);
+		UIWebViewManager.Instance.Open(ApplicationSettings.SHOP_DOMAIN + PATH_WALLET);
+	}
 
 	private void on_close_purchase_window()
 	{
