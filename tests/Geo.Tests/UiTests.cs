@@ -36,37 +36,13 @@ namespace Geo.Tests
             Assert.Equal(-1, got);
         }
 
-        private static GameObject child(GameObject _parent, string _name, params System.Type[] _components)
-        {
-            var go = new GameObject(_name, _components);
-            go.transform.SetParent(_parent.transform);
-            return go;
-        }
-
         [Fact]
         public void MessageBox_OpenedThroughItsManager_GivesTheChosenAnswer()
         {
             EngineHost.Reset();
-            var canvas = child(new GameObject("UGuiRoot"), "Canvas", typeof(RectTransform), typeof(Canvas));
-            foreach (string root in new[] { "BattleUI", "TalkUI", "ChatWindow", "SubMenu", "Explanation", "MessageBoxUserPolicy",
-                "MessageBoxAccountLinking", "MessageBoxImage", "MessageBoxScroll", "ToastMessage", "TouchEffect", "EffectGlow",
-                "FadeUI", "LoadingUI", "WebView", "CollisionMask", "GenericMenu" })
-            {
-                child(canvas, root, typeof(RectTransform));
-            }
-            var box = child(canvas, "MessageBox", typeof(RectTransform));
-            var ui = child(box, "UI", typeof(RectTransform));
-            child(ui, "base", typeof(RectTransform));
-            child(ui, "Frame", typeof(RectTransform));
-            child(ui, "text", typeof(RectTransform), typeof(UnityEngine.UI.Text));
-            child(box, "Filter", typeof(RectTransform), typeof(UnityEngine.UI.Image));
-            var buttons = new GameObject[4];
-            for (int i = 0; i < buttons.Length; i++)
-            {
-                buttons[i] = child(ui, "GeneralButton_" + i, typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(CommonButton), typeof(CommonButtonLinker));
-                child(buttons[i], "button_text", typeof(RectTransform), typeof(UnityEngine.UI.Text));
-                child(buttons[i], "filter", typeof(RectTransform));
-            }
+            UnityEngine.UI.Text text;
+            GameObject[] buttons;
+            EditorUi.BuildCanvas(out text, out buttons);
             MessageBoxManager manager = MessageBoxManager.Instance;
             EngineHost.Frames(2);
 
@@ -78,8 +54,8 @@ namespace Geo.Tests
             Assert.Equal(1, manager.CreateMessageBox(param));
             Assert.True(manager.isAwake);
 
-            buttons[1].GetComponent<CommonButton>().GetCallbackEvent()(ButtonEventState.Select, buttons[1], 0);
-            buttons[0].GetComponent<CommonButton>().GetCallbackEvent()(ButtonEventState.Select, buttons[0], 0);
+            EditorUi.Press(buttons[1]);
+            EditorUi.Press(buttons[0]);
             Assert.Equal("no", answer);
             EngineHost.Frames(20);
             Assert.False(manager.isAwake);
