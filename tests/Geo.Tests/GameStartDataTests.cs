@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Reflection;
 using UnityEngine;
@@ -11,21 +10,6 @@ public class GameStartDataTests
 {
 	private const int MAX_FRAMES = 60 * 60;
 
-	// A bare object tree under _parent along _path (names split by '/'), the last with _components.
-	private static GameObject node(Transform _parent, string _path, params Type[] _components)
-	{
-		GameObject last = null;
-		string[] names = _path.Split('/');
-		for (int i = 0; i < names.Length; i++)
-		{
-			Transform found = _parent != null ? _parent.Find(names[i]) : null;
-			last = found != null ? found.gameObject : new GameObject(names[i], i == names.Length - 1 ? _components : new Type[0]);
-			if (found == null && _parent != null) last.transform.SetParent(_parent);
-			_parent = last.transform;
-		}
-		return last;
-	}
-
 	// From the start to the resource-download scene's managers task, run in the scene's task
 	// manager as its run_task runs it: the task asks MasterDataManager for the game-start load,
 	// waits for it, then for the initial data. The scene's download tasks before it stop at the
@@ -37,23 +21,24 @@ public class GameStartDataTests
 	{
 		EngineHost.Reset();
 		GeoHost.PointWebAt(StartTests.web_root());
-		node(null, "UGuiRoot/Canvas", typeof(RectTransform), typeof(Canvas));
+		Text message;
+		GameObject[] buttons;
+		GameObject canvas = EditorUi.BuildCanvas(out message, out buttons);
 		GeoHost.CreateFirstScene();
 		for (int i = 0; i < MAX_FRAMES && !Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup; i++) EngineHost.Frame();
 
-		GameObject progress = node(null, "ResourceDownloadUI");
+		GameObject progress = EditorUi.Child(EditorUi.Child(canvas, "ResourceDownloadUI", typeof(RectTransform)), "UI", typeof(RectTransform));
 		foreach (string name in new[] { "loading_text", "title", "message", "indivisual_progress_text", "overall_progress_text" })
 		{
-			node(progress.transform, "UI/" + name, typeof(RectTransform), typeof(Text));
+			EditorUi.Child(progress, name, typeof(RectTransform), typeof(Text));
 		}
-		node(progress.transform, "UI/overall_progress_bar", typeof(RectTransform), typeof(Image));
+		EditorUi.Child(progress, "overall_progress_bar", typeof(RectTransform), typeof(Image));
 		ResourceDownloadSceneManager scene = new GameObject("ResourceDownload").AddComponent<ResourceDownloadSceneManager>();
 		scene.enabled = false;
 		TaskManager tasks = scene.gameObject.AddComponent<TaskManager>();
 		tasks.AddTask((IEnumerator)typeof(ResourceDownloadSceneManager).GetMethod("initialize_managers_task", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(scene, null));
-		IEnumerator run = tasks.Run();
-		scene.StartCoroutine(run);
-		Text count = progress.transform.Find("UI/overall_progress_text").GetComponent<Text>();
+		scene.StartCoroutine(tasks.Run());
+		Text count = progress.transform.Find("overall_progress_text").GetComponent<Text>();
 		for (int i = 0; i < MAX_FRAMES && count.text != "2/2"; i++) EngineHost.Frame();
 
 		Assert.True(Singleton<MasterDataManager>.Instance.IsLoadEndOnGameStart);
