@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using ActionControl;
 using ExitGames.Client.Photon;
@@ -35,7 +33,7 @@ public class PlayerActionTests
 	private static void start()
 	{
 		EngineHost.Reset();
-		GeoHost.PointWebAt(Path.Combine(AppContext.BaseDirectory, "web"));
+		GeoHost.PointWebAt(GeoHost.DefaultWebRoot);
 		// The first scene's UI canvas, made in the engine's editor, with the own player's stamina gauge.
 		Text message;
 		GameObject[] buttons;
