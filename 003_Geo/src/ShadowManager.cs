@@ -40,15 +40,12 @@ public class ShadowManager : SingletonDeletableMonoBehaviour<ShadowManager>
     private void callback_finished_load(ResourceHolder _load_object, int _kickback_id )
 	{
         prefab = ResourceHolder.GetResource<GameObject>(_load_object);
-        // Disposed before it is stored, so PreDeleteInstance disposes the same holder a second
-        // time.
-        _load_object.Dispose();
-
         if (null == prefab)
         {
             return;
         }
 
+        // Kept until PreDeleteInstance disposes it, since the prefab is instantiated from it later.
         loaded_resource = _load_object;
     }
 
