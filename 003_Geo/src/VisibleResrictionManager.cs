@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -55,8 +56,20 @@ public class VisibleResrictionManager : SingletonDeletableMonoBehaviour<VisibleR
 		set_level( null != option ? option.VisibleResrictionLv : 0 );
 
 		if( null != option && option.VisibleResrictionAuto ) {
-			FpsChecker.CreateInstance().StartCheck( FpsChecker.MeasurementTimeSecondDefault, on_finish_fps_check );
+			FpsChecker.CreateInstance();
 		}
+	}
+
+	/// <summary>
+	/// 自動設定なら計測を始める. 計測器の Start が計測状態を初期化するので、その次のフレームから.
+	/// </summary>
+	IEnumerator Start()
+	{
+		if( !FpsChecker.IsEntityInstance ) {
+			yield break;
+		}
+		yield return null;
+		FpsChecker.Instance.StartCheck( FpsChecker.MeasurementTimeSecondDefault, on_finish_fps_check );
 	}
 
 	/// <summary>
