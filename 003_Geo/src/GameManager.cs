@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using Geo.Common;
 using Geo.Common.Packet;
@@ -14,8 +15,8 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 	/// <summary>自キャラのオブジェクト名</summary>
 	private const string OWN_PLAYER_NAME = "OwnPC";
 
-	/// <summary>初期データ読み込みの段階数( 自キャラのボイス )</summary>
-	private const int LOAD_INITIAL_DATA_STEP = 1;
+	/// <summary>初期データ読み込みの段階数( 自キャラのボイス、エフェクト、敵のアクション、アビスドライブ、瀕死メニュー )</summary>
+	private const int LOAD_INITIAL_DATA_STEP = 5;
 
 	#endregion
 
@@ -26,6 +27,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 	private bool is_character_selected = false;
 	private RetainPlayerRes retain_player_res = null;
 	private bool is_request_load_initial_data = false;
+	private int load_initial_data_step = 0;
 
 	#endregion
 
@@ -304,9 +306,16 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 			int blade_id = chara_param.GetEquipMasterID( GameParameter.EquipPartsType.Blades );
 			ItemMasterData blade_data = ItemMasterDataManager.Instance.Find( blade_id );
 			BLADE_TYPE blade_type = ( null == blade_data ) ? BLADE_TYPE.Short : PlayerControllerUtilities.ArmsFormToBladeType( blade_data.ArmsFormCategory );
-			playerController.InitAtJustCreated( PlayerController.PlayerType.Own, controlPlayerId, FieldObjectId.InvalidFieldObjectId, blade_type, sexType, FieldObjectId.InvalidFieldObjectId );
+			// 自キャラのフィールドオブジェクトIDはログイン応答のプレイヤーIDから作る
+			FieldObjectId own_object_id = FieldObjectId.CreateFieldObjectIdFromPlayerId( controlPlayerId );
+			playerController.InitAtJustCreated( PlayerController.PlayerType.Own, controlPlayerId, own_object_id, blade_type, sexType, FieldObjectId.InvalidFieldObjectId );
 			playerController.gameObject.name = OWN_PLAYER_NAME;
+			// 自キャラのモデルをログイン応答の見た目で読み込む
+			AsyncPlayerModelCreator.Create( ( null == retain_player_res ) ? null : retain_player_res.Looks, own_object_id, on_finished_load_own_model );
 		}
+
+		// フィールドのプレイヤー管理に自キャラを登録する( 登録済みなら何もしない )
+		SingletonDeletableMonoBehaviour<FieldPlayerManager>.Instance.AttachOwnPlayer( chara_param, playerController, equip_item_collection );
 
 		if( null == playerCamera )
 		{
@@ -317,6 +326,29 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 		{
 			mannequin = new MannequinController();
 		}
+	}
+
+	/// <summary>
+	/// 自キャラのモデルの読み込み完了( 他プレイヤーと同じくコントローラに組み付けて各種設定を行う )
+	/// </summary>
+	private void on_finished_load_own_model( GameObject _model_object, FieldObjectId _field_object_id )
+	{
+		if( null == _model_object )
+		{
+			return;
+		}
+		PlayerModelController model_controller = null;
+		if( null != playerController && playerController.FieldObjectId == _field_object_id )
+		{
+			model_controller = PlayerControllerUtilities.SetupPlayerModel( _model_object, playerController, chara_param.GetAllColorSettings(), false );
+		}
+		if( null == model_controller )
+		{
+			Object.Destroy( _model_object );
+			return;
+		}
+		model_controller.SetDefaultAvatar( chara_param.GetAvatarLooksId( LooksParameterType.Face ), chara_param.GetAvatarLooksId( LooksParameterType.HairStyle ) );
+		playerController.SetupModelsSetting();
 	}
 
 	/// <summary>
@@ -332,17 +364,18 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 	}
 
 	/// <summary>
-	/// ゲーム開始時の初期データ読み込み( 自キャラのボイス )
+	/// ゲーム開始時の初期データ読み込み( 自キャラのボイス、エフェクト、敵のアクション、アビスドライブ、瀕死メニュー )
 	/// </summary>
 	public void RequestLoadInitialData()
 	{
 		is_request_load_initial_data = true;
-		playerVoiceManager.StartLoad();
+		load_initial_data_step = 0;
+		StartCoroutine( load_initial_data_coroutine() );
 	}
 
 	public bool IsEndLoadInitialData()
 	{
-		return is_request_load_initial_data && playerVoiceManager.IsEndLoad();
+		return is_request_load_initial_data && LOAD_INITIAL_DATA_STEP <= load_initial_data_step;
 	}
 
 	public float GetLoadInitialDataProgress()
@@ -351,7 +384,32 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 		{
 			return 0.0f;
 		}
-		return IsEndLoadInitialData() ? 1.0f : 0.0f;
+		return (float)load_initial_data_step / LOAD_INITIAL_DATA_STEP;
+	}
+
+	/// <summary>
+	/// 初期データを順に読み込む( 1段階終わる毎に進捗を進める )
+	/// </summary>
+	private IEnumerator load_initial_data_coroutine()
+	{
+		playerVoiceManager.StartLoad();
+		while( !playerVoiceManager.IsEndLoad() )
+		{
+			yield return null;
+		}
+		++load_initial_data_step;
+
+		IEnumerator[] loads = {
+			SingletonDeletableMonoBehaviour<EffectManager>.Instance.LoadInitialDataCoroutine(),
+			Singleton<EnemyEditorDataManager>.Instance.LoadInitialDataCoroutine(),
+			Singleton<AbyssDriveDataManager>.Instance.LoadInitialDataCoroutine(),
+			SingletonDeletableMonoBehaviour<DeadStateManager>.Instance.LoadInitialDataCoroutine(),
+		};
+		foreach( IEnumerator load in loads )
+		{
+			yield return StartCoroutine( load );
+			++load_initial_data_step;
+		}
 	}
 
 	#endregion
