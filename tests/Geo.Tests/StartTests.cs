@@ -4,14 +4,14 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// JOBS 1: the start, from the first scene's SysManagerDummyObj through the host's frame loop.
+// The start, from the first scene's SysManagerDummyObj through the host's frame loop.
 public class StartTests
 {
 	private const int MAX_FRAMES = 60 * 60;
 
 	// A web folder of this machine for the version and maintenance checks: this program's version
 	// is supported, no maintenance.
-	private static string web_root(string _version = null, bool _maintenance = false)
+	internal static string web_root(string _version = null, bool _maintenance = false)
 	{
 		string root = Path.Combine(Path.GetTempPath(), "GeoStartTests", Guid.NewGuid().ToString("N"));
 		string cdn = Path.Combine(root, "cdn", "oeg", "jp", "rel", "0001", "Android", "web");
