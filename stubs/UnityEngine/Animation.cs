@@ -170,6 +170,12 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return m_states.ToArray().GetEnumerator(); }
 
+        /// <summary>Instantiate's copy: the clips the original holds, under the same names.</summary>
+        internal void copy_clips_from(Animation _original)
+        {
+            foreach (AnimationState s in _original.m_states) AddClip(s.clip, s.name);
+        }
+
         private AnimationState find(string _name)
         {
             foreach (AnimationState s in m_states)

@@ -29,7 +29,11 @@ namespace UnityEngine
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
             GameObject root = copy_tree(source, map, pairs);
             root.name = source.name + "(Clone)";
-            foreach (KeyValuePair<Component, Component> pair in pairs) copy_fields(pair.Key, pair.Value, map);
+            foreach (KeyValuePair<Component, Component> pair in pairs)
+            {
+                copy_fields(pair.Key, pair.Value, map);
+                if (pair.Key is Animation) ((Animation)pair.Value).copy_clips_from((Animation)pair.Key);
+            }
 
             // Place before activating so Awake sees the final position and parent.
             root.m_active_self = false;
