@@ -45,6 +45,19 @@ internal static class EditorUi
 		return canvas;
 	}
 
+	// A prefab made in the engine's editor, put where the loads look first: the resource cache,
+	// emptied of what an earlier start left there.
+	internal static GameObject Prefab(string _path, GameObject _object)
+	{
+		for (ResourceCache cache = ResourceCache.GetCache(_path); cache != null; cache = ResourceCache.GetCache(_path))
+		{
+			ResourceCache.Release(cache);
+			ResourceCache.Release(cache);
+		}
+		ResourceCache.Register(_path, _object, null);
+		return _object;
+	}
+
 	// A press on a button, as the touch input hands it on.
 	internal static void Press(GameObject _button)
 	{

@@ -24,6 +24,8 @@ public class GameStartDataTests
 		Text message;
 		GameObject[] buttons;
 		GameObject canvas = EditorUi.BuildCanvas(out message, out buttons);
+		// The dead-state menu's prefabs, which the initial data after the master data loads.
+		foreach (string name in new[] { "DeadStateMenu_Alpha", "DeadStateFadeScreen" }) EditorUi.Prefab("Prefabs/" + name, new GameObject(name));
 		GeoHost.CreateFirstScene();
 		for (int i = 0; i < MAX_FRAMES && !Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup; i++) EngineHost.Frame();
 
