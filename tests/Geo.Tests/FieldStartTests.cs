@@ -162,7 +162,8 @@ public class FieldStartTests
 	}
 
 	// Character selection attaches the own player: its field id comes from the login answer's
-	// player id, its model is loaded and set up, and FieldPlayerManager knows it as the own player.
+	// player id, its model is loaded and set up, and FieldPlayerManager knows it as the own player
+	// and takes the field-entry answer for it.
 	[Fact]
 	public void OwnPlayer_AttachedWithItsFieldIdAndModel()
 	{
@@ -177,5 +178,7 @@ public class FieldStartTests
 		FieldPlayerManager field_players = SingletonDeletableMonoBehaviour<FieldPlayerManager>.Instance;
 		Assert.Same(player, field_players.fieldOwnPlayerData.playerController);
 		Assert.Same(player, field_players.PlayerControllerFromFieldObjectId(player.FieldObjectId));
+		// The field-entry answer for the own player, as the field's entry hands it on.
+		field_players.OnReceivedFieldEntrantResponse(new FieldEntrantRes(FieldEntrantRes.RequestResult.Success, 1, null, 0f, null, null, player.FieldObjectId, false, null, 100));
 	}
 }
