@@ -18,7 +18,7 @@ public class FieldStartTests
 {
 	private const int MAX_FRAMES = 60 * 60;
 
-	private static MainPeerListener listener()
+	internal static MainPeerListener listener()
 	{
 		return (MainPeerListener)typeof(CommunicationBehaviour).GetField("main_peer_listener", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Singleton<CommunicationBehaviour>.Instance);
 	}
@@ -50,7 +50,7 @@ public class FieldStartTests
 	// The host's start up to the startup master data, then logged in and in the world. The UI the
 	// engine's editor makes stands bare: the canvas, with the own player's stamina gauge and the
 	// minimap, and the resource-download screen.
-	private static void start()
+	internal static void start()
 	{
 		EngineHost.Reset();
 		Text message;
@@ -78,7 +78,7 @@ public class FieldStartTests
 
 	// The player's login answer, handed to GameManager as character selection hands it; the
 	// player's model prefab, made in the engine's editor.
-	private static GameManager log_in(int _player_id)
+	internal static GameManager log_in(int _player_id)
 	{
 		EditorUi.Prefab(ResourceManager.PATH_PLAYER_MALE, new GameObject("Pc_M_Bone"));
 		RetainPlayerRes login = new RetainPlayerRes(RequestResult.SUCESS, _player_id, new PlayerLooksPacketParameter(), new PlayerEquipPacketParameter(), null, null);

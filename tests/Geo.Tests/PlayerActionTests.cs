@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using ActionControl;
@@ -5,11 +7,9 @@ using ExitGames.Client.Photon;
 using Garnorex.Photon.Packet;
 using Geo.Client.Comm;
 using Geo.Common;
-using Geo.Common.GameParameter;
 using Geo.Common.Packet;
 using Geo.Common.PacketCode;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // The own player's actions in the field: a skill button's press through the button layer and the
@@ -18,59 +18,46 @@ public class PlayerActionTests
 {
 	private const int MAX_FRAMES = 60 * 60;
 
-	private static MainPeerListener listener()
-	{
-		return (MainPeerListener)typeof(CommunicationBehaviour).GetField("main_peer_listener", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Singleton<CommunicationBehaviour>.Instance);
-	}
-
+	// A server answer as the SDK hands it to the client's own listener.
 	private static void answer(PacketBase _packet)
 	{
-		listener().OnOperationResponse(new OperationResponse { OperationCode = _packet.Code, ReturnCode = 0, Parameters = _packet.GetPacket() });
+		FieldStartTests.listener().OnOperationResponse(new OperationResponse { OperationCode = _packet.Code, ReturnCode = 0, Parameters = _packet.GetPacket() });
 	}
 
-	// The host's start, logged in and in the world, with the action table of the game-start master
-	// data.
-	private static void start()
+	// From the host's start (FieldStartTests.start: logged in and in the world) through the
+	// resource-download scene's managers task, which loads the game-start data, the own player as
+	// character selection attaches it (its model prefab made in the engine's editor) in the field
+	// the server's entry answer lets it into. The Field3D scene's initialise runs until it waits on
+	// the minimap's resources, which the repo cannot hold; its last step, readying the own player
+	// for the field, is taken here.
+	private static PlayerController own_player_in_field()
 	{
-		EngineHost.Reset();
-		GeoHost.PointWebAt(GeoHost.DefaultWebRoot);
-		// The first scene's UI canvas, made in the engine's editor, with the own player's stamina gauge.
-		Text message;
-		GameObject[] buttons;
-		GameObject node = EditorUi.BuildCanvas(out message, out buttons).transform.Find("BattleUI").gameObject;
-		foreach (string name in "StatusBar/base/frame/gauge_frm_st/gauge_st".Split('/')) node = EditorUi.Child(node, name, typeof(RectTransform));
-		GeoHost.CreateFirstScene();
-		for (int i = 0; i < MAX_FRAMES && !Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup; i++) EngineHost.Frame();
-		Singleton<CommunicationBehaviour>.Instance.StartConnection();
-		listener().UpdateService();
-		answer(new LoginRes(RequestResult.SUCCESS, LoginRes.ResultType.Ok));
-		PlayerBasicActionDataManager actions = Singleton<PlayerBasicActionDataManager>.Instance;
-		actions.RequestLoadOnGameStart();
-		for (int i = 0; i < MAX_FRAMES && !actions.isReady; i++) EngineHost.Frame();
-	}
-
-	// The own player in a field entered through the server's answer: the field's initialisation
-	// runs until it waits on the field's model, which the repo cannot hold; its last step, readying
-	// the own player for the field, is taken here.
-	private static PlayerController own_player_in_field(GameObject _model)
-	{
+		FieldStartTests.start();
+		foreach (string name in new[] { "DeadStateMenu_Alpha", "DeadStateFadeScreen" }) EditorUi.Prefab("Prefabs/" + name, new GameObject(name));
+		ResourceDownloadSceneManager scene = new GameObject("ResourceDownload").AddComponent<ResourceDownloadSceneManager>();
+		scene.enabled = false;
+		scene.StartCoroutine((IEnumerator)typeof(ResourceDownloadSceneManager).GetMethod("initialize_managers_task", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(scene, null));
 		GameManager game = SingletonMonoBehaviour<GameManager>.Instance;
-		game.AttachControllPlayer();
-		PlayerController player = game.playerController;
-		PlayerControllerUtilities.SetupPlayerModel(_model, player, null, false);
-		player.SetupModelsSetting();
-		IPuppeteer puppeteer = player.GetOperationUnit<IPuppeteer>(OperationUnitType.Puppeteer);
-		for (int i = 0; i < MAX_FRAMES && !puppeteer.finishLoadingResoueces; i++) EngineHost.Frame();
+		for (int i = 0; i < MAX_FRAMES && !game.IsEndLoadInitialData(); i++) EngineHost.Frame();
 
+		FieldStartTests.log_in(7);
+		GameObject model = EditorUi.Prefab(ResourceManager.PATH_PLAYER_MALE, new GameObject("Pc_M_Bone"));
+		foreach (string part in new[] { "Chara", "Move" }) new GameObject(part, typeof(Animation)).transform.SetParent(model.transform);
+		game.AttachControllPlayer();
 		SingletonDeletableMonoBehaviour<FieldAccessManager>.Instance.RequestFieldEnter(FieldId.CreatePermanenceFieldId(1), FieldPlayerSpawnID.Invalid, null, null);
 		EngineHost.Frame();
-		answer(new FieldEntrantRes(FieldEntrantRes.RequestResult.Success));
+		answer(new FieldEntrantRes(FieldEntrantRes.RequestResult.Success, 1, null, 0f, null, null, game.playerController.FieldObjectId, false, null, 100));
 		EngineHost.Frame();
-		FieldManager field = SingletonDeletableMonoBehaviour<FieldManager>.CreateInstance();
-		field.StartCoroutine(field.InitializeCoroutine());
+		// The scene change's part: the Field3D scene's initialise, then the events held since the
+		// entry answer are let through, as SceneManager lets them once the new scene runs.
+		SceneFactory.Create(Scenes.Field3D).InitializeInvoke();
+		EngineHost.Frame();
+		Singleton<CommunicationBehaviour>.Instance.EndHoldEventPacket();
 		for (int i = 0; i < MAX_FRAMES && !FieldManager.IsFieldEnterd; i++) EngineHost.Frame();
+		PlayerController player = game.playerController;
 		player.InitField3D();
-		for (int i = 0; i < MAX_FRAMES && !player.finishLoadingTimelineData; i++) EngineHost.Frame();
+		IPuppeteer puppeteer = player.GetOperationUnit<IPuppeteer>(OperationUnitType.Puppeteer);
+		for (int i = 0; i < MAX_FRAMES && !(puppeteer.finishLoadingResoueces && player.finishLoadingTimelineData); i++) EngineHost.Frame();
 		return player;
 	}
 
@@ -105,10 +92,7 @@ public class PlayerActionTests
 	[Fact]
 	public void SkillButton_PlaysTheAttackAndStepsTheComboWithinItsWindow()
 	{
-		start();
-		// The model and the combo's motions, made in the engine's editor.
-		GameObject model = new GameObject("Pc_M_Bone");
-		foreach (string part in new[] { "Chara", "Move" }) new GameObject(part, typeof(Animation)).transform.SetParent(model.transform);
+		// The combo's motions, made in the engine's editor.
 		foreach (string name in new[] { "SKAC_Combo_Short_A_01", "SKAC_Combo_Short_A_02" })
 		{
 			AnimationClip clip = new AnimationClip();
@@ -116,9 +100,9 @@ public class PlayerActionTests
 			clip.length = 1f;
 			ResourceCache.Register("Animation/Pc/Chara/" + name, clip, null);
 		}
-		PlayerController player = own_player_in_field(model);
+		PlayerController player = own_player_in_field();
 		ActCtrlInfo info = player.GetOperationUnit<ActCtrlsManager>(OperationUnitType.ActCtrlsManager).Info;
-		Animation motions = model.transform.Find("Chara").GetComponent<Animation>();
+		Animation motions = Array.Find(player.GetComponentsInChildren<Animation>(), _animation => _animation.name == "Chara");
 		PhotonPeer.ClearSentOperations();
 
 		tap(UIBtlSpritesManager.Skill.BTN_LARGE);
