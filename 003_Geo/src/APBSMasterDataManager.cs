@@ -452,7 +452,6 @@ public class ItemIconMasterDataManager : Singleton<ItemIconMasterDataManager>, I
 		{
 			switch(_master_data.ArmsCategory)
 			{
-			case GameParameter.ArmsCategory.LargeGuns:
 			case GameParameter.ArmsCategory.Guns:
 			case GameParameter.ArmsCategory.Melee:
 				sprite = UIManager.Instance.BtlSpriteManager.IconArms(_master_data.ArmsFormCategory);
@@ -756,11 +755,6 @@ public class ItemMasterDataManager : Singleton<ItemMasterDataManager>, IMasterDa
 		switch( _item_type )
 		{
 			case Geo.Common.GameParameter.ItemType.ConsumptionItem:
-			case Geo.Common.GameParameter.ItemType.BulletRecoveryItem:
-			case Geo.Common.GameParameter.ItemType.VehicleRecoveryItem:
-			case Geo.Common.GameParameter.ItemType.HealthItem:
-			case Geo.Common.GameParameter.ItemType.AbnormalityItem:
-			case Geo.Common.GameParameter.ItemType.BlueBarrelItem:
 			case Geo.Common.GameParameter.ItemType.Trap:
 			case Geo.Common.GameParameter.ItemType.MaterialItem:
 				type = RoughItemType.Item;

@@ -396,17 +396,18 @@ public class DeadStateController : IDeadStateController, IPlayerOperationUnit
 				break;
 			case GameParameter.RecoveryType.LinkAid:
 				SingletonDeletableMonoBehaviour<EffectManager>.Instance.Play(dead_effect_id2);
-				break;
-			case GameParameter.RecoveryType.AbandonPassedCasualty:
 				is_recover = true;
 				break;
-			case GameParameter.RecoveryType.LinkAidRescue:
+			case GameParameter.RecoveryType.AbandonPassedCasualty:
 				is_recover = true;
 				break;
 			case GameParameter.RecoveryType.LinkAidNoFall:
 				is_recover = true;
 				break;
 			case GameParameter.RecoveryType.Resurrection:
+			case GameParameter.RecoveryType.Course:
+			case GameParameter.RecoveryType.Coin:
+			case GameParameter.RecoveryType.NoCost:
 				is_recover = true;
 				break;
 		}

@@ -154,7 +154,6 @@ public partial class Field3DCommManager : SingletonDeletableMonoBehaviour<Field3
 		switch( event_data.OwnerFieldObjectId.objectType )
 		{
 			case Geo.Common.FieldObjectType.OTHER_PLAYER:
-			case Geo.Common.FieldObjectType.OWN_PLAYER:
 				SingletonDeletableMonoBehaviour<FieldPlayerManager>.Instance.OnReceiveMotionEvent(_packet_base as MotionEvent);
 				break;
 			case Geo.Common.FieldObjectType.ENEMY:
@@ -182,7 +181,6 @@ public partial class Field3DCommManager : SingletonDeletableMonoBehaviour<Field3
 		switch( event_data.FieldObjectId.objectType )
 		{
 			case Geo.Common.FieldObjectType.OWN_PLAYER:
-			case Geo.Common.FieldObjectType.OTHER_PLAYER:
 				{
 					// The explicit interface cast picks the player manager's overload taking
 					// IPlayerMoveEvent.

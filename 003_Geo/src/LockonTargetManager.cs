@@ -45,13 +45,9 @@ public class LockonTargetManager : SingletonDeletable<LockonTargetManager>
 		case FieldObjectType.Enemy:
 			return enemy_target_list;
 
+		// Every player reads as Player; the own one is kept in player_target, never in this list.
 		case FieldObjectType.OtherPlayer:
-		case FieldObjectType.OtherControlPlayer:
 			return other_player_target_list;
-
-		case FieldObjectType.ControlPlayer:
-			// The own player is kept in player_target, never in a list.
-			return null;
 
 		default:
 			break;

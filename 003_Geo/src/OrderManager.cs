@@ -695,8 +695,6 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
             switch (_packet.Result)
             {
                 case OrderResultCode.Success:
-                case OrderResultCode.Battle:
-                case OrderResultCode.Success_Battle:
                     // Releasing the order sets orderId to 0 and clears members before the scene
                     // change, so isEnable and the isMy* properties read false from here on.
                     order_release();
@@ -1193,8 +1191,6 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
             switch (_packet.Result)
             {
                 case OrderResultCode.Success:
-                case OrderResultCode.Battle:
-                case OrderResultCode.Success_Battle:
                     // The requested destination is committed only when the server accepts the
                     // retire, so a refused retire keeps the previous destination.
                     retire_go_to_scene = retire_go_to_scene_req;

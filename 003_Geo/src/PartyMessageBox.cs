@@ -212,9 +212,6 @@ public static class PartyMessageBox
 			case GameParameter.RequestPartyResultCode.WrongPassword:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxWrongPassword);
 				break;
-			case GameParameter.RequestPartyResultCode.ExceptionSR:
-				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxUnknownError);
-				break;
 			case GameParameter.RequestPartyResultCode.NoSuchMail:
 				text = Singleton<TextDataManager>.Instance.GetPartyMenuTextData(WordsAndText.PartyMenuID.MessageBoxNoSuchMail);
 				break;

@@ -2,8 +2,8 @@ namespace Geo.Common
 {
     /// <summary>
     /// Kind of a field object. FieldObjectId keeps it in its top byte, so every value stays below
-    /// 64. An id made from a player id reads as Player, which is also what the client calls the
-    /// other players (OTHER_PLAYER, OtherPlayer): the server tells a client about the others.
+    /// 64. An id made from a player id reads as Player, the own player's as well as the others', so
+    /// every name the client gives a player (OWN_PLAYER, OTHER_PLAYER, ControlPlayer, ...) is Player.
     /// </summary>
     public enum FieldObjectType : byte
     {
@@ -11,15 +11,17 @@ namespace Geo.Common
         Enemy = 1,
         Trap = 2,
         Apc = 3,
-        OWN_PLAYER = 4,
-        OwnCharacter = 5,
-        ControlPlayer = 6,
-        OtherControlPlayer = 7,
-        SEARCH = 8,
-        BASE = 9,
+        // No type above means these, so they are the client's own: a search target that shares
+        // the player lock-on, and the type LockonCamera answers when nothing is locked.
+        SEARCH = 4,
+        BASE = 5,
         PLAYER = Player,
         OTHER_PLAYER = Player,
         OtherPlayer = Player,
+        OWN_PLAYER = Player,
+        OwnCharacter = Player,
+        ControlPlayer = Player,
+        OtherControlPlayer = Player,
         ENEMY = Enemy,
     }
 }

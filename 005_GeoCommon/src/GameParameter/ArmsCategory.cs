@@ -24,15 +24,18 @@ namespace Geo.Common.GameParameter {
 		Bullet = Bullets,
 		BULLET = Bullets,
 		UPGRADES = Upgrades,
-		LargeGuns = 7,
-		B = 8,
-		weapon = 9,
-		sub_weapon = 10,
-		effect = 11,
-		HeadGear = 12,
-		HOVER_ENGINE = 13,
-		JAKET = 14,
-		PANTS = 15,
-		GLOVE = 16,
+		// The trail-gradation and terminator weapon slots: the blade, then gun and shield.
+		B = Blades,
+		weapon = Blades,
+		sub_weapon = Guns,
+		effect = Shields,
+		HOVER_ENGINE = PredatorUnits,
+		// The icons after blade, gun and shield: bullet (bu), predator unit, upgrade unit (un).
+		JAKET = Bullets,
+		PANTS = PredatorUnits,
+		GLOVE = Upgrades,
+		// No category above means a head gear, so it is a value of the client's own (the status
+		// icon's first frame).
+		HeadGear = 7,
 	}
 }

@@ -15,14 +15,11 @@ namespace Geo.Common.GameParameter {
 		GUN = Guns,
 		GUN_ARMS = Guns,
 		ArmsModeType_Gun = Guns,
-		Buki = 2,
-		NormalArms = 3,
-		Main = 4,
-		Bottom = 5,
-		SingleShot = 6,
-		BOTH = 7,
-		ROD = 8,
-		AimEnable = 9,
-		AimNone = 10,
+		// The arms mode an arms-mode action carries: aiming is the gun's mode.
+		AimEnable = Guns,
+		AimNone = Blades,
+		// Outside a battle field a player carries both arms; no mode above means that, so it is a
+		// value of the client's own.
+		BOTH = 2,
 	}
 }

@@ -36,7 +36,8 @@ namespace Geo.Common.GameParameter
 		ARM_RIGHT = Blades,
 		ARM_R = Blades,
 		Melee = Blades,
-		WEAPON = 19,
+		// The slot whose item FieldPlayerData loads bullet resources for, beside PASSIVE_SHOT.
+		WEAPON = BulletMain,
 		EquipWeapon1 = Blades,
 		WEAPON1 = Blades,
 		Gun = Guns,

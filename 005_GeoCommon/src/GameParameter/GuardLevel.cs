@@ -16,6 +16,7 @@ namespace Geo.Common.GameParameter
 		Parrying = Parry,
 		// The same values under the names the client uses.
 		Full_Successful = Just,
-		Super = 4,
+		// The guard that shows the just-guard effect with no guard motion: the parry.
+		Super = Parry,
 	}
 }

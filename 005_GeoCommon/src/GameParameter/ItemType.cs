@@ -24,15 +24,17 @@ namespace Geo.Common.GameParameter
 		AVATAR = Avatar,
 		MaterialItem = Material,
 		ConsumptionItem = Expendables,
-		HealthItem = 11,
-		BulletRecoveryItem = 12,
-		VehicleRecoveryItem = 13,
-		AbnormalityItem = 14,
-		BlueBarrelItem = 15,
-		AvatarUnique = 16,
-		Accessory = 17,
-		LimitedArms = 18,
-		LimitedAccessory = 19,
-		arms_type = 20,
+		// The recovery and cure items are expendables; accessories and avatar-unique skills belong
+		// to avatars; the limited (paid, expiring) kinds are arms and avatars.
+		HealthItem = Expendables,
+		BulletRecoveryItem = Expendables,
+		VehicleRecoveryItem = Expendables,
+		AbnormalityItem = Expendables,
+		BlueBarrelItem = Expendables,
+		AvatarUnique = Avatar,
+		Accessory = Avatar,
+		LimitedArms = Arms,
+		LimitedAccessory = Avatar,
+		arms_type = Arms,
 	}
 }

@@ -23,6 +23,7 @@ namespace Geo.Common.GameParameter
 		RECOVERY_POINT = RecoveryPoint,
 		// The same values under the names the client uses.
 		Mp = MissionPoint,
-		Sp = 6,
+		// The gauge beside HP that PlayerStatusCommManager hands on to the status: the oracle points.
+		Sp = OraclePoint,
 	}
 }

@@ -13,7 +13,9 @@ namespace Geo.Common.GameParameter
         Other = 3,              // その他：フレンドでもその友達でもない
         Self = 4,               // 自分自身
         // The same values under the names the client uses.
+        // The member shown with the second friend icon.
+        REQUEST_RECEIVED = FriendOfFriend,
+        // No relation above means a request sent, so it is a value of the client's own.
         REQUEST_SENT = 5,
-        REQUEST_RECEIVED = 6,
     }
 }

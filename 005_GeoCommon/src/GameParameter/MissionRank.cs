@@ -26,13 +26,15 @@ namespace Geo.Common.GameParameter
 		Brilliant_X2 = SSS,
 		Brilliant_X1 = SS,
 		Brilliant = S,
-		Emerald = 10,
-		Diamond = A,
-		Platinum = B,
-		Gold = C,
-		Silver = D,
-		Bronze = E,
-		GUEST = 11,
-		A_PLUS = 12,
+		// ClearRankColor's tiers below Brilliant, one per rank from A down to F.
+		Emerald = A,
+		Diamond = B,
+		Platinum = C,
+		Gold = D,
+		Silver = E,
+		Bronze = F,
+		// No rank above means a guest's clear or an A+, so they are values of the client's own.
+		GUEST = 10,
+		A_PLUS = 11,
 	}
 }

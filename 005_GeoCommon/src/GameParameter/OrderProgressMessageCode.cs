@@ -12,8 +12,11 @@ namespace Geo.Common.GameParameter
         Death,              // 人数オーバー
         Defeat,             // プレイヤーの全滅
         // The same values under the names the client uses.
-        NoDeath = 4,
-        VergeOfDeath = 5,
-        EnemyKill = 6,
+        // The message that asks nothing of the client.
+        NoDeath = None,
+        // No code above means a member's fall or an enemy's kill (Death is the order's death
+        // count running over), so they are values of the client's own.
+        VergeOfDeath = 4,
+        EnemyKill = 5,
     }
 }

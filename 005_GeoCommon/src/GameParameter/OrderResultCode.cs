@@ -22,7 +22,7 @@ namespace Geo.Common.GameParameter
         /// </summary>
         NotRequiiredCondition = 7,  // オーダー発生要件を満たさない時の応答
         // The same values under the names the client uses.
-        Success_Battle = 9,
-        Battle = 8,
+        Success_Battle = Success,
+        Battle = Success,
 	}
 }

@@ -16,6 +16,6 @@ namespace Geo.Common.GameParameter
 		Defense,	// 防衛	特定目標を守れ！
 		Raid,		// 討滅	指定された目標を全滅しろ
 		// The same values under the names the client uses.
-		Assault = 6,
+		Assault = Raid,
 	}
 }

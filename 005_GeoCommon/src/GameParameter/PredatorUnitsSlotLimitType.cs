@@ -9,6 +9,7 @@ namespace Geo.Common.GameParameter
 		Main,
 		Sub,
 		// The same values under the names the client uses.
+		// No limit above means refusing units equipped elsewhere, so it is a value of the client's own.
 		EXCLUDE_EQUIPPRED_ITEMS = 3,
 	}
 }

@@ -12,6 +12,7 @@ namespace Geo.Common.GameParameter
 		Bullet,
 		// The same values under the names the client uses.
 		Blade = Melee,
-		Animation = 3,
+		// The blade effect of another player's hit.
+		Animation = Melee,
 	}
 }

@@ -17,16 +17,22 @@ namespace Geo.Common.GameParameter
 		Point = PointRecovery,
 		Course = CouseRecovery,
 		Coin = CointRecovery,
-		LinkAidRescue = 15,
+		// The rescue a link aid ends in: revive effect and voice (DeadStateController.Recovery).
+		LinkAidRescue = LinkAid,
 		NoCost = NoCostRecovery,
 		AfterDeath = ConfirmedDead,
+		// Respawns: DeadStateManager's respawn handler, and on_recover's case that puts the player at
+		// the position sent.
+		Crown = RespawnRecovery,
+		NotYieldedPosi = RespawnRecovery,
+		Resurrection = PointRecovery,
+		AbandonPassedCasualty = ConfirmedDead,
+		// The free full recovery OrderManager asks for after an order.
+		gf_Percent = NoCostRecovery,
+		// No member above means these, so they are values of the client's own and never sent: no
+		// recovery chosen yet, the offline return to the last checkpoint, LinkAidNoFall.
 		None = 7,
 		LastCheckpoint = 8,
-		NotYieldedPosi = 9,
-		AbandonPassedCasualty = 10,
-		LinkAidNoFall = 11,
-		Resurrection = 12,
-		Crown = 13,
-		gf_Percent = 14,
+		LinkAidNoFall = 9,
 	}
 }

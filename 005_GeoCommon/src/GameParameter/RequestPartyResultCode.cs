@@ -27,10 +27,12 @@ namespace Geo.Common.GameParameter
         UnknownError = 14,      // 不明なエラー
         // The same values under the names the client uses.
         ALREADY_DENY = DenyPartyRequest,
-        LeaderCanceled = 15,
-        InvalidLeader = 16,
-        UseNodeCodeNG_Guest = 17,
-        OnlyEntrustNG_Guest = 18,
-        ExceptionSR = 19,
+        // The invite's party or leader is gone; a server exception reads as the unknown error.
+        LeaderCanceled = NoSuchParty,
+        InvalidLeader = NoSuchPlayer,
+        ExceptionSR = UnknownError,
+        // No code above means the guest refusals, so they are values of the client's own.
+        UseNodeCodeNG_Guest = 15,
+        OnlyEntrustNG_Guest = 16,
     }
 }

@@ -60,8 +60,8 @@ namespace Geo.Common.GameParameter
         NotHaveMissionCapability = HasNoMissionCapability,
         NotHaveMissionGun = HasNoMissionCapabilityGunsBroken,
         HasReceivingMission = MissonIsAlreadyStart,
-        ExceededMaxOwnableCount = 32,
-        NotPermission = 33,
-        OverAccessLoginServerCount = 34,
+        ExceededMaxOwnableCount = InventoryFull,
+        NotPermission = AuthFail,
+        OverAccessLoginServerCount = ServerFull,
 	}
 }

@@ -15,7 +15,8 @@ namespace Geo.Common.Navigation
         SMALL = S,
         MIDDLE = M,
         BIG = L,
-        AREA_1100 = 5,
-        MIDDLE_TEST = 6,
+        // FieldManager's navigation file suffixes "apc" and "LL".
+        AREA_1100 = APC,
+        MIDDLE_TEST = LL,
     }
 }

@@ -206,8 +206,9 @@ namespace Geo.Common.Packet
 			GetAllNone,
 			// The same values under the names the client uses.
 			AddOne = GetOne,
-			Clean = GetAllNone,
-			ReserveClear = 3,
+			// The whole list sent anew, and the list emptied.
+			Clean = GetAll,
+			ReserveClear = GetAllNone,
 		}
 
 

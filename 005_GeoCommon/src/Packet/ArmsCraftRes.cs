@@ -37,7 +37,8 @@ namespace Geo.Common.Packet
             NotClearedMission,
             /// <summary>不明なエラー</summary>
             UnknownError,
-            // The same values under the names the client uses.
+            // No answer has been read into the packet: no result code means that, so it is a
+            // value of the client's own.
             WAIT_RESPONSE = 8,
         }
 

@@ -13,6 +13,7 @@ namespace Geo.Common.Packet
         EnemyBullet,
         PlayerProjectile,
         // The same values under the names the client uses.
-        InformHit = 9,
+        // The hit a trap reports.
+        InformHit = Trap,
     }
 }

@@ -247,7 +247,8 @@ namespace Geo.Common.Packet
             // The same values under the names the client uses.
             Successful = Success,
             NotProblem = Success,
-            FailedRestrictedSpawnPoint = 32,
+            // The refusal FieldAccessManager reports as a full field.
+            FailedRestrictedSpawnPoint = FieldPlayerCountOver,
         };
 
         /// <summary>

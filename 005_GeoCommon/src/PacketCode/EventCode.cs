@@ -148,7 +148,8 @@ namespace Geo.Common.PacketCode
 		EquipChange_Anyone = EquipChangeAnyone,
 		MoveEventCollection = MoveCollection,
 		UseItem_Anyone = UseItem,
-		// The same values under the names the client uses.
+		// The same codes under the names the client uses; the number a name ends in is not its
+		// value, the code beside it is.
 		ApcPop_130 = ApcPop,
 		DashStateRequest_116 = DashStateRequest,
 		DamageToEnemy_101 = EnemysDamage,

@@ -148,6 +148,8 @@ namespace Geo.Common.PacketCode
 		// The same values under the names the client uses.
 		MOVE_STEP = Move,
 		ACTION = Motion,
+		// No request code above means the client's start of an operation, and nothing sends it:
+		// a value of the client's own.
 		START_OPERATION = 255,
 	}
 

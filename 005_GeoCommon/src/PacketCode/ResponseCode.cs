@@ -126,7 +126,8 @@ namespace Geo.Common.PacketCode
 		ApplyBaseParameter = ApplyBaseparameter,
 		LookUp = LookUpEntity,
 		AvatarSkillInstall = AvaterSkillInstall,
-		// The same values under the names the client uses.
+		// No response code above means a login check or a logging-server change, and no request
+		// waits for them: values of the client's own.
 		LoginCheck = 146,
 		LoggingServerChange = 147,
 	}

@@ -20,6 +20,7 @@ namespace Geo.Common.Payment
         ExpandBag = 99000008,//所持数拡張
         ResetLeaderSkill = 99000009,//リーダースキル
         // The same values under the names the client uses.
-        BILLION15 = 99000010,
+        // The product MissionManager sells to fill the mission points.
+        BILLION15 = FullMissionPoint,
     }
 }

@@ -36,7 +36,8 @@ namespace Geo.Common.Packet.AvatarSkillInstall
 			PermissionTypeIsNotMatch = 4,
 
 			Error = 5,
-			// The same values under the names the client uses.
+			// No answer has been read into the packet: no result code means that, so it is a value
+			// of the client's own.
 			WAIT_RESPONSE = 6,
 		}
 
