@@ -18,13 +18,13 @@ public class FieldStartTests
 {
 	private const int MAX_FRAMES = 60 * 60;
 
-	private static MainPeerListener listener()
+	internal static MainPeerListener listener()
 	{
 		return (MainPeerListener)typeof(CommunicationBehaviour).GetField("main_peer_listener", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Singleton<CommunicationBehaviour>.Instance);
 	}
 
 	// A server event as the SDK hands it to the client's own listener.
-	private static void server_event(EventPacketBase _packet)
+	internal static void server_event(EventPacketBase _packet)
 	{
 		listener().OnEvent(new EventData { Code = (byte)_packet.PacketCode, Parameters = _packet.GetPacket() });
 	}
@@ -49,13 +49,14 @@ public class FieldStartTests
 
 	// The host's start up to the startup master data, then logged in and in the world. The UI the
 	// engine's editor makes stands bare: the canvas, with the own player's stamina gauge and the
-	// minimap, and the resource-download screen.
-	private static void start()
+	// minimap, and the resource-download screen; _build adds what a test's UI needs to the canvas.
+	internal static void start(Action<GameObject> _build = null)
 	{
 		EngineHost.Reset();
 		Text message;
 		GameObject[] buttons;
-		EditorUi.BuildCanvas(out message, out buttons);
+		GameObject canvas = EditorUi.BuildCanvas(out message, out buttons);
+		_build?.Invoke(canvas);
 		ui("UGuiRoot/Canvas/BattleUI/StatusBar/base/frame/gauge_frm_st/gauge_st");
 		foreach (string map in new[] { "Minimap/Mask/Map", "Bigmap/BigmapObject" })
 		{
@@ -78,7 +79,7 @@ public class FieldStartTests
 
 	// The player's login answer, handed to GameManager as character selection hands it; the
 	// player's model prefab, made in the engine's editor.
-	private static GameManager log_in(int _player_id)
+	internal static GameManager log_in(int _player_id)
 	{
 		EditorUi.Prefab(ResourceManager.PATH_PLAYER_MALE, new GameObject("Pc_M_Bone"));
 		RetainPlayerRes login = new RetainPlayerRes(RequestResult.SUCESS, _player_id, new PlayerLooksPacketParameter(), new PlayerEquipPacketParameter(), null, null);
@@ -88,7 +89,7 @@ public class FieldStartTests
 		return game;
 	}
 
-	private static IEnumerator then(IEnumerator _task, Action _on_end)
+	internal static IEnumerator then(IEnumerator _task, Action _on_end)
 	{
 		yield return _task;
 		_on_end();

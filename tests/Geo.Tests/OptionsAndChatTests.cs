@@ -81,7 +81,7 @@ public class OptionsAndChatTests
 	}
 
 	// The sub-menu the options menu pops up over.
-	private static void sub_menu(GameObject _canvas)
+	internal static void sub_menu(GameObject _canvas)
 	{
 		GameObject sub = _canvas.transform.Find("SubMenu").gameObject;
 		child(child(sub, "MenuIcon", typeof(RectTransform), typeof(CommonButton)), "NewsImage");
