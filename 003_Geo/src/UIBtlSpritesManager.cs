@@ -418,7 +418,7 @@ public class UIBtlSpritesManager {
 		case GameParameter.ArmsCategory.BLADE:	sprite_name = "attack";		break;
 		case GameParameter.ArmsCategory.GUN:	sprite_name = "attack";		break;
 		case GameParameter.ArmsCategory.SHIELD:	sprite_name = "guard";		break;
-		// Every other category, including armour pieces, shares the attack background.
+		// Every other category shares the attack background.
 		default:
 				sprite_name = "attack";		break;
 		}

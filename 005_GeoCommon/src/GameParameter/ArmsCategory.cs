@@ -29,6 +29,7 @@ namespace Geo.Common.GameParameter {
 		weapon = Blades,
 		sub_weapon = Guns,
 		effect = Shields,
+		// The category whose text is the predator units'.
 		HOVER_ENGINE = PredatorUnits,
 		// The icons after blade, gun and shield: bullet (bu), predator unit, upgrade unit (un).
 		JAKET = Bullets,
