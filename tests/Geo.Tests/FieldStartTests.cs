@@ -24,7 +24,7 @@ public class FieldStartTests
 	}
 
 	// A server event as the SDK hands it to the client's own listener.
-	private static void server_event(EventPacketBase _packet)
+	internal static void server_event(EventPacketBase _packet)
 	{
 		listener().OnEvent(new EventData { Code = (byte)_packet.PacketCode, Parameters = _packet.GetPacket() });
 	}
@@ -49,13 +49,14 @@ public class FieldStartTests
 
 	// The host's start up to the startup master data, then logged in and in the world. The UI the
 	// engine's editor makes stands bare: the canvas, with the own player's stamina gauge and the
-	// minimap, and the resource-download screen.
-	internal static void start()
+	// minimap, and the resource-download screen; _build adds what a test's UI needs to the canvas.
+	internal static void start(Action<GameObject> _build = null)
 	{
 		EngineHost.Reset();
 		Text message;
 		GameObject[] buttons;
-		EditorUi.BuildCanvas(out message, out buttons);
+		GameObject canvas = EditorUi.BuildCanvas(out message, out buttons);
+		_build?.Invoke(canvas);
 		ui("UGuiRoot/Canvas/BattleUI/StatusBar/base/frame/gauge_frm_st/gauge_st");
 		foreach (string map in new[] { "Minimap/Mask/Map", "Bigmap/BigmapObject" })
 		{
@@ -88,7 +89,7 @@ public class FieldStartTests
 		return game;
 	}
 
-	private static IEnumerator then(IEnumerator _task, Action _on_end)
+	internal static IEnumerator then(IEnumerator _task, Action _on_end)
 	{
 		yield return _task;
 		_on_end();
