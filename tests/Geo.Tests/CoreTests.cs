@@ -1,10 +1,7 @@
 using System;
 using System.IO;
-using System.Reflection;
 using ExitGames.Client.Photon;
-using Garnorex.Photon.Packet;
 using Geo.Client.Comm;
-using Geo.Common.GameParameter;
 using Geo.Common.Packet;
 using Geo.Common.Packet.Utility;
 using Geo.Common.PacketCode;
@@ -30,7 +27,7 @@ public class CoreTests
 		Assert.False(scenes.ChangeScene(Scenes.Startup));
 		Assert.False(scenes.ChangeScene(Scenes.Invalid));
 		Assert.True(scenes.ChangeScene(Scenes.Empty, SceneManager.ChangeType.Immediate));
-		Assert.Equal(Scenes.Empty, typeof(SceneManager).GetField("change_scene", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(scenes));
+		Assert.Equal(Scenes.Empty, StartTests.picked_scene(scenes));
 	}
 
 	// A *CommManager request reaches the peer stand-in as its packet's table; the server's
@@ -43,13 +40,7 @@ public class CoreTests
 	{
 		EngineHost.Reset();
 		GeoHost.PointWebAt(Path.Combine(AppContext.BaseDirectory, "web"));
-		CommunicationBehaviour comm = Singleton<CommunicationBehaviour>.Instance;
-		MainPeerListener listener = (MainPeerListener)typeof(CommunicationBehaviour).GetField("main_peer_listener", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(comm);
-		comm.StopConnection();
-		comm.StartConnection();
-		listener.UpdateService();
-		answer(listener, new LoginRes(RequestResult.SUCCESS, LoginRes.ResultType.Ok));
-		comm.Update();
+		CommunicationBehaviour comm = FieldStartTests.connect();
 		Assert.Equal(ConnectionState.WorldEntered, comm.State);
 
 		const int PLAYER_ID = 7;
@@ -61,15 +52,9 @@ public class CoreTests
 		Assert.Equal(new EquipListReq(PLAYER_ID).GetPacket(), sent.Parameters);
 
 		EngineHost.Frames((int)(_answer_after_seconds / EngineHost.FrameDelta));
-		answer(listener, new EquipListRes(PLAYER_ID, new PlayerEquipPacketParameter()));
+		FieldStartTests.answer(new EquipListRes(PLAYER_ID, new PlayerEquipPacketParameter()));
 		comm.Update();
 		Assert.Equal(_answered, called);
-	}
-
-	// The server's answer as the SDK hands it to the peer listener.
-	private static void answer(MainPeerListener _listener, PacketBase _packet)
-	{
-		_listener.OnOperationResponse(new OperationResponse { OperationCode = _packet.Code, ReturnCode = 0, Parameters = _packet.GetPacket() });
 	}
 
 	// A master-data table is read from Resources through ResourceManager; a missing one

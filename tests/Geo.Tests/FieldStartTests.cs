@@ -8,6 +8,7 @@ using Geo.Common;
 using Geo.Common.GameParameter;
 using Geo.Common.Packet;
 using Geo.Common.Packet.Utility;
+using Geo.MasterData;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -23,57 +24,113 @@ public class FieldStartTests
 		return (MainPeerListener)typeof(CommunicationBehaviour).GetField("main_peer_listener", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Singleton<CommunicationBehaviour>.Instance);
 	}
 
+	// A server answer as the SDK hands it to the client's own listener.
+	internal static void answer(PacketBase _packet)
+	{
+		listener().OnOperationResponse(new OperationResponse { OperationCode = _packet.Code, ReturnCode = 0, Parameters = _packet.GetPacket() });
+	}
+
+	// The connection to the game server, its connect reported by the SDK, and the server's login
+	// answer handled: the client is logged in and in the world.
+	internal static CommunicationBehaviour connect()
+	{
+		CommunicationBehaviour comm = Singleton<CommunicationBehaviour>.Instance;
+		comm.StopConnection();
+		comm.StartConnection();
+		listener().UpdateService();
+		answer(new LoginRes(RequestResult.SUCCESS, LoginRes.ResultType.Ok));
+		comm.Update();
+		return comm;
+	}
+
 	// A server event as the SDK hands it to the client's own listener.
 	internal static void server_event(EventPacketBase _packet)
 	{
 		listener().OnEvent(new EventData { Code = (byte)_packet.PacketCode, Parameters = _packet.GetPacket() });
 	}
 
-	// An object at the end of a path of objects, each made where missing, the last with _component.
-	private static GameObject ui(string _path, Type _component = null)
+	// An object at the end of a path of objects below _root, each made where missing, the last with
+	// _components.
+	private static GameObject ui(GameObject _root, string _path, params Type[] _components)
 	{
-		Transform node = null;
+		Transform node = _root.transform;
 		foreach (string name in _path.Split('/'))
 		{
-			Transform child = (node == null) ? GameObject.Find(name)?.transform : node.Find(name);
-			if (child == null)
-			{
-				child = new GameObject(name, typeof(RectTransform)).transform;
-				child.SetParent(node);
-			}
+			Transform child = node.Find(name);
+			if (child == null) child = EditorUi.Child(node.gameObject, name, typeof(RectTransform)).transform;
 			node = child;
 		}
-		if (_component != null) node.gameObject.AddComponent(_component);
+		foreach (Type component in _components) node.gameObject.AddComponent(component);
 		return node.gameObject;
 	}
 
-	// The host's start up to the startup master data, then logged in and in the world. The UI the
-	// engine's editor makes stands bare: the canvas, with the own player's stamina gauge and the
-	// minimap, and the resource-download screen; _build adds what a test's UI needs to the canvas.
-	internal static void start(Action<GameObject> _build = null)
+	// The battle UI the engine's editor makes, bare: the own player's status bar and burst gauge,
+	// the aim cursor, the minimap and big map, the skill panel's buttons, the buff icons and list,
+	// the item belt (its prefab's parts linked as the editor links them) and the tutorial
+	// instruction's prefab.
+	private static void battle_ui(GameObject _canvas)
 	{
-		EngineHost.Reset();
-		Text message;
-		GameObject[] buttons;
-		GameObject canvas = EditorUi.BuildCanvas(out message, out buttons);
-		_build?.Invoke(canvas);
-		ui("UGuiRoot/Canvas/BattleUI/StatusBar/base/frame/gauge_frm_st/gauge_st");
+		GameObject battle = _canvas.transform.Find("BattleUI").gameObject;
+		ui(battle, "StatusBar/base/frame/gauge_frm_st/gauge_st");
+		ui(battle, "StatusBar/base/Lv_num", typeof(Text));
+		foreach (string image in new[] { "circle_gauge", "filter_gauge" }) ui(battle, "StatusBar/base/" + image, typeof(Image));
+		ui(battle, "StatusBar/base/filter_level", typeof(Image), typeof(OutlineAndGradation));
+		foreach (string image in new[] { "arrow_base/arrow_1", "arrow_base/arrow_2", "arrow_base/arrow_3", "arrow_base/lv_num", "gauge" }) ui(battle, "BurstGauge/gauge_base/" + image, typeof(Image));
+		ui(battle, "BurstGauge/gauge_base/arrow_base/lv_num/lv_text", typeof(Text));
+		ui(battle, "AimCursor/base");
 		foreach (string map in new[] { "Minimap/Mask/Map", "Bigmap/BigmapObject" })
 		{
-			ui("UGuiRoot/Canvas/BattleUI/" + map + "/map_image", typeof(Image));
-			ui("UGuiRoot/Canvas/BattleUI/" + map + "/Enemy");
+			ui(battle, map + "/map_image", typeof(Image));
+			foreach (string icons in new[] { "Enemy", "Player", "OtherPlayer", "Area" }) ui(battle, map + "/" + icons);
 		}
-		ui("UGuiRoot/Canvas/BattleUI/Bigmap/BigmapObject/map_text", typeof(Text));
-		ui("UGuiRoot/Canvas/BattleUI/Minimap/ButtonCaster");
-		ui("UGuiRoot/Canvas/BattleUI/Minimap/cover", typeof(Image));
-		foreach (string text in new[] { "loading_text", "title", "message", "indivisual_progress_text", "overall_progress_text" }) ui("ResourceDownloadUI/UI/" + text, typeof(Text));
-		ui("ResourceDownloadUI/UI/overall_progress_bar", typeof(Image));
-		GeoHost.CreateFirstScene();
+		ui(battle, "Bigmap/BigmapObject/map_text", typeof(Text));
+		ui(battle, "Bigmap/BigmapObject/Jamming/Label/Text", typeof(Text));
+		ui(battle, "Minimap/ButtonCaster");
+		ui(battle, "Minimap/cover", typeof(Image));
+		foreach (string button in new[] { "skill_s1", "skill_s2", "skill_s3", "skill_s4", "skill_s5", "skill_l", "page_change", "item_change" })
+		{
+			string node = "SkillPanels/" + button + "/animation_canvas/tween_node";
+			foreach (string image in new[] { "", "/icon", "/gun", "/frame" }) ui(battle, node + image, typeof(Image));
+			foreach (string text in new[] { "/num/Text", "/num/Text_sub", "/text_size" }) ui(battle, node + text, typeof(Text));
+		}
+		ui(battle, "SkillPanels/page_change/effect_locator");
+		ui(battle, "BuffIcons/BuffIconTouchArea", typeof(CommonButton));
+		ui(battle, "BuffList/BuffWindow/Mask/ScrollView", typeof(ItemReuseScroll));
+		ui(battle, "BuffList/BuffWindow/Mask/BuffListFlickCaster");
+
+		GameObject belt = new GameObject("ItemBelt", typeof(RectTransform), typeof(ItemBeltPrefab), typeof(UIAnimationController));
+		ItemBeltPrefab belt_parts = belt.GetComponent<ItemBeltPrefab>();
+		ItemReuseScroll belt_scroll = EditorUi.Child(belt, "scroll", typeof(RectTransform), typeof(ScrollFlicker), typeof(ItemReuseScroll)).GetComponent<ItemReuseScroll>();
+		EditorUi.Set(belt_scroll.GetComponent<ScrollFlicker>(), "touch_caster", new UIOnClickHandler[0]);
+		EditorUi.Set(belt_scroll, "flicker", belt_scroll.GetComponent<ScrollFlicker>());
+		EditorUi.Set(belt_scroll, "scroll_rect", belt_scroll.GetComponent<RectTransform>());
+		EditorUi.Set(belt_parts, "root_object", EditorUi.Child(belt, "root", typeof(RectTransform)));
+		EditorUi.Set(belt_parts, "scroll", belt_scroll);
+		EditorUi.Set(belt_parts, "a_item_icon", new ItemBeltIcon[0]);
+		EditorUi.Set(belt_parts, "animation_controller", belt.GetComponent<UIAnimationController>());
+		EditorUi.Set(ui(battle, "ItemBeltRoot", typeof(ItemBeltRoot)).GetComponent<ItemBeltRoot>(), "use_prefab", belt);
+
+		UIBtlInstruction instruction = ui(battle, "Instruction", typeof(UIBtlInstruction)).GetComponent<UIBtlInstruction>();
+		EditorUi.Set(instruction, "prefab", new GameObject("InstructionRoot", typeof(RectTransform), typeof(UIBtlInstructionRoot)));
+		EditorUi.Set(instruction, "transform_parent", instruction.transform);
+	}
+
+	// The host's start up to the startup master data, then logged in and in the world. The UI the
+	// engine's editor makes stands bare: the canvas with its message box and the battle UI, and the
+	// resource-download screen; _build adds what a test's UI needs to the canvas.
+	internal static void start(Action<GameObject> _build = null)
+	{
+		StartTests.start(GeoHost.DefaultWebRoot, _canvas =>
+		{
+			EditorUi.MessageBox(_canvas, out _);
+			battle_ui(_canvas);
+			_build?.Invoke(_canvas);
+			GameObject progress = new GameObject("ResourceDownloadUI");
+			foreach (string text in new[] { "loading_text", "title", "message", "indivisual_progress_text", "overall_progress_text" }) ui(progress, "UI/" + text, typeof(Text));
+			ui(progress, "UI/overall_progress_bar", typeof(Image));
+		});
 		for (int i = 0; i < MAX_FRAMES && !Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup; i++) EngineHost.Frame();
-		Singleton<CommunicationBehaviour>.Instance.StartConnection();
-		listener().UpdateService();
-		LoginRes login = new LoginRes(RequestResult.SUCCESS, LoginRes.ResultType.Ok);
-		listener().OnOperationResponse(new OperationResponse { OperationCode = login.Code, ReturnCode = 0, Parameters = login.GetPacket() });
+		connect();
 		EngineHost.Frame();
 	}
 
@@ -81,7 +138,7 @@ public class FieldStartTests
 	// player's model prefab, made in the engine's editor.
 	internal static GameManager log_in(int _player_id)
 	{
-		EditorUi.Prefab(ResourceManager.PATH_PLAYER_MALE, new GameObject("Pc_M_Bone"));
+		EditorUi.Model(ResourceManager.PATH_PLAYER_MALE, "Pc_M_Bone");
 		RetainPlayerRes login = new RetainPlayerRes(RequestResult.SUCESS, _player_id, new PlayerLooksPacketParameter(), new PlayerEquipPacketParameter(), null, null);
 		GameManager game = SingletonMonoBehaviour<GameManager>.Instance;
 		game.StoreRetainPlayerResData(login);
@@ -89,10 +146,87 @@ public class FieldStartTests
 		return game;
 	}
 
-	internal static IEnumerator then(IEnumerator _task, Action _on_end)
+	private static IEnumerator then(IEnumerator _task, Action _on_end)
 	{
 		yield return _task;
 		_on_end();
+	}
+
+	// The own player's motions, which load from asset bundles the engine stand-in does not read:
+	// clips of a second, made in the engine's editor.
+	internal static void motions(params string[] _names)
+	{
+		foreach (string name in _names) EditorUi.Prefab("Animation/Pc/Chara/" + name, new AnimationClip { name = name, length = 1f });
+	}
+
+	// The dead-state menu's prefabs, made in the engine's editor, which the initial data loads.
+	internal static void dead_state_prefabs()
+	{
+		foreach (string name in new[] { "DeadStateMenu_Alpha", "DeadStateFadeScreen" }) EditorUi.Prefab("Prefabs/" + name, new GameObject(name));
+	}
+
+	// After the start, the resource-download scene's managers task run to its end: the game-start
+	// master data and the initial data. The prefabs these and the field load are made in the
+	// engine's editor: the dead-state menu's and the minimap's icons stand bare. The scene's
+	// download tasks before its managers task read asset bundles, which the engine stand-in does
+	// not: the scene object is kept from its Start and runs the managers task alone. Returns whether
+	// the task ended.
+	internal static bool game_start_loads()
+	{
+		dead_state_prefabs();
+		EditorUi.Child(EditorUi.Prefab("Prefabs/MinimapPlayer", new GameObject("MinimapPlayer")), "mark", typeof(RectTransform), typeof(Image));
+		EditorUi.Child(EditorUi.Prefab("Prefabs/MinimapArea", new GameObject("MinimapArea")), "text", typeof(RectTransform), typeof(Text));
+		GameObject enemy_icon = EditorUi.Prefab("Prefabs/MinimapEnemy", new GameObject("MinimapEnemy"));
+		foreach (string name in new[] { "icon", "icon_cover", "ring" }) EditorUi.Child(enemy_icon, name, typeof(RectTransform), typeof(Image));
+		ResourceDownloadSceneManager scene = new GameObject("ResourceDownload").AddComponent<ResourceDownloadSceneManager>();
+		scene.enabled = false;
+		IEnumerator task = (IEnumerator)typeof(ResourceDownloadSceneManager).GetMethod("initialize_managers_task", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(scene, null);
+		bool task_ended = false;
+		scene.StartCoroutine(then(task, () => task_ended = true));
+		for (int i = 0; i < MAX_FRAMES && !task_ended; i++) EngineHost.Frame();
+		return task_ended;
+	}
+
+	// After the game-start loads, the own player logged in as _player_id and attached as character
+	// selection attaches it, let into field 1 by the server's answer to the entry the main menu asks
+	// for. The field's, its NPC's models and the player camera are made in the engine's editor:
+	// they stand bare. The Field3D scene itself is made there too, and its load answers as for a
+	// scene missing from the build: the scene change's part is taken here, the Field3D scene's
+	// initialise invoked and the events held since the entry answer let through, as SceneManager
+	// lets them once the new scene runs. The initialise runs to its end, which readies the own
+	// player for the field and starts its per-frame update.
+	internal static PlayerController enter_field(int _player_id)
+	{
+		GameManager game = log_in(_player_id);
+		FieldDataManager fields = Singleton<FieldDataManager>.Instance;
+		EditorUi.Prefab("Models/Map/" + fields.GetFieldPrefabName(1), new GameObject("Field"));
+		foreach (NpcData npc in fields.GetAllNpcDatasInField(1)) EditorUi.Model("Character/NPC/" + npc.PathRoot + "/Prefabs/" + npc.ModelName, npc.ModelName);
+		new GameObject("PlayerCamera", typeof(Camera), typeof(PlayerCamera));
+		game.AttachControllPlayer();
+		SingletonDeletableMonoBehaviour<FieldAccessManager>.Instance.RequestFieldEnter(FieldId.CreatePermanenceFieldId(1), FieldPlayerSpawnID.Invalid, null, null);
+		EngineHost.Frame();
+		answer(new FieldEntrantRes(FieldEntrantRes.RequestResult.Success, 1, null, 0f, null, null, game.playerController.FieldObjectId, false, null, 100));
+		EngineHost.Frame();
+		SceneFactory.Create(Scenes.Field3D).InitializeInvoke();
+		EngineHost.Frame();
+		Singleton<CommunicationBehaviour>.Instance.EndHoldEventPacket();
+		FieldManager field = SingletonDeletableMonoBehaviour<FieldManager>.Instance;
+		for (int i = 0; i < MAX_FRAMES && !field.isFinishInitialize; i++) EngineHost.Frame();
+		Assert.True(field.isFinishInitialize);
+
+		PlayerController player = game.playerController;
+		IPuppeteer puppeteer = player.GetOperationUnit<IPuppeteer>(OperationUnitType.Puppeteer);
+		for (int i = 0; i < MAX_FRAMES && !(puppeteer.finishLoadingResoueces && player.finishLoadingTimelineData); i++) EngineHost.Frame();
+		return player;
+	}
+
+	// The own player in the field, from the host's start (_build adds what a test's UI needs to the
+	// canvas) through the game-start loads.
+	internal static PlayerController own_player_in_field(int _player_id, Action<GameObject> _build = null)
+	{
+		start(_build);
+		Assert.True(game_start_loads());
+		return enter_field(_player_id);
 	}
 
 	// The resource-download scene's managers task requests the game-start master data and then
@@ -105,40 +239,24 @@ public class FieldStartTests
 	public void InitialLoads_ReachAnEnemysAction()
 	{
 		start();
-		// The dead-state menu's and the minimap's prefabs, made in the engine's editor.
-		foreach (string name in new[] { "DeadStateMenu_Alpha", "DeadStateFadeScreen", "MinimapPlayer", "MinimapArea" }) EditorUi.Prefab("Prefabs/" + name, new GameObject(name));
-		GameObject enemy_icon = EditorUi.Prefab("Prefabs/MinimapEnemy", new GameObject("MinimapEnemy"));
-		foreach (string name in new[] { "icon", "icon_cover", "ring" }) new GameObject(name, typeof(RectTransform), typeof(Image)).transform.SetParent(enemy_icon.transform);
-		// The scene's download tasks before its managers task read asset bundles, which the engine
-		// stand-in does not: the scene object is kept from its Start and runs the managers task alone.
-		ResourceDownloadSceneManager scene = new GameObject("ResourceDownload").AddComponent<ResourceDownloadSceneManager>();
-		scene.enabled = false;
-		IEnumerator task = (IEnumerator)typeof(ResourceDownloadSceneManager).GetMethod("initialize_managers_task", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(scene, null);
-		bool task_ended = false;
-		scene.StartCoroutine(then(task, () => task_ended = true));
-		for (int i = 0; i < MAX_FRAMES && !task_ended; i++) EngineHost.Frame();
+		Assert.True(game_start_loads());
 
 		GameManager game = SingletonMonoBehaviour<GameManager>.Instance;
-		Assert.True(task_ended);
 		Assert.True(game.IsEndLoadInitialData());
 		Assert.Equal(1f, game.GetLoadInitialDataProgress());
 		Assert.True(SingletonDeletableMonoBehaviour<EffectManager>.Instance.isReady);
 		Assert.True(Singleton<AbyssDriveDataManager>.Instance.isReady);
 		Assert.True(SingletonDeletableMonoBehaviour<DeadStateManager>.IsEntityInstance);
 
-		// Into the field, with the visibility level saved as level 3, automatic.
+		// Into the field, with the visibility level saved as level 3, automatic, and the enemy's
+		// model prefab with its clips, made in the engine's editor.
 		Singleton<PlayerPrefsManager>.Instance.SaveOptionData(new UiOptionMenuDataBase[] { new UiOptionVisibleResrictionData { VisibleResrictionLv = 3, VisibleResrictionAuto = true } });
-		log_in(7).AttachControllPlayer();
-		EngineHost.Frame();
-		// The enemy's model prefab with its clips, made in the engine's editor.
 		string enemy_path;
 		AsyncEnemyCreator.BuildEnemyResourcePath(new EnemyID(100101), out enemy_path);
-		GameObject model = EditorUi.Prefab(enemy_path, new GameObject("Enm"));
-		foreach (string name in new[] { "Chara", "Move" }) new GameObject(name, typeof(Animation)).transform.SetParent(model.transform);
+		GameObject model = EditorUi.Model(enemy_path, "Enm");
 		foreach (string clip in new[] { "idle", "attack01", "death" }) model.transform.Find("Chara").GetComponent<Animation>().AddClip(new AnimationClip { name = clip, length = 1f }, clip);
-		new GameObject("mesh", typeof(SkinnedMeshRenderer)).transform.SetParent(model.transform);
-		SceneFactory.Create(Scenes.Field3D).InitializeInvoke();
-		EngineHost.Frame();
+		EditorUi.Child(model, "mesh", typeof(SkinnedMeshRenderer));
+		enter_field(7);
 
 		// The server's ids: an enemy's pop id is its field object id.
 		int enemy_id = FieldObjectId.CreateFieldObjectId(1, FieldObjectType.Enemy).Value;

@@ -14,33 +14,19 @@ public class GameStartDataTests
 	// manager as its run_task runs it: the task asks MasterDataManager for the game-start load,
 	// waits for it, then for the initial data. The scene's download tasks before it stop at the
 	// asset-bundle manifest, whose bundle format the engine stand-in does not read, so the scene
-	// object is kept from its Start here. The UI canvas and the scene's progress screen are made in
-	// the engine's editor, not held here: they stand bare.
+	// object is kept from its Start here. The UI canvas, the scene's progress screen and the
+	// dead-state menu's prefabs are made in the engine's editor, not held here: they stand bare.
 	[Fact]
 	public void ResourceDownloadScene_ManagersTaskLoadsEveryGameStartTable()
 	{
-		EngineHost.Reset();
-		GeoHost.PointWebAt(StartTests.web_root());
-		Text message;
-		GameObject[] buttons;
-		GameObject canvas = EditorUi.BuildCanvas(out message, out buttons);
-		// The dead-state menu's prefabs, which the initial data after the master data loads.
-		foreach (string name in new[] { "DeadStateMenu_Alpha", "DeadStateFadeScreen" }) EditorUi.Prefab("Prefabs/" + name, new GameObject(name));
-		GeoHost.CreateFirstScene();
-		for (int i = 0; i < MAX_FRAMES && !Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup; i++) EngineHost.Frame();
-
-		GameObject progress = EditorUi.Child(EditorUi.Child(canvas, "ResourceDownloadUI", typeof(RectTransform)), "UI", typeof(RectTransform));
-		foreach (string name in new[] { "loading_text", "title", "message", "indivisual_progress_text", "overall_progress_text" })
-		{
-			EditorUi.Child(progress, name, typeof(RectTransform), typeof(Text));
-		}
-		EditorUi.Child(progress, "overall_progress_bar", typeof(RectTransform), typeof(Image));
+		FieldStartTests.start();
+		FieldStartTests.dead_state_prefabs();
+		Text count = GameObject.Find("ResourceDownloadUI/UI/overall_progress_text").GetComponent<Text>();
 		ResourceDownloadSceneManager scene = new GameObject("ResourceDownload").AddComponent<ResourceDownloadSceneManager>();
 		scene.enabled = false;
 		TaskManager tasks = scene.gameObject.AddComponent<TaskManager>();
 		tasks.AddTask((IEnumerator)typeof(ResourceDownloadSceneManager).GetMethod("initialize_managers_task", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(scene, null));
 		scene.StartCoroutine(tasks.Run());
-		Text count = progress.transform.Find("overall_progress_text").GetComponent<Text>();
 		for (int i = 0; i < MAX_FRAMES && count.text != "2/2"; i++) EngineHost.Frame();
 
 		Assert.True(Singleton<MasterDataManager>.Instance.IsLoadEndOnGameStart);

@@ -67,13 +67,7 @@ public class MenusATests
 		EquipPartsType slot = EquipDataUtility.GetEquipPartsType(gun);
 		Assert.Equal(EquipPartsType.Guns, slot);
 
-		Geo.Client.Comm.CommunicationBehaviour comm = Singleton<Geo.Client.Comm.CommunicationBehaviour>.Instance;
-		comm.StartConnection("127.0.0.1:5055");
-		for (int i = 0; i < 200 && !comm.isConnected; i++) { System.Threading.Thread.Sleep(5); frames(1, () => false); }
-		// The server's login answer, as the SDK hands it to the client's own listener.
-		IPhotonPeerListener server = (IPhotonPeerListener)typeof(Geo.Client.Comm.CommunicationBehaviour).GetField("main_peer_listener", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(comm);
-		server.OnOperationResponse(new OperationResponse { OperationCode = (byte)ResponseCode.Login, Parameters = new LoginRes(RequestResult.Success, LoginRes.ResultType.Ok).GetPacket() });
-		frames(1, () => false);
+		FieldStartTests.connect();
 		PhotonPeer.ClearSentOperations();
 		Singleton<EquipCommManager>.Instance.EquipChangeReq(slot, 42, _ok => { });
 		frames(60, () => PhotonPeer.SentOperations.Count > 0);

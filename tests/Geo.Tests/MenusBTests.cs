@@ -7,16 +7,11 @@ using Xunit;
 // Menus reached from the main and sub menus, shop purchase and story parts, as the menus call them.
 public class MenusBTests
 {
-	// The program as the host starts it, the web servers it names pointed at an empty folder. The
-	// first scene's UI canvas is made in the engine's editor, not held here: it stands bare.
+	// The program as the host starts it, the web servers it names pointed at an empty folder and
+	// the first scene's UI canvas standing bare.
 	private static void start()
 	{
-		EngineHost.Reset();
-		GeoHost.PointWebAt(Path.Combine(Path.GetTempPath(), "menusb_no_web"));
-		GameObject canvas = new GameObject("Canvas");
-		canvas.AddComponent<Canvas>();
-		canvas.transform.SetParent(new GameObject("UGuiRoot").transform);
-		GeoHost.CreateFirstScene();
+		StartTests.start(Path.Combine(Path.GetTempPath(), "menusb_no_web"), _canvas => { });
 	}
 
 	private static void frames(int _count, Func<bool> _until)

@@ -4,8 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using ExitGames.Client.Photon;
-using Garnorex.Photon.Packet;
-using Geo.Client.Comm;
 using Geo.Common.GameParameter;
 using Geo.Common.Packet;
 using Geo.Common.PacketCode;
@@ -20,97 +18,46 @@ public class OptionsAndChatTests
 {
 	private const BindingFlags PRIVATE = BindingFlags.NonPublic | BindingFlags.Instance;
 
-	private static GameObject child(GameObject _parent, string _name, params Type[] _components)
-	{
-		GameObject go = new GameObject(_name);
-		go.transform.SetParent(_parent.transform);
-		foreach (Type component in _components) go.AddComponent(component);
-		return go;
-	}
-
-	private static void set_field(object _target, string _name, object _value)
-	{
-		_target.GetType().GetField(_name, PRIVATE).SetValue(_target, _value);
-	}
-
-	private static void click(GameObject _button)
-	{
-		_button.GetComponent<CommonButton>().GetCallbackEvent()(ButtonEventState.Select, _button, 0);
-	}
-
-	// The program from its first scene, the canvas built inactive so the editor's references are in
-	// place before anything wakes; runs until the player prefs and texts are loaded.
+	// The program from its first scene, with what _build adds to the canvas; runs until the player
+	// prefs and texts are loaded.
 	private static void start(Action<GameObject> _build)
 	{
-		EngineHost.Reset();
-		GeoHost.PointWebAt(Path.Combine(Path.GetTempPath(), "options_chat_no_web"));
-		GameObject root = new GameObject("UGuiRoot");
-		root.SetActive(false);
-		GameObject canvas = child(root, "Canvas", typeof(RectTransform), typeof(Canvas));
-		foreach (string name in new[] { "BattleUI", "TalkUI", "ChatWindow", "SubMenu", "Explanation", "MessageBoxUserPolicy",
-			"MessageBoxAccountLinking", "MessageBoxImage", "MessageBoxScroll", "ToastMessage", "TouchEffect", "EffectGlow",
-			"FadeUI", "LoadingUI", "WebView", "CollisionMask", "GenericMenu" })
-		{
-			child(canvas, name, typeof(RectTransform));
-		}
-		_build(canvas);
-		root.SetActive(true);
-		GeoHost.CreateFirstScene();
-		EngineHost.Frames(5);
+		StartTests.start(Path.Combine(Path.GetTempPath(), "options_chat_no_web"), _build);
 		for (int i = 0; i < 600 && !Singleton<TextDataManager>.Instance.isSystemReady; i++) EngineHost.Frame();
 		Assert.NotNull(Singleton<PlayerPrefsManager>.Instance.GetOptionVisibleResrictionData());
-	}
-
-	// The message box: its buttons in the order of the answers given.
-	private static GameObject[] message_box(GameObject _canvas)
-	{
-		GameObject box = child(_canvas, "MessageBox", typeof(RectTransform));
-		GameObject ui = child(box, "UI", typeof(RectTransform));
-		child(ui, "base", typeof(RectTransform));
-		child(ui, "Frame", typeof(RectTransform));
-		child(ui, "text", typeof(RectTransform), typeof(Text));
-		child(box, "Filter", typeof(RectTransform), typeof(Image));
-		GameObject[] buttons = new GameObject[4];
-		for (int i = 0; i < buttons.Length; i++)
-		{
-			buttons[i] = child(ui, "GeneralButton_" + i, typeof(RectTransform), typeof(Image), typeof(CommonButton), typeof(CommonButtonLinker));
-			child(buttons[i], "button_text", typeof(RectTransform), typeof(Text));
-			child(buttons[i], "filter", typeof(RectTransform));
-		}
-		return buttons;
 	}
 
 	// The sub-menu the options menu pops up over.
 	internal static void sub_menu(GameObject _canvas)
 	{
 		GameObject sub = _canvas.transform.Find("SubMenu").gameObject;
-		child(child(sub, "MenuIcon", typeof(RectTransform), typeof(CommonButton)), "NewsImage");
-		GameObject menu_base = child(sub, "MenuBase", typeof(RectTransform));
-		child(menu_base, "Close", typeof(CommonButton));
-		for (int i = 0; i < (int)SubMenuManager.SubMenu.IconTotal; i++) child(menu_base, "SubIcon_" + i, typeof(RectTransform), typeof(CommonButton));
-		child(child(child(sub, "BG", typeof(RectTransform)), "FrameFc"), "NumText", typeof(Text));
-		UIBackFadeFilter fade = child(sub, "FadeUI", typeof(UIBackFadeFilter)).GetComponent<UIBackFadeFilter>();
-		set_field(fade, "filter_image", child(fade.gameObject, "Filter", typeof(Image)).GetComponent<Image>());
+		EditorUi.Child(EditorUi.Child(sub, "MenuIcon", typeof(RectTransform), typeof(CommonButton)), "NewsImage");
+		GameObject menu_base = EditorUi.Child(sub, "MenuBase", typeof(RectTransform));
+		EditorUi.Child(menu_base, "Close", typeof(CommonButton));
+		for (int i = 0; i < (int)SubMenuManager.SubMenu.IconTotal; i++) EditorUi.Child(menu_base, "SubIcon_" + i, typeof(RectTransform), typeof(CommonButton));
+		EditorUi.Child(EditorUi.Child(EditorUi.Child(sub, "BG", typeof(RectTransform)), "FrameFc"), "NumText", typeof(Text));
+		UIBackFadeFilter fade = EditorUi.Child(sub, "FadeUI", typeof(UIBackFadeFilter)).GetComponent<UIBackFadeFilter>();
+		EditorUi.Set(fade, "filter_image", EditorUi.Child(fade.gameObject, "Filter", typeof(Image)).GetComponent<Image>());
 	}
 
 	// The options menu with its control panel, close button and the visibility page's level picker.
 	private static void option_menu(GameObject _canvas, out GameObject _ok, out GameObject _close, out GameObject _plus, out Text _level)
 	{
-		GameObject menu = child(_canvas.transform.Find("SubMenu").gameObject, "OptionMenu");
-		_close = child(menu, "OptionClose", typeof(CommonButton));
-		GameObject panel = child(menu, "OptionControlPanel");
-		child(panel, "Text", typeof(Text));
-		child(child(panel, "OptionControlPanelButtonDefault", typeof(CommonButton)), "Text", typeof(Text));
-		_ok = child(panel, "OptionControlPanelButtonOk", typeof(CommonButton));
-		child(_ok, "Text", typeof(Text));
+		GameObject menu = EditorUi.Child(_canvas.transform.Find("SubMenu").gameObject, "OptionMenu");
+		_close = EditorUi.Child(menu, "OptionClose", typeof(CommonButton));
+		GameObject panel = EditorUi.Child(menu, "OptionControlPanel");
+		EditorUi.Child(panel, "Text", typeof(Text));
+		EditorUi.Child(EditorUi.Child(panel, "OptionControlPanelButtonDefault", typeof(CommonButton)), "Text", typeof(Text));
+		_ok = EditorUi.Child(panel, "OptionControlPanelButtonOk", typeof(CommonButton));
+		EditorUi.Child(_ok, "Text", typeof(Text));
 
-		GameObject level = child(child(child(menu, "OptionPage"), "VisibleResriction"), "VisibleResrictionLv", typeof(PlusMinusValueUI));
-		_level = child(level, "Value", typeof(Text)).GetComponent<Text>();
-		GameObject buttons = child(level, "Buttons", typeof(PlusMinusButtonSet));
-		child(buttons, "Minus", typeof(CommonButton));
-		_plus = child(buttons, "Plus", typeof(CommonButton));
-		set_field(level.GetComponent<PlusMinusValueUI>(), "plus_minus_button", buttons.GetComponent<PlusMinusButtonSet>());
-		set_field(level.GetComponent<PlusMinusValueUI>(), "text_value", _level);
+		GameObject level = EditorUi.Child(EditorUi.Child(EditorUi.Child(menu, "OptionPage"), "VisibleResriction"), "VisibleResrictionLv", typeof(PlusMinusValueUI));
+		_level = EditorUi.Child(level, "Value", typeof(Text)).GetComponent<Text>();
+		GameObject buttons = EditorUi.Child(level, "Buttons", typeof(PlusMinusButtonSet));
+		EditorUi.Child(buttons, "Minus", typeof(CommonButton));
+		_plus = EditorUi.Child(buttons, "Plus", typeof(CommonButton));
+		EditorUi.Set(level.GetComponent<PlusMinusValueUI>(), "plus_minus_button", buttons.GetComponent<PlusMinusButtonSet>());
+		EditorUi.Set(level.GetComponent<PlusMinusValueUI>(), "text_value", _level);
 	}
 
 	// A press on the options menu's tab, as its tab list hands it on.
@@ -136,8 +83,8 @@ public class OptionsAndChatTests
 	{
 		GameObject[] answers = null;
 		GameObject ok = null, close = null, plus = null;
-		Text level = null;
-		start(_canvas => { answers = message_box(_canvas); sub_menu(_canvas); option_menu(_canvas, out ok, out close, out plus, out level); });
+		Text level = null, message;
+		start(_canvas => { answers = EditorUi.MessageBox(_canvas, out message); sub_menu(_canvas); option_menu(_canvas, out ok, out close, out plus, out level); });
 		PlayerPrefsManager prefs = Singleton<PlayerPrefsManager>.Instance;
 		int saved = prefs.GetOptionVisibleResrictionData().VisibleResrictionLv;
 		UiOptionManager options = SingletonMonoBehaviour<UiOptionManager>.Instance;
@@ -154,16 +101,16 @@ public class OptionsAndChatTests
 		touch(plus);
 		Assert.Equal((saved + 1).ToString(), level.text);
 		Assert.False(ok.GetComponent<CommonButton>().isDeactive);
-		click(close);
+		EditorUi.Press(close);
 		Assert.True(boxes.isAwake);
-		click(answers[1]);
+		EditorUi.Press(answers[1]);
 		EngineHost.Frames(20);
 		Assert.False(options.isOpen);
 		Assert.Equal(saved, prefs.GetOptionVisibleResrictionData().VisibleResrictionLv);
 
 		options.OpenmMenu();
 		Assert.Equal(saved.ToString(), level.text);
-		click(close);
+		EditorUi.Press(close);
 		Assert.False(boxes.isAwake);
 		Assert.False(options.isOpen);
 	}
@@ -177,25 +124,18 @@ public class OptionsAndChatTests
 		Text tell_target = null;
 		start(_canvas =>
 		{
-			GameObject selector = child(_canvas, "ChatSelector", typeof(RectTransform));
-			chat_type = child(selector, "ChatType", typeof(CommonButton));
-			child(chat_type, "Text", typeof(Text));
-			tell_target = child(child(selector, "TellTarget"), "Text", typeof(Text)).GetComponent<Text>();
-			input = child(selector, "Input", typeof(CommonButton), typeof(TextInputFieldWithCommonButton));
-			set_field(input.GetComponent<TextInputFieldWithCommonButton>(), "button", input.GetComponent<CommonButton>());
+			GameObject selector = EditorUi.Child(_canvas, "ChatSelector", typeof(RectTransform));
+			chat_type = EditorUi.Child(selector, "ChatType", typeof(CommonButton));
+			EditorUi.Child(chat_type, "Text", typeof(Text));
+			tell_target = EditorUi.Child(EditorUi.Child(selector, "TellTarget"), "Text", typeof(Text)).GetComponent<Text>();
+			input = EditorUi.Child(selector, "Input", typeof(CommonButton), typeof(TextInputFieldWithCommonButton));
+			EditorUi.Set(input.GetComponent<TextInputFieldWithCommonButton>(), "button", input.GetComponent<CommonButton>());
 		});
-		CommunicationBehaviour comm = Singleton<CommunicationBehaviour>.Instance;
-		MainPeerListener listener = (MainPeerListener)typeof(CommunicationBehaviour).GetField("main_peer_listener", PRIVATE).GetValue(comm);
-		comm.StopConnection();
-		comm.StartConnection();
-		listener.UpdateService();
-		PacketBase login = new LoginRes(RequestResult.SUCCESS, LoginRes.ResultType.Ok);
-		listener.OnOperationResponse(new OperationResponse { OperationCode = login.Code, ReturnCode = 0, Parameters = login.GetPacket() });
-		comm.Update();
+		FieldStartTests.connect();
 		UICommonChatWindow chat = SingletonMonoBehaviour<UICommonChatWindow>.Instance;
 
 		Assert.Equal(new ChatSpeechReq { ChatType = ChatType.Say, Text = "hello" }.GetPacket(), type_line(input, "hello"));
-		click(chat_type);
+		EditorUi.Press(chat_type);
 		Assert.Equal(new ChatSpeechReq { ChatType = ChatType.Shout, Text = "hey all" }.GetPacket(), type_line(input, "hey all"));
 		chat.ForceSelectTellStartChat(42, "Ann");	// as the friend window's Tell does
 		Assert.Equal("Ann", tell_target.text);
@@ -207,7 +147,7 @@ public class OptionsAndChatTests
 	private static Dictionary<byte, object> type_line(GameObject _input, string _line)
 	{
 		PhotonPeer.ClearSentOperations();
-		click(_input);
+		EditorUi.Press(_input);
 		TextInputFieldWithCommonButton field = _input.GetComponent<TextInputFieldWithCommonButton>();
 		((Action<string>)typeof(TextInputFieldWithCommonButton).GetField("input_finish_callback", PRIVATE).GetValue(field))(_line);
 		EngineHost.Frame();

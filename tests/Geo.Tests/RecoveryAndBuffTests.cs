@@ -1,5 +1,3 @@
-using System.Collections;
-using System.Reflection;
 using Geo.Common;
 using Geo.Common.GameParameter;
 using Geo.Common.Packet;
@@ -13,46 +11,24 @@ public class RecoveryAndBuffTests
 	private const int MAX_FRAMES = 60 * 60;
 	private const int PLAYER_ID = 7;
 
-	// From the start through the resource-download scene's managers task (the game-start master
-	// data and the initial data, the dead-state menu among them) to the own player logged in and
-	// attached, and the field's start, which registers the field's events. The sub-menu, the
-	// dead-state menu, the player's model and the field's camera are made in the engine's editor:
-	// they stand bare. The field's start stops at the field's model, which the repo cannot hold.
-	private static PlayerController own_player_in_field()
-	{
-		FieldStartTests.start(OptionsAndChatTests.sub_menu);
-		foreach (string name in new[] { "DeadStateMenu_Alpha", "DeadStateFadeScreen" }) EditorUi.Prefab("Prefabs/" + name, new GameObject(name));
-		ResourceDownloadSceneManager scene = new GameObject("ResourceDownload").AddComponent<ResourceDownloadSceneManager>();
-		scene.enabled = false;
-		IEnumerator task = (IEnumerator)typeof(ResourceDownloadSceneManager).GetMethod("initialize_managers_task", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(scene, null);
-		bool task_ended = false;
-		scene.StartCoroutine(FieldStartTests.then(task, () => task_ended = true));
-		for (int i = 0; i < MAX_FRAMES && !task_ended; i++) EngineHost.Frame();
-
-		GameManager game = FieldStartTests.log_in(PLAYER_ID);
-		GameObject model = EditorUi.Prefab(ResourceManager.PATH_PLAYER_MALE, new GameObject("Pc_M_Bone"));
-		foreach (string name in new[] { "Chara", "Move" }) new GameObject(name, typeof(Animation)).transform.SetParent(model.transform);
-		new GameObject("PlayerCamera", typeof(Camera), typeof(PlayerCamera));
-		game.AttachControllPlayer();
-		SceneFactory.Create(Scenes.Field3D).InitializeInvoke();
-		EngineHost.Frames(10);
-		return game.playerController;
-	}
-
-	// The own player, dead, is revived by the server's respawn or point recovery: alive, its dead
-	// state ended, its HP the one the recovery gives and the sub-menu button back in its hands. A
-	// respawn puts it where the server says; a point recovery revives it where it lies.
+	// The own player, dead and out of control, is revived by the server's respawn or point
+	// recovery: alive, its dead state ended, its HP the one the recovery gives, the sub-menu button
+	// and control back in its hands. A respawn puts it where the server says; a point recovery
+	// revives it where it lies. The engine stand-in has no ground (physics answers nothing there),
+	// so the player, held against the floor, sinks: its place is read on the ground plane.
 	[Theory]
 	[InlineData(RecoveryType.RespawnRecovery, true)]
 	[InlineData(RecoveryType.PointRecovery, false)]
 	public void Recovery_RevivesTheDeadOwnPlayer(RecoveryType _type, bool _moved)
 	{
-		PlayerController player = own_player_in_field();
+		FieldStartTests.motions("DAMG_Death", "DAMG_Death_Loop", "DAMG_Recovery");	// death and recovery
+		PlayerController player = FieldStartTests.own_player_in_field(PLAYER_ID, OptionsAndChatTests.sub_menu);
 		CommonButton menu_button = GameObject.Find("UGuiRoot/Canvas/SubMenu/MenuIcon").GetComponent<CommonButton>();
 		Vector3 lying = player.Position;
 		FieldStartTests.server_event(new DeadEvent(FieldObjectType.Player, new[] { PLAYER_ID }));
 		EngineHost.Frames(10);
 		Assert.True(player.IsDead);
+		Assert.False(player.isEnabledControl);
 		Assert.True(menu_button.isDeactive);
 
 		FieldStartTests.server_event(new RecoveryEvent(player.FieldObjectId, _type, 120, new Vector3Bridge(100f, 0f, 200f), 90f));
@@ -61,7 +37,10 @@ public class RecoveryAndBuffTests
 		Assert.Null(player.GetOperationUnit<IDeadStateController>(OperationUnitType.DeadStateController));
 		Assert.Equal(120, SingletonMonoBehaviour<PlayerStatusManager>.Instance.currentHP);
 		Assert.True(menu_button.isResponse);
-		Assert.Equal(_moved ? new Vector3(100f, 0f, 200f) : lying, player.Position);
+		Assert.Equal(_moved ? new Vector2(100f, 200f) : new Vector2(lying.x, lying.z), new Vector2(player.Position.x, player.Position.z));
+		// Control comes back once the recovery motion, queued after the death loop's, has played.
+		for (int i = 0; i < MAX_FRAMES && !player.isEnabledControl; i++) EngineHost.Frame();
+		Assert.True(player.isEnabledControl);
 	}
 
 	// A buff the server puts on the own player is shown among its buffs and ends when its time is
@@ -69,7 +48,7 @@ public class RecoveryAndBuffTests
 	[Fact]
 	public void Buff_OnTheOwnPlayerIsAppliedAndExpires()
 	{
-		PlayerController player = own_player_in_field();
+		PlayerController player = FieldStartTests.own_player_in_field(PLAYER_ID);
 		PlayerStatusManager status = SingletonMonoBehaviour<PlayerStatusManager>.Instance;
 		Assert.Null(status.GetBuffParamWithStartTimeNum(0));
 

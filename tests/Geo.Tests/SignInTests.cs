@@ -90,11 +90,6 @@ public class SignInTests
 	private GameObject[] message_buttons;
 	private GameObject canvas;
 
-	private static void set(object _owner, string _field, object _value)
-	{
-		_owner.GetType().GetField(_field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_owner, _value);
-	}
-
 	// The policy box prefab (editor-made) with the fields the editor fills, held where
 	// UIMessageBoxUserPolicyManager finds it.
 	private static void build_policy_box(GameObject _canvas)
@@ -102,17 +97,17 @@ public class SignInTests
 		GameObject prefab = new GameObject("UserPolicyBox");
 		prefab.SetActive(false);
 		UIMessageBoxUserPolicyRoot root = prefab.AddComponent<UIMessageBoxUserPolicyRoot>();
-		set(root, "text_title", EditorUi.Child(prefab, "title", typeof(Text)).GetComponent<Text>());
-		set(root, "text_message", EditorUi.Child(prefab, "message", typeof(Text)).GetComponent<Text>());
+		EditorUi.Set(root, "text_title", EditorUi.Child(prefab, "title", typeof(Text)).GetComponent<Text>());
+		EditorUi.Set(root, "text_message", EditorUi.Child(prefab, "message", typeof(Text)).GetComponent<Text>());
 		foreach (string name in new[] { "jump_url", "agree_user_policy", "disagree_user_policy" })
 		{
 			GameObject button = EditorUi.Child(prefab, name, typeof(Image), typeof(CommonButton));
-			set(root, "button_" + name, button.GetComponent<CommonButton>());
-			set(root, "text_button_" + name, EditorUi.Child(button, "Text", typeof(Text)).GetComponent<Text>());
+			EditorUi.Set(root, "button_" + name, button.GetComponent<CommonButton>());
+			EditorUi.Set(root, "text_button_" + name, EditorUi.Child(button, "Text", typeof(Text)).GetComponent<Text>());
 		}
 		UIMessageBoxUserPolicy holder = _canvas.transform.Find("MessageBoxUserPolicy").gameObject.AddComponent<UIMessageBoxUserPolicy>();
-		set(holder, "prefab", prefab);
-		set(holder, "transform_parent", holder.transform);
+		EditorUi.Set(holder, "prefab", prefab);
+		EditorUi.Set(holder, "transform_parent", holder.transform);
 	}
 
 	// The start, up to the WebLogin scene loaded. The scene is made in the engine's editor and not
@@ -121,8 +116,7 @@ public class SignInTests
 	private SceneManager start()
 	{
 		EngineHost.Reset();
-		canvas = EditorUi.BuildCanvas(out message, out message_buttons);
-		build_policy_box(canvas);
+		canvas = EditorUi.BuildCanvas(_canvas => { message_buttons = EditorUi.MessageBox(_canvas, out message); build_policy_box(_canvas); });
 		GeoHost.CreateFirstScene();
 		for (int i = 0; i < MAX_FRAMES && UnityEngine.Object.FindObjectOfType<KickLoadLevelAS>() == null; i++) EngineHost.Frame();
 		KickLoadLevelAS loader = UnityEngine.Object.FindObjectOfType<KickLoadLevelAS>();
@@ -135,11 +129,6 @@ public class SignInTests
 	{
 		for (int i = 0; i < MAX_FRAMES && !_done(); i++) EngineHost.Frame();
 		Assert.True(_done());
-	}
-
-	private static Scenes picked_scene(SceneManager _scenes)
-	{
-		return (Scenes)typeof(SceneManager).GetField("change_scene", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_scenes);
 	}
 
 	// An auth error reaches its message (the code the auth server gave) after a web login that
@@ -164,7 +153,7 @@ public class SignInTests
 			EditorUi.Press(message_buttons[0]);
 			run_until(() => web.Asked(OPEN_BROWSER) == 2 && MessageBoxManager.Instance.isAwake);
 			Assert.Equal(2, web.Asked(POLICY_VERSION));
-			Assert.Equal(Scenes.Invalid, picked_scene(scenes));
+			Assert.Equal(Scenes.Invalid, StartTests.picked_scene(scenes));
 		}
 	}
 
@@ -189,7 +178,7 @@ public class SignInTests
 			Assert.Equal(0, web.Asked(OPEN_BROWSER));
 
 			EditorUi.Press(canvas.transform.Find("MessageBoxUserPolicy/UserPolicyBox(Clone)/agree_user_policy").gameObject);
-			run_until(() => picked_scene(scenes) == Scenes.Title);
+			run_until(() => StartTests.picked_scene(scenes) == Scenes.Title);
 			Assert.False(policy.IsOpen());
 			Assert.Equal(newer, Singleton<PlayerPrefsManager>.Instance.GetUserPolicyVersion());
 			Assert.Equal("T1", SingletonMonoBehaviour<AuthManager>.Instance.GarnorexToken);

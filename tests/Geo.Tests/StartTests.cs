@@ -24,16 +24,21 @@ public class StartTests
 	}
 
 	// The scene SceneManager was asked to change to (Invalid while none).
-	private static Scenes picked_scene(SceneManager _scenes)
+	internal static Scenes picked_scene(SceneManager _scenes)
 	{
 		return (Scenes)typeof(SceneManager).GetField("change_scene", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_scenes);
 	}
 
-	private static SceneManager start(string _web_root, string _resources_root)
+	// The program as the host starts it, the web servers it names pointed at _web_root on this
+	// machine, its Resources read from _resources_root (the build's when null). The first scene's
+	// UI canvas, made in the engine's editor, stands bare with what _build adds (none without it,
+	// as the host starts).
+	internal static SceneManager start(string _web_root, Action<GameObject> _build = null, string _resources_root = null)
 	{
 		EngineHost.Reset();
-		EngineHost.ResourcesRoot = _resources_root;
+		if (_resources_root != null) EngineHost.ResourcesRoot = _resources_root;
 		GeoHost.PointWebAt(_web_root);
+		if (_build != null) EditorUi.BuildCanvas(_build);
 		GeoHost.CreateFirstScene();
 		EngineHost.Frame();
 		return SingletonMonoBehaviour<SceneManager>.Instance;
@@ -42,7 +47,7 @@ public class StartTests
 	[Fact]
 	public void Start_LoadsMasterDataAndChangesToWebLogin()
 	{
-		SceneManager scenes = start(web_root(), Path.Combine(AppContext.BaseDirectory, "Resources"));
+		SceneManager scenes = start(web_root());
 		for (int i = 0; i < MAX_FRAMES && picked_scene(scenes) == Scenes.Invalid; i++) EngineHost.Frame();
 
 		Assert.True(SingletonMonoBehaviour<SysManager>.IsEntity);
@@ -64,7 +69,7 @@ public class StartTests
 		{
 			if (Path.GetFileNameWithoutExtension(file) != "SystemSEData") File.Copy(file, Path.Combine(tables, Path.GetFileName(file)));
 		}
-		SceneManager scenes = start(web_root(), resources);
+		SceneManager scenes = start(web_root(), null, resources);
 		EngineHost.Frames(MAX_FRAMES);
 
 		Assert.False(Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup);
@@ -78,7 +83,7 @@ public class StartTests
 	[InlineData(null, true)]
 	public void Start_StopsInStartupWhenACheckFails(string _version, bool _maintenance)
 	{
-		SceneManager scenes = start(web_root(_version, _maintenance), Path.Combine(AppContext.BaseDirectory, "Resources"));
+		SceneManager scenes = start(web_root(_version, _maintenance));
 		EngineHost.Frames(MAX_FRAMES);
 
 		Assert.True(Singleton<MasterDataManager>.Instance.IsLoadEndOnStartup);

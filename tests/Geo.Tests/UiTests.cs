@@ -40,9 +40,8 @@ namespace Geo.Tests
         public void MessageBox_OpenedThroughItsManager_GivesTheChosenAnswer()
         {
             EngineHost.Reset();
-            UnityEngine.UI.Text text;
-            GameObject[] buttons;
-            EditorUi.BuildCanvas(out text, out buttons);
+            GameObject[] buttons = null;
+            EditorUi.BuildCanvas(_canvas => buttons = EditorUi.MessageBox(_canvas, out _));
             MessageBoxManager manager = MessageBoxManager.Instance;
             EngineHost.Frames(2);
 
