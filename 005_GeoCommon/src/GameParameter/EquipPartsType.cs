@@ -34,7 +34,6 @@ namespace Geo.Common.GameParameter
 		BLADE = Blades,
 		WeaponRight = Blades,
 		ARM_RIGHT = Blades,
-		ARM_R = Blades,
 		Melee = Blades,
 		// The slot whose item FieldPlayerData loads bullet resources for, beside PASSIVE_SHOT.
 		WEAPON = BulletMain,
@@ -44,7 +43,6 @@ namespace Geo.Common.GameParameter
 		GUN = Guns,
 		WeaponLeft = Guns,
 		ARM_LEFT = Guns,
-		ARM_L = Guns,
 		Shot = Guns,
 		EquipWeapon2 = Guns,
 		WEAPON2 = Guns,
@@ -54,6 +52,9 @@ namespace Geo.Common.GameParameter
 		WEAPON3 = Shields,
 		BulletRight = BulletMain,
 		BulletLeft = BulletSub,
+		// The bullet slots PlayerBullet reserves the main and the sub shot from.
+		ARM_R = BulletMain,
+		ARM_L = BulletSub,
 		PASSIVE_SHOT = BulletSub,
 		Bottom = Bottoms,
 		Face = AccessoryFace,

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Reflection;
+using ActionControl;
+using ExitGames.Client.Photon;
+using Geo.Common.GameParameter;
+using Geo.Common.Packet;
+using Geo.Common.PacketCode;
+using UnityEngine;
+using Xunit;
+
+// The own player's gun shots: a shot button's press in gun mode through the button layer and the
+// action control to the bullet and the server's ShotBullet and Motion requests.
+public class GunShotTests
+{
+	// The own player in the field and a button's tap, as the player action tests make them.
+	private static object player_action(string _helper, params object[] _args)
+	{
+		return typeof(PlayerActionTests).GetMethod(_helper, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, _args);
+	}
+
+	// A sniper gun with a main bullet equipped, in gun mode: the normal shot button reserves the
+	// main bullet from its slot and the shot's start fires it once, sent as one ShotBullet of the
+	// bullet's edit projectile beside the shot's Motion.
+	[Fact]
+	public void SniperNormalShot_FiresTheMainBulletOnce()
+	{
+		PlayerController player = (PlayerController)player_action("own_player_in_field");
+		GameManager game = SingletonMonoBehaviour<GameManager>.Instance;
+		// The field's camera, made in the engine's editor, found as the main menu attaches the player.
+		new GameObject("PlayerCamera", typeof(Camera)).AddComponent<PlayerCamera>();
+		game.AttachControllPlayer();
+		game.charaParam.SetEquipID(EquipPartsType.BulletMain, 1, 2004);
+		player.GetOperationUnit<IPlayerModelController>(OperationUnitType.PlayerModelController).ChangeArms(ArmsCategory.Gun, ArmsFormCategory.Sniper, 200000001);
+		for (int i = 0; i < 60; i++) EngineHost.Frame();
+		player.ChangeArmsType(ArmsModeType.Gun);
+		// The skill panels' gun page (the panels are made in the engine's editor).
+		typeof(UIBtlSkillPanels).GetField("page_type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(SingletonMonoBehaviour<UIBtlSkillPanels>.Instance, UIBtlSpritesManager.PageType.GUN);
+		PhotonPeer.ClearSentOperations();
+
+		player_action("tap", UIBtlSpritesManager.Skill.BTN_LARGE);
+
+		List<ShotBulletReq> shots = new List<ShotBulletReq>();
+		List<MotionReq> motions = new List<MotionReq>();
+		foreach (SentOperation sent in PhotonPeer.SentOperations)
+		{
+			if (sent.OperationCode == (byte)RequestCode.ShotBullet)
+			{
+				ShotBulletReq shot = new ShotBulletReq();
+				shot.SetValue(sent.Parameters);
+				shots.Add(shot);
+			}
+			if (sent.OperationCode == (byte)RequestCode.Motion) motions.Add(new MotionReq(sent.Parameters));
+		}
+		Assert.Equal(GUN_TYPE.Sniper, player.gunType);
+		Assert.Equal(1, Assert.Single(shots).ShotMasterId);
+		Assert.Equal(ACTIONS.ShotNormal, (ACTIONS)Assert.Single(motions).ActionIndex);
+	}
+}
