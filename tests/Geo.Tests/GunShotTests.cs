@@ -12,23 +12,14 @@ using Xunit;
 // action control to the bullet and the server's ShotBullet and Motion requests.
 public class GunShotTests
 {
-	// The own player in the field and a button's tap, as the player action tests make them.
-	private static object player_action(string _helper, params object[] _args)
-	{
-		return typeof(PlayerActionTests).GetMethod(_helper, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, _args);
-	}
-
 	// A sniper gun with a main bullet equipped, in gun mode: the normal shot button reserves the
 	// main bullet from its slot and the shot's start fires it once, sent as one ShotBullet of the
 	// bullet's edit projectile beside the shot's Motion.
 	[Fact]
 	public void SniperNormalShot_FiresTheMainBulletOnce()
 	{
-		PlayerController player = (PlayerController)player_action("own_player_in_field");
+		PlayerController player = FieldStartTests.own_player_in_field(7);
 		GameManager game = SingletonMonoBehaviour<GameManager>.Instance;
-		// The field's camera, made in the engine's editor, found as the main menu attaches the player.
-		new GameObject("PlayerCamera", typeof(Camera)).AddComponent<PlayerCamera>();
-		game.AttachControllPlayer();
 		game.charaParam.SetEquipID(EquipPartsType.BulletMain, 1, 2004);
 		player.GetOperationUnit<IPlayerModelController>(OperationUnitType.PlayerModelController).ChangeArms(ArmsCategory.Gun, ArmsFormCategory.Sniper, 200000001);
 		for (int i = 0; i < 60; i++) EngineHost.Frame();
@@ -37,7 +28,7 @@ public class GunShotTests
 		typeof(UIBtlSkillPanels).GetField("page_type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(SingletonMonoBehaviour<UIBtlSkillPanels>.Instance, UIBtlSpritesManager.PageType.GUN);
 		PhotonPeer.ClearSentOperations();
 
-		player_action("tap", UIBtlSpritesManager.Skill.BTN_LARGE);
+		PlayerActionTests.tap(UIBtlSpritesManager.Skill.BTN_LARGE);
 
 		List<ShotBulletReq> shots = new List<ShotBulletReq>();
 		List<MotionReq> motions = new List<MotionReq>();

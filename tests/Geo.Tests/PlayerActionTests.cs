@@ -16,7 +16,7 @@ public class PlayerActionTests
 
 	// A tap of a skill button of the battle UI's skill panel as the button list reports it, a frame
 	// each: pressed, held, released.
-	private static void tap(UIBtlSpritesManager.Skill _skill)
+	internal static void tap(UIBtlSpritesManager.Skill _skill)
 	{
 		GameObject button = GameObject.Find("UGuiRoot/Canvas/BattleUI/SkillPanels/" + SingletonMonoBehaviour<UIManager>.Instance.SkillGameObjName(_skill));
 		object buttons = typeof(UIManager).GetProperty("buttonManager").GetValue(SingletonMonoBehaviour<UIManager>.Instance);
