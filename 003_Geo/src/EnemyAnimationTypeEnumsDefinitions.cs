@@ -102,10 +102,9 @@ public class EnemyAnimationTypeEnumsDefinitions
                 {
                     return EnemyActionID.CAUTION_IDLE;
                 }
-            // Non-fight actions resolve to APPEAR, not IDLE.
             case EnemyActionCategory.NON_FIGHT:
                 {
-                    return EnemyActionID.APPEAR;
+                    return EnemyActionID.IDLE;
                 }
         }
 

@@ -231,10 +231,11 @@ public class FieldStartTests
 
 	// The resource-download scene's managers task requests the game-start master data and then
 	// the initial data (effects, enemy actions, abyss drives, the dead-state menu), and ends once
-	// both are loaded. In the field the enemy the server pops plays the action the server chooses
-	// from that data, fires the shot its action names, dies on the Dead event and is removed after
-	// it leaves. The shadow prefab is missing, so the shadow's load fails: the answers after it are
-	// still handled. The visibility level saved as automatic is set from the measured frame rate.
+	// both are loaded. In the field the enemy the server pops, once spawned, idles shown, plays the
+	// action the server chooses from that data, fires the shot its action names, dies on the Dead
+	// event and is removed after it leaves. The shadow prefab is missing, so the shadow's load
+	// fails: the answers after it are still handled. The visibility level saved as automatic is
+	// set from the measured frame rate.
 	[Fact]
 	public void InitialLoads_ReachAnEnemysAction()
 	{
@@ -262,8 +263,22 @@ public class FieldStartTests
 		int enemy_id = FieldObjectId.CreateFieldObjectId(1, FieldObjectType.Enemy).Value;
 		server_event(new EnemyPopEvent { PopId = enemy_id, ObjectId = enemy_id, MasterId = 100101, GroupId = 1, Position = new float[3], FieldId = FieldManager.CurrentFieldId(),
 			BuffDict = new BuffEvent(FieldObjectId.CreateFieldObjectId(1, FieldObjectType.Enemy), new ModifiedBuff[0]).GetPacket() });
-		EngineHost.Frames(30);
-		EnemyController enemy = SingletonDeletableMonoBehaviour<EnemyManager>.Instance.FindEnemy(enemy_id).enemyController;
+		// Its spawn task runs once, the enemy hidden about a third of a second; then it stays shown in
+		// its non-fight idle.
+		EnemyController enemy = null;
+		int hidden = 0;
+		for (int i = 0; i < 60 && (enemy == null || enemy.CurrentState() != EnemyActionID.IDLE); i++)
+		{
+			EngineHost.Frame();
+			enemy = SingletonDeletableMonoBehaviour<EnemyManager>.Instance.FindEnemy(enemy_id)?.enemyController;
+			if (enemy != null && !enemy.GetComponentInChildren<SkinnedMeshRenderer>(true).enabled) hidden++;
+		}
+		Assert.InRange(hidden, 15, 25);
+		for (int i = 0; i < 60; i++, EngineHost.Frame())
+		{
+			Assert.Equal(EnemyActionID.IDLE, enemy.CurrentState());
+			Assert.True(enemy.GetComponentInChildren<SkinnedMeshRenderer>(true).enabled);
+		}
 
 		server_event(new MotionEvent { OwnerFieldObjectIdPacket = enemy_id, EnemyActionId = EnemyActionID.ATTACK_01, ActionUniqueId = 1, CurrentPosition = new float[3], Destination = new float[3], TargetPosition = new float[3] });
 		EngineHost.Frames(45);
