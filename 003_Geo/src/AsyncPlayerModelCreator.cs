@@ -108,7 +108,7 @@ public class AsyncPlayerModelCreator {
 	private void on_finished_load(ResourceHolder _loaded_resource,  FieldObjectId _field_object_id) {
 		GameObject prefab = ResourceHolder.GetResource<GameObject>(_loaded_resource);
         // 作ったリソースハンドルを使うことはもはやないので、すぐ開放してしまう
-        _loaded_resource.Dispose();
+        _loaded_resource?.Dispose();
 		if(null == prefab) {
 			call_on_complete_action(null, _field_object_id);
 			return;

@@ -8,6 +8,7 @@ using Geo.Common;
 using Geo.Common.GameParameter;
 using Geo.Common.Packet;
 using Geo.Common.Packet.Utility;
+using Geo.Common.Player;
 using Geo.MasterData;
 using UnityEngine;
 using UnityEngine.UI;
@@ -134,12 +135,12 @@ public class FieldStartTests
 		EngineHost.Frame();
 	}
 
-	// The player's login answer, handed to GameManager as character selection hands it; the
-	// player's model prefab, made in the engine's editor.
-	internal static GameManager log_in(int _player_id)
+	// The player's login answer with its looks (plain if none given), handed to GameManager as
+	// character selection hands it; the male player's model prefab, made in the engine's editor.
+	internal static GameManager log_in(int _player_id, PlayerLooksPacketParameter _looks = null)
 	{
 		EditorUi.Model(ResourceManager.PATH_PLAYER_MALE, "Pc_M_Bone");
-		RetainPlayerRes login = new RetainPlayerRes(RequestResult.SUCESS, _player_id, new PlayerLooksPacketParameter(), new PlayerEquipPacketParameter(), null, null);
+		RetainPlayerRes login = new RetainPlayerRes(RequestResult.SUCESS, _player_id, _looks ?? new PlayerLooksPacketParameter(), new PlayerEquipPacketParameter(), null, null);
 		GameManager game = SingletonMonoBehaviour<GameManager>.Instance;
 		game.StoreRetainPlayerResData(login);
 		game.SetCharaParam(new CharaParam(login));
@@ -299,5 +300,21 @@ public class FieldStartTests
 		Assert.Same(player, field_players.PlayerControllerFromFieldObjectId(player.FieldObjectId));
 		// The field-entry answer for the own player, as the field's entry hands it on.
 		field_players.OnReceivedFieldEntrantResponse(new FieldEntrantRes(FieldEntrantRes.RequestResult.Success, 1, null, 0f, null, null, player.FieldObjectId, false, null, 100));
+	}
+
+	// A model prefab that does not load, as the female skeleton's here, leaves the own player with
+	// no model, and the server's events after it are still handled.
+	[Fact]
+	public void OwnPlayer_ModelThatDoesNotLoad_LeavesServerEventsHandled()
+	{
+		start();
+		GameManager game = log_in(7, new PlayerLooksPacketParameter { SexType = LooksParameters.SexTypeCode.Female });
+		game.AttachControllPlayer();
+		EngineHost.Frames(10);
+		Assert.Null(game.playerController.GetOperationUnit<IPlayerModelController>(OperationUnitType.PlayerModelController));
+
+		server_event(new ChangeOwnMainParameterEvent(MainParameterType.Hp, 0, 0, 90, 100));
+		EngineHost.Frame();
+		Assert.Equal(90, SingletonMonoBehaviour<PlayerStatusManager>.Instance.currentHP);
 	}
 }
