@@ -8,24 +8,20 @@ using Geo.Common.Packet.Utility;
 using UnityEngine;
 using Xunit;
 
-// The skill enchant menu's lists, built from the inventory the server delivered.
+// The skill enchant menu's lists, built from the inventory the server delivered, and the chosen
+// scroll's recipe, from the tables the game start loads.
 public class ForgeEnchantTests
 {
 	private const int SCROLL = 1007, BLADE = 2001;
 
 	// A scroll held once in the bag is listed once; a bag's arms item is a target while no scroll
-	// recipe narrows the targets.
+	// recipe narrows the targets. Choosing the listed scroll finds its recipe, whose lot table holds
+	// the skill it can grant.
 	[Fact]
-	public void EnchantLists_ScrollOnceAndBagArmsAsTarget()
+	public void EnchantLists_ScrollOnceAndBagArmsAsTarget_TheScrollsRecipeGrantsASkill()
 	{
-		EngineHost.Reset();
-		ItemMasterDataManager items = Singleton<ItemMasterDataManager>.Instance;
-		items.RequestLoadOnGameStart();
-		for (int i = 0; i < 120 && items.Find(BLADE) == null; i++)
-		{
-			Singleton<ResourceManager>.Instance.Update();
-			EngineHost.Frame();
-		}
+		FieldStartTests.start();
+		Assert.True(FieldStartTests.game_start_loads());
 
 		InventoryDataManager inventory = SingletonDeletable<InventoryDataManager>.Instance;
 		inventory.SetInventoryGarageData(new List<InventoryItemParameter>(), 10);
@@ -44,5 +40,11 @@ public class ForgeEnchantTests
 		List<InventoryItemParameter> targets = (List<InventoryItemParameter>)typeof(ArmsSkillEnchantManager).GetField("list_enchant_target", PRIVATE).GetValue(enchant);
 		Assert.Equal(1L, Assert.Single(scrolls).uniqueID);
 		Assert.Equal(2L, Assert.Single(targets).uniqueID);
+
+		// The lookups the menu's choice of a scroll makes before it shows the scroll's detail and,
+		// from the lot table, the skills it can grant (the menu's prefab is made in the engine's
+		// editor).
+		AvatarSkillInstallRecipeData recipe = MasterDataManager.avatarSkillInstallRecipeDataManager.Find(scrolls[0].masterID);
+		Assert.Equal(1, Assert.Single(MasterDataManager.avatarSkillInstallLotTableDataManager.Find(recipe.TableId)).ArmsSkillID);
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using ActionControl;
 using ExitGames.Client.Photon;
@@ -15,14 +16,17 @@ public class PlayerActionTests
 	private const int MAX_FRAMES = 60 * 60;
 
 	// A tap of a skill button of the battle UI's skill panel as the button list reports it, a frame
-	// each: pressed, held, released.
-	internal static void tap(UIBtlSpritesManager.Skill _skill)
+	// each: pressed, held (_held frames), released.
+	internal static void tap(UIBtlSpritesManager.Skill _skill, int _held = 1)
 	{
 		GameObject button = GameObject.Find("UGuiRoot/Canvas/BattleUI/SkillPanels/" + SingletonMonoBehaviour<UIManager>.Instance.SkillGameObjName(_skill));
 		object buttons = typeof(UIManager).GetProperty("buttonManager").GetValue(SingletonMonoBehaviour<UIManager>.Instance);
 		OnButtonEvent button_event = (OnButtonEvent)buttons.GetType().GetField("button_event", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(buttons);
 		int id = (int)ButtonListIdDefine.ConvertSkillButtonToId(_skill);
-		foreach (ButtonEventState state in new[] { ButtonEventState.Touch, ButtonEventState.Press_In, ButtonEventState.Select })
+		List<ButtonEventState> states = new List<ButtonEventState> { ButtonEventState.Touch };
+		states.AddRange(Enumerable.Repeat(ButtonEventState.Press_In, _held));
+		states.Add(ButtonEventState.Select);
+		foreach (ButtonEventState state in states)
 		{
 			button_event(state, button, id);
 			EngineHost.Frame();
@@ -67,5 +71,31 @@ public class PlayerActionTests
 		Assert.Equal(2, sent.Count);
 		Assert.All(sent, _req => Assert.Equal(ACTIONS.SLASH_H_CHARGE, (ACTIONS)_req.ActionIndex));
 		Assert.Equal(new byte[] { 1, 2 }, new[] { sent[0].ComboCount, sent[1].ComboCount });
+	}
+
+	// The guard (the blade's first small button), held and released, opens at its shield's table
+	// speed, loops and ends, sending its start and its end; a step (dodge) then plays its motion and is
+	// sent, and the stamina its table row costs refills while standing.
+	[Fact]
+	public void Guard_HeldAndReleasedEnds_ThenAStepsStaminaRefills()
+	{
+		FieldStartTests.motions("SKAC_Guard_Open_OneHand", "SKAC_Guard_Loop_Share", "SKAC_Guard_Close_OneHand", "SKAC_Dodge_F_OneHand");
+		PlayerController player = FieldStartTests.own_player_in_field(7);
+		ActCtrlInfo info = player.GetOperationUnit<ActCtrlsManager>(OperationUnitType.ActCtrlsManager).Info;
+		Animation motions = Array.Find(player.GetComponentsInChildren<Animation>(), _animation => _animation.name == "Chara");
+		PlayerParameter param = (PlayerParameter)typeof(PlayerController).GetField("param", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player);
+		PhotonPeer.ClearSentOperations();
+
+		tap(UIBtlSpritesManager.Skill.BTN_SMALL1, 60);
+		for (int i = 0; i < MAX_FRAMES && info.currAction == ACTIONS.GUARD; i++) EngineHost.Frame();
+		Assert.Equal(new[] { ACTIONS.GUARD, ACTIONS.GuardEnd }, sent_motions().ConvertAll(_req => (ACTIONS)_req.ActionIndex));
+
+		tap(UIBtlSpritesManager.Skill.BTN_SMALL4);
+		Assert.Equal(ACTIONS.STEP_AVOIDANCE, info.currAction);
+		Assert.True(motions.IsPlaying("SKAC_Dodge_F_OneHand"));
+		Assert.Equal(ACTIONS.STEP_AVOIDANCE, (ACTIONS)sent_motions()[2].ActionIndex);
+		Assert.True(param.stamina < 10000);
+		for (int i = 0; i < MAX_FRAMES && param.stamina < 10000; i++) EngineHost.Frame();
+		Assert.Equal(10000, param.stamina);
 	}
 }

@@ -110,19 +110,38 @@ public class SignInTests
 		EditorUi.Set(holder, "transform_parent", holder.transform);
 	}
 
-	// The start, up to the WebLogin scene loaded. The scene is made in the engine's editor and not
-	// held in the repo (LoadSceneAsync answers as for a scene missing from the build), so the test
-	// ends its load as the engine does, through the loader's callback.
+	// A scene is made in the engine's editor and not held in the repo (LoadSceneAsync answers as for
+	// a scene missing from the build), so the test ends its load as the engine does, through the
+	// loader's callback, once _scene_objects has made the scene's objects.
+	private static void end_scene_load(Action _scene_objects = null)
+	{
+		for (int i = 0; i < MAX_FRAMES && UnityEngine.Object.FindObjectOfType<KickLoadLevelAS>() == null; i++) EngineHost.Frame();
+		KickLoadLevelAS loader = UnityEngine.Object.FindObjectOfType<KickLoadLevelAS>();
+		_scene_objects?.Invoke();
+		((KickLoadLevelASCallback)typeof(KickLoadLevelAS).GetField("callback", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(loader))(true);
+		UnityEngine.Object.Destroy(loader.gameObject);
+	}
+
+	// The start, up to the WebLogin scene loaded.
 	private SceneManager start()
 	{
 		EngineHost.Reset();
 		canvas = EditorUi.BuildCanvas(_canvas => { message_buttons = EditorUi.MessageBox(_canvas, out message); build_policy_box(_canvas); });
 		GeoHost.CreateFirstScene();
-		for (int i = 0; i < MAX_FRAMES && UnityEngine.Object.FindObjectOfType<KickLoadLevelAS>() == null; i++) EngineHost.Frame();
-		KickLoadLevelAS loader = UnityEngine.Object.FindObjectOfType<KickLoadLevelAS>();
-		((KickLoadLevelASCallback)typeof(KickLoadLevelAS).GetField("callback", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(loader))(true);
-		UnityEngine.Object.Destroy(loader.gameObject);
+		end_scene_load();
 		return SingletonMonoBehaviour<SceneManager>.Instance;
+	}
+
+	// The Title scene's objects the title looks up, bare; its version text handed back.
+	private static Text title_scene()
+	{
+		GameObject title = new GameObject("Title", typeof(RectTransform));
+		foreach (string part in new[] { "TitleBackGround", "TitleLogo", "TitleUserId", "TitleIconZalviDor" }) EditorUi.Child(title, part, typeof(RectTransform));
+		GameObject start = EditorUi.Child(title, "TitleStart", typeof(RectTransform), typeof(Button));
+		EditorUi.Child(EditorUi.Child(start, "ButtonCaster", typeof(RectTransform)), "TitleStartText", typeof(RectTransform), typeof(Text), typeof(Outline));
+		EditorUi.Child(title, "TitleIconMigration", typeof(RectTransform), typeof(Button));
+		EditorUi.Child(EditorUi.Child(title, "TitleCopyRight", typeof(RectTransform)), "TitleCopyRightText", typeof(RectTransform), typeof(Text));
+		return EditorUi.Child(EditorUi.Child(title, "TitleVersion", typeof(RectTransform)), "TitleVersionText", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
 	}
 
 	private static void run_until(Func<bool> _done)
@@ -158,7 +177,8 @@ public class SignInTests
 	}
 
 	// A policy version newer than the saved one asks for agreement before the web login; agreeing
-	// saves it and the flow goes on to Title, with no page open after the web login.
+	// saves it and the flow goes on to Title, with no page open after the web login. The title
+	// shows this program's version in its version text.
 	[Fact]
 	public void PolicyCheck_AsksForAgreementToANewerVersionAndGoesOnOnceAgreed()
 	{
@@ -183,6 +203,10 @@ public class SignInTests
 			Assert.Equal(newer, Singleton<PlayerPrefsManager>.Instance.GetUserPolicyVersion());
 			Assert.Equal("T1", SingletonMonoBehaviour<AuthManager>.Instance.GarnorexToken);
 			Assert.False(SingletonMonoBehaviour<UIWebViewManager>.Instance.IsOpen());
+
+			Text version = null;
+			end_scene_load(() => version = title_scene());
+			run_until(() => version.text.Contains(Application.version));
 		}
 	}
 }
