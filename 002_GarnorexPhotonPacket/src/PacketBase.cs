@@ -77,9 +77,14 @@ namespace Garnorex.Photon.Packet
             {
                 System.Action<PacketBase, System.Collections.Generic.Dictionary<byte, object>> setValueMethod;
 
-                // The first lookup skips the lock for the common cached case. The second lookup
-                // under the lock ensures only one thread emits the method for a type.
-                if (!setValueMethodList.TryGetValue(this.GetType(), out setValueMethod))
+                // The first lookup takes the lock briefly for the common cached case. The second
+                // lookup under the lock ensures only one thread emits the method for a type.
+                bool cached;
+                lock (setValueMethodList)
+                {
+                    cached = setValueMethodList.TryGetValue(this.GetType(), out setValueMethod);
+                }
+                if (!cached)
                 {
                     lock (setValueMethodList)
                     {
@@ -185,8 +190,8 @@ namespace Garnorex.Photon.Packet
                             generater.Emit(OpCodes.Ret);
                             setValueMethod = (System.Action<PacketBase, System.Collections.Generic.Dictionary<byte, object>>)setValueMethodInfo.CreateDelegate(typeof(System.Action<PacketBase, System.Collections.Generic.Dictionary<byte, object>>));
 
-                            // Stored while still holding the lock, so later callers take the
-                            // lock-free path.
+                            // Stored while still holding the lock, so later callers find it on
+                            // the first lookup.
                             setValueMethodList[this.GetType()] = setValueMethod;
                         }
                     }
@@ -215,7 +220,12 @@ namespace Garnorex.Photon.Packet
             {
                 System.Func<PacketBase, System.Collections.Generic.Dictionary<byte, object>> getPacket;
 
-                if (!getPacketMethodList.TryGetValue(this.GetType(), out getPacket))
+                bool cached;
+                lock (getPacketMethodList)
+                {
+                    cached = getPacketMethodList.TryGetValue(this.GetType(), out getPacket);
+                }
+                if (!cached)
                 {
                     lock (getPacketMethodList)
                     {
