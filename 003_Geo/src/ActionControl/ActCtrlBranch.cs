@@ -49,7 +49,7 @@ namespace ActionControl
 
 		//--------------
 
-		bool IsBusterAirHeavyAttack{ get{ return player.bladeType == BLADE_TYPE.Buster && info.currAction == ACTIONS.N_ATTACK; } }
+		bool IsBusterAirHeavyAttack{ get{ return player.bladeType == BLADE_TYPE.Buster && info.currAction == ACTIONS.H_ATTACK; } }
 
 		//--------------
 
