@@ -64,6 +64,23 @@ public class FieldTests
 		Assert.Equal(_branches ? ACTIONS.GUARD : ACTIONS.Max, next);
 	}
 
+	// A scythe has no blade behaviour of its own; its action state still resets and a remote
+	// player's charge cancel still reaches the gun behaviour.
+	[Fact]
+	public void ActionControl_ScytheResetsAndTakesAChargeCancel()
+	{
+		PlayerController player = create_player();
+		typeof(PlayerController).GetProperty("bladeType").SetValue(player, BLADE_TYPE.Scythe);
+		ActCtrlsManager actions = player.GetOperationUnit<ActCtrlsManager>(OperationUnitType.ActCtrlsManager);
+		Puppeteer puppeteer = new GameObject("Model").AddComponent<Puppeteer>();
+		puppeteer.SetControllers(puppeteer.gameObject, player.FieldObjectId);
+		actions.SetActCtrlInfo(BLADE_TYPE.Scythe, GUN_TYPE.Bluster, null, puppeteer);
+
+		actions.ResetActionState();
+		actions.ActionSelectorOther(ACTIONS.ACTION_CHARGE_CANCEL, 0, 0, false);
+		Assert.False(actions.isValid);
+	}
+
 	private static EnemyResistanceStatus enemy_part(bool _blade_damage, int _sunder, int _broken_sunder, bool _is_broken)
 	{
 		EnemyResistanceDataExporterParts data = new EnemyResistanceDataExporterParts();

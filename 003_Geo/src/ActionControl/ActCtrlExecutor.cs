@@ -7,7 +7,7 @@ namespace ActionControl {
 
 		/// <summary>
 		/// Only the blade kinds constructed in the switch below fill this; Scythe and None leave it
-		/// null, so every blade call in this class assumes one of the constructed kinds.
+		/// null, so most blade calls in this class assume one of the constructed kinds.
 		/// </summary>
 		readonly ActionBlade action_method_blade; // 具体的な動きを決める武器固有クラスの集合体
 		/// <summary>
@@ -135,7 +135,7 @@ namespace ActionControl {
 		/// 所有者の情報・状態を初期状態にする
 		/// </summary>
 		public void InitState() {
-			action_method_blade.InitState();
+			if( action_method_blade != null ) { action_method_blade.InitState(); }
 			action_method_guns.InitState();
 			if( isSetAbyssDrive ) { abyss_drive_data.InitState(); }
 		}
@@ -253,7 +253,7 @@ namespace ActionControl {
 		public void SetChargeCancel(bool _bis_cancel) {
 			// Both behaviours are told regardless of the current arms mode, so each can clear its
 			// own charge state.
-			action_method_blade.SetChargeCancel(_bis_cancel);
+			if( action_method_blade != null ) { action_method_blade.SetChargeCancel(_bis_cancel); }
 			action_method_guns.SetChargeCancel(_bis_cancel);
 			// アビスドライブに通知する
 			if( isSetAbyssDrive ) {
@@ -265,7 +265,7 @@ namespace ActionControl {
 		/// チャージの完遂行動を通知
 		/// </summary>
 		public void SetChargeFinish(bool _bis_finish) {
-			action_method_blade.SetChargeFinish(_bis_finish);
+			if( action_method_blade != null ) { action_method_blade.SetChargeFinish(_bis_finish); }
 			action_method_guns.SetChargeFinish(_bis_finish);
 			// アビスドライブに通知する
 			if( isSetAbyssDrive ) {
@@ -296,7 +296,7 @@ namespace ActionControl {
 		/// change wins when set.
 		/// </summary>
 		public void RequestRotation(ref UnityEngine.Quaternion _q_rot) {
-			action_method_blade.RequestRotation(ref _q_rot);
+			if( action_method_blade != null ) { action_method_blade.RequestRotation(ref _q_rot); }
 			action_method_guns.RequestRotation(ref _q_rot);
 			if( isSetAbyssDrive ) {
 				abyss_drive_data.RequestRotation(ref _q_rot);
