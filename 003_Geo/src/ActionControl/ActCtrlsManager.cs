@@ -244,11 +244,14 @@ namespace ActionControl
 
 			// ActionSelector can refuse the action, for example when there is no model data,
 			// timeline data is not loaded, the shot is inside the 0.3 s throttle, or the player is
-			// airborne while aerial actions are off. In that case isValid stays false and nothing
-			// else here is applied.
+			// airborne while aerial actions are off. In that case isValid keeps its earlier value
+			// and nothing else here is applied.
+			bool was_valid = isValid;
+			isValid = false;
 			ActionSelector( _action );
 
 			if( !isValid ) {
+				isValid = was_valid;
 				return;
 			}
 
