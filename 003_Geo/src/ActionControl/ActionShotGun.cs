@@ -91,7 +91,8 @@ namespace ActionControl
 			}
 			else if(rush_fire_shoot_action != ACTIONS.ACT_NULL)
 			{
-				// Cleared before the send, so ReserveSendPlayerAction always receives ACT_NULL.
+				// Keep the reserved action for the send, then clear it.
+				ACTIONS reserved_action = rush_fire_shoot_action;
 				rush_fire_shoot_action = ACTIONS.ACT_NULL;
 				
 				// 弾発射
@@ -102,7 +103,7 @@ namespace ActionControl
 				// 弾発射をしないlosttimeなら、モーション再生で終わりなのでコンボ移行通信しなくて良い
 				if(is_success_shot)
 				{
-					playerController.ReserveSendPlayerAction(rush_fire_shoot_action);
+					playerController.ReserveSendPlayerAction(reserved_action);
 				}
 				
 				
