@@ -182,8 +182,9 @@ public class AnimationController : MonoBehaviour {
 			is_play = true;
 
 			if(_for_loop) {
-				// Loop playback returns before the move clip starts and before the speed is
-				// applied, so it keeps the state's old speed.
+				// Loop playback starts the move clip and applies the speed before returning.
+				play_move_animation(_id);
+				ChangePlaySpeed(_speed);
 				return is_play;
 			}
 			play_move_animation(_id);
