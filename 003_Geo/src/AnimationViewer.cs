@@ -112,7 +112,9 @@ public class AnimationViewer : MonoBehaviour {
 				}
 			} else {
 				// With enableMove off, the move clip is stopped and the root is reset every frame.
-				animation_move.Stop();
+				if (animation_move != null) {
+					animation_move.Stop();
+				}
 				transform.localPosition = Vector3.zero;
 				transform.localRotation = Quaternion.identity;
 			}
