@@ -80,17 +80,18 @@ public class AreaOfEffectController
 		if( life_span_sec <= 0.0f )
 		{
 			//アクティブか終了かを判定
-			life_span_sec = master.ActiveSpanSec - life_span_sec;
+			life_span_sec = master.ActiveSpanSec + life_span_sec;
 			// Worked example with SecToActivate 1, ActiveSpanSec 2 and 4000 ms elapsed: remaining
-			// is -3, then 2-(-3)=5. The loop runs only when the value is still not positive.
+			// is -3, then 2+(-3)=-1. The loop runs only when the value is still not positive, and
+			// stops once every window is counted.
 			current_emit_count = 0;
-			while(life_span_sec <= 0)
+			while(life_span_sec <= 0 && current_emit_count < master.NumOfActive)
 			{
 				//1回アクティブにしたかのカウントを加算
 				current_emit_count++;
 
 				//残り時間Minusした分に後発したAOEのActivateSpanSecがあてがわれる
-				life_span_sec = master.ActiveSpanSec - life_span_sec;
+				life_span_sec = master.ActiveSpanSec + life_span_sec;
 			}
 
 			//起動回数が登録されている起動回数以上であれば終了

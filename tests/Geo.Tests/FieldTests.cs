@@ -119,6 +119,21 @@ public class FieldTests
 		Assert.Equal(0, melee_damage(enemy_part(false, 20, -30, false)));
 	}
 
+	// An enemy's area attack that reaches this client after its only window has passed (the
+	// shipped row: active at once for 1 s; 1.5 s elapsed) is already ended when it is popped.
+	[Fact]
+	public void AreaOfEffect_PoppedAfterItsLastWindowIsAlreadyEnded()
+	{
+		EngineHost.Reset();
+		AreaOfEffectDataManager table = MasterDataManager.areaOfEffectData;
+		table.RequestLoadOnGameStart();
+		for (int i = 0; i < 60 && !table.isReady; i++) { Singleton<ResourceManager>.Instance.Update(); EngineHost.Frame(); }
+		Assert.True(table.isReady);
+
+		AreaOfEffectController aoe = new AreaOfEffectController(1, 1, Vector3.zero, Vector3.forward, 1500, 1);
+		Assert.True(aoe.isEnd);
+	}
+
 	// Stamina spent by an action is refilled over frames while standing, 100 per 0.1 s,
 	// up to the maximum; spending more than is left empties it.
 	[Fact]
