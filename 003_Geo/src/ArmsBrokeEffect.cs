@@ -136,7 +136,7 @@ public class ArmsBrokeEffect : UnityEngine.MonoBehaviour
         SingletonDeletableMonoBehaviour<EffectManager>.Instance.Play(eft_id);
         // The sound plays only if the effect is actually rendered, so hidden or culled players
         // make no noise.
-        if (SingletonDeletableMonoBehaviour<EffectManager>.Instance.IsRenderer(eft_id))
+        if ((null != parent_transform) && SingletonDeletableMonoBehaviour<EffectManager>.Instance.IsRenderer(eft_id))
         {
             // Adds the offset in world space to the node position, unlike the effect which uses it
             // as a local offset; the sound can land a little off the visual.
