@@ -164,6 +164,7 @@ public class ArmsController : IArmsController, IPlayerOperationUnit
         this.arms_object.transform.SetParent(_transform, false);
         this.arms_object.transform.localPosition = UnityEngine.Vector3.zero;
         this.arms_object.transform.localRotation = UnityEngine.Quaternion.identity;
+        this.arms_object.transform.localScale = UnityEngine.Vector3.one;
         float localScaleX = this.arms_object.transform.lossyScale.x;
         // Cancels the parent's world scale using its X axis only. Example: a lossy X scale of 2
         // gives a local scale of 0.5 on every axis, so the arm stays at world size 1; a zero scale
@@ -579,7 +580,7 @@ public class ArmsController : IArmsController, IPlayerOperationUnit
         this.current_visible_state = _visible;
         this.arms_structure.SetVisible(_visible);
 
-        if (_visible)
+        if (_visible && this.arms_motion != null)
         {
             // Restarts the idle motion whenever the arm is shown, so it does not appear stuck in
             // an old pose.
