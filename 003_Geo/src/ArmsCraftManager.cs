@@ -259,8 +259,8 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 		case UIState.WaitInitialize:
 		{
 			// is_wait_initialize is set true when initialization starts and false when loading
-			// ends, so this check does not wait for the prefab to load.
-			if ( this.is_wait_initialize ) {
+			// ends, so this check waits for the prefab to load.
+			if ( !this.is_wait_initialize ) {
 				this.current_state = UIState.Show;
 			}
 		}	break;

@@ -100,6 +100,22 @@ public class MenusATests
 		Assert.True(recipes[0].isEnoughMaterial);
 	}
 
+	// The opened craft menu takes no escape while its window is still loading behind the fade.
+	[Fact]
+	public void ForgeCraft_OpenedMenuTakesNoEscapeWhileLoading()
+	{
+		FieldStartTests.start();
+		Assert.True(FieldStartTests.game_start_loads());
+		ArmsCraftManager craft = Singleton<ArmsCraftManager>.Instance;
+		craft.AwakeMenu(null);
+		frames(60, () => { craft.Update(); return false; });
+
+		Singleton<WindowFocusManager>.Instance.OnEscapeEvent();
+		Assert.True(craft.IsOpenMenu);
+		Assert.False(craft.IsEnableControll);
+		craft.Hide();
+	}
+
 	// The gacha staging is picked from the best rarity among the items the server drew.
 	[Fact]
 	public void GashaResult_StagingFromBestRarityOfDrawnItems()
