@@ -223,7 +223,7 @@ public class ArmsDismantleManager : Singleton<ArmsDismantleManager> , IWindow
 			}
 			break;
 		case UIState.WaitInitialize:
-			if (this.is_wait_initialize)
+			if (!this.is_wait_initialize)
 			{
 				// The flag is true while loading and is cleared when the prefab is ready, so
 				// leaving this state waits on the flag going false.
