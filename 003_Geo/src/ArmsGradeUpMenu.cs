@@ -872,6 +872,7 @@ public class ArmsGradeUpMenu
 
             // 失敗なら通らず確認もなくす
             ItemMessageBox.ShowErrorMessage(error_text, null);
+            forge_window_show_type = ForgeWindow.ShowType.None;
             // Closing the popup returns to the weapon list, so a failed request never reaches the
             // result screens.
             finish_forge_window();
