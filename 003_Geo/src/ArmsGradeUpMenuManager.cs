@@ -830,7 +830,7 @@ public class ArmsGradeUpMenuManager : SingletonDeletable<ArmsGradeUpMenuManager>
 	{
 		// Inventory events can arrive while the menu is closed or still loading. They are ignored
 		// then.
-		if( !isShow ){
+		if( !isShow || !is_load_end ){
 			return;
 		}
 
