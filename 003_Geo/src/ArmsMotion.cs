@@ -681,6 +681,7 @@ public class ArmsMotion : MonoBehaviour {
 		is_charge = false;
 		current_motion_type = ARMS_MOTION_TYPE.Invalid;
 		target_time = 0.0f;
+		System.Array.Clear(arms_motions, 0, arms_motions.Length);
 	}
 
 	private void set_motions(BLADE_TYPE _type) {
