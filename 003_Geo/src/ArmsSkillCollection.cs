@@ -8,14 +8,14 @@ public class ArmsSkillCollection {
     public ArmsSkillCollection() { }
     /// <summary>
     /// Makes a deep copy by cloning each skill, so changes to the copy do not reach the source.
-    /// specialSkill must already be set, or the Clone call on it throws.
+    /// If specialSkill is not set, the copy leaves it unset too.
     /// </summary>
     ArmsSkillCollection( ArmsSkillCollection _collection ) {
         for( int i = 0; i < _collection.arms_skills.Count; ++i ) {
             EquipSkill skill = _collection.arms_skills[i];
             this.arms_skills.Add( skill.Clone() );
         }
-        this.specialSkill = _collection.specialSkill.Clone();
+        this.specialSkill = ( _collection.specialSkill != null ) ? _collection.specialSkill.Clone() : null;
     }
 
     // 武器スキル
