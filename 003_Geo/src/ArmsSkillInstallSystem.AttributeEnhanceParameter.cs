@@ -93,7 +93,7 @@ public struct AttributeEnhanceParameter
 	/// <summary>
 	/// コンストラクタ.
 	/// </summary>
-	public AttributeEnhanceParameter (ArmsCategory _category, int _param_before, int _param_after, long _current_fc, long _need_fc)
+	public AttributeEnhanceParameter (ArmsCategory _category, int _param_before, int _param_after, long _current_fc, long _need_fc) : this()
 	{
 		// Material counts are not set here and stay 0 until SetMaterial fills them; a type never
 		// set counts as needing 0, so it never blocks enhancement.
