@@ -551,9 +551,9 @@ public class ArmsSkillInstallSystem
 			// スキルIDが初期値でないならコレクションを追加.
 			bool not_empty_id = true;
 			// An empty skill id is kept visible only where NeedVisibleEmptySkill allows it for the
-			// material's item type and position.
+			// target weapon's item type and position.
 			if (asp.armsSkill.skillData.Id == 0) {
-				not_empty_id = ArmsSkillCollection.NeedVisibleEmptySkill (material_arms.itemType, i);
+				not_empty_id = ArmsSkillCollection.NeedVisibleEmptySkill (selected_arms.itemType, i);
 			}
 
 			// The level is cast to byte, so a level above 255 would wrap.
