@@ -280,6 +280,12 @@ public class ArmsStructure {
             // is built this frame.
             GameObject.DestroyImmediate(this.bones_root.gameObject);
         }
+        if (this.meshes_root != null) {
+            GameObject.Destroy(this.meshes_root.gameObject);
+        }
+        if (this.muzzle != null) {
+            GameObject.Destroy(this.muzzle.gameObject);
+        }
 
         // ベースの骨を生成して.
         this.bones_root = new GameObject("Bones_Root").transform;
@@ -290,8 +296,7 @@ public class ArmsStructure {
 
         // 骨を親に入れ込む.
         this.bones_root.SetParent(new_arms_parent, false);
-        // The previous meshes root and muzzle are not destroyed here, so a rebuild leaves them
-        // under their old parent.
+        // The previous meshes root and muzzle were destroyed above before these were created.
         this.meshes_root.SetParent(new_arms_parent, false);
         this.muzzle.SetParent(new_arms_parent, false);
 
@@ -361,8 +366,10 @@ public class ArmsStructure {
 	/// </summary>
 	/// <param name="_parts_type">パーツのタイプ.</param>
 	private void clear_async_load_param(PARTS_TYPE _parts_type) {
-        // Clears the stored parent for every part type, not just Base.
-        this.new_arms_parent = null;
+        // Clears the stored parent only for Base.
+        if (_parts_type == PARTS_TYPE.Base) {
+            this.new_arms_parent = null;
+        }
         this.request_manager.RemoveRequest(_parts_type);
     }
 
