@@ -146,7 +146,7 @@ public static class AssetBundleSettings
 		}
 		extention = extention.Replace(".", string.Empty);
 
-		string directory_path = Path.GetDirectoryName(_asset_path);
+		string directory_path = Path.GetDirectoryName(_asset_path).Replace('\\', '/');
 		// Paths outside the input folder belong to no bundle.
 		if(directory_path.IndexOf(INPUT_ASSET_BUNDLE_DIR) != 0)
 		{
@@ -241,9 +241,9 @@ public static class AssetBundleSettings
 	}
 
 	/// <summary>
-	/// Lower-casing uses the current culture, so names and keys may differ between device cultures.
+	/// Lower-casing uses the invariant culture, so names and keys are the same on every device.
 	/// </summary>
-	static TextInfo text_info = CultureInfo.CurrentCulture.TextInfo;
+	static TextInfo text_info = CultureInfo.InvariantCulture.TextInfo;
 
 	public static string ConvertToAssetBundlePathFormat(string _path)
 	{
