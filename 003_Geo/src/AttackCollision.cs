@@ -50,6 +50,7 @@ public class AttackCollision : MonoBehaviour
 
         // コンポーネント追加
         this.capsule_collider = this.gameObject.AddComponent<CapsuleCollider>();
+        this.capsule_collider.isTrigger = true;
         // Stays disabled until SetActive, so a pooled object cannot hit anything while idle.
         this.capsule_collider.enabled = false;
 
