@@ -603,6 +603,11 @@ public class BGMManager
     private List<int> list_stack_bgm_id = new List<int>();
 
     /// <summary>
+    /// 再生されなくなったロード中BGMのIDリスト.
+    /// </summary>
+    private List<int> list_release_bgm_id = new List<int>();
+
+    /// <summary>
     /// ロードが完了したかどうか.
     /// </summary>
     public bool IsLoadEnd
@@ -709,6 +714,12 @@ public class BGMManager
         // delays the assignment of the requested clip as well.
         if (0 != request_load_bgm_id && IsLoadEnd)
         {
+            foreach (var release_bgm_id in list_release_bgm_id)
+            {
+                ReleaseBGM(release_bgm_id);
+            }
+            list_release_bgm_id.Clear();
+
             if (current_bgm_player != null)
             {
                 // If Play switched to a different id before the load finished, the loaded
@@ -795,6 +806,7 @@ public class BGMManager
 		// either here or in Update.
 		current_bgm_player.PlayBGM ();
 
+        list_release_bgm_id.Remove(_bgm_id);
         if (audio_resource_manager.Contains(_bgm_id))
         {
             current_bgm_player.SetAudioClip(audio_resource_manager.GetAudioClip(_bgm_id));
@@ -802,6 +814,10 @@ public class BGMManager
         else
         {
             LoadBGM(_bgm_id);
+            if (0 != request_load_bgm_id && request_load_bgm_id != _bgm_id)
+            {
+                list_release_bgm_id.Add(request_load_bgm_id);
+            }
             // Update uses this id to attach the clip when the load finishes; 0 means no pending
             // request.
             request_load_bgm_id = _bgm_id;
