@@ -489,8 +489,7 @@ public class BlinkAlphaButton : MonoBehaviour {
         {
             if (_enable == true)
             {
-                // SetBlackOut returns at once while the state is still BlackoutDisable, so this
-                // call changes nothing and the filter stays active.
+                // SetBlackOut clears the black-out state and hides the filter.
                 SetBlackOut(false);
             }
         }
@@ -505,11 +504,11 @@ public class BlinkAlphaButton : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Does nothing once the button is already blacked out.
+    /// Blacking out again does nothing once the button is already blacked out.
     /// </summary>
     private void SetBlackOut( bool _is_black_out )
     {
-        if (button_state == ButtonState.BlackoutDisable)
+        if (_is_black_out && button_state == ButtonState.BlackoutDisable)
         {
             return;
         }
