@@ -386,8 +386,10 @@ public class BulletMoveCalculator
             vec = rotate * Vector3.forward * _speed * _delta_time;
         }
 
-        // LookRotation is given a zero vector when speed or delta time is zero.
-        out_rotate = Quaternion.LookRotation(vec);
+        // With zero speed or zero delta time the current rotation is kept.
+        if (vec != Vector3.zero) {
+            out_rotate = Quaternion.LookRotation(vec);
+        }
         return new BulletMoveResult(_current_pos + vec, out_rotate);
     }
 
