@@ -132,8 +132,8 @@ public class CaptionAndButtonWindow
 	//----------------------------------------------------------------
     public void CreateObjectAndInstantiateReq(CallbackCreatedObject _callback_created, int _kickback_id)
     {
-        // Same single-flight rule as ArmsSortWindow: if the prefab fails to load, is_loading never
-        // clears.
+        // Same single-flight rule as ArmsSortWindow: a failed prefab load clears is_loading, so a
+        // later request can load again.
         if (is_loading)
         { return; }
 
@@ -151,7 +151,7 @@ public class CaptionAndButtonWindow
     private void load_object_callback(ResourceHolder _load_object, int _kickback_id)
     {
         GameObject pa_prefab = ResourceHolder.GetResource<GameObject>(_load_object);
-        if(null == pa_prefab){ return; }
+        if(null == pa_prefab){ is_loading = false; return; }
 
 		init_ui(pa_prefab);
 		
@@ -386,13 +386,13 @@ public class CaptionAndButtonWindow
 	private void finalize_object()
 	{
 		// With a return target the object is parked and the parameter cleared; without one it is
-		// destroyed, but show_parameter is kept, so a later finalize calls Destroy on the same
-		// object again.
+		// destroyed and the parameter cleared as well.
 		if(show_parameter == null){ return; }
 
 		if(null == show_parameter.removeTransformTarget)
 		{
 			UnityEngine.Object.Destroy(show_parameter.showObject);
+			show_parameter = null;
 			return;
 		}
 		else
