@@ -289,7 +289,10 @@ public class CharaCreateEvent
 		{
 			keyboard_text_check();
 			// The keyboard is only opened from the NAME item, so this releases the name button.
-			a_chara_btn[(int)select_item].SetEnable(false);
+			if( select_item < SelectItem.MAX )
+			{
+				a_chara_btn[(int)select_item].SetEnable(false);
+			}
 			select_item = SelectItem.NONE;
 			select_icon.Hide();
 			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
@@ -298,7 +301,10 @@ public class CharaCreateEvent
 
 		if( keyboard.wasCanceled == true)
 		{
-			a_chara_btn[(int)select_item].SetEnable(false);
+			if( select_item < SelectItem.MAX )
+			{
+				a_chara_btn[(int)select_item].SetEnable(false);
+			}
 			select_item = SelectItem.NONE;
 			select_icon.Hide();
 			// On cancel the typed text is dropped and the previously stored name stays as it is.
