@@ -255,8 +255,8 @@ public partial class CharacterModelStructure
     }
 
     /// <summary>
-    /// Fills looks slots in child order with no name check, so more than four skinned renderers
-    /// under the root would overrun the looks array.
+    /// Fills looks slots in child order with no name check; skinned renderers beyond the fourth
+    /// under the root are not bound.
     /// </summary>
     public void AttachTargetAPC(Transform[] _player_bones, Transform _avatar_mesh_root)
     {
@@ -267,7 +267,7 @@ public partial class CharacterModelStructure
         var all_smrs = _avatar_mesh_root.GetComponentsInChildren<SkinnedMeshRenderer>();
         if (all_smrs == null) return;
 
-        for (int i = 0; i < all_smrs.Length; i++)
+        for (int i = 0; i < all_smrs.Length && i < avatar_looks_smrs.Length; i++)
         {
             avatar_looks_smrs[i] = all_smrs[i];
         }
@@ -288,7 +288,7 @@ public partial class CharacterModelStructure
         if (avatar_type == GameParameter.AvatarType.Head)
         {
             hair_visible_patarn = PlayerEquipModelDataManager.HairVisiblePatarn.ABC;
-            attach_hair_visible_patarn();
+            update_hair_visible();
         }
 
         // Destroy is deferred to frame end, so the slot keeps a reference that tests as null only
