@@ -100,9 +100,11 @@ public class CommunityMenuManager : Singleton<CommunityMenuManager>
 			create( (_ui_community_menu,_kickback_id) =>
 			        	{
 				this.on_created_menu( _ui_community_menu, _kickback_id );
-				// Unlike SetActive, this path skips SetUpPopWindow and show_initialize after
-				// creation.
+				if( null == this.menu ) return;
+				// Same as the already-created path: set up the pop window and apply stored counts.
 				this.menu.ShowMail( _menu_type, _mail_id );
+				SingletonMonoBehaviour<SubMenuManager>.Instance.SetUpPopWindow( true );
+				show_initialize();
 			}, 0
 			);
 			return;
@@ -262,12 +264,14 @@ public class CommunityMenuManager : Singleton<CommunityMenuManager>
 	private void on_created_menu( UICommunityMenu _ui_community_menu, int _kickback_id )
 	{
 		this.menu		= _ui_community_menu;
-		// Called before the null check below, so a null menu fails at this line.
-		this.menu.RegisterCloseEvent( this.on_close_event );
 
 		if( null == this.menu )
 		{
 			this.isAwake		= false;
+			return;
 		}
+
+		// Registered only once the menu is known to exist.
+		this.menu.RegisterCloseEvent( this.on_close_event );
 	}
 }
