@@ -114,7 +114,7 @@ public class DamagedPlayerStatus : ITargetPlayerData, IDamageReceiver
         // stagger. Example: reduction StaLv2 (rank 2) turns PierceAndStaLv3 (rank 2) into
         // PierceAndStaLv1 and StaLv1 into StaLv0, but StaLv3 goes through.
         if ( ante_rank <= post_rank ) {
-            if ( _level == DamageLevel.PierceAndStaLv1 ) {
+            if ( DamageLevel.PierceAndStaLv1 <= _level && _level <= DamageLevel.PierceAndStaLv5 ) {
                 return DamageLevel.PierceAndStaLv1;
             } else {
                 return DamageLevel.StaLv0;

@@ -84,6 +84,18 @@ public class StatusTests
 		Assert.Equal(new[] { _damage }, calculator.damages);
 	}
 
+	// A stagger reduction cancels the hits whose rank is at or below its own; a piercing hit keeps
+	// its piercing at the lowest pierce level.
+	[Theory]
+	[InlineData(DamageLevel.PierceAndStaLv3, DamageLevel.PierceAndStaLv1)]
+	[InlineData(DamageLevel.StaLv1, DamageLevel.StaLv0)]
+	[InlineData(DamageLevel.StaLv3, DamageLevel.StaLv3)]
+	public void EnemyHit_StaggerReductionKeepsAPiercingHitPiercing(DamageLevel _hit, DamageLevel _taken)
+	{
+		DamagedPlayerStatus reduce = new DamagedPlayerStatus { ReduceStagger = DamageLevel.StaLv2 };
+		Assert.Equal(_taken, reduce.CalcDamageLevel(_hit));
+	}
+
 	// The Temporary refresh derives the secondary status from the points and the level; the
 	// per-attack Battle refresh keeps it.
 	[Fact]
