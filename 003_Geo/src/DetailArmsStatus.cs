@@ -98,6 +98,8 @@ public class DetailArmsStatus
         }
         item_parameter    = _item_param;
         compare_parameter = _compare_param;
+        attach_arms_status.MainStatuses[1].SetVisible(true);
+        attach_arms_status.MainStatuses[2].SetVisible(true);
 
         // The category decides the layout of every row. An unknown category hides the panel and
         // skips setting the icon background.
@@ -145,6 +147,8 @@ public class DetailArmsStatus
 
 
         item_parameter = _item_param;
+        attach_arms_status.MainStatuses[1].SetVisible(true);
+        attach_arms_status.MainStatuses[2].SetVisible(true);
 
         // This dispatch mirrors the one in SetArmsStatus; a new category has to be added to both.
         GameParameter.ArmsCategory category = item_parameter.masterData.ArmsCategory;
@@ -883,8 +887,8 @@ public class DetailArmsStatus
                 set_content_text_compare_shield(attach_arms_status.MainStatuses[0], WordsAndText.MenuTextID.BaseDefense, true,
                                                    normal_value.PhysicalDefense, is_show_old_value, old_value_PhyDefense, item_parameter.isArmsBroke);
                 // A shield uses only the first main row, for physical defense. The other two rows
-                // are hidden here, and nothing else in this class shows them again, so the next
-                // weapon type has to make them visible itself.
+                // are hidden here, and each new item display makes them visible again before
+                // drawing.
                 attach_arms_status.MainStatuses[1].SetVisible(false);
                 attach_arms_status.MainStatuses[2].SetVisible(false);
                 show_attribute_shield(_type, true, false);
