@@ -131,9 +131,8 @@ public class EffectController : IReadyCheckable
 		foreach( var name in _effect_names ){
 			if( !dict_effect_resources.ContainsKey(name) ){
 
-				// Only the first missing name is checked; if it is not pending the method returns
-				// true, even when a later name is still loading.
-				return ( !hashset_load_requests.Contains( name ) );
+				// A missing name that is still pending means loading has not finished.
+				if( hashset_load_requests.Contains( name ) ){ return false; }
 			}
 		}
 		return true;
@@ -320,6 +319,7 @@ public class EffectController : IReadyCheckable
 	{
 		// Ids with no path entry are ignored silently, so Generate keeps returning -2 for them.
 		if( !dict_resource_paths.ContainsKey( _effect_id ) ){ return; }
+		if( hashset_load_requests.Contains( _effect_id ) ){ return; }
 
 		async_load_request_count ++;
 		int kickback_id	= async_load_request_count;
@@ -339,8 +339,8 @@ public class EffectController : IReadyCheckable
 			this.callback_load_effect_resource
 		);
 
-		// Added after the request call; the set marks the name as pending, so duplicate requests
-		// are not prevented here.
+		// Added after the request call; the set marks the name as pending, so later requests
+		// for it are skipped above.
 		hashset_load_requests.Add( _effect_id );
 	}
 
