@@ -151,7 +151,7 @@ public class EffectHandle : MonoBehaviour
         // gone.
         if (has_target && (anchor_parameter.target == null) && isLoop)
         {
-            SingletonDeletableMonoBehaviour<EffectManager>.Instance.Remove(this.id);
+            this.Remove();
         }
 
         elapsed_time += Time.deltaTime;
