@@ -17,7 +17,7 @@ public class EmotionDataMaster
         iconSpriteName = ICON_SPRITE_NAME_PREFIX + _data.IconId;
 
         // A one-gender emote leaves the other gender's name array null, and GetMotionNames then
-        // throws on Clone for that sex.
+        // returns an empty array for that sex.
         switch (target_gender)
         {
             case TargetGender.Both:
@@ -69,10 +69,10 @@ public class EmotionDataMaster
         {
             case LooksParameters.SexTypeCode.Male:
                 // A copy is returned so callers cannot change the stored names.
-                return array_motion_names_male.Clone() as string[];
+                return array_motion_names_male == null ? new string[0] : array_motion_names_male.Clone() as string[];
 
             case LooksParameters.SexTypeCode.Female:
-                return array_motion_names_female.Clone() as string[];
+                return array_motion_names_female == null ? new string[0] : array_motion_names_female.Clone() as string[];
 
             default:
                 return new string[0];

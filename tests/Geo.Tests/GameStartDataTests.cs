@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,5 +39,22 @@ public class GameStartDataTests
 		Assert.NotNull(MasterDataManager.enemyData.GetData(enemy.enemyServerId));
 		Assert.NotEmpty(Singleton<FieldDataManager>.Instance.GetFieldName(FieldPlayerSpawnID.ID_10));
 		Assert.NotEmpty(Singleton<TextDataManager>.Instance.GetTipsText(MasterDataManager.tipsDataManager.FindTipsDataRandom().TextId));
+	}
+
+	// An emote made for one sex only has no motion names for the other; the emote table still loads.
+	[Fact]
+	public void EmotionTable_AnEmoteForOneSexOnlyLoads()
+	{
+		EngineHost.Reset();
+		string root = Path.Combine(Path.GetTempPath(), "GameStartDataTests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(root, "Data", "MasterData"));
+		File.WriteAllText(Path.Combine(root, "Data", "MasterData", "EmotionData.txt"), "EmotionId\tTextId\tTargetGender\tIsLoop\tResourceNumber\tIconId\n1\t100\t1\t0\t001\t1\n");
+		EngineHost.ResourcesRoot = root;
+		EmotionDataManager emotions = new EmotionDataManager();
+		emotions.RequestLoadOnGameStart();
+		for (int i = 0; i < 30 && !emotions.IsLoadEndOnGameStart; i++) { Singleton<ResourceManager>.Instance.Update(); EngineHost.Frame(); }
+		EngineHost.ResourcesRoot = null;
+		Assert.True(emotions.IsLoadEndOnGameStart);
+		Assert.Equal(1, emotions.numberOfEmotions);
 	}
 }
