@@ -150,9 +150,10 @@ public class EnemyBuffManager {
             dic_key_buff_list.Add( cur_key );
         }
         for(int i=0 ; i<dic_key_buff_list.Count ; i++ ) {
-            // Entries stay in the dictionary marked false, so a later ReActiveBuff finds nothing
-            // to restore.
+            // Entries are marked active again after being switched off, so a later ReActiveBuff
+            // can restore them.
             exec_buff( dic_key_buff_list[i], false ) ;
+            dic_active_buff[ dic_key_buff_list[i] ] = true;
         }
     }
 
