@@ -983,7 +983,7 @@ public class EnemyController:MonoBehaviour
 		if(_limit.y>0f){
 			float max_y=curr_rot.y+_limit.y;
 			float min_y=curr_rot.y-_limit.y;
-			float valid_y=Mathf.Clamp(targ_rot.y,min_y,max_y);
+			float valid_y=Mathf.Clamp(curr_rot.y+Mathf.DeltaAngle(curr_rot.y,targ_rot.y),min_y,max_y);
 			base_rot.y=valid_y;
 		}
 		return Quaternion.Euler(base_rot);
