@@ -37,6 +37,7 @@ public class EnemyResistanceStatus : ITargetEnemyData , IBattleEnemyData
 
         if ( _voltage != EnemyAngerVoltage.None ) {
             param   = param + _parts_master.angerResistance;
+            IsAnger = true;
         }
         resistance_param    = param;
 
