@@ -109,11 +109,13 @@ public abstract class EnemyStateTask : IEnemyStateTask {
 	}
 
 	/// <summary>
-	/// With no param the task targets where the enemy already stands, so distance checks see zero.
+	/// With no param the task targets where the enemy already stands, or the zero vector when no
+	/// handler is held.
 	/// </summary>
 	public Vector3 TargetPosition {
 		get {
 			if( this.param != null ) return this.param.TargetPosition;
+			if( this.handler == null ) return Vector3.zero;
 			return this.enemyCurrentPosition;
 		}
 	}
