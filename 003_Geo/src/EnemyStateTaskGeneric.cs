@@ -455,6 +455,7 @@ public class EnemyStateTaskGeneric : EnemyStateTask {
 	private EnemyActionPartType current_part_type {
 		get {
 			if( process_part == null ) return EnemyActionPartType.Invalid;
+			if( current_part_index < 0 || current_part_index >= process_part.Length ) return EnemyActionPartType.Invalid;
 			return process_part[current_part_index].partType;
 		}
 	}
