@@ -41,13 +41,31 @@ public class EquipCommManager :	Singleton<EquipCommManager>
         // A request is sent on every call, even when one is already pending for this player, so
         // the first response to arrive runs all queued callbacks.
         var req = new Geo.Common.Packet.EquipListReq(_player_id);
-        ReqResTimeoutTask.Create(req, 17, this.callback_equip_list_res);
+        int req_player_id = _player_id;
+        ReqResTimeoutTask.Create(req, 17, (_r, _p) =>
+        {
+            if (ReqResTimeoutTask.ResponsePacketCast<Geo.Common.Packet.EquipListRes>(_p) == null)
+            {
+                this.fail_equip_list_receive_action(req_player_id);
+                return;
+            }
+            this.callback_equip_list_res(_r, _p);
+        });
+    }
+    private void fail_equip_list_receive_action(int _player_id)
+    {
+        System.Action<bool> finish_action = null;
+        if (dic_equip_list_receive_action.TryGetValue(_player_id, out finish_action) == true)
+        {
+            dic_equip_list_receive_action.Remove(_player_id);
+            if (finish_action != null) { finish_action(false); }
+        }
     }
     private void callback_equip_list_res(ReqResTimeoutResult _result, PacketBase _packet_base)
     {
         EquipListRes res = ReqResTimeoutTask.ResponsePacketCast<Geo.Common.Packet.EquipListRes>(_packet_base);
-        // A null cast (timeout or wrong packet) returns before the callbacks run, so queued
-        // callbacks stay registered until a later response for this player.
+        // A null cast (timeout or wrong packet) returns here; the request wrapper has already
+        // reported the failure to the queued callbacks for this player.
         if (res == null) { return; }
 
         PlayerEquipPacketParameter param = res.ConvertToEquipPacketParameter();
@@ -115,9 +133,14 @@ public class EquipCommManager :	Singleton<EquipCommManager>
     private void callback_equip_change_res(ReqResTimeoutResult _result, PacketBase _packet_base)
     {
         EquipChangeRes res = ReqResTimeoutTask.ResponsePacketCast<Geo.Common.Packet.EquipChangeRes>(_packet_base);
-        // On a null cast the pending callbacks are kept and will fire on the next successful
-        // change response.
-        if (res == null) { return; }
+        // On a null cast the pending callbacks are told of the failure and cleared.
+        if (res == null)
+        {
+            System.Action<bool> failed_action = equip_change_finish_action;
+            equip_change_finish_action = null;
+            if (failed_action != null) { failed_action(false); }
+            return;
+        }
 
         // Any code other than EquipOk reports false to the callers.
         EquipChangeRes.EquipChangeResponseCode responseCode = (EquipChangeRes.EquipChangeResponseCode)res.ChangeResponse;
