@@ -533,6 +533,7 @@ public class EquipSelect : MonoBehaviour, IEquipSelect
 	{
 		for( int i = 0; i < radio_equip_buttons.Count; ++i )
 		{
+			if( null == radio_equip_buttons[i] ) continue;
 			_action.Invoke( radio_equip_buttons[i] );
 		}
 	}	//	private void for_each_equip_radio_button( Action<RadioBlinkAlphaButton> _action )
