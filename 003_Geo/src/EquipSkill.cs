@@ -91,10 +91,12 @@ public class EquipSkill
         // スキル基本情報
         var master = MasterDataManager.armsSkillMasterManager.Find( _id );
 
-        // An ID not found in the master leaves skillData null, unlike the invalid-ID case, so
-        // later skillData reads can throw.
+        // An ID not found in the master also yields the shared null data object, like the
+        // invalid-ID case.
         if( null == master )
         {
+            skillData = NullEquipSkillData.ConstData;
+
             return;
         }
 
@@ -127,9 +129,11 @@ public class EquipSkill
     /// <param name="_equip_skill">スキル情報</param>
     private EquipSkill( EquipSkill _equip_skill )
     {
-        // needVisibleSkill is not copied, so a clone always reports false and its button stays
-        // hidden.
+        // needVisibleSkill is copied, so a clone keeps the original's visibility.
         SkillType = _equip_skill.SkillType;
+
+        // スキル可視状態
+        needVisibleSkill = _equip_skill.needVisibleSkill;
 
         // スロット番号
         slotIndex = _equip_skill.slotIndex;
