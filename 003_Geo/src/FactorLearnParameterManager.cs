@@ -52,9 +52,8 @@ public class FactorLearnParameterManager : SingletonMonoBehaviour<FactorLearnPar
 			int level = (int)unit.Level;
 			if (factor_id == 0)
 			{
-				// Any entry with a zero factor id stops the load at that point, so later entries
-				// are dropped and the gear effects are not recomputed.
-				return;
+				// An entry with a zero factor id is skipped; later entries are still loaded.
+				continue;
 			}
 
 			// Add throws on a duplicate factor id in the packet; the dictionary is cleared first
