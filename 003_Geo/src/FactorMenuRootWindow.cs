@@ -249,6 +249,7 @@ public class FactorMenuRootWindow : MonoBehaviour, IWindow {
 		if(side_menu_state != menu) {
 			int select_num = (int)side_menu_state;
 			a_button_sidemenu[select_num].SetResponse(on_sidemenu_event, select_num);
+			a_button_sidemenu[select_num].SetDestinationColor();
 		}
 		a_button_sidemenu[(int)menu].SetForceSelect();
 		rect_sidemenu_select_effect.transform.SetParent(a_button_sidemenu[(int)menu].transform);
