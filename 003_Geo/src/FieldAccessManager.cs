@@ -204,8 +204,8 @@ public class FieldAccessManager : SingletonDeletableMonoBehaviour<FieldAccessMan
     public bool SendRequestFieldEntrant(FieldId _field_id, FieldPlayerSpawnID _spawn_id, GameParameter.ArmsModeType _arms_mode_type)
     {
         var req_cmd = FieldEntrantReq.CreateFieldEntrantRequest(_field_id, (int)_spawn_id, _arms_mode_type);
-        // Waits 10 for the response; recv_field_entrant returns early without releasing
-        // request_lock when the cast yields null.
+        // Waits 10 for the response; recv_field_entrant releases request_lock and reports
+        // failure when the cast yields null.
         return ReqResTimeoutTask.Create(req_cmd, 10, recv_field_entrant);
     }
 
@@ -219,6 +219,9 @@ public class FieldAccessManager : SingletonDeletableMonoBehaviour<FieldAccessMan
     {
         FieldEntrantRes res_cmd = ReqResTimeoutTask.ResponsePacketCast<FieldEntrantRes>(_packet_base);
         if (res_cmd == null) {
+            request_lock = false;
+            field_entrant_controller.OnReceiveFieldEntrantResponse(false);
+            invoke_callback(false);
             return;
         }
         on_receive_FieldEntarantRes(res_cmd);
