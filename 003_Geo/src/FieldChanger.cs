@@ -141,6 +141,7 @@ public class FieldChanger
 				if( ( hited_obj != _obj ) && list_coll[ i ].IsEnterWithFront( _obj ) )
 				{
 					// このエリアが選択されました.
+					hited_obj = _obj;
 					return ( fieldPlayerSpawnID );
 				}
 				else
