@@ -4,8 +4,7 @@ using UnityEngine;
 public class FilterMenuManager : SingletonMonoBehaviour<FilterMenuManager> {
 
 	/// <summary>
-	/// Only the first MAX_FILTER entries have buttons; IsEnable with Guild, GM or Warning goes past
-	/// the end of the array.
+	/// Only the first MAX_FILTER entries have buttons; IsEnable treats the others as always enabled.
 	/// </summary>
 	public enum FILTER {
 		Say,		// 通常（周辺）
@@ -84,6 +83,7 @@ public class FilterMenuManager : SingletonMonoBehaviour<FilterMenuManager> {
 	}
 
 	public bool IsEnable(FILTER _filter) {
+		if((int)_filter >= a_filter_button.Length) { return true; }
 		return a_filter_button[(int)_filter].isEnable;
 	}
 
