@@ -139,8 +139,8 @@ public class FriendListWindow : MonoBehaviour, IWindow, IPlayerListSelectorNotif
 		}
 		// Opens the window for focus right away. The popup itself only shows once the friend list
 		// arrives.
-		request_friend_list();
 		Singleton<WindowFocusManager>.Instance.OpenWindow( this );
+		request_friend_list();
 	}
 
 	/// フレンド画面表示
@@ -203,18 +203,17 @@ public class FriendListWindow : MonoBehaviour, IWindow, IPlayerListSelectorNotif
 		this.is_connecting = true;
 
 		bool is_success  = SingletonDeletable<FriendCommManager>.Instance.FriendListRequest( on_received_friend_comm );
-		// When the request cannot be sent, the state stays None while is_connecting stays true.
-		// IsEnableControll then stays false until a response arrives.
+		// When the request cannot be sent, the window is closed again.
 		if( is_success ) set_state( MenuState.ConnectionFriend );
+		else { this.is_connecting = false; hide(); }
 	}
 	void on_received_friend_comm( Geo.Common.Packet.CommunityRes _res_packet )
 	{
 		this.is_connecting = false;
-		// A null response or a failed parse falls back to Select, but the popup may still be
-		// hidden at that point.
+		// A null response or a failed parse closes the window.
 		if( _res_packet == null )
 		{
-			set_state( MenuState.Select );
+			hide();
 			return;
 		}
 
@@ -224,7 +223,7 @@ public class FriendListWindow : MonoBehaviour, IWindow, IPlayerListSelectorNotif
 			var friend_list_packet = _res_packet.CreateCommunityPacket<Geo.Common.Packet.FriendListRes>();
 			if( friend_list_packet == null )
 			{
-				set_state( MenuState.Select );
+				hide();
 				return;
 			}
 
