@@ -616,8 +616,9 @@ public class GarageMenuManager : SingletonMonoBehaviour<GarageMenuManager>, IWin
 						set_state(State.Select);
 					}
 				);
-				// popup_close sets the state to Select while the message box is still open.
+				// popup_close sets the state to Select, so the state is moved to MessageBox while the box is open.
 				popup_close();
+				set_state(State.MessageBox);
 			}
 			else {
 				item_sell();
