@@ -109,12 +109,13 @@ public class GashaMenuRoot : MonoBehaviour
 	/// </summary>
 	public void SetTextSkipButton()
 	{
-		// Text already set in the prefab or by an earlier draw is left as it is; only empty text
-		// gets the localized Skip string.
-		if( string.IsNullOrEmpty( text_skip_button.text))
+		// The label always gets the current localized Skip string, replacing any text set in the
+		// prefab or by an earlier draw.
+		string skip_text = Singleton<TextDataManager>.Instance.GetMenuTextData( WordsAndText.MenuTextID.Skip);
+		if( text_skip_button.text != skip_text)
 		{
 			text_skip_button.text
-				= Singleton<TextDataManager>.Instance.GetMenuTextData( WordsAndText.MenuTextID.Skip);
+				= skip_text;
 		}
 	}
 
