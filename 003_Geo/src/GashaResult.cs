@@ -1004,9 +1004,14 @@ public class GashaResult : IWindow
         // モデルMIDが""の場合モデル識別ID0を参照する
         int model_m_id = string.IsNullOrEmpty(_item_master_data.ModelID) ? 0 : int.Parse(_item_master_data.ModelID);
 
-        // The key must have been added by load_item_model. That only happens when the item was
+        // The key is present only if load_item_model added it. That only happens when the item was
         // found and, for non-zero IDs, its model path was resolved.
-        current_model = dict_models[model_m_id];
+        GashaResultModelController model_controller;
+        if (dict_models.TryGetValue(model_m_id, out model_controller) == false)
+        {
+            return;
+        }
+        current_model = model_controller;
         current_model.Model.SetActive(true);
 
         ModelRotationController rotation = current_model.Model.GetComponent<ModelRotationController>();
