@@ -162,9 +162,9 @@ public class GashaTheater {
 	{
 		// ガシャ演出を破棄
 		if(gasha_theater != null) {
-			// Destroy receives the component here, not its GameObject, so the instantiated
-			// GameObject may stay in the scene.
-			GameObject.Destroy(gasha_theater);
+			// Destroy receives the component's GameObject, so the instantiated GameObject and its
+			// children are removed from the scene.
+			GameObject.Destroy(gasha_theater.gameObject);
 			gasha_theater = null;
 		}
 
@@ -178,8 +178,9 @@ public class GashaTheater {
 		for(int i = 0; i < resource_data.Length; ++i) {
 			ResourceHolder current_load_object = resource_data[i].load_object;
 			// Dispose is repeated until the holder reports disposed, so a holder with several
-			// references is fully released; a null holder, from a load that never finished, would
-			// throw here.
+			// references is fully released; a null holder, from a load that never finished, is
+			// skipped.
+			if(current_load_object == null) continue;
 			while(current_load_object.IsDisposed == false) {
 				current_load_object.Dispose();
 			}

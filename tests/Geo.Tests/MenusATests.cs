@@ -133,6 +133,18 @@ public class MenusATests
 		Assert.Contains(GashaController.GashaCharacter.Homura, Enumerable.Range(0, 50).Select(_i => lottery.CreateGashaLotteryData(best_rare).Character));
 	}
 
+	// Leaving the gacha while its staging prefabs still load tears the staging down: the loads not
+	// yet back hold nothing to release.
+	[Fact]
+	public void GashaTheater_LeftWhileLoadingTearsDown()
+	{
+		EngineHost.Reset();
+		GashaTheater theater = new GashaTheater();
+		theater.Load();
+		Assert.False(theater.IsEndLoad());
+		theater.PreDelete();
+	}
+
 	// A login bonus day leads to the next day of its table; the last day has none.
 	[Fact]
 	public void LoginBonusTable_NextDayFollowsRowOrder()
