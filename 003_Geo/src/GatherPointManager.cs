@@ -21,6 +21,10 @@ public class GatherPointManager
 	/// 全活動地点の破棄を行う
 	public void RemoveAll()
 	{
+		foreach(var vl in gather_point_dictionary)
+		{
+			vl.Value.RemoveEffect();
+		}
 		gather_point_dictionary.Clear();
 	}
 
