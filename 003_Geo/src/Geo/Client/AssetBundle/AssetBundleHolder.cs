@@ -227,9 +227,13 @@ namespace Geo.Client.AssetBundle
 			}
 			dependencies = null;
 
-			if (null != this.asset_bundle)
+			if (!string.IsNullOrEmpty(asset_bundle_name))
 			{
 				AssetBundleDownloader.RemoveOperation(asset_bundle_name);
+			}
+
+			if (null != this.asset_bundle)
+			{
 				// Unload(false) frees the bundle data but keeps assets already loaded from it
 				// alive.
 				this.asset_bundle.Unload(false);
