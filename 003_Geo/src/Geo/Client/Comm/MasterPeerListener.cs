@@ -248,9 +248,9 @@ namespace Geo.Client.Comm
                 // The caller's packet object is changed in place and the same instance is
                 // returned.
                 nonIdentifiedPacket.PacketId = id;
-                // Dictionary.Add throws ArgumentException if the id is already present, which
-                // happens on the second pass through the id range.
-                waitResponseDictionary.Add(id, responseCallback);
+                // An id already present, as on the second pass through the id range, has its
+                // old callback replaced by this one.
+                waitResponseDictionary[id] = responseCallback;
             }
             return nonIdentifiedPacket;
         }
