@@ -250,9 +250,9 @@ public class HttpLoader
         if (null == www) {
             return false;
         }
-        // Only a request still at zero progress can time out. For example, started at 100 s with
-        // no progress, it expires at 140 s.
-        return 0.0f >= www.progress && Time.realtimeSinceStartup >= start_time + TimeOutSeconds;
+        // A request whose progress has not changed can time out. For example, last progress at 100 s
+        // with no change since, it expires at 140 s.
+        return Time.realtimeSinceStartup >= start_time + TimeOutSeconds;
     }
 
 	/// <summary>
