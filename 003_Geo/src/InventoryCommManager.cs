@@ -187,8 +187,23 @@ public class InventoryCommManager : SingletonDeletable< InventoryCommManager >
 		}
 	}
 
+	// 通信失敗時の後始末.
+	private void inventory_list_req_failed()
+	{
+		this.inventory_list_comm_state = InventoryCommState.None;
+		if( this.is_show_connection_window && SingletonMonoBehaviour<UILoadingManager>.Instance.isAwakeLoad )
+		{
+			SingletonMonoBehaviour<UILoadingManager>.Instance.Hide();
+			this.is_show_connection_window = false;
+		}
+		if( null != this.callback_inventory_req_end )
+		{
+			this.callback_inventory_req_end();
+		}
+	}
+
 	/// <summary>
-	/// On a timeout, error or bad packet the state stays Bag or Garage, the loading window stays
+	/// On a bad packet the state stays Bag or Garage, the loading window stays
 	/// open, and no callback fires.
 	/// </summary>
 	private void inventory_list_res( ReqResTimeoutResult _result, PacketBase _packet_res )
@@ -199,10 +214,12 @@ public class InventoryCommManager : SingletonDeletable< InventoryCommManager >
 			break;
 
 		case ReqResTimeoutResult.Timeout:
+			this.inventory_list_req_failed();
 			return;
 
 		case ReqResTimeoutResult.InvalidPacketCode:
 		case ReqResTimeoutResult.Error:
+			this.inventory_list_req_failed();
 			return;
 		}
 
