@@ -315,7 +315,9 @@ public class InventoryDataManager : SingletonDeletable<InventoryDataManager>
 		
 		// With the inventory full only the gap in the last stack is left. For example, 12 held
 		// with a stack of 5 gives 5 - 2 = 3. When the stacks are exactly full the remainder is 0
-		// and this returns the full _max_amount, not 0.
+		// and this returns 0.
+		if( remainder == 0 )
+			return 0;
 		return _max_amount - remainder;
 	}
 
