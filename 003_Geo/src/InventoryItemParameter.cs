@@ -317,9 +317,9 @@ public class InventoryItemParameter
 
 			// 表示、非表示を設定する
 			bool	flag_visible = true;
-			// Here the check is IsValid, not empty, so a valid skill is the one whose visibility
-			// is decided per item type, and an invalid one is always shown.
-			if( arms_skill.IsValid )
+			// A filled slot is always shown; only an empty slot (id 0) asks whether this item type
+			// shows that slot index.
+			if( arms_skill.Id == Geo.Common.Item.ArmsSkillStatusBase.EmptySkillId )
 				flag_visible = ArmsSkillCollection.NeedVisibleEmptySkill( itemType, i );
 
 			// ARMSスキル登録
