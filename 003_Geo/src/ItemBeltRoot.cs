@@ -49,9 +49,9 @@ public class ItemBeltRoot : MonoBehaviour {
             return;
         }
 
-        // cloned_prefab keeps its reference after this, so a later CreateUI returns the destroyed
-        // object rather than making a new one.
+        // cloned_prefab is cleared after this, so a later CreateUI makes a new one.
         Object.Destroy(cloned_prefab.gameObject);
+        cloned_prefab = null;
     }
 
 }
