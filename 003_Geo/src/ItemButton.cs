@@ -580,12 +580,16 @@ public class ItemButton {
                 if ( null != outline_message ) {
                     outline_message.enabled = false;
                 }
-                // When there is no special skill, the previous row's skill name and level are left
-                // in place.
+                // When there is no special skill, the skill name and level are cleared.
                 if ( _button_data.Parameter.armsSkillCollection.specialSkill != null ) {
                     text_message.text = _button_data.Parameter.armsSkillCollection.specialSkill.skillData.Name;
                     if ( null != text_level ) {
                         text_level.text = _button_data.Parameter.armsSkillCollection.specialSkill.skillData.Lv.ToString();
+                    }
+                } else {
+                    text_message.text = string.Empty;
+                    if ( null != text_level ) {
+                        text_level.text = string.Empty;
                     }
                 }
                 break;
