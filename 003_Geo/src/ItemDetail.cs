@@ -79,9 +79,12 @@ public class ItemDetail : MonoBehaviour {
 	{
 		// NGチェック.
 		GameObject gobj = ResourceHolder.GetResource< GameObject >( _load_object );
-		// If loading fails, is_loading stays true, so every later create request is ignored.
+		// If loading fails, is_loading is cleared so a later create request can load again.
 		if( null == gobj )
+		{
+			is_loading = false;
 			return;
+		}
 
 		init_load_finish( gobj, _kickback_id );
 		is_loading = false;

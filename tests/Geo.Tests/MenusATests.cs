@@ -58,6 +58,20 @@ public class MenusATests
 		Assert.Equal(ItemCategoryType.Material, ItemCategory.ConvertCategoryType(MATERIAL));
 	}
 
+	// The item detail panel is made on a request after one whose prefab failed to load.
+	[Fact]
+	public void ItemDetail_MadeOnRequestAfterAFailedLoad()
+	{
+		EngineHost.Reset();
+		ItemDetail made = null;
+		ItemDetail.CreateObjectAndInstantiateReq((_detail, _id) => made = _detail, 0);
+		frames(30, () => false);
+		EditorUi.Prefab("Prefabs/ItemDetails", new GameObject("ItemDetails", typeof(ItemDetail)));
+		ItemDetail.CreateObjectAndInstantiateReq((_detail, _id) => made = _detail, 0);
+		frames(30, () => made != null);
+		Assert.NotNull(made);
+	}
+
 	// An equipment change asks the server for the slot the item's master data gives.
 	[Fact]
 	public void EquipChange_SendsSlotAndItemToServer()
