@@ -177,8 +177,10 @@ public class ItemReuseRadioCommonButton : MonoBehaviour {
 	}
 
 	public void SetRadioButtons(CommonButton[] _buttons) {
-		// The selection is not cleared, so select_button and select_button_num can still point to
-		// a button that was removed.
+		// The selection is cleared, since select_button and select_button_num could otherwise point
+		// to a button that was removed.
+		select_button = null;
+		select_button_num = 0;
 		dic_button.Clear();
 		list_button.Clear();
 		list_button.AddRange(_buttons);
