@@ -62,10 +62,10 @@ public class ItemReuseScroll : MonoBehaviour {
 	// 0.0 ～ 1.0の割合で現在の高さを出す
 	public float	normalizedHeight {
 		get {
-			// Negative offsets count as zero, then the ratio is clamped to 0..1. When
+			// Offsets are sign-adjusted for the direction and negative ones count as zero, then the ratio is clamped to 0..1. When
 			// maxScrollableHeight is zero the reciprocal is zero too, so this stays at 0 for lists
 			// that fit the view.
-			float _height = elapsed_move_position < 0 ? 0 : elapsed_move_position;
+			float _height = Mathf.Max(calc_direction_value(elapsed_move_position), 0);
 			return Mathf.Clamp(_height * reciprocal_max_height, 0, 1);
 		}
 	}
@@ -166,6 +166,12 @@ public class ItemReuseScroll : MonoBehaviour {
 		item_size = get_direction_prefeerd(item_objects[0]);
 
 		active_objects_count = item_objects.Count;
+	}
+	// 再有効化時に中断された底への移動を再開
+	private void OnEnable() {
+		if(is_awake_coroutin) {
+			StartCoroutine(set_to_buttom());
+		}
 	}
 	// 更新
 	private void LateUpdate() {
@@ -588,10 +594,10 @@ public class ItemReuseScroll : MonoBehaviour {
 	public void SetPosition(float _normalize_position) {
 		StopScroll();
 		_normalize_position		= Mathf.Clamp(_normalize_position, 0f, 1f);
-		float	_elapsed_bottom	= maxScrollableHeight * _normalize_position;
+		float	_elapsed_bottom	= calc_direction_value(maxScrollableHeight * _normalize_position);
 
 		float	_delta_bottom	= _elapsed_bottom - elapsed_move_position;
-		scroll_rect.anchoredPosition += add_direction_value(Vector2.zero, calc_direction_value(_delta_bottom));
+		scroll_rect.anchoredPosition += add_direction_value(Vector2.zero, _delta_bottom);
 		elapsed_move_position += _delta_bottom;
 
 		// アイテムのオブジェクトを再利用データ化
