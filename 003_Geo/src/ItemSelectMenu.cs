@@ -85,7 +85,7 @@ public class ItemSelectMenu
 		{
 			text_detail = transform_text.GetComponent<Text>();
 		}
-        transform_text = array_button[(int)MenuType.Extend].transform.Find(PATH_PRICE_TEXT);
+        transform_text = (null != button_extend) ? button_extend.transform.Find(PATH_PRICE_TEXT) : null;
 		if ( null != transform_text )
 		{
             text_extend_price = transform_text.GetComponent<Text>();
