@@ -286,7 +286,7 @@ public class ItemUsedScroll : MonoBehaviour
         }
 
         //スクロール位置を合わせる
-        if ( enable_coroutine ) {
+        if ( enable_coroutine && gameObject.activeInHierarchy ) {
             // Disabling recycling until the coroutine positions the content keeps LateUpdate from
             // moving rows against a stale layout.
             is_coroutine_end = false;
