@@ -107,6 +107,10 @@ public class LocationCollision : MonoBehaviour
             break;
 
         }
+
+        if ( own_collider != null ) {
+            own_collider.isTrigger = true;
+        }
     }
 
 
