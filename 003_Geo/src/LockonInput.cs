@@ -158,6 +158,8 @@ public class LockonInput
 			&&	null != long_tap_callback_event )
 			{
 				long_tap_callback_event();
+				// 長押しが発行されたら指を離してもタップとして扱わない.
+				is_tapmove = true;
 			}
 
 			// 変数の初期化.
