@@ -26,9 +26,9 @@ public class LockonTargetManager : SingletonDeletable<LockonTargetManager>
 	{
 		List<LockonTarget> target_list = find_target_list( _type );
 		
-		// A default List enumerator has no list, so MoveNext returns false and the caller's loop
+		// An empty list's enumerator is returned, so MoveNext returns false and the caller's loop
 		// runs zero times.
-		if( null == target_list )	{ return new List<LockonTarget>.Enumerator(); }
+		if( null == target_list )	{ return new List<LockonTarget>().GetEnumerator(); }
 
 		return target_list.GetEnumerator();
 	}
@@ -242,11 +242,12 @@ public class LockonTargetManager : SingletonDeletable<LockonTargetManager>
 		// ロックオンターゲットを新規作成.
 		Transform lockon_target_transform = _target_object.transform.Find(LOCKON_NODE_NAME);
 
-		// If the node already has a child, nothing is created and the callback is never called.
+		// If the node already has a child, nothing is created and the existing target is passed to the callback.
 		if( null != lockon_target_transform && 0 < lockon_target_transform.childCount )
 		{
 			Transform child = lockon_target_transform.GetChild(0);
 			LockonTarget tmp_lockon_targets = child.GetComponent<LockonTarget>();
+			if( null != _finish_create_callback )	{ _finish_create_callback( new LockonTarget[] { tmp_lockon_targets } ); }
 			return;
 		}
 
