@@ -80,10 +80,8 @@ public class LoginBonusDisplayTask : ILoginBonusTask
 		ui_connector.SetWindowName(display_param.windowName);
 		ui_connector.SetWindowText(display_param.windowType, display_param.windowText);
 
-		// contents_window_type is only assigned in task_activate_contents_window, so this switch
-		// sees whatever that task stored during an earlier run, or the enum's default on the first
-		// call.
-		switch (contents_window_type)
+		// The window type comes from the current display parameters.
+		switch (display_param.windowType)
 		{
 		case LoginBonusUIConnector.WindowType.Cumulative:
 			ui_connector.SetCumlativeDaysText(_display_param.tableDay, _display_param.nextTableDay);
