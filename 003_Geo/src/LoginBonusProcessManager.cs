@@ -410,7 +410,7 @@ public class LoginBonusProcessManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// If no row matches, the name flag stays false and StartUp never finishes. A null array closes
+	/// If no row matches, the flow closes. A null array closes
 	/// the flow.
 	/// </summary>
 	private bool callback_on_load_character_name(ResourceMasterData[] _array_data)
@@ -432,6 +432,7 @@ public class LoginBonusProcessManager : MonoBehaviour
 		}
 		if (empty == string.Empty)
 		{
+			close_login_bonus();
 			return true;
 		}
 		character_name = empty;
