@@ -146,10 +146,11 @@ public class LoginBonusTableMaster
 	
 	public LoginBonusTableMaster(Geo.MasterData.LoginBonusData[] _master_data)
 	{
-		// An empty input leaves data_elements null, and the lookups below would then throw.
+		// An empty input leaves data_elements empty, so the lookups below find nothing.
 		int size = _master_data.Length;
 		if (size == 0)
 		{
+			this.data_elements = new Dictionary<int, Element>();
 			return;
 		}
 

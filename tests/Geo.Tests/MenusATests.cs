@@ -178,4 +178,15 @@ public class MenusATests
 		Assert.Equal(2, table.GetTableData(3).reward_data_size);
 		Assert.Equal(LoginBonusIcon.IconType.Item, table.GetTableData(1).reward_types[0]);
 	}
+
+	// A table with no rows finds nothing instead of failing.
+	[Fact]
+	public void LoginBonusTable_EmptyTableFindsNoDay()
+	{
+		LoginBonusTableMaster table = new LoginBonusTableMaster(new LoginBonusData[0]);
+
+		Assert.Null(table.GetTableData(1));
+		Assert.Null(table.GetNextTableData(1));
+		Assert.Empty(table.GetTableDataAll());
+	}
 }
