@@ -421,6 +421,7 @@ public class LoginController
         else
         {
             string _error_message = "[LoginController] Responce packet is NULL (Request timeout).";
+            state = State.Disconnect;
             call_login_failed_event(true);
             return;
         }
