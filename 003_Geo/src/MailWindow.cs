@@ -735,6 +735,11 @@ public class MailWindow : MonoBehaviour, IWindow
         {
             set_state(State.Connection);
         }
+        else
+        {
+            is_connecting = false;
+            set_state(State.Select);
+        }
     }
 
     /// <summary>
@@ -888,6 +893,10 @@ public class MailWindow : MonoBehaviour, IWindow
         {
             set_state(State.Connection);
         }
+        else
+        {
+            is_connecting = false;
+        }
     }
 
     /// <summary> アイテム受け取りリクエスト交信レスポンス </summary>
@@ -897,12 +906,14 @@ public class MailWindow : MonoBehaviour, IWindow
 
         if (_res_packet == null)
         {
+            set_state(State.Select);
             return;
         }
 
         GetMailGoodsRes response = _res_packet.CreateMailPacket<GetMailGoodsRes>();
         if (response == null)
         {
+            set_state(State.Select);
             return;
         }
 
