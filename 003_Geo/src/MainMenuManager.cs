@@ -693,6 +693,7 @@ public class MainMenuManager : SingletonDeletableMonoBehaviour<MainMenuManager>,
         // the ExitScene lock on the area map is cleared.
         ChangeState (BriefingState.ShowWorldMap);
         AreaMapManager.Instance.ChangeLockMode(AreaMapManager.LockMode.ExitScene, false);
+        MenuPanelManager.Instance.SetButtonsActive (MenuPanelManager.LockType.ExitScene, true);
         MenuPanelManager.Instance.SetButtonsActive (MenuPanelManager.LockType.ExitWorldMap, true);
         AreaMapManager.Instance.Deactivate ();
         WorldMapManager.Instance.StartGoToWorld ();
