@@ -227,6 +227,8 @@ public class MannequinController
             // Starts as a short blade; ChangeArms and SetBattleIdle change it later.
             arms_controller = new ArmsController( arm_target.transform, BLADE_TYPE.Short, true, false, FieldObjectId.InvalidFieldObjectId, true, null );
             arms_controller.SetLayerType(Layer.Type.Player_Equip_Lighting);
+        } else {
+            arm_target.SetTarget(mannequin.GetBone(SwordOffset));
         }
 
         // ロード直後だと装備しているモデルの読み込みが終わっていないので
@@ -396,8 +398,8 @@ public class MannequinController
         required_arms_visible = _is_arms_visible;
         // A request to show the model is honoured only once the structure allows it and the
         // motions have loaded, so it can stay hidden until a later callback calls this again.
-        // Reads mannequin without a null check.
-        bool is_model_visible = required_model_visible && chara_model_structure.canBeVisible && mannequin.isFinishLoadAnimation;
+        // A missing mannequin keeps it hidden.
+        bool is_model_visible = required_model_visible && null != mannequin && chara_model_structure.canBeVisible && mannequin.isFinishLoadAnimation;
         bool is_arms_visible = required_arms_visible;
         chara_model_structure.SetVisible( is_model_visible );
         if( null != shadow ) {
@@ -632,6 +634,11 @@ public class MannequinController
             chara_model_structure.ReleaseAvatarEquipResources();
         }
 
+        if( _model_creator != null ) {
+            _model_creator.Cancel();
+            _model_creator = null;
+        }
+        is_load_end_model = false;
         if( null != character_object ) {
             // Fields other than mannequin keep their references to destroyed objects, so
             // isExistModel and isExistShadow can still read true here, because destroyed objects
