@@ -38,9 +38,15 @@ public class MenuExecutorManager : IMenuExecutorManager
 		}
 		
 		// Only one executor per hierarchy type; a menu whose type is already cached is silently
-		// dropped. The current executor's type is not checked here.
+		// dropped.
 		if ( executor_cache_dictionary.ContainsKey( _menu.hierarchyType ) == true )
 		{
+			return;
+		}
+		
+		if ( current_executor != null && current_executor.menuType == _menu.hierarchyType )
+		{
+			current_executor.Execute( _menu );
 			return;
 		}
 		

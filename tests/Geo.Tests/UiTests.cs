@@ -92,6 +92,21 @@ namespace Geo.Tests
             Assert.False(executor.CloseCurrentMenu());
         }
 
+        [Fact]
+        public void MenuExecutor_SameHierarchyMenusStackAndAllOpen()
+        {
+            var log = new List<string>();
+            var executor = new MenuExecutorManager();
+            executor.Execute(new Menu("a", MenuHierarchyType.SubMenu, log));
+            executor.Execute(new Menu("b", MenuHierarchyType.SubMenu, log));
+            executor.Execute(new Menu("c", MenuHierarchyType.SubMenu, log));
+
+            Assert.True(executor.CloseCurrentMenu());
+            Assert.True(executor.CloseCurrentMenu());
+            Assert.Equal(new[] { "a:open", "a:suspend", "b:open", "b:suspend", "c:open",
+                                 "c:close", "b:resume", "b:close", "a:resume" }, log);
+        }
+
         private class Window : IWindow
         {
             public int escapes;
