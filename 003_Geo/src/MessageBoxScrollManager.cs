@@ -22,6 +22,7 @@ public class MessageBoxScrollManager : SingletonMonoBehaviour<MessageBoxScrollMa
     RectTransform text_rect;
 
     UIScrollRect scroll_rect;
+    float        scroll_mask_default_x;
 
     bool is_enable_manager = false;
 
@@ -54,6 +55,7 @@ public class MessageBoxScrollManager : SingletonMonoBehaviour<MessageBoxScrollMa
 
         _object     = find_child_object( PATH_ROOT_MESSAGE_BOX_SCROLL + PATH_SCROLL_MASK);
         scroll_rect = _object.GetComponent<UIScrollRect>();
+        scroll_mask_default_x = _object.transform.localPosition.x;
 
         _object      = find_child_object( PATH_ROOT_MESSAGE_BOX_SCROLL + PATH_CLOSE);
         button_close = _object.GetComponent<CommonButton>();
@@ -116,11 +118,14 @@ public class MessageBoxScrollManager : SingletonMonoBehaviour<MessageBoxScrollMa
         float _text_height = _text_object.GetComponent<RectTransform>().sizeDelta.y;
         
         // When the text fits inside the mask, the scroll bar is hidden and the mask is moved to x
-        // = 0. Nothing here turns the bar back on when longer text comes later.
+        // = 0. Otherwise the bar is shown and the mask goes back to its original x.
+        GameObject _scroll_bar = find_child_object( PATH_ROOT_MESSAGE_BOX_SCROLL + PATH_SCROLL_BAR);
         if( _text_height < _mask_height ){
-            GameObject _scroll_bar = find_child_object( PATH_ROOT_MESSAGE_BOX_SCROLL + PATH_SCROLL_BAR);
             _scroll_bar.SetActive( false );
             _scroll_mask_object.transform.localPosition = new Vector3( 0, _scroll_mask_object.transform.localPosition.y, _scroll_mask_object.transform.localPosition.z );
+        } else {
+            _scroll_bar.SetActive( true );
+            _scroll_mask_object.transform.localPosition = new Vector3( scroll_mask_default_x, _scroll_mask_object.transform.localPosition.y, _scroll_mask_object.transform.localPosition.z );
         }
     }
 
