@@ -232,8 +232,8 @@ public class MissionDataManager : Singleton<MissionDataManager>, IMasterDataLoad
         //データ上書き
         MissionEnableData old_data = null;
 
-        // When the ID is not yet enabled, nothing is stored here. Only its follow-on missions may
-        // still be unlocked below.
+        // When the ID is not yet enabled, the record is stored as it is. Its follow-on missions may
+        // then be unlocked below.
         if( enable_mission_data_dictionary.TryGetValue( _mission_enable_data.missionID, out old_data ) )
         {
             //上書き処理
@@ -247,6 +247,15 @@ public class MissionDataManager : Singleton<MissionDataManager>, IMasterDataLoad
                 {
                     new_mission_ids.Remove( _mission_enable_data.missionID );
                 }
+            }
+        }
+        else
+        {
+            enable_mission_data_dictionary.Add( _mission_enable_data.missionID, _mission_enable_data );
+
+            if( _mission_enable_data.isNew )
+            {
+                new_mission_ids.Add( _mission_enable_data.missionID );
             }
         }
 
