@@ -48,6 +48,8 @@ public class MissionProgress
 
     private MissionState reserve_field_exit_next_state;
 
+    private bool is_field_exit_requesting;
+
     //ミッション成功時演出用
     private readonly Vector3 MOVIE_TARGET_DIRECTION = new Vector3(100, 100, 100).normalized;  //ターゲットのどこを見るか
     private const float MOVIE_FIRST_CAMERA_DISTANCE_ENEMY = 1000;                         //最初の視点までの距離
@@ -490,6 +492,7 @@ public class MissionProgress
         }
 
         this.reserve_field_exit_next_state = _field_exit_next_state;
+        this.is_field_exit_requesting = false;
         this.change_state(MissionState.FieldExit);
     }
 
@@ -581,12 +584,14 @@ public class MissionProgress
 
             case MissionState.FieldExit:
                 //フィールド退出
-                if (!SingletonMonoBehaviour<NetworkManager>.Instance.isReloginState)
+                if (!SingletonMonoBehaviour<NetworkManager>.Instance.isReloginState && !this.is_field_exit_requesting)
                 {
-                    // Sent every frame while in FieldExit, until the callback changes the state;
+                    // Sent once while in FieldExit, until the callback changes the state;
                     // the next state is applied even when exit fails.
+                    this.is_field_exit_requesting = true;
                     SingletonMonoBehaviour<NetworkManager>.Instance.SendRequestFieldExit(false, (bool _is_success) =>
                     {
+                        this.is_field_exit_requesting = false;
                         this.change_state(this.reserve_field_exit_next_state);
                     });
                 }
