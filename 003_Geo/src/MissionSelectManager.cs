@@ -26,6 +26,7 @@ public class MissionSelectManager : SingletonDeletableMonoBehaviour<MissionSelec
     private UnityEngine.UI.Text          text_chapter        = null;
     private UnityEngine.UI.Image image_back = null;
     private CommonButton                close_button        = null;
+    private bool                is_close_enable     = false;    // 閉じるボタンが反応可能か判定.
 
 
     /// <summary>
@@ -101,6 +102,8 @@ public class MissionSelectManager : SingletonDeletableMonoBehaviour<MissionSelec
         MissionEnableData[] array_enable_data = Singleton<MissionDataManager>.Instance.GetEnableMissionDataList;
         if (array_enable_data == null) {
             // nullだったら、章クリアの依頼が０個だということ.
+            chapter_select_manager = new ChapterSelectManager(this);
+            story_select_manager    = new StorySelectManager(this, tutorial);
             return;
         }
         // Recounted from zero, so only chapters that actually receive a mission are counted.
@@ -120,8 +123,8 @@ public class MissionSelectManager : SingletonDeletableMonoBehaviour<MissionSelec
             bool is_after_save_point = (tutorial.IsEnableMission(data.missionID)) ? false : true;
             array_chapter[no].SetMission(data, is_after_save_point);
         }
-        // Created after the chapter table is filled; an early return above leaves both managers
-        // null.
+        // Created after the chapter table is filled; the early return above creates them with an
+        // empty table.
         chapter_select_manager = new ChapterSelectManager(this);
         story_select_manager    = new StorySelectManager(this, tutorial);
     }
@@ -282,9 +285,11 @@ public class MissionSelectManager : SingletonDeletableMonoBehaviour<MissionSelec
         // otherwise it is made unresponsive.
         if(_is_enable && !is_open_submenu && !tutorial.isEnableTutorial) {
             close_button.SetResponse(on_close_event);
+            is_close_enable = true;
             return;
         }
         // 非反応ボタン.
+        is_close_enable = false;
         if(!close_button.isDeactive) close_button.SetNonResponse();
     }
 
@@ -301,6 +306,7 @@ public class MissionSelectManager : SingletonDeletableMonoBehaviour<MissionSelec
         // During the tutorial the close button is deactivated, not just made unresponsive.
         if(tutorial.isEnableTutorial){
             close_button.SetDeactive();
+            is_close_enable = false;
         }else{
             set_enable_close_button(true);
         }
@@ -384,6 +390,7 @@ public class MissionSelectManager : SingletonDeletableMonoBehaviour<MissionSelec
 	/// The escape key behaves exactly like pressing the close or back button.
 	/// </summary>
 	public void OnEscape() {
+		if (!is_close_enable) { return; }
 		on_close_event();
 	}
 }
