@@ -68,7 +68,7 @@ public class MovieController
 		}
 
 		// ターゲット設定.
-		float camera_animation_progress = this.animation_time_current / this.animation_time_max;
+		float camera_animation_progress = (this.animation_time_max != 0f) ? this.animation_time_current / this.animation_time_max : 0f;
 		this.target_object_transform.position = calculate_position(this.target_position_first, this.target_position_last, camera_animation_progress);
 	}
 
@@ -189,8 +189,8 @@ public class MovieController
 		}
 		else
 		{
-			// Unlike GetCameraPosition this does not guard against animation_time_max being 0.
-			float camera_animation_progress = this.animation_time_current / this.animation_time_max;
+			// Like GetCameraPosition, a zero-length animation stays at the first position.
+			float camera_animation_progress = (this.animation_time_max != 0f) ? this.animation_time_current / this.animation_time_max : 0f;
 			this.target_object_transform.position = calculate_position(this.target_position_first, this.target_position_last, camera_animation_progress);
 		}
 
