@@ -318,10 +318,11 @@ public class NetworkManager : SingletonMonoBehaviour<NetworkManager>
     {
 
         // Only one field exit may be pending at a time. If another is outstanding, the pending
-        // callback is completed with false and this new request is dropped without its own
-        // callback ever being called.
+        // callback is left to its own response and this new request is answered with false.
         if (null != field_exit_callback) {
-            call_field_exit_callback (false);
+            if (null != _field_exit_callback) {
+                _field_exit_callback (false);
+            }
             return;
         }
         
