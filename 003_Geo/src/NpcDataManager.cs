@@ -69,8 +69,9 @@ public class NpcDataManager : IMasterDataLoader
             return null;
         }
 
-        // The indexer throws KeyNotFoundException for an unknown ID instead of returning null.
-        return npc_data[_id];
+        // An unknown ID returns null.
+        Geo.MasterData.NpcData data;
+        return npc_data.TryGetValue( _id, out data ) ? data : null;
     }
 
     private bool convert_data( Geo.MasterData.NpcData[] _loaded_master_datas )
