@@ -65,10 +65,10 @@ public class NpcTextDataManager : IMasterDataLoader {
 
 		for ( int i = 0; i < a_temp_load_data.Length; i++ ) {
 			NpcTextData data = a_temp_load_data[i];
-			// Break, not continue: the first row with an unknown category stops the whole pass, so
-			// later rows of valid categories are dropped too.
+			// A row with an unknown category is skipped; later rows of valid categories are still
+			// registered.
 			if (! dict_text_data.ContainsKey( data.CategoryId ) ) {
-				break;
+				continue;
 			}
 			// A group already collected by an earlier row is skipped, so each (category, group)
 			// pair is searched once.
