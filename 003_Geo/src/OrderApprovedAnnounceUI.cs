@@ -269,9 +269,10 @@ public class OrderApprovedAnnounceUI : MonoBehaviour
             // NOTE :完了コールバック.
             if (null != finish_callback)
             {
-                // The callback is cleared after it is called, so it can fire only once per play.
-                finish_callback();
+                // The callback is cleared before it is called, so it can fire only once per play.
+                Action callback = finish_callback;
                 finish_callback = null;
+                callback();
             }
         }
     }
