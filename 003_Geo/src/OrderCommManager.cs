@@ -28,9 +28,11 @@ public class OrderCommManager : SingletonDeletable<OrderCommManager>
     private ResponseCallback response_callback;
 
     /// <summary>
-    /// The loading overlay is used only while the scene manager is idle. This is evaluated again
-    /// when the response arrives, so Show and Hide can end up unbalanced.
+    /// The loading overlay is used only while the scene manager is idle. Whether it was shown is
+    /// kept until the response arrives, so Show and Hide stay balanced.
     /// </summary>
+    private bool is_ui_loading_shown;
+
     private bool use_ui_loading
     {
         get
@@ -49,10 +51,16 @@ public class OrderCommManager : SingletonDeletable<OrderCommManager>
         if(this.set_callback_response(_response_callback) == false) return false;
         
         var request_order = new OrderListReq();
-        // If Create returns false, the callback and loading overlay set just before stay in place,
-        // and later requests keep failing.
-        return ReqResTimeoutTask.Create(new OrderReq(request_order), ORDER_COMMAND_CODE,
-            this.on_receive_order_response);
+        // If Create returns false, the callback and loading overlay set just before are released.
+        if(ReqResTimeoutTask.Create(new OrderReq(request_order), ORDER_COMMAND_CODE,
+            this.on_receive_order_response)) return true;
+        this.response_callback = null;
+        if(this.is_ui_loading_shown)
+        {
+            this.is_ui_loading_shown = false;
+            SingletonMonoBehaviour<UILoadingManager>.Instance.Hide();
+        }
+        return false;
     }
 
     /// <summary>
@@ -179,8 +187,9 @@ public class OrderCommManager : SingletonDeletable<OrderCommManager>
     private void on_receive_order_response(ReqResTimeoutResult _result, PacketBase _packet_base)
     {
         // Hides the overlay before any callback runs, so the callback can start a new request.
-        if(use_ui_loading)
+        if(this.is_ui_loading_shown)
         {
+            this.is_ui_loading_shown = false;
             SingletonMonoBehaviour<UILoadingManager>.Instance.Hide();
         }
         // Timeouts and failures still release the pending slot, by calling back with null.
@@ -234,7 +243,8 @@ public class OrderCommManager : SingletonDeletable<OrderCommManager>
         
         response_callback = _response_callback;
 
-        if(use_ui_loading)
+        this.is_ui_loading_shown = use_ui_loading;
+        if(this.is_ui_loading_shown)
         {
             SingletonMonoBehaviour<UILoadingManager>.Instance.Show();
         }
