@@ -516,10 +516,10 @@ public static class OrderCommon
                     _order_list_data_list.Add(new OrderListData(p));
                 }
 
-                // List.Sort is not stable, so the second sort does not reliably keep the
-                // difficulty order inside a sub-category group.
+                // List.Sort is not stable, so the second sort compares difficulty itself inside a
+                // sub-category group.
                 _order_list_data_list.Sort((OrderListData a, OrderListData b) => { return a.OrderMasterData.DifficultyLevel - b.OrderMasterData.DifficultyLevel;  });
-                _order_list_data_list.Sort((OrderListData a, OrderListData b) => { return a.OrderSubCategoryGroupId - b.OrderSubCategoryGroupId;  });
+                _order_list_data_list.Sort((OrderListData a, OrderListData b) => { int group_diff = a.OrderSubCategoryGroupId - b.OrderSubCategoryGroupId; return (group_diff != 0) ? group_diff : a.OrderMasterData.DifficultyLevel - b.OrderMasterData.DifficultyLevel;  });
 
                 if (null != _callback)
                 {
