@@ -309,17 +309,17 @@ public class OrderReceiveCategoryMenuUI : MonoBehaviour, IWindow
                     case OrderBanner.EnumOrderCategoryId.Extra:
                     case OrderBanner.EnumOrderCategoryId.Aragami:
                     case OrderBanner.EnumOrderCategoryId.Event:
-                    // Every category falls back to the under-construction banner here.
+                    // Every category but Ticket falls back to the under-construction banner here.
                     default:
                         texture = banner_under_construction.textureCategory;
                         break;
                     case OrderBanner.EnumOrderCategoryId.Ticket:
-                        texture = banner_under_construction.textureCategory;
+                        texture = banner_ticket.textureCategory;
                         break;
                 }
 				
 				aa_banner_texture[category_id] = new Texture2D[1];
-                // Throws if that fallback banner is not loaded, so LoadBanner must finish before
+                // Throws if that banner is not loaded, so LoadBanner must finish before
                 // SetDataList.
                 Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
                 aa_banner_texture[category_id][0] = texture;
