@@ -163,13 +163,13 @@ public class OrderSubMenuOrderInfo : MonoBehaviour
             user.InfoEnableClose( false );
         }
 
-        receive_cancel_button.SetResponse( new CommonButton.CommonCallback( on_receive_cancel ) );
+        receive_cancel_button.SetDeactive();
         SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
         OrderCommon.UiOrderCancel( () =>
             {
                 user.InfoEnableClose( true );
                 isClose = true;
             },
-            null );
+            () => receive_cancel_button.SetResponse( new CommonButton.CommonCallback( on_receive_cancel ) ) );
     }
 }
