@@ -202,6 +202,7 @@ public class OrderSubMenuOrderInfoProgress : MonoBehaviour
                 a_player[player_index].SetActive( false );
             }
         }
+        player_total.SetActive( true );
         player_total_value_text.text = dead_count_total.ToString();
     }
 }
