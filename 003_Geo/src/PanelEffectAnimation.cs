@@ -25,7 +25,7 @@ public class PanelEffectAnimation : MonoBehaviour {
 	}
 
 	void Update () {
-		if(animation_controller.is_end) {
+		if(null != animation_controller && animation_controller.is_end) {
 			// Each finished run flips the direction for the next run.
 			is_start = !is_start;
 			update_effect_anim();
