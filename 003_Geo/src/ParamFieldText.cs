@@ -48,7 +48,7 @@ public class ParamFieldText
 		animationColorStart = Color.white;
 		animationColorGoal = Color.white;
 
-		// These flags are never set to true by the shown setters.
+		// These flags are set to true by the animation setters.
 		isScaleAnimation = false;
 		isColorAnimation = false;
 	}
@@ -74,6 +74,7 @@ public class ParamFieldText
 	{
 		animationScaleMin = _min;
 		animationScaleMax = _max;
+		isScaleAnimation = true;
 	}
 
 	/// アニメーション：色
@@ -81,5 +82,6 @@ public class ParamFieldText
 	{
 		animationColorStart = _start;
 		animationColorGoal = _goal;
+		isColorAnimation = true;
 	}
 };
