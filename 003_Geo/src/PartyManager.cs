@@ -174,11 +174,12 @@ public class PartyManager : SingletonMonoBehaviour<PartyManager> {
 			}
 			IPartyMember[] party_member_array = packet.CreatePartyList();
 			String password = null;
-			// The password is taken only when a member array was built. SetPartyMembers then gets
-			// a null array, which AddRange rejects.
-			if (null != party_member_array) {
-				password = packet.Password;
+			// A reply without a member array ends the request like the other failed replies.
+			if (null == party_member_array) {
+				send_state = SendState.None;
+				return;
 			}
+			password = packet.Password;
 			
 			SingletonMonoBehaviour<PartyManager>.Instance.SetPartyMembers(party_member_array, password, true);
 
