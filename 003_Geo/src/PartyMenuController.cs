@@ -760,7 +760,10 @@ public class PartyMenuControllerLeader : PartyMenuControllerBase
 	private void callback_on_formation( CommonButton _common_button )
 	{
 		open_formation();
-		ui_tab_list.SetButtonCallback( "ButtonSearch", callback_on_search );
+		if( is_recruit == false && !PartyManager.Instance.isLockRecruit )
+		{
+			ui_tab_list.SetButtonCallback( "ButtonSearch", callback_on_search );
+		}
 		// Going back to formation ends the recruitment controller, and it is started again in
 		// callback_on_search, so only one view is active at a time.
 		controller_recruitment.End();
