@@ -296,6 +296,27 @@ public class FieldStartTests
 		Assert.Equal(0, SingletonDeletableMonoBehaviour<VisibleResrictionManager>.Instance.resrictionLevel);
 	}
 
+	// A field object whose master-data Id is zero, the one object of field 1's set here, is made
+	// with the field like any other: the field's initialise, which waits for its objects, ends.
+	[Fact]
+	public void FieldObjectWithIdZero_TheFieldsInitialiseEnds()
+	{
+		start();
+		string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "FieldStartTests", Guid.NewGuid().ToString("N"));
+		foreach (string file in System.IO.Directory.GetFiles(EngineHost.ResourcesRoot, "*", System.IO.SearchOption.AllDirectories))
+		{
+			string copy = System.IO.Path.Combine(root, System.IO.Path.GetRelativePath(EngineHost.ResourcesRoot, file));
+			System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(copy));
+			System.IO.File.Copy(file, copy);
+		}
+		System.IO.File.WriteAllText(System.IO.Path.Combine(root, "Data", "MasterData", "PlaceableFieldObjectData.txt"),
+			"Id\tPlaceableFieldObjectGroupId\tPositionX\tPositionY\tPositionZ\tScaleX\tScaleY\tScaleZ\tAxisY\n0\t1\t20\t0\t20\t1\t1\t1\t1\n");
+		EngineHost.ResourcesRoot = root;
+		Assert.True(game_start_loads());
+
+		enter_field(7);
+	}
+
 	// Character selection attaches the own player: its field id comes from the login answer's
 	// player id, its model is loaded and set up, and FieldPlayerManager knows it as the own player
 	// and takes the field-entry answer for it.
