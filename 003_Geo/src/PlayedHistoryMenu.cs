@@ -398,16 +398,18 @@ public class PlayedHistoryMenu : ICommunityChildMenu, IPlayerListSelectorNotifie
     /// <param name="_res_packet">レスポンスパケット</param>
     private void on_response_friend_request(CommunityRes _res_packet)
     {
-        // On a null response the state is not reset, so the list stays disabled.
+        // On a null response the state returns to Select so the list is usable again.
         if ( (object)_res_packet == null ) {
+            set_state (MenuState.Select);
             return;
         }
 
         // The generic response is converted to the friend-request packet; a failed conversion also
-        // leaves the state unchanged.
+        // returns to Select.
         var _packet = _res_packet.CreateCommunityPacket<RequestFriendRes>();
 
         if ( (object)_packet == null ) {
+            set_state (MenuState.Select);
             return;
         }
 
