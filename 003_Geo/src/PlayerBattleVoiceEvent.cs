@@ -79,8 +79,12 @@ public class PlayerBattleVoiceEvent {
 			int			use_voice_type_id	= enumerator_dic.Current.Key;
 			List<int>	list_use_situation_id	= enumerator_dic.Current.Value;
 			for( int cnt_id = 0 ; cnt_id < list_use_situation_id.Count ; cnt_id ++ ){
-				// The result of each check is discarded, so this method always reports true.
-				SingletonMonoBehaviour<SoundManager>.Instance.IsEndLoadVoice( use_voice_type_id , list_use_situation_id[ cnt_id ] );
+				// Any voice not loaded while sound loads are still running makes this method report
+				// false; one whose load ended without it (no voice, missing file) does not hold it.
+				if( !SingletonMonoBehaviour<SoundManager>.Instance.IsEndLoadVoice( use_voice_type_id , list_use_situation_id[ cnt_id ] )
+				&& !SingletonMonoBehaviour<SoundManager>.Instance.isLoadEnd ){
+					return false;
+				}
 			}
 		}
 		return true;
