@@ -153,6 +153,16 @@ public class PlayerBuffController : IPlayerBuffController, IPlayerOperationUnit 
         }
 
         // 改めて再生効果を追加する.
+        if (_a_buff == null || _a_buff.Length == 0) {
+            if (this.player_controller.isOwnPlayer) {
+                UIBtlBuffIcon.Instance.RefreshUI();
+                UIBtlBuffList.Instance.RefreshBuffList();
+            }
+            if (UIBtlMemberInfoParty.IsEntity) {
+                UIBtlMemberInfoParty.Instance.SetPlayerStopAllBuff(this.player_controller.PlayerId);
+            }
+            return;
+        }
         this.DivideBuffEvent(_a_buff);
     }
 
