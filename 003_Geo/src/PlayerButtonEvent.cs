@@ -129,12 +129,12 @@ public class PlayerButtonEvent : IPlayerButtonEvent, IPlayerOperationUnit
                 break;
             case ButtonEventState.Cancel:
                 // Cancelling or interrupting a held LinkAid press must end the aid, otherwise it
-                // stays active after the finger leaves. Unlike the down path, this does not check
+                // stays active after the finger leaves. Like the down path, this checks
                 // the controller for null.
                 if (actionButton == ActionButtons.ACTION_BUTTONS.LinkAid)
                 {
                     ILinkAidController aid = player_controller.GetOperationUnit<ILinkAidController>(OperationUnitType.LinkAidController);
-                    aid.LinkAidEnd();
+                    if (aid != null) aid.LinkAidEnd();
                 }
                 current_button_state = ButtonEventState.Cancel;
                 break;
@@ -142,7 +142,7 @@ public class PlayerButtonEvent : IPlayerButtonEvent, IPlayerOperationUnit
                 if (actionButton == ActionButtons.ACTION_BUTTONS.LinkAid)
                 {
                     ILinkAidController aid = player_controller.GetOperationUnit<ILinkAidController>(OperationUnitType.LinkAidController);
-                    aid.LinkAidEnd();
+                    if (aid != null) aid.LinkAidEnd();
                 }
                 current_button_state = ButtonEventState.Interrupt;
                 break;
@@ -374,7 +374,7 @@ public class PlayerButtonEvent : IPlayerButtonEvent, IPlayerOperationUnit
 
         // Hanging blocks every selected action even if it passed the cancel check.
         bool is_hanging = player_controller.LocationState == PlayerLocationState.Hanging;
-        if (can_select_action && is_hanging == false)
+        if (can_select_action && is_hanging == false && own_player_only != null)
         {
             // 選んだ行動の通知
             own_player_only.SelectAction(action);
