@@ -949,9 +949,9 @@ public partial class PlayerCamera : MonoBehaviour, ICameraShake, ICameraSuppress
 
             //加速度計算
             pos_delta_for_rotation = tapmove_pos * FLICK_HOLD_SENSITIVITY;
-            // The 75-unit vertical dead zone is taken off toward zero. Because Sign(0) is 1 in
-            // Unity, a zero y turns into a small negative value (-7.5 before the clamp).
-            pos_delta_for_rotation.y -= CAM_MOVE_Y_THRESHOLD * FLICK_HOLD_SENSITIVITY * Mathf.Sign(pos_delta_for_rotation.y);
+            // The 75-unit vertical dead zone is taken off toward zero. A y inside the dead zone
+            // stops at zero and does not change sign.
+            pos_delta_for_rotation.y = Mathf.MoveTowards(pos_delta_for_rotation.y, 0f, CAM_MOVE_Y_THRESHOLD * FLICK_HOLD_SENSITIVITY);
 
             //回転速度上限をMAX_FLICK_HOLD_VALUEまでにする
             pos_delta_for_rotation.x = Mathf.Clamp(pos_delta_for_rotation.x, -MAX_FLICK_HOLD_VALUE, MAX_FLICK_HOLD_VALUE);
