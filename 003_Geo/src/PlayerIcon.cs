@@ -144,6 +144,8 @@ public class PlayerIcon
 		set_rotation( _rotate_y );
 		// Runs after playerIconType is assigned, because the colour tables switch on it.
 		set_color();
+		live_color = get_icon_color_alive();
+		dead_color = get_icon_color_dead();
 	}
 
 	public PlayerIconType playerIconType { get; private set; }
