@@ -215,6 +215,7 @@ public class PlayerListContent : MonoBehaviour
     private void friend_setting(PlayerListData _data)
     {
         // ログイン状態画像
+        icon_image.gameObject.SetActive ( true );
         icon_image.sprite = SingletonMonoBehaviour<UIManager>.Instance.BtlSpriteManager.FriendStatusSprite ( _data.friendStatus );
     }
 
