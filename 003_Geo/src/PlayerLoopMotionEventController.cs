@@ -99,7 +99,7 @@ public class PlayerLoopMotionEventController : IPlayerLoopMotionEventController,
 			{
 				return false;
 			}
-			bool flag = PlayerLoopMotionEventController.check_enable_overwrite(this.currentPlayingEvent, _event_type);
+			bool flag = PlayerLoopMotionEventController.check_enable_overwrite((this.current_process == PlayerLoopMotionEventController.Process.Reserve) ? this.reserve_event : this.currentPlayingEvent, _event_type);
 			if (flag)
 			{
 				// When the new event outranks the current one, the old reservation is cancelled

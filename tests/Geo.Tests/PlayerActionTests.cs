@@ -98,4 +98,22 @@ public class PlayerActionTests
 		for (int i = 0; i < MAX_FRAMES && param.stamina < 10000; i++) EngineHost.Frame();
 		Assert.Equal(10000, param.stamina);
 	}
+
+	// A stun reserved as the stun buff reserves it, not yet started, is kept when the stamina spent
+	// to empty asks for the lower tired motion in the same frame: the stun is not cancelled and it
+	// is the motion that then plays.
+	[Fact]
+	public void ReservedStun_IsNotReplacedByTheTiredMotionOfAnEmptiedStamina()
+	{
+		FieldStartTests.motions("STOP_Stan", "STOP_Tired_S");
+		PlayerController player = FieldStartTests.own_player_in_field(7);
+		IPlayerLoopMotionEventController loop = player.GetOperationUnit<IPlayerLoopMotionEventController>(OperationUnitType.LoopMotionEvent);
+		bool stun_cancelled = false;
+
+		Assert.True(loop.ReserveMotion(LoopMotionEvent.Stun, null, () => stun_cancelled = true));
+		player.UseStamina(StaminaReduceType.Common, 20000);
+		Assert.False(stun_cancelled);
+		for (int i = 0; i < MAX_FRAMES && loop.currentPlayingEvent == LoopMotionEvent.None; i++) EngineHost.Frame();
+		Assert.Equal(LoopMotionEvent.Stun, loop.currentPlayingEvent);
+	}
 }
