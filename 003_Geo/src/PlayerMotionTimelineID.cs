@@ -28,8 +28,8 @@ public class PlayerMotionTimelineID
 	{
 		ActionControl.AbyssDriveBaseActions basic_action = ActionControl.AbyssDriveBaseActions.Invalid;
 		// Takes digits 6-7 from the right, e.g. 1302001005 % 10^7 = 2001005, / 10^5 = 20; the
-		// float division is truncated by the cast.
-		int id_act_part = (int)( Id % Mathf.Pow( 10f, 7f ) / Mathf.Pow( 10f, 5f ) );
+		// integer division truncates.
+		int id_act_part = Id % (int)Mathf.Pow( 10f, 7f ) / (int)Mathf.Pow( 10f, 5f );
 		basic_action = select_action( id_act_part );
 		return basic_action;
 	}
