@@ -266,6 +266,10 @@ public class PlayerStamina : IPlayerOperationUnit, IPlayerStamina
 
         if (player_parameter.stamina >= max_stamina)
         {
+            if (state == RecoveryState.Tired)
+            {
+                stop_tired_motion();
+            }
             return;
         }
 

@@ -158,6 +158,22 @@ public class FieldTests
 		Assert.True(stamina.isEmpty);
 	}
 
+	// The own player in the field, out of stamina and tired, filled to the maximum by AddStamina,
+	// is no longer empty once its recovery runs.
+	[Fact]
+	public void Stamina_FilledByAddStaminaWhileTiredIsNoLongerEmpty()
+	{
+		PlayerController player = FieldStartTests.own_player_in_field(7);
+		IPlayerStamina stamina = player.GetOperationUnit<IPlayerStamina>(OperationUnitType.PlayerStamina);
+		player.UseStamina(StaminaReduceType.Common, 20000);
+		EngineHost.Frames(10);
+		Assert.True(stamina.isEmpty);
+
+		stamina.AddStamina(10000);
+		EngineHost.Frames(10);
+		Assert.False(stamina.isEmpty);
+	}
+
 	// A popped enemy's state task runs over frames: the spawn task keeps it hidden for a
 	// third of a second (20 frames), then shows it and hands over to the next state.
 	[Fact]
