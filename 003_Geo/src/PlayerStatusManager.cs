@@ -941,10 +941,10 @@ public class PlayerStatusManager : SingletonMonoBehaviour<PlayerStatusManager>
                 if(dic_buff_param.TryGetValue(btl_id, out param))
                 {
                     param.SetRemainTime(remain_time);
-                    // Refreshing a buff that is already held also ends the loop, so later entries
-                    // in the same array are skipped. Its position in list_buff_earn_sort stays
+                    // Refreshing a buff that is already held moves on to the next entry. Its
+                    // position in list_buff_earn_sort stays
                     // where it was.
-                    return;
+                    continue;
                 }
                 else
                 {
