@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// 利用規約バージョンチェック、利用規約要求処理
@@ -41,7 +42,10 @@ public class PolicyCheckController : CoroutineTaskBase {
     }
 
     // バージョン情報をキャッシュ
-    user_policy_version_in_web = float.Parse(_operation.Content as string);
+    if (!float.TryParse(_operation.Content as string, NumberStyles.Float, CultureInfo.InvariantCulture, out user_policy_version_in_web)) {
+      SetError(new ErrorInfo(ErrorCode.Unknown, string.Empty));
+      yield break;
+    }
 
     // 進行度を100%へ進ませる
     _progress = 1;

@@ -209,4 +209,22 @@ public class SignInTests
 			run_until(() => version.text.Contains(Application.version));
 		}
 	}
+
+	// A policy version the server answers empty stops the flow at the policy check's error
+	// message, before the web login.
+	[Fact]
+	public void PolicyCheck_EmptyVersionShowsTheErrorMessage()
+	{
+		using (LocalWeb web = new LocalWeb())
+		{
+			SceneManager scenes = start();
+			web.Answer(POLICY_VERSION, "");
+			web.Answer(OPEN_BROWSER, WEB_LOGIN_DONE);
+
+			run_until(() => MessageBoxManager.Instance.isAwake);
+			Assert.Equal(Singleton<TextDataManager>.Instance.GetErrorText(WordsAndText.ErrorTextID.UserPolicyVersionError), message.text);
+			Assert.Equal(0, web.Asked(OPEN_BROWSER));
+			Assert.Equal(Scenes.Invalid, StartTests.picked_scene(scenes));
+		}
+	}
 }
