@@ -135,7 +135,7 @@ public class PopUpWindowSex : ICharaCreatePopup, IWindow
 		SingletonDeletableMonoBehaviour<CharaCreateWindowManager>.Instance.SetText( CharaCreateWindowManager.TextElem.SEX, SingletonDeletableMonoBehaviour<CharaCreateManager>.Instance.charaParam.GetCharaElemText() );
 
 		//ポップアップ終了
-		popup_window.Hide();
+		Hide();
 
 		//変更されていたら、モデルを切り替えてキャラ作成を初期化する
 		if( pre_sex_type != this.sexType )
