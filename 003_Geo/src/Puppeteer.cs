@@ -45,6 +45,8 @@ public class Puppeteer : MonoBehaviour, IPlayerOperationUnit, IPuppeteer
     private int request_count;
     // 動作リソース取得リクエストリスト<取得アニメーションID,リクエスト情報>
     private Dictionary<int, RequestedAnimationClipsHolder> dict_request_motions = new Dictionary<int, RequestedAnimationClipsHolder>();
+    // 取得希望の移動モーション名<取得アニメーションID,移動モーション名>
+    private Dictionary<int, string> dict_requested_move_names = new Dictionary<int, string>();
     // リクエストで取得したリソースリスト
     private List<ResourceHolder> loaded_resource_list = new List<ResourceHolder>();
 
@@ -74,9 +76,8 @@ public class Puppeteer : MonoBehaviour, IPlayerOperationUnit, IPuppeteer
                 return false;
             }
 
-            // Uses unscaled passed time, while Update compares the speed-scaled value against the
-            // same length, so the two checks can disagree when the play speed is not 1.
-            return (animation_controller.GetPassdTime(false) > animation_controller.CurrentLength);
+            // Uses the same passed time that Update compares against the length.
+            return (animation_controller.GetPassdTime(true) > animation_controller.CurrentLength);
         }
     }
     // 現在再生中のアニメーションの再生速度を取得するプロパティ
@@ -601,6 +602,7 @@ public class Puppeteer : MonoBehaviour, IPlayerOperationUnit, IPuppeteer
             Singleton<ResourceManager>.Instance.LoadResourceFromAssetBundleResourcesAsync<AnimationClip>(path, register_id, callback_load_chara);
 
             // 移動モーションの名前を取得
+            dict_requested_move_names[register_id] = requested_animation_name.Move;
             bool exists_move = false;
             // 名前が未設定の場合は中断
             if (string.IsNullOrEmpty(requested_animation_name.Move))
@@ -692,12 +694,17 @@ public class Puppeteer : MonoBehaviour, IPlayerOperationUnit, IPuppeteer
             return;
         }
 
-        // No name check here, unlike the chara path, so a stale move clip can fill a newer
-        // request.
+        // Like the chara path, a move clip whose name differs from the requested one is ignored.
         AnimationClip clip = _load_object.GetResource<AnimationClip>();
         if (null == clip)
         {
             dict_request_motions.Remove(_kickback_id);
+            return;
+        }
+
+        // 読み込んだ移動クリップの名前が、取得希望移動モーション名と異なる場合は終了
+        if (clip.name != dict_requested_move_names[_kickback_id])
+        {
             return;
         }
 
