@@ -91,11 +91,12 @@ public class PushBackController : IPlayerOperationUnit, IPushBackController {
         }
         if (this.player_controller.moveState == PlayerController.MOVE_STATE.Dash)
         {
-            EnemyID enemyID = new EnemyID(SingletonDeletableMonoBehaviour<EnemyManager>.Instance.EnemyIdFromPopId(_hit_volume_info.Id));
-            if (enemyID == null)
+            var enemyIdFromPop = SingletonDeletableMonoBehaviour<EnemyManager>.Instance.EnemyIdFromPopId(_hit_volume_info.Id);
+            if (enemyIdFromPop == 0)
             {
                 return true;
             }
+            EnemyID enemyID = new EnemyID(enemyIdFromPop);
             if (enemyID.size == Geo.Common.Enemy.EnemySize.SMALL)
             {
                 return true;
