@@ -164,7 +164,7 @@ public class RadioCommonButton:MonoBehaviour
         this.list_button[index].SetDestinationColor();
         // Only select_button is cleared; select_button_num keeps its old value until the next
         // selection.
-        this.select_button      = null;
+        if (this.select_button == this.list_button[index]) {this.select_button = null;}
     }
 
     /// <summary>
@@ -228,7 +228,10 @@ public class RadioCommonButton:MonoBehaviour
     public void SetRadioButtons(CommonButton[] _buttons)
     {
         // Both collections are rebuilt together so names and indices line up again; a duplicate
-        // name in the new array makes Dictionary.Add throw.
+        // name in the new array makes Dictionary.Add throw. The selection is cleared, since it
+        // could otherwise point to a button that was removed.
+        this.select_button     = null;
+        this.select_button_num = 0;
         this.dic_button.Clear();
         this.list_button.Clear();
         this.list_button.AddRange(_buttons);
