@@ -38,6 +38,10 @@ public class ResourceHolder: System.IDisposable
 	/// </summary>
 	public void Dispose()
 	{
+		if( resource_cache == null ) {
+			return;
+		}
+
 		// Drops this holder's reference on the shared cache entry.
 		ResourceCache.Release( resource_cache );
 
@@ -45,6 +49,9 @@ public class ResourceHolder: System.IDisposable
 		if( false == resource_cache.IsReferenced ) {
 			resource_cache = null;
 		}
+
+		// この管理オブジェクトは破棄済み
+		resource_cache = null;
 	}
 
 	/// <summary>
