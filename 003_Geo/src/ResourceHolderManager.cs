@@ -46,7 +46,7 @@ public class ResourceHolderManager
 
 		// Returns the first holder whose path matches; later holders with the same path are never
 		// found.
-		_holder = list_resource_holder.Find( _a => _a.ResourcePath == _path );
+		_holder = list_resource_holder.Find( _a => null != _a && _a.ResourcePath == _path );
 		if( null == _holder ) {
 			return false;
 		}
