@@ -78,6 +78,9 @@ public abstract class SceneInfo : MonoBehaviour
 		if(State.Running != state && false == _is_force)
 			return;
 
+		if(State.Initializing == state)
+			StopAllCoroutines();
+
 		state = State.Finalizing;
 		StartCoroutine(FinalizingCoroutine());
 	}
