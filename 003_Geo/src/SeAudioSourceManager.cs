@@ -213,6 +213,9 @@ public class SeAudioSourceManager
 			// SE再生中かどうかをチェック
 			if( audio_source.isPlaying ) continue;
 
+			// 一時停止中のSEが使っているスピーカーは使わない
+			if( this.list_se_play_operations.Exists( _op => _op.AudioSource == audio_source && ( _op.State == STATE_SE_PLAY_OPERATION.PausePlaying || _op.State == STATE_SE_PLAY_OPERATION.PauseLoop ) ) ) continue;
+
 			return audio_source;
 		}
 
@@ -324,8 +327,7 @@ public class SeAudioSourceManager
 		if ( se_play_operation.State == STATE_SE_PLAY_OPERATION.PausePlaying ||
 			 se_play_operation.State == STATE_SE_PLAY_OPERATION.PauseLoop )
 		{
-			// Nothing checks whether the speaker was handed to another effect while paused, so
-			// UnPause works on whatever the speaker holds now.
+			// A paused speaker is not handed to another effect, so UnPause resumes this effect.
 			se_play_operation.AudioSource.UnPause();
 			se_play_operation.State = se_play_operation.State == STATE_SE_PLAY_OPERATION.PausePlaying ? STATE_SE_PLAY_OPERATION.Playing : STATE_SE_PLAY_OPERATION.Loop;
 		}
