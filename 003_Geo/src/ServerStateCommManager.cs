@@ -267,6 +267,7 @@ public partial class ServerStateCommManager : SingletonDeletableMonoBehaviour<Se
 
 		// Also reached on the reconnect path, so a disconnect during the retry wait is reported
 		// too.
+		CommunicationBehaviour.Instance.MasterServerPeer.OnConnectionDisconnect -= on_master_connection_disconnect;
 		CommunicationBehaviour.Instance.MasterServerPeer.OnConnectionDisconnect += on_master_connection_disconnect;
 	}
 
