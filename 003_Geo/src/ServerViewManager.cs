@@ -644,9 +644,10 @@ public class ServerViewManager : SingletonDeletableMonoBehaviour<ServerViewManag
     /// <param name="_dict_server_id"></param>
     void on_reserve_server_state(GameServerStatePacket[] _game_server_state_packet, Dictionary<string, int> _dict_server_id)
     {
-        // An empty reply returns before polling is re-enabled, so polling stays paused after it.
+        // An empty reply re-enables polling and returns without changing the list.
         if (_game_server_state_packet.Length <= 0)
         {
+            enabled_update_server_state = true;
             return;
         }
         update_servers_state(_game_server_state_packet);
