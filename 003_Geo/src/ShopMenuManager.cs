@@ -302,6 +302,11 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 	private int select_item_amount = 0;
 
 	/// <summary>
+	/// 選択アイテムのユニークID
+	/// </summary>
+	private long select_item_unique_id = 0;
+
+	/// <summary>
 	/// 閉じた時のコールバック
 	/// </summary>
 	private CallbackClose callback_close = null;
@@ -1165,6 +1170,7 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 		}
 
 		long item_unique_id = this.item_select.selectItemParameter.uniqueID;
+		this.select_item_unique_id = item_unique_id;
 		this.select_item_type = item_select.selectItemParameter.itemType;
 		// The name, type and amount are captured now, because the completion message shown after
 		// the server round trip uses them.
@@ -1388,9 +1394,8 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 	/// </summary>
 	private void item_sell()
 	{
-		// Reads the selection at confirm time. The amount comes from the value stored when the
-		// popup was answered.
-		long item_unique_id = this.item_select.selectButtonData.Parameter.uniqueID;
+		// The item and the amount come from the values stored when the popup was answered.
+		long item_unique_id = this.select_item_unique_id;
 		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30015);
 		SingletonDeletable<InventoryCommManager>.Instance.SellItemReq(item_unique_id, this.select_item_amount, inventory_type, this.item_sell_end );
 		set_shop_state(State.Connection);
