@@ -180,6 +180,12 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 	/// BGM管理クラス.
 	private BGMManager bgm_manager;
 
+	/// マスター音量.
+	private float master_volume = MAX_VOLUME;
+
+	/// BGM音量.
+	private float bgm_volume = MAX_VOLUME;
+
 	public SoundManager()
 	{
 	}
@@ -341,7 +347,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
 		se_manager.SetMasterVolume(_master_volume);
 		// Voice volume does not take the master value from here.
-		bgm_manager.SetMasterVolume(_master_volume);
+		master_volume = _master_volume;
+		bgm_manager.SetMasterVolume(master_volume * bgm_volume);
 	}
 
 	//--------------------------------------------------------------------------------
@@ -372,9 +379,10 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 	{
 		_volume = Mathf.Clamp( _volume, MIN_VOLUME, MAX_VOLUME );
 
-		// This goes to the BGM manager's master setter, so the BGM level and the global master
-		// value feed the same setting and the later call wins.
-		bgm_manager.SetMasterVolume(_volume);
+		// This goes to the BGM manager's master setter as the product of the BGM level and the
+		// global master value.
+		bgm_volume = _volume;
+		bgm_manager.SetMasterVolume(master_volume * bgm_volume);
 	}
 
 	#endregion	// 共通
