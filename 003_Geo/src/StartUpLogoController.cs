@@ -192,7 +192,7 @@ public class StartUpLogoController
 				if( Singleton<PlayerPrefsManager>.Instance.GetUtcFirstSyvalixLogo() == string.Empty)
 				{
 					//初回ログオン
-					Singleton<PlayerPrefsManager>.Instance.SaveUtcFirstSyvalixLogo(System.DateTime.UtcNow.ToString("yyyy-MM-dd hh:mm:ss"));
+					Singleton<PlayerPrefsManager>.Instance.SaveUtcFirstSyvalixLogo(System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"));
 				}
 
 				if( elapsed_show_time > TIME_SHOW_LOGO_SYVALIX )
