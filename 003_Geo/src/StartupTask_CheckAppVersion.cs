@@ -67,7 +67,7 @@ public class StartupTask_CheckAppVersion : CoroutineTaskBase
 
 		using(StringReader rs = new StringReader( data ))
 		{
-			// Each line that is not a comment is a ';'-separated list of versions. Every such line
+			// Each line that is not a comment or blank is a ';'-separated list of versions. Every such line
 			// must contain the current version, otherwise the run stops with the dialog.
 			while( rs.Peek() > -1 )
 			{
@@ -75,7 +75,7 @@ public class StartupTask_CheckAppVersion : CoroutineTaskBase
 				string line = rs.ReadLine();
 
 				//コメント部分は読み込まない
-				if (line.StartsWith( "//" ) == true)
+				if (line.Trim().Length == 0 || line.StartsWith( "//" ) == true)
 				{
 					continue;
 				}

@@ -58,6 +58,17 @@ public class StartTests
 		Assert.Equal(Scenes.WebLogin, picked_scene(scenes));
 	}
 
+	// A version file with a blank line after this program's version still lets the start go on
+	// to WebLogin.
+	[Fact]
+	public void Start_ChangesToWebLoginWhenTheVersionFileHasABlankLine()
+	{
+		SceneManager scenes = start(web_root(Application.version + "\n\n"));
+		for (int i = 0; i < MAX_FRAMES && picked_scene(scenes) == Scenes.Invalid; i++) EngineHost.Frame();
+
+		Assert.Equal(Scenes.WebLogin, picked_scene(scenes));
+	}
+
 	// A table missing from Resources stops the start in the Startup scene, master data not loaded.
 	[Fact]
 	public void Start_StopsInStartupWhenATableIsMissing()
