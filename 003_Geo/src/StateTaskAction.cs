@@ -271,6 +271,15 @@ public class StateTaskAction : IEnemyStateTask {
                             rotation += part_data.TurnDegreeY;
                         }
                     }
+                } else {
+                    float rotation = current_rotation;
+                    for(int num = 0; num < part_data_list.Length; ++num) {
+                        var part_data = part_data_list[num];
+
+                        part_data.InitRotation(rotation);
+
+                        rotation += part_data.TurnDegreeY;
+                    }
                 }
             } else {
                 //回転量は求める
