@@ -95,12 +95,11 @@ public class StateTaskDeath : EnemyStateTask {
     }
 
     private void set_force_death_loop() {
-        if(state == State.Loop) {
+        if(state == State.Loop || state == State.End) {
             return;
         }
 
-        // Forces the switch from start to loop through the same path as a finished start clip,
-        // even from End.
+        // Forces the switch from start to loop through the same path as a finished start clip.
         state = State.Start;
         OnAnimationEnd();
     }
