@@ -173,7 +173,7 @@ public class StoryPartCharacter {
 			this.a_image_data[ index_parts_a ].imageCharacter.color	= this.color_clear;
 		}
 		else {
-			this.a_image_data[ index_parts_a ].imageCharacter.color	= this.color_white;
+			this.a_image_data[ index_parts_a ].imageCharacter.color	= ( this.is_spot ) ? this.color_white : this.color_grey;
 		}
 	}
 
@@ -207,8 +207,8 @@ public class StoryPartCharacter {
 			this.a_image_data[ index_parts_b ].imageCharacter.color	= this.color_clear;
 		}
 		else {
-			this.a_image_data[ index_parts_a ].imageCharacter.color	= this.color_white;
-			this.a_image_data[ index_parts_b ].imageCharacter.color	= this.color_white;
+			this.a_image_data[ index_parts_a ].imageCharacter.color	= ( this.is_spot ) ? this.color_white : this.color_grey;
+			this.a_image_data[ index_parts_b ].imageCharacter.color	= ( this.is_spot ) ? this.color_white : this.color_grey;
 		}
 	}
 
