@@ -384,9 +384,10 @@ public class StorySelectManager : IWindow
         // the skip setting off.
         skip_check_box.SetVisibleCheck(STORY_SKIP_CHECK_BOX_INDEX, MissionManager.Instance.isSkipStoryPartUserSelect);
 
-        // select_button is null when no button carries the chosen story number, and then reading
-        // isNew throws; tutorial mode or a new mission locks the skip check box.
-        var is_disable = tutorial.isEnableTutorial || select_button.isNew;
+        // The new flag is read from the chosen mission, as select_button is null when no button
+        // carries it; tutorial mode or a new mission locks the skip check box.
+        Mission select_mission = chapter.GetMission(select_story_no);
+        var is_disable = tutorial.isEnableTutorial || (select_mission != null && select_mission.isNew);
         skip_check_box.SetDeactive(is_disable);
         Singleton<WindowFocusManager>.Instance.OpenWindow(this);
     }
