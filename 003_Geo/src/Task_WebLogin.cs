@@ -43,9 +43,9 @@ public class Task_WebLogin : CoroutineTaskBase
 
         post_param.Add("platform_user_id", plugin.DeviceId());
         post_param.Add("country_code", plugin.CountryCode());
-        // The format uses "hh", a 12-hour clock with no AM/PM marker, so 13:05 UTC and 01:05 UTC
-        // produce the same string.
-        string UTCTime = System.DateTime.UtcNow.ToString("yyyy-MM-dd hh:mm:ss");
+        // The format uses "HH", a 24-hour clock, so 13:05 UTC and 01:05 UTC
+        // produce different strings.
+        string UTCTime = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
         post_param.Add("register_dt", UTCTime);
 
         var loadTask = SingletonMonoBehaviour<HttpManager>.Instance.RequestPost(url, post_param, HttpManager.ContentType.Text);
