@@ -365,12 +365,14 @@ internal class TitleManager : SingletonDeletableMonoBehaviour<TitleManager>, IWi
         // 通常のメッセージ表示中も反応しない
         if( SingletonMonoBehaviour<MessageBoxManager>.Instance.isAwake ){
             start_button.interactable = true;
+            IsEnableControll = true;
             yield break;
         }
 
         // アカウント連携をするか確認
         if( SingletonMonoBehaviour<UIMessageBoxAccountLinkingManager>.Instance.IsOpen() ){
             start_button.interactable = true;
+            IsEnableControll = true;
             yield break;
         }
 
@@ -397,6 +399,7 @@ internal class TitleManager : SingletonDeletableMonoBehaviour<TitleManager>, IWi
                     // Choosing to link leaves the player on the title, so the start button is
                     // turned back on.
                     start_button.interactable = true;
+                    IsEnableControll = true;
                 },
                 () => { } // キャンセル処理はない
             );
@@ -422,11 +425,13 @@ internal class TitleManager : SingletonDeletableMonoBehaviour<TitleManager>, IWi
         // 通常のメッセージ表示中も反応しない
         if( SingletonMonoBehaviour<MessageBoxManager>.Instance.isAwake ){
             migration_button.interactable = true;
+            IsEnableControll = true;
             yield break;
         }
         
         if( SingletonMonoBehaviour<UIMessageBoxAccountLinkingManager>.Instance.IsOpen() ){
             migration_button.interactable = true;
+            IsEnableControll = true;
             yield break;
         }
         
@@ -455,6 +460,7 @@ internal class TitleManager : SingletonDeletableMonoBehaviour<TitleManager>, IWi
         }
         // Turned back on after the dialog closes whichever choice was made.
         migration_button.interactable = true;
+        IsEnableControll = true;
     }
 
     private void go_to_resource_download_scene()
@@ -475,6 +481,7 @@ internal class TitleManager : SingletonDeletableMonoBehaviour<TitleManager>, IWi
             migration_button.interactable = false;
         }		else		{
             start_button.interactable = true;
+            IsEnableControll = true;
         }
     }
 
