@@ -102,6 +102,7 @@ public class Tutorial_04 : TutorialBase
                 // The scene change is requested before EndTutorial, so finalization (clearing
                 // navigation, unloading voices) runs after the main menu change has been started.
                 SceneManager.Instance.ChangeToMainMenuWithFieldExit();
+                MissionManager.Instance.RemoveMissionChangeStateEvent(this.on_mission_change_state_event);
                 EndTutorial();
                 break;
             default:
