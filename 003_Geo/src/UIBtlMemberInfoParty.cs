@@ -323,6 +323,7 @@ class UIBtlMemberInfoParty : SingletonMonoBehaviour<UIBtlMemberInfoParty>, IVisi
 				if (find_player_info != null)
 				{
 					player_info.StateKindList = new List<StateKind?>(find_player_info.StateKindList);
+					player_info.LinkAidWaitTime = find_player_info.LinkAidWaitTime;
 					player_info.BuffList = new List<UIBtlMemberInfoParty.Buff>(find_player_info.BuffList);
 				}
 				player_list.Add(player_info);
