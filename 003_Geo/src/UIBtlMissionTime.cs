@@ -94,8 +94,8 @@ class UIBtlMissionTime : SingletonMonoBehaviour<UIBtlMissionTime>,IVisibleHandle
 	}
 
 	public int elapsedTimeSec {
-		// Reduces to mission_current_sec.
-		get { return (int)( this.mission_total_sec - ( this.mission_total_sec - this.mission_current_sec ) ); }
+		// Total seconds minus the remaining seconds.
+		get { return (int)( this.mission_total_sec - this.mission_current_sec ); }
 	}
 
 	/// <summary>
