@@ -543,6 +543,9 @@ class UIBtlSkillPanels : SingletonMonoBehaviour<UIBtlSkillPanels>, IVisibleHandl
     {
         camera_suppression_transforms.Clear();
 
+        Transform suppression_root = own_panel.transform.Find(PATH_CAMERA_SUPPRESSION);
+        camera_suppression = (null != suppression_root) ? suppression_root.gameObject : null;
+
         // 領域指定オブジェクトを取得しリストに含める
         for(int index = 0; index < MAX_CAMERA_SUPPRESSION_OBJECT; ++index)
         {
