@@ -199,6 +199,10 @@ public abstract class UIDialogBox : MonoBehaviour, IWindow
 	{
 		window.HideImmediately();
 		fade_filter.SetVisibleImmediate( false );
+		if( Priority == WindowPriority.ErrorDialog )
+		{
+			UIWebViewManager.Instance.ShowWebView( true );
+		}
 		WindowFocusManager.Instance.CloseWindow( this );
 	}
 
