@@ -82,7 +82,7 @@ public class UIEffectTouch : SingletonMonoBehaviour< UIEffectTouch > {
 			//再生する
 			for ( int i = 0; i < (int)EffectSize.TotalNum; i++ ){
 				anim_effect[i].speed = 1.0f;
-				anim_effect[i].Play(0);
+				anim_effect[i].Play(0, 0, 0f);
 			}
 			
 			is_play_end = false;

@@ -230,6 +230,8 @@ namespace UnityEngine
 
         /// <summary>Starts the state with this name hash; no state machine runs, so only the request is kept.</summary>
         public void Play(int stateNameHash) { m_playing_state = stateNameHash; }
+        /// <summary>As Play(hash); the layer and start time are not kept, as no state machine runs.</summary>
+        public void Play(int stateNameHash, int layer, float normalizedTime) { Play(stateNameHash); }
         private int m_playing_state;
 
         private T get<T>(int _id)
