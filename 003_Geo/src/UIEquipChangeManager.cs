@@ -96,9 +96,9 @@ public class UIEquipChangeManager : Singleton<UIEquipChangeManager>
 			
 			EquipItemData set_equip = SingletonMonoBehaviour<GameManager>.Instance.playerEquipItemCollection.FindEquipItem( _select_data.uniqueID );
 			// The item is refused when it is already equipped elsewhere and the current core's
-			// limit type excludes equipped items. This reads _current_data.masterData, so a
-			// current item has to be present here.
-			if( set_equip.isValid &&
+			// limit type excludes equipped items. With no current item there is no limit to
+			// apply.
+			if( set_equip.isValid && _current_data != null &&
 			   _current_data.masterData.PredatorUnitsSlotLimitType == PredatorUnitsSlotLimitType.EXCLUDE_EQUIPPRED_ITEMS )
 			{
 				EquipMenuMessageBox.ShowEquipCanNotChange( set_equip.partsType ,()=>{
