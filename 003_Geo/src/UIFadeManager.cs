@@ -146,9 +146,11 @@ public class UIFadeManager : SingletonMonoBehaviour<UIFadeManager> , IWindow {
 	private void fade_out(float _animation_time){
 		IsFadeIn = false;
 
-		// Unlike fade_in, this never calls OpenWindow, so focus registration happens only through
-		// fade_in.
-		root.SetActive (true);
+		// Registers with the focus manager when the layer is first shown, as fade_in does.
+		if (!root.activeSelf) {
+			root.SetActive (true);
+			Singleton<WindowFocusManager>.Instance.OpenWindow (this);
+		}
 
 		// 0秒時間の場合は即時に暗転を行う
 		if(_animation_time <= 0){
