@@ -148,6 +148,7 @@ public class UIOtherPlayerInfoManager : SingletonDeletable<UIOtherPlayerInfoMana
   {
     if( _result != ReqResTimeoutResult.Success )
     {
+      UILoadingManager.Instance.Hide();
       return;
     }
 
