@@ -45,6 +45,9 @@ public class UIPlayerTarget : IUITargetLockon {
 
         // アニメーション時間設定
         anim_param.SetAnimationTime( ANIMATION_TIME );
+
+        // 初期状態は無し
+        update_state = UpdateState.None;
     }
 
     // 起動状態取得
