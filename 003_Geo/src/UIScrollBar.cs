@@ -197,7 +197,7 @@ public class UIScrollBar : MonoBehaviour {
 		switch (scroll_type) {
 		case ScrollType.Horizontal:
 		{
-			work = Mathf.Abs(rect_scrollbar.anchoredPosition.x - (size_base.x - size_icon.x)) / rect_scrollbase.sizeDelta.x;
+			work = Mathf.Abs(rect_scrollbar.anchoredPosition.x - (size_base.x - size_icon.x)) / (rect_scrollbase.sizeDelta.x - this.size_icon.x);
 			break;
 		}
 		case ScrollType.Vertical:
