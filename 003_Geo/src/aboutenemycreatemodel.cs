@@ -35,7 +35,9 @@ public class AsyncEnemyCreator
         this.group_id = _group_id;
         this.resource_holder_manager = _resource_holder_manager;
         // The load starts in the constructor, so a new instance always begins loading. The
-        // callback may fire before Create adds the instance to the pending list.
+        // callback may fire before the constructor returns, so the instance is added to the
+        // pending list first.
+        list_now_creating_elems.Add( this );
         Singleton<ResourceManager>.Instance.LoadResourceFromAssetBundleResourcesAsync<GameObject>( _load_path, 0, this.load_async_model_callback );
     }
 
@@ -103,7 +105,6 @@ public class AsyncEnemyCreator
         // Cache miss: the instance is kept in the pending list until its load finishes, fails or
         // is cancelled.
         var __async_container = new AsyncEnemyCreator( __enemy_creation_path, _enemy_id, _creation_callback, _pop_id, _group_id, _resource_holder_manager );
-        list_now_creating_elems.Add( __async_container );
 
         return true;
     }
