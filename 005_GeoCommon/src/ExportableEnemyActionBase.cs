@@ -154,9 +154,9 @@ namespace Geo.Common
 				},
 				(XmlWriter writer, ExportableEnemyActionBase _this)=>
 				{
-					// ToString uses the current culture, while ReadContentAsFloat expects XML
-					// number format, so a decimal comma makes the value fail to load again.
-					writer.WriteString(_this.Range.Height.ToString());
+					// XmlConvert writes XML number format, which is what ReadContentAsFloat
+					// expects regardless of the current culture.
+					writer.WriteString(XmlConvert.ToString(_this.Range.Height));
 				});
 				Add("RangeMinHeight",(XmlReader reader, ExportableEnemyActionBase _this)=>
 				{
@@ -164,7 +164,7 @@ namespace Geo.Common
 				},
 				(XmlWriter writer, ExportableEnemyActionBase _this)=>
 				{
-					writer.WriteString(_this.Range.MinHeight.ToString());
+					writer.WriteString(XmlConvert.ToString(_this.Range.MinHeight));
 				});
 				Add("RangeRadius",(XmlReader reader, ExportableEnemyActionBase _this)=>
 				{
@@ -172,7 +172,7 @@ namespace Geo.Common
 				},
 				(XmlWriter writer, ExportableEnemyActionBase _this)=>
 				{
-					writer.WriteString(_this.Range.Radius.ToString());
+					writer.WriteString(XmlConvert.ToString(_this.Range.Radius));
 				});
 				Add("RangeDirection",(XmlReader reader, ExportableEnemyActionBase _this)=>
 				{
@@ -180,7 +180,7 @@ namespace Geo.Common
 				},
 				(XmlWriter writer, ExportableEnemyActionBase _this)=>
 				{
-					writer.WriteString(_this.Range.Direction.ToString());
+					writer.WriteString(XmlConvert.ToString(_this.Range.Direction));
 				});
 				Add("RangeAngle",(XmlReader reader, ExportableEnemyActionBase _this)=>
 				{
@@ -188,7 +188,7 @@ namespace Geo.Common
 				},
 				(XmlWriter writer, ExportableEnemyActionBase _this)=>
 				{
-					writer.WriteString(_this.Range.Angle.ToString());
+					writer.WriteString(XmlConvert.ToString(_this.Range.Angle));
 				});
 				Add("RangeInfinity",(XmlReader reader, ExportableEnemyActionBase _this)=>
 				{

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
 using Geo.Common.AI;
@@ -84,5 +85,48 @@ public class XmlDispatchTests
         Assert.Equal(10, read.GetResistance(Geo.Common.EnemyResistanceId.Fire, false, false));
         Assert.Equal(12, read.GetResistance(Geo.Common.EnemyResistanceId.Fire, true, true));
         Assert.Equal(0, read.GetResistance(Geo.Common.EnemyResistanceId.Ice, true, true));
+    }
+
+    private class EnemyActionPart : Geo.Common.ExportableEnemyActionPartBase
+    {
+        public override Geo.Common.ExportableEnemyCapsuleBase CreateCupsule() { return new Geo.Common.ExportableEnemyCapsuleBase(); }
+    }
+
+    private class EnemyAction : Geo.Common.ExportableEnemyActionBase
+    {
+        public override Geo.Common.EnemyControllPointExportDataBase CreateControllPoint() { return null; }
+        public override Geo.Common.ExportableEnemyActionPartBase CreateActionPart() { return new EnemyActionPart(); }
+    }
+
+    [Fact]
+    public void ActionSavedUnderADecimalCommaReadsBack()
+    {
+        var action = new EnemyAction();
+        action.Range.Radius = 2.5f;
+        action.ActionPartList.Add(new EnemyActionPart { PartLength = 1.5f });
+        var culture = CultureInfo.CurrentCulture;
+        var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        var text = new StringWriter();
+        var read = new EnemyAction();
+        try
+        {
+            CultureInfo.CurrentCulture = comma;
+            using (var writer = System.Xml.XmlWriter.Create(text))
+            {
+                writer.WriteStartElement("ExportableEnemyAction");
+                action.WriteXml(writer);
+                writer.WriteEndElement();
+            }
+            var reader = System.Xml.XmlReader.Create(new StringReader(text.ToString()));
+            reader.MoveToContent();
+            read.ReadXml(reader);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.Equal(2.5f, read.Range.Radius);
+        Assert.Equal(1.5f, read.ActionPartList[0].PartLength);
     }
 }
