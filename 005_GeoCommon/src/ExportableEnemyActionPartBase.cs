@@ -161,7 +161,7 @@ namespace Geo.Common
             public ElementDispatcher()
             {
                 this.Add("PartLength", (reader, _this) => _this.PartLength = reader.ReadContentAsFloat(),
-                                      (writer, _this) => writer.WriteString(_this.PartLength.ToString()));
+                                      (writer, _this) => writer.WriteString(XmlConvert.ToString(_this.PartLength)));
                 // Enum.Parse is case-sensitive here, and a name that is not an EnemyActionPartType
                 // member throws an ArgumentException.
                 this.Add("PartType", (reader, _this) => _this.PartType = (EnemyActionPartType)Enum.Parse(typeof(EnemyActionPartType), reader.ReadContentAsString()),
