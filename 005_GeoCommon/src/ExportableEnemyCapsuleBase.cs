@@ -82,13 +82,12 @@ namespace Geo.Common
 			Direction.WriteXml(writer);
 			writer.WriteEndElement();
 			writer.WriteStartElement("Radius");
-			// Radius and Height are written with culture-dependent ToString but read with
-			// ReadContentAsFloat, so saving under a culture that uses a decimal comma will not
-			// read back.
-			writer.WriteString(Radius.ToString());
+			// Radius and Height are written with XmlConvert so that ReadContentAsFloat reads
+			// them back regardless of the current culture.
+			writer.WriteString(XmlConvert.ToString(Radius));
 			writer.WriteEndElement();
 			writer.WriteStartElement("Height");
-			writer.WriteString(Height.ToString());
+			writer.WriteString(XmlConvert.ToString(Height));
 			writer.WriteEndElement();
 			writer.WriteStartElement("PartsId");
 			writer.WriteString(PartsId.ToString());
