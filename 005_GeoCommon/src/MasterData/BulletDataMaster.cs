@@ -19,7 +19,7 @@ namespace Geo.Common.MasterData
         /// <summary>
         /// エネミー
         /// </summary>
-        Enemy = Player,
+        Enemy = ( 1 << 1 ),
     }
 
     #endregion 分かりやすい型の宣言
