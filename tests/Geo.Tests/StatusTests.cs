@@ -130,4 +130,36 @@ public class StatusTests
 		Assert.True(navigation.isEndResourceLoad);
 		Assert.False(navigation.Valid);
 	}
+
+	// A navigation object that loaded a good file and then loads a broken one ends invalid, not
+	// with the triangles of the earlier file.
+	[Fact]
+	public void NavigationData_ABrokenFileAfterAGoodOneEndsTheLoadInvalid()
+	{
+		EngineHost.Reset();
+		string root = Path.Combine(Path.GetTempPath(), "StatusTests", Guid.NewGuid().ToString("N"));
+		string directory = Path.Combine(root, "Data", "NavigationData");
+		Directory.CreateDirectory(directory);
+		// One node, one voxel: header, node, path table, height map, connect map, territory map, triangle.
+		MemoryStream stream = new MemoryStream();
+		BinaryWriter writer = new BinaryWriter(stream);
+		new Geo.Common.Navigation.NavigationFileHeader { id = 1, agentSize = Geo.Common.Navigation.AgentSizeType.M, cellSize = 50, voxelWidth = 1, voxelDepth = 1, nodeCount = 1, tableSize = 1 }.Write(writer);
+		writer.Write(new byte[12]); writer.Write((ushort)0); writer.Write((short)0); writer.Write((byte)0); writer.Write((short)0);
+		foreach (float value in new float[] { 0f, 0f, 0f, 100f, 0f, 0f, 0f, 0f, 100f }) writer.Write(value);
+		File.WriteAllBytes(Path.Combine(directory, "Navigation_0001_m.bytes"), stream.ToArray());
+		File.WriteAllBytes(Path.Combine(directory, "Navigation_0002_m.bytes"), new byte[] { 10, 1, 2, 3 });
+		string resources = EngineHost.ResourcesRoot;
+		EngineHost.ResourcesRoot = root;
+		FieldNavigationData navigation = new FieldNavigationData(1.0f, 1.0f);
+		bool[] valid = new bool[2];
+		for (int file = 0; file < 2; file++)
+		{
+			navigation.LoadFromResourceAsync("Data/NavigationData/Navigation_000" + (file + 1) + "_m");
+			for (int i = 0; i < 30 && !navigation.isEndResourceLoad; i++) { Singleton<ResourceManager>.Instance.Update(); EngineHost.Frame(); }
+			valid[file] = navigation.Valid;
+		}
+		EngineHost.ResourcesRoot = resources;
+		Assert.True(navigation.isEndResourceLoad);
+		Assert.Equal(new[] { true, false }, valid);
+	}
 }

@@ -151,6 +151,8 @@ namespace Geo.Common.Navigation
 			catch (Exception e)
 			{
 				Console.WriteLine("Error!! read_node : {0}", e);
+				// Unset the triangles so that Load reports the failure.
+				this.Triangles = null;
 			}
 		}
 
