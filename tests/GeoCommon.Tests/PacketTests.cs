@@ -16,6 +16,15 @@ public class PacketTests
     }
 
     [Fact]
+    public void ArmsPacketWithoutSkillsIsParsed()
+    {
+        // The default constructor's packet leaves out the null skills.
+        var read = new EquipArmsPacket(new EquipArmsPacket { ItemMasterId = 5 }.GetPacket());
+        Assert.Equal(5, read.ItemMasterId);
+        Assert.Empty(read.ArmsSkills);
+    }
+
+    [Fact]
     public void FactoryBuildsTheResponseClassOfTheCode()
     {
         var table = ArmsDismantleRes.CreateSuccessPacket(new[] { 10, 20 }, new[] { 3, 1 }).GetPacket();

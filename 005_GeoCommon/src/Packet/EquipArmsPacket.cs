@@ -129,9 +129,8 @@ namespace Geo.Common.Packet
             : base(_parameters)
         {
             // Dictionary<byte, object>　を ArmsSkillPacketへ変換
-            this.ArmsSkills = new ArmsSkillPacket[this.ArmsSkillsPacket.Length];
-            // The parsing constructor dereferences ArmsSkillsPacket, so a received packet without
-            // the ArmsSkill key throws NullReferenceException here.
+            this.ArmsSkills = new ArmsSkillPacket[this.ArmsSkillsPacket != null ? this.ArmsSkillsPacket.Length : 0];
+            // A received packet without the ArmsSkill key yields an empty skill array.
             for (int i = 0; i < this.ArmsSkills.Length; i++)
             {
                 this.ArmsSkills[i] = new ArmsSkillPacket(this.ArmsSkillsPacket[i]);
