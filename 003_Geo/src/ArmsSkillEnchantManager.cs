@@ -258,7 +258,7 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
     /// </summary>
     void ui_state_update_wait_initialize()
     {
-        if (!is_wait_initialize)
+        if (is_wait_initialize)
         {
             return;
         }
