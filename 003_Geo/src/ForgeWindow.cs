@@ -230,10 +230,11 @@ public class ForgeWindow : IWindow
 	private void load_object_callback(ResourceHolder _load_object, int _kickback_id)
 	{
 		GameObject load_object = ResourceHolder.GetResource<GameObject>(_load_object);
-		// On a failed load is_loading stays true, so every later CreateObjectAndInstantiateReq
-		// returns early.
+		// On a failed load is_loading is cleared, so a later CreateObjectAndInstantiateReq can load
+		// again.
 		if(null == load_object)
 		{
+			is_loading = false;
 			return;
 		}
 
