@@ -83,9 +83,8 @@ public class ArmsSortWindow : IWindow
     private void load_object_callback(ResourceHolder _load_object, int _kickback_id)
     {
         GameObject pa_prefab = ResourceHolder.GetResource<GameObject>(_load_object);
-        // If the resource is missing, is_loading stays true, so every later request is ignored and
-        // IsEnableControll stays false.
-        if (null == pa_prefab) { return; }
+        // If the resource is missing, is_loading is cleared, so a later request can load again.
+        if (null == pa_prefab) { is_loading = false; return; }
 
 		init_load_finish(pa_prefab, _kickback_id);
 
