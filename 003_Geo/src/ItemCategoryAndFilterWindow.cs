@@ -130,7 +130,7 @@ public class ItemCategoryAndFilterWindow : IWindow
 	public delegate void CallbackCreatedObject(int _kickback_id);
 	/// <summary>
 	/// A second request while one is loading is ignored, so only one instance is created per load.
-	/// is_loading is cleared only after a resource arrives and init_load_finish has run.
+	/// is_loading is cleared once the load ends, whether or not a resource arrived.
 	/// </summary>
 	public void CreateObjectAndInstantiateReq(CallbackCreatedObject _callback_created, int _kickback_id)
 	{
@@ -154,6 +154,7 @@ public class ItemCategoryAndFilterWindow : IWindow
 	{
 		GameObject resource = ResourceHolder.GetResource<GameObject>(_load_object);
 		if (null == resource) {
+			this.is_loading = false;
 			return;
 				}
 		
