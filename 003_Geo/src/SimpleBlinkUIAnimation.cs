@@ -27,7 +27,7 @@ public class SimpleBlinkUIAnimation : MonoBehaviour {
 	void Update () {
 		if(false == start_flg) { return; }
 
-		if(animation_controller.is_end)
+		if(null != animation_controller && animation_controller.is_end)
 		{
 			// The endpoints are swapped so the next run plays in reverse.
 			var temp_col = this.anim_color1;
