@@ -64,6 +64,23 @@ public class FieldTests
 		Assert.Equal(_branches ? ACTIONS.GUARD : ACTIONS.Max, next);
 	}
 
+	// A scythe has no blade behaviour of its own; its action state still resets and a remote
+	// player's charge cancel still reaches the gun behaviour.
+	[Fact]
+	public void ActionControl_ScytheResetsAndTakesAChargeCancel()
+	{
+		PlayerController player = create_player();
+		typeof(PlayerController).GetProperty("bladeType").SetValue(player, BLADE_TYPE.Scythe);
+		ActCtrlsManager actions = player.GetOperationUnit<ActCtrlsManager>(OperationUnitType.ActCtrlsManager);
+		Puppeteer puppeteer = new GameObject("Model").AddComponent<Puppeteer>();
+		puppeteer.SetControllers(puppeteer.gameObject, player.FieldObjectId);
+		actions.SetActCtrlInfo(BLADE_TYPE.Scythe, GUN_TYPE.Bluster, null, puppeteer);
+
+		actions.ResetActionState();
+		actions.ActionSelectorOther(ACTIONS.ACTION_CHARGE_CANCEL, 0, 0, false);
+		Assert.False(actions.isValid);
+	}
+
 	private static EnemyResistanceStatus enemy_part(bool _blade_damage, int _sunder, int _broken_sunder, bool _is_broken)
 	{
 		EnemyResistanceDataExporterParts data = new EnemyResistanceDataExporterParts();
@@ -102,6 +119,21 @@ public class FieldTests
 		Assert.Equal(0, melee_damage(enemy_part(false, 20, -30, false)));
 	}
 
+	// An enemy's area attack that reaches this client after its only window has passed (the
+	// shipped row: active at once for 1 s; 1.5 s elapsed) is already ended when it is popped.
+	[Fact]
+	public void AreaOfEffect_PoppedAfterItsLastWindowIsAlreadyEnded()
+	{
+		EngineHost.Reset();
+		AreaOfEffectDataManager table = MasterDataManager.areaOfEffectData;
+		table.RequestLoadOnGameStart();
+		for (int i = 0; i < 60 && !table.isReady; i++) { Singleton<ResourceManager>.Instance.Update(); EngineHost.Frame(); }
+		Assert.True(table.isReady);
+
+		AreaOfEffectController aoe = new AreaOfEffectController(1, 1, Vector3.zero, Vector3.forward, 1500, 1);
+		Assert.True(aoe.isEnd);
+	}
+
 	// Stamina spent by an action is refilled over frames while standing, 100 per 0.1 s,
 	// up to the maximum; spending more than is left empties it.
 	[Fact]
@@ -124,6 +156,22 @@ public class FieldTests
 		player.UseStamina(StaminaReduceType.Common, 20000);
 		Assert.Equal(0, param.stamina);
 		Assert.True(stamina.isEmpty);
+	}
+
+	// The own player in the field, out of stamina and tired, filled to the maximum by AddStamina,
+	// is no longer empty once its recovery runs.
+	[Fact]
+	public void Stamina_FilledByAddStaminaWhileTiredIsNoLongerEmpty()
+	{
+		PlayerController player = FieldStartTests.own_player_in_field(7);
+		IPlayerStamina stamina = player.GetOperationUnit<IPlayerStamina>(OperationUnitType.PlayerStamina);
+		player.UseStamina(StaminaReduceType.Common, 20000);
+		EngineHost.Frames(10);
+		Assert.True(stamina.isEmpty);
+
+		stamina.AddStamina(10000);
+		EngineHost.Frames(10);
+		Assert.False(stamina.isEmpty);
 	}
 
 	// A popped enemy's state task runs over frames: the spawn task keeps it hidden for a

@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,5 +39,42 @@ public class GameStartDataTests
 		Assert.NotNull(MasterDataManager.enemyData.GetData(enemy.enemyServerId));
 		Assert.NotEmpty(Singleton<FieldDataManager>.Instance.GetFieldName(FieldPlayerSpawnID.ID_10));
 		Assert.NotEmpty(Singleton<TextDataManager>.Instance.GetTipsText(MasterDataManager.tipsDataManager.FindTipsDataRandom().TextId));
+	}
+
+	// An emote made for one sex only has no motion names for the other; the emote table still loads.
+	[Fact]
+	public void EmotionTable_AnEmoteForOneSexOnlyLoads()
+	{
+		EngineHost.Reset();
+		string root = Path.Combine(Path.GetTempPath(), "GameStartDataTests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(root, "Data", "MasterData"));
+		File.WriteAllText(Path.Combine(root, "Data", "MasterData", "EmotionData.txt"), "EmotionId\tTextId\tTargetGender\tIsLoop\tResourceNumber\tIconId\n1\t100\t1\t0\t001\t1\n");
+		EngineHost.ResourcesRoot = root;
+		EmotionDataManager emotions = new EmotionDataManager();
+		emotions.RequestLoadOnGameStart();
+		for (int i = 0; i < 30 && !emotions.IsLoadEndOnGameStart; i++) { Singleton<ResourceManager>.Instance.Update(); EngineHost.Frame(); }
+		EngineHost.ResourcesRoot = null;
+		Assert.True(emotions.IsLoadEndOnGameStart);
+		Assert.Equal(1, emotions.numberOfEmotions);
+	}
+
+	// A row of a category the NPC texts do not keep (4), ahead of a talk row in their table, leaves
+	// the talk row read by the game-start load.
+	[Fact]
+	public void NpcTexts_ARowOfAnUnkeptCategoryLeavesTheRowsAfterItRead()
+	{
+		FieldStartTests.start();
+		string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GameStartDataTests", System.Guid.NewGuid().ToString("N"));
+		foreach (string file in System.IO.Directory.GetFiles(EngineHost.ResourcesRoot, "*", System.IO.SearchOption.AllDirectories))
+		{
+			string copy = System.IO.Path.Combine(root, System.IO.Path.GetRelativePath(EngineHost.ResourcesRoot, file));
+			System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(copy));
+			System.IO.File.Copy(file, copy);
+		}
+		System.IO.File.WriteAllText(System.IO.Path.Combine(root, "Data", "MasterData", "NpcTextData.txt"), "CategoryId\tTextGroupId\tTextId\tVoiceId\n4\t1\t1\t0\n2\t5\t1\t9\n");
+		EngineHost.ResourcesRoot = root;
+		Assert.True(FieldStartTests.game_start_loads());
+
+		Assert.Equal(9, Assert.Single(Singleton<TextDataManager>.Instance.GetNpcTexts(NpcTextCategory.Talk, 5)).VoiceId);
 	}
 }

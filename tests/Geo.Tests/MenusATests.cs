@@ -58,6 +58,20 @@ public class MenusATests
 		Assert.Equal(ItemCategoryType.Material, ItemCategory.ConvertCategoryType(MATERIAL));
 	}
 
+	// The item detail panel is made on a request after one whose prefab failed to load.
+	[Fact]
+	public void ItemDetail_MadeOnRequestAfterAFailedLoad()
+	{
+		EngineHost.Reset();
+		ItemDetail made = null;
+		ItemDetail.CreateObjectAndInstantiateReq((_detail, _id) => made = _detail, 0);
+		frames(30, () => false);
+		EditorUi.Prefab("Prefabs/ItemDetails", new GameObject("ItemDetails", typeof(ItemDetail)));
+		ItemDetail.CreateObjectAndInstantiateReq((_detail, _id) => made = _detail, 0);
+		frames(30, () => made != null);
+		Assert.NotNull(made);
+	}
+
 	// An equipment change asks the server for the slot the item's master data gives.
 	[Fact]
 	public void EquipChange_SendsSlotAndItemToServer()
@@ -100,6 +114,22 @@ public class MenusATests
 		Assert.True(recipes[0].isEnoughMaterial);
 	}
 
+	// The opened craft menu takes no escape while its window is still loading behind the fade.
+	[Fact]
+	public void ForgeCraft_OpenedMenuTakesNoEscapeWhileLoading()
+	{
+		FieldStartTests.start();
+		Assert.True(FieldStartTests.game_start_loads());
+		ArmsCraftManager craft = Singleton<ArmsCraftManager>.Instance;
+		craft.AwakeMenu(null);
+		frames(60, () => { craft.Update(); return false; });
+
+		Singleton<WindowFocusManager>.Instance.OnEscapeEvent();
+		Assert.True(craft.IsOpenMenu);
+		Assert.False(craft.IsEnableControll);
+		craft.Hide();
+	}
+
 	// The gacha staging is picked from the best rarity among the items the server drew.
 	[Fact]
 	public void GashaResult_StagingFromBestRarityOfDrawnItems()
@@ -115,6 +145,18 @@ public class MenusATests
 		// Only the rarity-5 staging casts Homura: among draws whose best item is RARE she comes now and then.
 		int[] best_rare = GashaLottery.GetRaritys(new[] { MATERIAL, RARE, POTION });
 		Assert.Contains(GashaController.GashaCharacter.Homura, Enumerable.Range(0, 50).Select(_i => lottery.CreateGashaLotteryData(best_rare).Character));
+	}
+
+	// Leaving the gacha while its staging prefabs still load tears the staging down: the loads not
+	// yet back hold nothing to release.
+	[Fact]
+	public void GashaTheater_LeftWhileLoadingTearsDown()
+	{
+		EngineHost.Reset();
+		GashaTheater theater = new GashaTheater();
+		theater.Load();
+		Assert.False(theater.IsEndLoad());
+		theater.PreDelete();
 	}
 
 	// A login bonus day leads to the next day of its table; the last day has none.
@@ -135,5 +177,16 @@ public class MenusATests
 		Assert.Equal(LoginBonusIcon.IconType.Container, table.GetTableData(3).groupIconType);
 		Assert.Equal(2, table.GetTableData(3).reward_data_size);
 		Assert.Equal(LoginBonusIcon.IconType.Item, table.GetTableData(1).reward_types[0]);
+	}
+
+	// A table with no rows finds nothing instead of failing.
+	[Fact]
+	public void LoginBonusTable_EmptyTableFindsNoDay()
+	{
+		LoginBonusTableMaster table = new LoginBonusTableMaster(new LoginBonusData[0]);
+
+		Assert.Null(table.GetTableData(1));
+		Assert.Null(table.GetNextTableData(1));
+		Assert.Empty(table.GetTableDataAll());
 	}
 }
