@@ -188,6 +188,20 @@ public class FieldStartTests
 		return task_ended;
 	}
 
+	// Points the resources at a copy of them in which the master table _table holds _text.
+	internal static void master_table(string _table, string _text)
+	{
+		string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "FieldStartTests", Guid.NewGuid().ToString("N"));
+		foreach (string file in System.IO.Directory.GetFiles(EngineHost.ResourcesRoot, "*", System.IO.SearchOption.AllDirectories))
+		{
+			string copy = System.IO.Path.Combine(root, System.IO.Path.GetRelativePath(EngineHost.ResourcesRoot, file));
+			System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(copy));
+			System.IO.File.Copy(file, copy);
+		}
+		System.IO.File.WriteAllText(System.IO.Path.Combine(root, "Data", "MasterData", _table + ".txt"), _text);
+		EngineHost.ResourcesRoot = root;
+	}
+
 	// After the game-start loads, the own player logged in as _player_id and attached as character
 	// selection attaches it, let into field 1 by the server's answer to the entry the main menu asks
 	// for. The field's, its NPC's models and the player camera are made in the engine's editor:
@@ -302,16 +316,8 @@ public class FieldStartTests
 	public void FieldObjectWithIdZero_TheFieldsInitialiseEnds()
 	{
 		start();
-		string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "FieldStartTests", Guid.NewGuid().ToString("N"));
-		foreach (string file in System.IO.Directory.GetFiles(EngineHost.ResourcesRoot, "*", System.IO.SearchOption.AllDirectories))
-		{
-			string copy = System.IO.Path.Combine(root, System.IO.Path.GetRelativePath(EngineHost.ResourcesRoot, file));
-			System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(copy));
-			System.IO.File.Copy(file, copy);
-		}
-		System.IO.File.WriteAllText(System.IO.Path.Combine(root, "Data", "MasterData", "PlaceableFieldObjectData.txt"),
+		master_table("PlaceableFieldObjectData",
 			"Id\tPlaceableFieldObjectGroupId\tPositionX\tPositionY\tPositionZ\tScaleX\tScaleY\tScaleZ\tAxisY\n0\t1\t20\t0\t20\t1\t1\t1\t1\n");
-		EngineHost.ResourcesRoot = root;
 		Assert.True(game_start_loads());
 
 		enter_field(7);

@@ -64,15 +64,7 @@ public class GameStartDataTests
 	public void NpcTexts_ARowOfAnUnkeptCategoryLeavesTheRowsAfterItRead()
 	{
 		FieldStartTests.start();
-		string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GameStartDataTests", System.Guid.NewGuid().ToString("N"));
-		foreach (string file in System.IO.Directory.GetFiles(EngineHost.ResourcesRoot, "*", System.IO.SearchOption.AllDirectories))
-		{
-			string copy = System.IO.Path.Combine(root, System.IO.Path.GetRelativePath(EngineHost.ResourcesRoot, file));
-			System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(copy));
-			System.IO.File.Copy(file, copy);
-		}
-		System.IO.File.WriteAllText(System.IO.Path.Combine(root, "Data", "MasterData", "NpcTextData.txt"), "CategoryId\tTextGroupId\tTextId\tVoiceId\n4\t1\t1\t0\n2\t5\t1\t9\n");
-		EngineHost.ResourcesRoot = root;
+		FieldStartTests.master_table("NpcTextData", "CategoryId\tTextGroupId\tTextId\tVoiceId\n4\t1\t1\t0\n2\t5\t1\t9\n");
 		Assert.True(FieldStartTests.game_start_loads());
 
 		Assert.Equal(9, Assert.Single(Singleton<TextDataManager>.Instance.GetNpcTexts(NpcTextCategory.Talk, 5)).VoiceId);
