@@ -569,7 +569,7 @@ namespace Geo.Common.Packet
         /// <summary>
         /// コマンド
         /// </summary>
-        public override PartyCommandType Command { get { return PartyCommandType.Register; } }
+        public override PartyCommandType Command { get { return PartyCommandType.QuickMatching; } }
 
         /// <summary>
         /// パーティクイックマッチング(返答)
