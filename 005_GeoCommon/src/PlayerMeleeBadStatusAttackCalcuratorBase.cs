@@ -13,8 +13,8 @@ namespace Geo.Common
         public PlayerMeleeBadStatusAttackCalcuratorBase (IAttakerPlayerData _attaker, ITargetEnemyData _target)
             : base( _attaker, _target )
         {
-            // The motion magnification is added to BaseRate, not multiplied with it.
-            var multi = BaseRate + _attaker.Status.Secondary.MotionMagnification.Sum (_attaker.MotionMagnification);
+            // The motion magnification is multiplied with BaseRate.
+            var multi = BaseRate * _attaker.Status.Secondary.MotionMagnification.Sum (_attaker.MotionMagnification);
 
             BadStatusDamages[0] = (int)(Attacker.Status.Secondary.Melee.Venom.Sum * multi);
             BadStatusDamages[1] = (int)(Attacker.Status.Secondary.Melee.Hold.Sum * multi);

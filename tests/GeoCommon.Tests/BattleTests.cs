@@ -101,9 +101,9 @@ public class BattleTests
         a.Status.Primary.ApplyPoint(new[] { 0, 0, 801, 0, 0, 801 });
         a.Status.Secondary.Melee.Venom[StatusCategory.Base] = 30;
         a.Status.Secondary.Melee.DefenseDown[StatusCategory.Base] = 5;
-        // (sqrt(801/801) + sqrt(801/801)) * 50 * 0.01 = 1, plus magnification 1: rate 2.
+        // (sqrt(801/801) + sqrt(801/801)) * 50 * 0.01 = 1, times magnification 1: rate 1.
         var calc = new BadStatus(a, Target(50));
         calc.Calculate();
-        Assert.Equal(new[] { 60, 0, 0, 10, 0 }, calc.Got);
+        Assert.Equal(new[] { 30, 0, 0, 5, 0 }, calc.Got);
     }
 }
