@@ -62,9 +62,9 @@ public class ItemReuseScroll : MonoBehaviour {
 	// 0.0 ～ 1.0の割合で現在の高さを出す
 	public float	normalizedHeight {
 		get {
-			// Offsets are sign-adjusted for the direction and negative ones count as zero, then the ratio is clamped to 0..1. When
-			// maxScrollableHeight is zero the reciprocal is zero too, so this stays at 0 for lists
-			// that fit the view.
+			// Offsets are sign-adjusted for the direction and negative ones count as zero, then the
+			// ratio is clamped to 0..1. When maxScrollableHeight is zero the reciprocal is zero too,
+			// so this stays at 0 for lists that fit the view.
 			float _height = Mathf.Max(calc_direction_value(elapsed_move_position), 0);
 			return Mathf.Clamp(_height * reciprocal_max_height, 0, 1);
 		}

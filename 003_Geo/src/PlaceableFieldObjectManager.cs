@@ -73,7 +73,8 @@ public class PlaceableFieldObjectManager
 			return;
 		}
 
-		// Id zero is stored only when Create registered it as pending; otherwise it is never released by this manager.
+		// Id zero is stored only when Create registered it as pending; otherwise it is never
+		// released by this manager.
 		if( 0 == _placeable_field_object_id && false == dict_placeable_field_object.ContainsKey( 0 ) )
 		{
 			return;
