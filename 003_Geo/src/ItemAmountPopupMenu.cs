@@ -167,17 +167,17 @@ public class ItemAmountPopupMenu
 	}
 
 	/// <summary>
-	/// Sets max_amount to the smaller of the item-side limit and num5, the space or money limit,
-	/// and never goes below 1.
+	/// Sets max_amount to the smaller of the item-side limit and limit_amount, the space or money
+	/// limit, and never goes below 1.
 	/// </summary>
 	private void calc_max_amount()
 	{
-		int num = SingletonDeletable<InventoryDataManager>.Instance.InventoryAmount(Geo.Common.GameParameter.InventoryType.Bag);
-		int num2 = SingletonDeletable<InventoryDataManager>.Instance.InventoryMaxCount(Geo.Common.GameParameter.InventoryType.Bag);
-		int num3 = SingletonDeletable<InventoryDataManager>.Instance.InventoryAmount(Geo.Common.GameParameter.InventoryType.Garage);
-		int num4 = SingletonDeletable<InventoryDataManager>.Instance.InventoryMaxCount(Geo.Common.GameParameter.InventoryType.Garage);
-		int num5 = 0;
-		int num6 = 0;
+		int bag_used_count = SingletonDeletable<InventoryDataManager>.Instance.InventoryAmount(Geo.Common.GameParameter.InventoryType.Bag);
+		int bag_max_count = SingletonDeletable<InventoryDataManager>.Instance.InventoryMaxCount(Geo.Common.GameParameter.InventoryType.Bag);
+		int garage_used_count = SingletonDeletable<InventoryDataManager>.Instance.InventoryAmount(Geo.Common.GameParameter.InventoryType.Garage);
+		int garage_max_count = SingletonDeletable<InventoryDataManager>.Instance.InventoryMaxCount(Geo.Common.GameParameter.InventoryType.Garage);
+		int limit_amount = 0;
+		int stack_size = 0;
 		switch (show_type)
 		{
 		case ShowType.PickUp:
@@ -185,17 +185,17 @@ public class ItemAmountPopupMenu
 			// For pickup, the space left is the number of free bag slots times the bag stack size,
 			// plus the room in a partly filled stack. With 3 free slots, a stack size of 10 and 23
 			// held, that is 3*10 + (10-3) = 37.
-			num6 = inventory_item_parameter.maxAmountBag;
-			num5 = num2 - num;
-			if (num5 < 0)
+			stack_size = inventory_item_parameter.maxAmountBag;
+			limit_amount = bag_max_count - bag_used_count;
+			if (limit_amount < 0)
 			{
-				num5 = 0;
+				limit_amount = 0;
 			}
-			num5 *= num6;
+			limit_amount *= stack_size;
 			// A bag stack size of 0 throws DivideByZeroException here.
-			if (bag_amount % num6 > 0)
+			if (bag_amount % stack_size > 0)
 			{
-				num5 += num6 - bag_amount % num6;
+				limit_amount += stack_size - bag_amount % stack_size;
 			}
 			break;
 		case ShowType.Deposit:
@@ -204,49 +204,49 @@ public class ItemAmountPopupMenu
 			// DivideByZeroException.
 			if (inventory_item_parameter.masterData != null)
 			{
-				num6 = inventory_item_parameter.masterData.GarageMaxStack;
+				stack_size = inventory_item_parameter.masterData.GarageMaxStack;
 			}
 			else
 			{
-				num6 = 0;
+				stack_size = 0;
 			}
-			num5 = num4 - num3;
-			if (num5 < 0)
+			limit_amount = garage_max_count - garage_used_count;
+			if (limit_amount < 0)
 			{
-				num5 = 0;
+				limit_amount = 0;
 			}
-			num5 *= num6;
-			if (garage_amount % num6 > 0)
+			limit_amount *= stack_size;
+			if (garage_amount % stack_size > 0)
 			{
-				num5 += num6 - garage_amount % num6;
+				limit_amount += stack_size - garage_amount % stack_size;
 			}
 			break;
 		case ShowType.SellFromGarage:
 		case ShowType.SellFromBag:
 			max_amount = inventory_item_parameter.Amount;
 			// Selling is limited only by the amount held.
-			num5 = max_amount;
+			limit_amount = max_amount;
 			break;
 		case ShowType.BuyToBag:
 			max_amount = inventory_item_parameter.maxAmount;
-			num5 = SingletonDeletable<InventoryDataManager>.Instance.CanAddItemInventoryAmount(Geo.Common.GameParameter.InventoryType.Bag, inventory_item_parameter.masterID, max_amount);
+			limit_amount = SingletonDeletable<InventoryDataManager>.Instance.CanAddItemInventoryAmount(Geo.Common.GameParameter.InventoryType.Bag, inventory_item_parameter.masterID, max_amount);
 			// A space limit below 1 still leaves max_amount at 1.
-			max_amount = Mathf.Clamp(max_amount, 1, num5);
-			// num5 is overwritten by the number of items the credit can afford, so the clamp at
-			// the end caps by money. For example, 1000 credit at a price of 300 gives 3. A buy
+			max_amount = Mathf.Clamp(max_amount, 1, limit_amount);
+			// limit_amount is overwritten by the number of items the credit can afford, so the clamp
+			// at the end caps by money. For example, 1000 credit at a price of 300 gives 3. A buy
 			// price of 0 throws.
-			num5 = (int)SingletonMonoBehaviour<CreditManager>.Instance.taldavexCredit / master_data.BuyPrice;
+			limit_amount = (int)SingletonMonoBehaviour<CreditManager>.Instance.taldavexCredit / master_data.BuyPrice;
 			break;
 		case ShowType.BuyToGarage:
 			max_amount = inventory_item_parameter.maxAmount;
-			num5 = SingletonDeletable<InventoryDataManager>.Instance.CanAddItemInventoryAmount(Geo.Common.GameParameter.InventoryType.Garage, inventory_item_parameter.masterID, max_amount);
-			max_amount = Mathf.Clamp(max_amount, 1, num5);
-			num5 = (int)SingletonMonoBehaviour<CreditManager>.Instance.taldavexCredit / master_data.BuyPrice;
+			limit_amount = SingletonDeletable<InventoryDataManager>.Instance.CanAddItemInventoryAmount(Geo.Common.GameParameter.InventoryType.Garage, inventory_item_parameter.masterID, max_amount);
+			max_amount = Mathf.Clamp(max_amount, 1, limit_amount);
+			limit_amount = (int)SingletonMonoBehaviour<CreditManager>.Instance.taldavexCredit / master_data.BuyPrice;
 			break;
 		}
 		// If the player cannot afford even one item, or has no room, the count still stays at 1;
 		// the buy or deposit must be checked elsewhere.
-		max_amount = Mathf.Clamp(max_amount, 1, num5);
+		max_amount = Mathf.Clamp(max_amount, 1, limit_amount);
 	}
 
 	/// <summary>
@@ -254,47 +254,47 @@ public class ItemAmountPopupMenu
 	/// </summary>
 	private void init_caption_and_label_text(ShowType _show_type)
 	{
-		string text = string.Empty;
-		string text2 = string.Empty;
-		string text3 = string.Empty;
+		string caption_text = string.Empty;
+		string label_text = string.Empty;
+		string amount_label_text = string.Empty;
 		switch (show_type)
 		{
 		case ShowType.PickUp:
-			text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.CaptionPickUp);
-			text2 = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.LabelPickUp);
-			text3 = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.PickUpAmount);
+			caption_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.CaptionPickUp);
+			label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.LabelPickUp);
+			amount_label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.PickUpAmount);
 			break;
 		case ShowType.Deposit:
-			text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.CaptionDeposit);
-			text2 = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.LabelDeposit);
-			text3 = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.DepositAmount);
+			caption_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.CaptionDeposit);
+			label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.LabelDeposit);
+			amount_label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.DepositAmount);
 			break;
 		case ShowType.SellFromGarage:
-			text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.CaptionSell);
-			text2 = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.LabelSell);
-			text3 = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.SellAmount);
+			caption_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.CaptionSell);
+			label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.LabelSell);
+			amount_label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.SellAmount);
 			break;
 		case ShowType.SellFromBag:
-			text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.CaptionSell);
-			text2 = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.LabelSellFromBag);
-			text3 = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.SellAmount);
+			caption_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.CaptionSell);
+			label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.LabelSellFromBag);
+			amount_label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.SellAmount);
 			break;
 		case ShowType.BuyToBag:
-			text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.CaptionBuyItem);
-			text2 = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.LabelBuy);
-			text3 = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BuyAmount);
+			caption_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.CaptionBuyItem);
+			label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.LabelBuy);
+			amount_label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BuyAmount);
 			break;
 		case ShowType.BuyToGarage:
-			text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.CaptionBuyItem);
-			text2 = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.LabelBuy);
-			text3 = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BuyAmount);
+			caption_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.CaptionBuyItem);
+			label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.LabelBuy);
+			amount_label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BuyAmount);
 			break;
 		}
 		// A colon symbol is appended to the amount label for every action.
-		text3 = text3 + Singleton<TextDataManager>.Instance.GetSymbolText(WordsAndText.SymbolTextID.Colon);
-		item_amount_select_window.SetCaptionText(text);
-		item_amount_select_window.SetLabelText(text2);
-		item_amount_select_window.SetAmountLabel(text3);
+		amount_label_text = amount_label_text + Singleton<TextDataManager>.Instance.GetSymbolText(WordsAndText.SymbolTextID.Colon);
+		item_amount_select_window.SetCaptionText(caption_text);
+		item_amount_select_window.SetLabelText(label_text);
+		item_amount_select_window.SetAmountLabel(amount_label_text);
 	}
 
 	/// <summary>
@@ -347,45 +347,45 @@ public class ItemAmountPopupMenu
 			item_amount_select_window.SetElementLabelText(string.Empty, string.Empty);
 			return;
 		}
-		string text = string.Empty;
-		string text2 = string.Empty;
+		string label_text = string.Empty;
+		string value_text = string.Empty;
 		string symbolText = Singleton<TextDataManager>.Instance.GetSymbolText(WordsAndText.SymbolTextID.Colon);
 		switch (show_type)
 		{
 		case ShowType.PickUp:
 			if (ItemMasterDataManager.ConvertRoughItemType(inventory_item_parameter.itemType) == RoughItemType.Equip)
 			{
-				text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BagAmount) + symbolText;
+				label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BagAmount) + symbolText;
 				// Labels and values are built as two parallel columns joined by newlines, so each
 				// label line must be matched by one value line.
-				text2 += bag_amount;
-				text = text + "\n" + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.GarageAmount) + symbolText;
-				text2 = text2 + "\n" + garage_amount;
+				value_text += bag_amount;
+				label_text = label_text + "\n" + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.GarageAmount) + symbolText;
+				value_text = value_text + "\n" + garage_amount;
 			}
 			else
 			{
-				text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.PickupAfterBagAmount) + symbolText;
+				label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.PickupAfterBagAmount) + symbolText;
 				// Shows the bag total after the pickup, while the second line shows the combined
 				// total, which moving items between storages does not change.
-				text2 += string.Format(LIME_COLOR_FORMAT, bag_amount + _number);
-				text = text + "\n" + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.TotalAmount) + symbolText;
-				text2 = text2 + "\n" + string.Format(LIME_COLOR_FORMAT, bag_amount + garage_amount);
+				value_text += string.Format(LIME_COLOR_FORMAT, bag_amount + _number);
+				label_text = label_text + "\n" + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.TotalAmount) + symbolText;
+				value_text = value_text + "\n" + string.Format(LIME_COLOR_FORMAT, bag_amount + garage_amount);
 			}
 			break;
 		case ShowType.Deposit:
 			if (ItemMasterDataManager.ConvertRoughItemType(inventory_item_parameter.itemType) == RoughItemType.Equip)
 			{
-				text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.GarageAmount) + symbolText;
-				text2 += garage_amount;
-				text = text + "\n" + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BagAmount) + symbolText;
-				text2 = text2 + "\n" + bag_amount;
+				label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.GarageAmount) + symbolText;
+				value_text += garage_amount;
+				label_text = label_text + "\n" + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BagAmount) + symbolText;
+				value_text = value_text + "\n" + bag_amount;
 			}
 			else
 			{
-				text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.DepositAfterGarageAmount) + symbolText;
-				text2 += string.Format(LIME_COLOR_FORMAT, garage_amount + _number);
-				text = text + "\n" + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.TotalAmount) + symbolText;
-				text2 = text2 + "\n" + string.Format(LIME_COLOR_FORMAT, bag_amount + garage_amount);
+				label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.DepositAfterGarageAmount) + symbolText;
+				value_text += string.Format(LIME_COLOR_FORMAT, garage_amount + _number);
+				label_text = label_text + "\n" + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.TotalAmount) + symbolText;
+				value_text = value_text + "\n" + string.Format(LIME_COLOR_FORMAT, bag_amount + garage_amount);
 			}
 			break;
 		case ShowType.SellFromGarage:
@@ -394,20 +394,20 @@ public class ItemAmountPopupMenu
 			{
 				if (show_type == ShowType.SellFromGarage)
 				{
-					text = text + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.GarageAmount) + symbolText + "\n";
-					text2 = text2 + garage_amount + "\n";
+					label_text = label_text + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.GarageAmount) + symbolText + "\n";
+					value_text = value_text + garage_amount + "\n";
 				}
 				else
 				{
-					text = text + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BagAmount) + symbolText + "\n";
-					text2 = text2 + bag_amount + "\n";
+					label_text = label_text + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BagAmount) + symbolText + "\n";
+					value_text = value_text + bag_amount + "\n";
 				}
 			}
-			text = text + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.SellFc) + symbolText;
+			label_text = label_text + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.SellFc) + symbolText;
 			// The price line is the unit price times the count, formatted with thousands
 			// separators, for example 1,500 for 3 at 500.
-			int num = master_data.SellPrice * _number;
-			text2 += string.Format(LIME_COLOR_FORMAT, num.ToString("#,0"));
+			int total_sell_price = master_data.SellPrice * _number;
+			value_text += string.Format(LIME_COLOR_FORMAT, total_sell_price.ToString("#,0"));
 			break;
 		case ShowType.BuyToBag:
 		case ShowType.BuyToGarage:
@@ -415,21 +415,21 @@ public class ItemAmountPopupMenu
 			{
 				if (show_type == ShowType.BuyToGarage)
 				{
-					text = text + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.GarageAmount) + symbolText + "\n";
-					text2 = text2 + garage_amount + "\n";
+					label_text = label_text + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.GarageAmount) + symbolText + "\n";
+					value_text = value_text + garage_amount + "\n";
 				}
 				else
 				{
-					text = text + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BagAmount) + symbolText + "\n";
-					text2 = text2 + bag_amount + "\n";
+					label_text = label_text + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BagAmount) + symbolText + "\n";
+					value_text = value_text + bag_amount + "\n";
 				}
 			}
-			text = text + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BuyFc) + symbolText;
-			int num2 = master_data.BuyPrice * _number;
-			text2 += string.Format(LIME_COLOR_FORMAT, num2.ToString("#,0"));
+			label_text = label_text + Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BuyFc) + symbolText;
+			int total_buy_price = master_data.BuyPrice * _number;
+			value_text += string.Format(LIME_COLOR_FORMAT, total_buy_price.ToString("#,0"));
 			break;
 		}
-		item_amount_select_window.SetElementLabelText(text, text2);
+		item_amount_select_window.SetElementLabelText(label_text, value_text);
 		// The remaining amount is shown as held minus chosen; for buys this can be negative or
 		// meaningless.
 		item_amount_select_window.SetItemAmount(inventory_item_parameter.Amount - _number);
@@ -441,38 +441,38 @@ public class ItemAmountPopupMenu
 	/// </summary>
 	private void set_amount_equip_text()
 	{
-		string value = string.Empty;
-		int num = 0;
+		string amount_label_text = string.Empty;
+		int amount_after = 0;
 		string symbolText = Singleton<TextDataManager>.Instance.GetSymbolText(WordsAndText.SymbolTextID.Colon);
 		switch (show_type)
 		{
 		case ShowType.PickUp:
-			value = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.PickupAfterBagAmount) + symbolText;
-			num = bag_amount + 1;
+			amount_label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.PickupAfterBagAmount) + symbolText;
+			amount_after = bag_amount + 1;
 			break;
 		case ShowType.Deposit:
-			value = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.DepositAfterGarageAmount) + symbolText;
-			num = garage_amount + 1;
+			amount_label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.DepositAfterGarageAmount) + symbolText;
+			amount_after = garage_amount + 1;
 			break;
 		case ShowType.SellFromGarage:
-			value = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.SellAfterGarageAmount) + symbolText;
-			num = garage_amount - 1;
+			amount_label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.SellAfterGarageAmount) + symbolText;
+			amount_after = garage_amount - 1;
 			break;
 		case ShowType.SellFromBag:
-			value = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.SellAfterBagAmount) + symbolText;
-			num = bag_amount - 1;
+			amount_label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.SellAfterBagAmount) + symbolText;
+			amount_after = bag_amount - 1;
 			break;
 		case ShowType.BuyToBag:
-			value = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BuyAfterBagAmount) + symbolText;
-			num = bag_amount + 1;
+			amount_label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BuyAfterBagAmount) + symbolText;
+			amount_after = bag_amount + 1;
 			break;
 		case ShowType.BuyToGarage:
-			value = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BuyAfterGarageAmount) + symbolText;
-			num = garage_amount + 1;
+			amount_label_text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.BuyAfterGarageAmount) + symbolText;
+			amount_after = garage_amount + 1;
 			break;
 		}
-		item_amount_select_window.SetAmountLabel(value);
-		item_amount_select_window.SetAmountValue(string.Format(LIME_COLOR_FORMAT, num));
+		item_amount_select_window.SetAmountLabel(amount_label_text);
+		item_amount_select_window.SetAmountValue(string.Format(LIME_COLOR_FORMAT, amount_after));
 	}
 
 	public void Hide()
