@@ -231,14 +231,14 @@ public class ArmsSortWindow : IWindow
 		// does not survive as a tie-break there.
 		_list_param.Sort(delegate(InventoryItemParameter _a, InventoryItemParameter _b)
 			{
-				int num = _a.masterID - _b.masterID;
-				if(num == 0)
+				int compare = _a.masterID - _b.masterID;
+				if(compare == 0)
 				{
 					// The cast truncates the difference; with large uniqueIDs it can flip sign,
 					// giving an inconsistent order.
-					num = (int)(_a.uniqueID - _b.uniqueID);
+					compare = (int)(_a.uniqueID - _b.uniqueID);
 				}
-				return num;
+				return compare;
 			});
 
 		switch(_sort_type)
@@ -250,53 +250,53 @@ public class ArmsSortWindow : IWindow
 					ArmsAttribute attribute_b = _b.armsAttributeCollection.TotalAttribute;
 					
 					//攻撃種類--------------
-					int num=0;
+					int compare=0;
 					// Compares checked attributes in array order, highest first; the first type
 					// whose values differ decides, e.g. Sunder 5 vs 3 puts the 5 first whatever
 					// Fire holds.
 					foreach(UIArmsSortWindow.CheckBoxType type in ui_sort.arrayShowCheckType){
 						switch(type){
-						case UIArmsSortWindow.CheckBoxType.Sunder:	num = attribute_b.Sunder - attribute_a.Sunder;	break;
-						case UIArmsSortWindow.CheckBoxType.Crush:	num = attribute_b.Crush - attribute_a.Crush;	break;
-						case UIArmsSortWindow.CheckBoxType.Pierce:	num = attribute_b.Pierce - attribute_a.Pierce;	break;
-						case UIArmsSortWindow.CheckBoxType.Fire:		num = attribute_b.Fire - attribute_a.Fire;		break;
-						case UIArmsSortWindow.CheckBoxType.Ice:		num = attribute_b.Ice - attribute_a.Ice;		break;
-						case UIArmsSortWindow.CheckBoxType.Thunder:	num = attribute_b.Thunder - attribute_a.Thunder;	break;
-						case UIArmsSortWindow.CheckBoxType.God:		num = attribute_b.God - attribute_a.God;			break;
+						case UIArmsSortWindow.CheckBoxType.Sunder:	compare = attribute_b.Sunder - attribute_a.Sunder;	break;
+						case UIArmsSortWindow.CheckBoxType.Crush:	compare = attribute_b.Crush - attribute_a.Crush;	break;
+						case UIArmsSortWindow.CheckBoxType.Pierce:	compare = attribute_b.Pierce - attribute_a.Pierce;	break;
+						case UIArmsSortWindow.CheckBoxType.Fire:		compare = attribute_b.Fire - attribute_a.Fire;		break;
+						case UIArmsSortWindow.CheckBoxType.Ice:		compare = attribute_b.Ice - attribute_a.Ice;		break;
+						case UIArmsSortWindow.CheckBoxType.Thunder:	compare = attribute_b.Thunder - attribute_a.Thunder;	break;
+						case UIArmsSortWindow.CheckBoxType.God:		compare = attribute_b.God - attribute_a.God;			break;
 						default: continue;
 						}
-						if (num != 0){
+						if (compare != 0){
 							break;
 						}
 					}
-					if (num == 0)
+					if (compare == 0)
 					{
-						num = _a.masterID - _b.masterID;
+						compare = _a.masterID - _b.masterID;
 					}
-					return num;
+					return compare;
 				});
 			break;
 		case UIArmsSortWindow.VisiblePriorityType.Price:
 			_list_param.Sort(delegate(InventoryItemParameter _a, InventoryItemParameter _b)
 				{
 					// Ascending price, cheapest first; rank and success rate below are descending.
-					int num=_a.showTaldavexCredit - _b.showTaldavexCredit;
-					if(num == 0)
+					int compare=_a.showTaldavexCredit - _b.showTaldavexCredit;
+					if(compare == 0)
 					{
-						num = _a.masterID - _b.masterID;
+						compare = _a.masterID - _b.masterID;
 					}
-					return num;
+					return compare;
 				});
 			break;
 		case UIArmsSortWindow.VisiblePriorityType.Rank:
 			_list_param.Sort(delegate(InventoryItemParameter _a, InventoryItemParameter _b)
 				{
-					int num = (int)_b.itemRank - (int)_a.itemRank;
-					if(num == 0)
+					int compare = (int)_b.itemRank - (int)_a.itemRank;
+					if(compare == 0)
 					{
-						num = _a.masterID - _b.masterID;
+						compare = _a.masterID - _b.masterID;
 					}
-					return num;
+					return compare;
 				});
 			break;
 		case UIArmsSortWindow.VisiblePriorityType.SuccessRate:
@@ -304,13 +304,13 @@ public class ArmsSortWindow : IWindow
 				{
 					// CompareTo is used because success rate is a float; subtraction then an int
 					// cast would round small gaps to zero.
-					int num = _b.successRate.CompareTo(_a.successRate);
-					if(num == 0)
+					int compare = _b.successRate.CompareTo(_a.successRate);
+					if(compare == 0)
 					{
-						num = _a.masterID - _b.masterID;
+						compare = _a.masterID - _b.masterID;
 					}
 
-					return num;
+					return compare;
 				});
 			break;
 		}
