@@ -48,20 +48,20 @@ public class GashaLottery
 	/// </summary>
 	public static int[] GetRaritys(int[] _item_ids)
 	{
-		int[] array = new int[_item_ids.Length];
+		int[] rarities = new int[_item_ids.Length];
 		for (int i = 0; i < _item_ids.Length; i++)
 		{
 			ItemMasterData itemMasterData = Singleton<ItemMasterDataManager>.Instance.Find(_item_ids[i]);
 			if (itemMasterData == null)
 			{
-				array[i] = 0;
+				rarities[i] = 0;
 			}
 			else
 			{
-				array[i] = itemMasterData.Rarity;
+				rarities[i] = itemMasterData.Rarity;
 			}
 		}
-		return array;
+		return rarities;
 	}
 
 	public GashaLotteryData CreateGashaLotteryData(int _rarity)
@@ -83,19 +83,19 @@ public class GashaLottery
 	/// </summary>
 	public GashaLotteryData CreateGashaLotteryData(int[] _rarities)
 	{
-		int num = 0;
+		int max_rarity = 0;
 		for (int i = 0; i < _rarities.Length; i++)
 		{
-			if (num < _rarities[i])
+			if (max_rarity < _rarities[i])
 			{
-				num = _rarities[i];
+				max_rarity = _rarities[i];
 			}
 		}
-		if (num >= 5)
+		if (max_rarity >= 5)
 		{
 			return create_lottery_data_rarity_5();
 		}
-		if (num >= 4)
+		if (max_rarity >= 4)
 		{
 			return create_lottery_data_rarity_4();
 		}
@@ -140,16 +140,16 @@ public class GashaLottery
 		Random random = new Random(seed++);
 		// Next(100) returns 0 to 99, so each threshold is a percent: 25 each for Homura, Layla,
 		// Karina and Jj.
-		int num = random.Next(100);
-		if (num < 25)
+		int roll = random.Next(100);
+		if (roll < 25)
 		{
 			return GashaController.GashaCharacter.Homura;
 		}
-		if (num < 50)
+		if (roll < 50)
 		{
 			return GashaController.GashaCharacter.Layla;
 		}
-		if (num < 75)
+		if (roll < 75)
 		{
 			return GashaController.GashaCharacter.Karina;
 		}
@@ -160,12 +160,12 @@ public class GashaLottery
 	{
 		Random random = new Random(seed++);
 		// Layla 33, Karina 33, Jj 34 percent.
-		int num = random.Next(100);
-		if (num < 33)
+		int roll = random.Next(100);
+		if (roll < 33)
 		{
 			return GashaController.GashaCharacter.Layla;
 		}
-		if (num < 66)
+		if (roll < 66)
 		{
 			return GashaController.GashaCharacter.Karina;
 		}
@@ -186,12 +186,12 @@ public class GashaLottery
 	{
 		Random random = new Random(seed++);
 		// RainbowAndGold 34, RedAndBlue 33, None 33 percent.
-		int num = random.Next(100);
-		if (num < 34)
+		int roll = random.Next(100);
+		if (roll < 34)
 		{
 			return GashaController.GashaSpotLight.RainbowAndGold;
 		}
-		if (num < 67)
+		if (roll < 67)
 		{
 			return GashaController.GashaSpotLight.RedAndBlue;
 		}
@@ -201,12 +201,12 @@ public class GashaLottery
 	private GashaController.GashaSpotLight create_spot_light_lottery_data_rarity_4()
 	{
 		Random random = new Random(seed++);
-		int num = random.Next(100);
-		if (num < 34)
+		int roll = random.Next(100);
+		if (roll < 34)
 		{
 			return GashaController.GashaSpotLight.RainbowAndGold;
 		}
-		if (num < 67)
+		if (roll < 67)
 		{
 			return GashaController.GashaSpotLight.RedAndBlue;
 		}
@@ -226,12 +226,12 @@ public class GashaLottery
 	private GashaController.GashaCutIn create_cut_in_lottery_data_rarity_5()
 	{
 		Random random = new Random(seed++);
-		int num = random.Next(100);
-		if (num < 34)
+		int roll = random.Next(100);
+		if (roll < 34)
 		{
 			return GashaController.GashaCutIn.Mechanical;
 		}
-		if (num < 67)
+		if (roll < 67)
 		{
 			return GashaController.GashaCutIn.Hot;
 		}
@@ -241,12 +241,12 @@ public class GashaLottery
 	private GashaController.GashaCutIn create_cut_in_lottery_data_rarity_4()
 	{
 		Random random = new Random(seed++);
-		int num = random.Next(100);
-		if (num < 34)
+		int roll = random.Next(100);
+		if (roll < 34)
 		{
 			return GashaController.GashaCutIn.Mechanical;
 		}
-		if (num < 67)
+		if (roll < 67)
 		{
 			return GashaController.GashaCutIn.Hot;
 		}
@@ -284,12 +284,12 @@ public class GashaLottery
 			return GashaController.GashaPush.None;
 		}
 		Random random = new Random(seed++);
-		int num = random.Next(100);
-		if (num < 45)
+		int roll = random.Next(100);
+		if (roll < 45)
 		{
 			return GashaController.GashaPush.Homura;
 		}
-		if (num < 90)
+		if (roll < 90)
 		{
 			return GashaController.GashaPush.Jj;
 		}
