@@ -44,8 +44,8 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 		{
 			return false;
 		}
-		List<int> list = new List<int>();
-		List<EnemyPopEvent> list2 = new List<EnemyPopEvent>();
+		List<int> kept_pop_ids = new List<int>();
+		List<EnemyPopEvent> new_pop_events = new List<EnemyPopEvent>();
 		for (int i = 0; i < _pop_parameters.Count; i++)
 		{
 			EnemyPopEvent enemyPopEvent = _pop_parameters[i];
@@ -64,35 +64,35 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 					// A dead enemy must stop being lockable even though its object stays.
 					LockonTargetManager.RemoveTarget(enemyPopEvent.FieldObjectId);
 				}
-				list.Add(enemyPopEvent.PopId);
+				kept_pop_ids.Add(enemyPopEvent.PopId);
 			}
 			else
 			{
-				list2.Add(enemyPopEvent);
+				new_pop_events.Add(enemyPopEvent);
 			}
 		}
-		List<Enemy> list3 = new List<Enemy>();
+		List<Enemy> removed_enemies = new List<Enemy>();
 		// Removals are gathered first and destroyed afterwards, because destroy_enemy removes from
 		// dic_enemy and would break this enumeration.
-		foreach (int item in this.dic_enemy.Keys)
+		foreach (int pop_id in this.dic_enemy.Keys)
 		{
-			if (!list.Contains(item))
+			if (!kept_pop_ids.Contains(pop_id))
 			{
-				list3.Add(this.dic_enemy[item]);
+				removed_enemies.Add(this.dic_enemy[pop_id]);
 			}
 		}
-		for (int j = 0; j < list3.Count; j++)
+		for (int j = 0; j < removed_enemies.Count; j++)
 		{
-			this.destroy_enemy(list3[j]);
+			this.destroy_enemy(removed_enemies[j]);
 		}
-		for (int k = 0; k < list2.Count; k++)
+		for (int k = 0; k < new_pop_events.Count; k++)
 		{
-			EnemyPopEvent enemyPopEvent2 = list2[k];
-			Vector3 vPos = new Vector3(enemyPopEvent2.Position[0], enemyPopEvent2.Position[1], enemyPopEvent2.Position[2]);
-			BuffEvent buff2 = new BuffEvent(enemyPopEvent2.BuffDict);
+			EnemyPopEvent enemyPopEvent = new_pop_events[k];
+			Vector3 vPos = new Vector3(enemyPopEvent.Position[0], enemyPopEvent.Position[1], enemyPopEvent.Position[2]);
+			BuffEvent buff = new BuffEvent(enemyPopEvent.BuffDict);
 			// Snapshot creation uses Normal rather than Pop, unlike OnReceiveEnemyPopEvent, so
 			// enemies already on the field appear in place.
-			this.CreateEnemy(enemyPopEvent2.MasterId, enemyPopEvent2.PopId, enemyPopEvent2.GroupId, enemyPopEvent2.FieldObjectId, vPos, enemyPopEvent2.RotationY, enemyPopEvent2.BrokenPartsIds, (!enemyPopEvent2.IsDead) ? CreateEnemyState.Alive : CreateEnemyState.Dead, buff2);
+			this.CreateEnemy(enemyPopEvent.MasterId, enemyPopEvent.PopId, enemyPopEvent.GroupId, enemyPopEvent.FieldObjectId, vPos, enemyPopEvent.RotationY, enemyPopEvent.BrokenPartsIds, (!enemyPopEvent.IsDead) ? CreateEnemyState.Alive : CreateEnemyState.Dead, buff);
 		}
 		return true;
 	}
@@ -191,27 +191,27 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 	private void request_load_model()
 	{
 		this.list_loading_model_id.Clear();
-		List<EnemyID> list = new List<EnemyID>();
+		List<EnemyID> model_enemy_ids = new List<EnemyID>();
 		foreach (EnemyID enemyID in this.field_pop_enemy_id_set)
 		{
 			EnemyID _enemy_id = enemyID;
-			if (list.Find((EnemyID _a) => _a.modelId == _enemy_id.modelId) == null)
+			if (model_enemy_ids.Find((EnemyID _a) => _a.modelId == _enemy_id.modelId) == null)
 			{
-				list.Add(_enemy_id);
+				model_enemy_ids.Add(_enemy_id);
 			}
 		}
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < model_enemy_ids.Count; i++)
 		{
-			EnemyID enemyID2 = list[i];
-			string empty = string.Empty;
-			if (!AsyncEnemyCreator.BuildEnemyResourcePath(enemyID2, out empty))
+			EnemyID model_enemy_id = model_enemy_ids[i];
+			string resource_path = string.Empty;
+			if (!AsyncEnemyCreator.BuildEnemyResourcePath(model_enemy_id, out resource_path))
 			{
 				continue;
 			}
-			this.list_loading_model_id.Add(enemyID2.modelId);
+			this.list_loading_model_id.Add(model_enemy_id.modelId);
 			// The model id is passed as the kickback id so the callback can match the reply to its
 			// request.
-			Singleton<ResourceManager>.Instance.LoadResourceFromAssetBundleResourcesAsync<GameObject>(empty, enemyID2.modelId, new Action<ResourceHolder, int>(this.on_load_end_model));
+			Singleton<ResourceManager>.Instance.LoadResourceFromAssetBundleResourcesAsync<GameObject>(resource_path, model_enemy_id.modelId, new Action<ResourceHolder, int>(this.on_load_end_model));
 		}
 	}
 
@@ -270,11 +270,11 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 			}
 			// Bullet lookups are skipped when the enemy has no action data, because the continue
 			// above skips the rest of this iteration.
-			foreach (int num in enemyActionData.effectTimeLineResource.GenerateSeIdArray())
+			foreach (int se_id in enemyActionData.effectTimeLineResource.GenerateSeIdArray())
 			{
-				if (num != 0)
+				if (se_id != 0)
 				{
-					this.se_id_set.Add(num);
+					this.se_id_set.Add(se_id);
 				}
 			}
 			EnemyDataMaster data = MasterDataManager.enemyData.GetData(enemyID.enemyServerId);
@@ -282,14 +282,14 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 			{
 				continue;
 			}
-			AragamiBulletMaster data2 = aragamiBulletData.GetData(data.aragamiBulletId);
-			if (data2 == null)
+			AragamiBulletMaster bullet_data = aragamiBulletData.GetData(data.aragamiBulletId);
+			if (bullet_data == null)
 			{
 				continue;
 			}
-			for (int j = 0; j < data2.AllProjectileId.Length; j++)
+			for (int j = 0; j < bullet_data.AllProjectileId.Length; j++)
 			{
-				PlayerProjectileMaster playerProjectileData = MasterDataManager.projectileData.GetPlayerProjectileData(data2.AllProjectileId[j]);
+				PlayerProjectileMaster playerProjectileData = MasterDataManager.projectileData.GetPlayerProjectileData(bullet_data.AllProjectileId[j]);
 				if (playerProjectileData == null)
 				{
 					continue;
@@ -335,22 +335,21 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 			{
 				continue;
 			}
-			string[] array = enemyActionData.effectTimeLineResource.GenerateEffectIdArray();
-			foreach (string item in array)
+			foreach (string effect_id in enemyActionData.effectTimeLineResource.GenerateEffectIdArray())
 			{
-				if (!string.IsNullOrEmpty(item))
+				if (!string.IsNullOrEmpty(effect_id))
 				{
-					this.effect_id_set.Add(item);
+					this.effect_id_set.Add(effect_id);
 				}
 			}
-			string[] array3 = enemyAngerData.FindAngerEffectNames(enemyID);
-			if (array3 != null)
+			string[] anger_effect_names = enemyAngerData.FindAngerEffectNames(enemyID);
+			if (anger_effect_names != null)
 			{
-				for (int j = 0; j < array3.Length; j++)
+				for (int j = 0; j < anger_effect_names.Length; j++)
 				{
-					if (!string.IsNullOrEmpty(array3[j]))
+					if (!string.IsNullOrEmpty(anger_effect_names[j]))
 					{
-						this.effect_id_set.Add(array3[j]);
+						this.effect_id_set.Add(anger_effect_names[j]);
 					}
 				}
 			}
@@ -359,14 +358,14 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 			{
 				continue;
 			}
-			AragamiBulletMaster data2 = aragamiBulletData.GetData(data.aragamiBulletId);
-			if (data2 == null)
+			AragamiBulletMaster bullet_data = aragamiBulletData.GetData(data.aragamiBulletId);
+			if (bullet_data == null)
 			{
 				continue;
 			}
-			for (int k = 0; k < data2.AllProjectileId.Length; k++)
+			for (int k = 0; k < bullet_data.AllProjectileId.Length; k++)
 			{
-				PlayerProjectileMaster playerProjectileData = MasterDataManager.projectileData.GetPlayerProjectileData(data2.AllProjectileId[k]);
+				PlayerProjectileMaster playerProjectileData = MasterDataManager.projectileData.GetPlayerProjectileData(bullet_data.AllProjectileId[k]);
 				if (playerProjectileData == null)
 				{
 					continue;
@@ -446,9 +445,9 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 	public bool RequestMoveAction(DashStateRequestEvent _dash_packet)
 	{
 		// The owner field object id is used directly as the pop id key.
-		int value = _dash_packet.OwnerFieldObjectId.Value;
+		int pop_id = _dash_packet.OwnerFieldObjectId.Value;
 		Enemy enemy;
-		if (!this.dic_enemy.TryGetValue(value, out enemy))
+		if (!this.dic_enemy.TryGetValue(pop_id, out enemy))
 		{
 			return false;
 		}
@@ -519,11 +518,11 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 		}
 		// Missing vectors become zero rather than rejecting the action. The last argument is the
 		// rotation delta; for example, an end of 90 from a current of 30 gives 60.
-		Vector3 vector = (_current_pos != null) ? new Vector3(_current_pos[0], _current_pos[1], _current_pos[2]) : Vector3.zero;
-		Vector3 _target_pos2 = (_target_pos != null) ? new Vector3(_target_pos[0], _target_pos[1], _target_pos[2]) : Vector3.zero;
-		Vector3 vector2 = (_destination_pos != null) ? new Vector3(_destination_pos[0], _destination_pos[1], _destination_pos[2]) : Vector3.zero;
-		float num = _end_rot_y - _current_rotation;
-		return enemyController.RequestAction(_enemy_action_id, vector, _current_rotation, _target_pos2, vector2, num, _target_object_id, false, _action_unique_id, _loop_time);
+		Vector3 current_pos = (_current_pos != null) ? new Vector3(_current_pos[0], _current_pos[1], _current_pos[2]) : Vector3.zero;
+		Vector3 target_pos = (_target_pos != null) ? new Vector3(_target_pos[0], _target_pos[1], _target_pos[2]) : Vector3.zero;
+		Vector3 destination_pos = (_destination_pos != null) ? new Vector3(_destination_pos[0], _destination_pos[1], _destination_pos[2]) : Vector3.zero;
+		float rotation_delta = _end_rot_y - _current_rotation;
+		return enemyController.RequestAction(_enemy_action_id, current_pos, _current_rotation, target_pos, destination_pos, rotation_delta, _target_object_id, false, _action_unique_id, _loop_time);
 	}
 
 	public bool SetDead(int _popId, EnemyManager.DeadState _state)
@@ -690,10 +689,10 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 
 	public bool OnReceiveEnemyMoveEvent(IEnemyMoveEvent _move_event)
 	{
-		int value = _move_event.FieldObjectId.Value;
+		int pop_id = _move_event.FieldObjectId.Value;
 		Vector3 position = new Vector3(_move_event.Position[0], _move_event.Position[1], _move_event.Position[2]);
 		float rotationYDegree = _move_event.RotationYDegree;
-		return this.RequestMove(value, position, rotationYDegree);
+		return this.RequestMove(pop_id, position, rotationYDegree);
 	}
 
 	public bool OnReceiveEnemyAction(IEnemyMotionEvent _motion_event)
@@ -713,13 +712,13 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 
 	public bool OnReceiveEnemyDamage(DamageToEnemyEvent _damage_event)
 	{
-		int value = _damage_event.TargetId.Value;
-		byte b = (byte)_damage_event.TargetPartsId;
+		int pop_id = _damage_event.TargetId.Value;
+		byte parts_id = (byte)_damage_event.TargetPartsId;
 		int damage = _damage_event.Damage;
 		Vector3 vPos;
 		// The position lookup goes through the singleton Instance, not this object, and the damage
 		// value does not affect the position.
-		if (!SingletonDeletableMonoBehaviour<EnemyManager>.Instance.PositionForDamage(value, b, out vPos, damage))
+		if (!SingletonDeletableMonoBehaviour<EnemyManager>.Instance.PositionForDamage(pop_id, parts_id, out vPos, damage))
 		{
 			return false;
 		}
@@ -727,11 +726,11 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 		{
 			// The damage text style depends on whether the attacker is the local player and
 			// whether the hit was critical.
-			bool flag = SingletonMonoBehaviour<GameManager>.Instance.controlPlayerId == _damage_event.AttackerId.toPlayerId;
+			bool is_mine = SingletonMonoBehaviour<GameManager>.Instance.controlPlayerId == _damage_event.AttackerId.toPlayerId;
 			DamageTextManager.DAMAGE_TYPE type = DamageTextManager.DAMAGE_TYPE.NORMAL_MINE;
 			if (_damage_event.IsCritical)
 			{
-				if (flag)
+				if (is_mine)
 				{
 					type = DamageTextManager.DAMAGE_TYPE.HIGH_MINE;
 				}
@@ -740,7 +739,7 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 					type = DamageTextManager.DAMAGE_TYPE.HIGH_OTHER;
 				}
 			}
-			else if (flag)
+			else if (is_mine)
 			{
 				type = DamageTextManager.DAMAGE_TYPE.NORMAL_MINE;
 			}
@@ -755,22 +754,21 @@ public class EnemyManager : SingletonDeletableMonoBehaviour<EnemyManager>
 
 	public bool OnReceiveEnemyBuffList(BuffEvent _buff_event)
 	{
-		int value = _buff_event.FieldObjectId.Value;
+		int pop_id = _buff_event.FieldObjectId.Value;
 		ModifiedBuff[] dict_buff = _buff_event.ToArray();
-		return this.DivideBuff(value, dict_buff);
+		return this.DivideBuff(pop_id, dict_buff);
 	}
 
 	public bool OnReceiveEnemyPartsBreak(EnemyPartsBreakEvent _parts_break_event)
 	{
 		FieldObjectId fieldObjectId = _parts_break_event.FieldObjectId;
 		EnemyPartsId[] brokenPartsIds = _parts_break_event.BrokenPartsIds;
-		int value = fieldObjectId.Value;
+		int pop_id = fieldObjectId.Value;
 		// Stops at the first part that fails to break and returns false. Parts already broken in
 		// this loop stay broken.
 		for (int i = 0; i < brokenPartsIds.Length; i++)
 		{
-			bool flag = this.parts_break(value, brokenPartsIds[i]);
-			if (!flag)
+			if (!this.parts_break(pop_id, brokenPartsIds[i]))
 			{
 				return false;
 			}
