@@ -59,17 +59,17 @@ public class StateTaskAction : IEnemyStateTask {
         var part_data_list = new EnemyTaskActionPartDetail[actionDataSets.Length];
         // First pass only reads clip lengths, so the second pass can subtract the lengths of the
         // non-loop parts from a dash loop.
-        for(int num = 0; num < part_data_list.Length; ++num) {
-            var action_data = actionDataSets[num];
+        for(int i = 0; i < part_data_list.Length; ++i) {
+            var action_data = actionDataSets[i];
 
             var part_type = action_data.partType;
 
             var part_animation_length = _handler.AnimationLength(action_data.animationNameSet.animationID);
             var part_data = new EnemyTaskActionPartDetail(part_type, part_animation_length);
-            part_data_list[num] = part_data;
+            part_data_list[i] = part_data;
         }
-        for(int num = 0; num < part_data_list.Length; ++num) {
-            var action_data = actionDataSets[num];
+        for(int i = 0; i < part_data_list.Length; ++i) {
+            var action_data = actionDataSets[i];
 
             float animation_length;
             Vector3 orignal_move_value;
@@ -87,13 +87,13 @@ public class StateTaskAction : IEnemyStateTask {
                         orignal_move_value = Vector3.zero;
                     } else if(loop_time == float.MaxValue) {
                         // 持続時間が決まっていないので、 1ループ分だけループさせる
-                        animation_length = part_data_list[num].AnimationLength;
+                        animation_length = part_data_list[i].AnimationLength;
                         orignal_move_value = Vector3.zero;
 
                         // bufferValue is a forward speed scaled by 100 per second; with
                         // bufferValue 0.02 and a 1.5 s clip the loop adds 3 units of forward
                         // travel.
-                        orignal_move_value.z += action_data.bufferValue * 100f * part_data_list[num].AnimationLength;
+                        orignal_move_value.z += action_data.bufferValue * 100f * part_data_list[i].AnimationLength;
                     } else {
                         animation_length = loop_time;
                         // For a dash, the given loop time covers the whole action, so the other
@@ -102,9 +102,9 @@ public class StateTaskAction : IEnemyStateTask {
                         // parts are longer.
                         if(_param.isDashAction) {
                             // 最後は被っているので、1ループ分は減らす
-                            for(int num2 = 0; num2 < part_data_list.Length; ++num2) {
-                                if(part_data_list[num2].PartType != EnemyActionPartType.enemyActionLoop) {
-                                    animation_length -= part_data_list[num2].AnimationLength;
+                            for(int j = 0; j < part_data_list.Length; ++j) {
+                                if(part_data_list[j].PartType != EnemyActionPartType.enemyActionLoop) {
+                                    animation_length -= part_data_list[j].AnimationLength;
                                 }
                             }
                         }
@@ -119,7 +119,7 @@ public class StateTaskAction : IEnemyStateTask {
                 case EnemyActionPartType.enemyActionStart:
                 case EnemyActionPartType.enemyActionEnd:
                 case EnemyActionPartType.enemyActionOnetime:
-                    animation_length = part_data_list[num].AnimationLength;
+                    animation_length = part_data_list[i].AnimationLength;
                     orignal_move_value = action_data.AnimationMoveIgnoreDown;
 
                     move_forward = 0f;
@@ -127,14 +127,14 @@ public class StateTaskAction : IEnemyStateTask {
                     turn_degree_y = action_data.bufferValue;
                     break;
                 default:
-                    animation_length = part_data_list[num].AnimationLength;
+                    animation_length = part_data_list[i].AnimationLength;
                     orignal_move_value = action_data.AnimationMoveIgnoreDown;
 
                     move_forward = 0f;
                     turn_degree_y = 0f;
                     break;
             }
-            part_data_list[num].Init(animation_length, orignal_move_value, move_forward, turn_degree_y);
+            part_data_list[i].Init(animation_length, orignal_move_value, move_forward, turn_degree_y);
         }
 
         return part_data_list;
@@ -218,8 +218,8 @@ public class StateTaskAction : IEnemyStateTask {
 
                     // モーションの移動量を集計する
                     Vector3 animation_sum_mv = Vector3.zero;
-                    for(int num = 0; num < part_data_list.Length; ++num) {
-                        var part_data = part_data_list[num];
+                    for(int i = 0; i < part_data_list.Length; ++i) {
+                        var part_data = part_data_list[i];
                         animation_sum_mv += part_data.OrignalMoveValue;
                     }
                     // Only horizontal travel counts toward the stretch; vertical motion keeps its
@@ -255,8 +255,8 @@ public class StateTaskAction : IEnemyStateTask {
                     {
                         Vector3 current_mv = Vector3.zero;
                         float rotation = current_rotation;
-                        for(int num = 0; num < part_data_list.Length; ++num) {
-                            var part_data = part_data_list[num];
+                        for(int i = 0; i < part_data_list.Length; ++i) {
+                            var part_data = part_data_list[i];
 
                             current_mv += part_data.OrignalMoveValue;
 
@@ -273,8 +273,8 @@ public class StateTaskAction : IEnemyStateTask {
                     }
                 } else {
                     float rotation = current_rotation;
-                    for(int num = 0; num < part_data_list.Length; ++num) {
-                        var part_data = part_data_list[num];
+                    for(int i = 0; i < part_data_list.Length; ++i) {
+                        var part_data = part_data_list[i];
 
                         part_data.InitRotation(rotation);
 
@@ -287,8 +287,8 @@ public class StateTaskAction : IEnemyStateTask {
                 float rotation = 0f;
                 // Without a known current position only facings are set; destinations stay at
                 // zero, which matters only when IsFitPosition is set.
-                for(int num = 0; num < part_data_list.Length; ++num) {
-                    var part_data = part_data_list[num];
+                for(int i = 0; i < part_data_list.Length; ++i) {
+                    var part_data = part_data_list[i];
 
                     part_data.InitRotation(rotation);
 
