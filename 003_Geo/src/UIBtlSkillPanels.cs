@@ -175,7 +175,7 @@ class UIBtlSkillPanels : SingletonMonoBehaviour<UIBtlSkillPanels>, IVisibleHandl
     static readonly Vector2 text_num_pos_small = new Vector2(-8.7f, 3.0f);
 
     //リンクエイド時.
-    static readonly Color32 COLOR_LINK_AID = new Color32((byte)160, (byte)235, (byte)110, (byte)255);
+    static readonly Color32 COLOR_LINK_AID = new Color32(160, 235, 110, 255);
     //集気法時.
     static readonly Color32 COLOR_GATHER = new Color32(255, 240, 135, 255);
 
@@ -470,7 +470,7 @@ class UIBtlSkillPanels : SingletonMonoBehaviour<UIBtlSkillPanels>, IVisibleHandl
 
             // アイコン情報
             GameObject icon = tween_node.Find("icon").gameObject;
-            a_skill_buttons[(int)i].gobj_icon = icon;
+            a_skill_buttons[i].gobj_icon = icon;
             Image image = icon.GetComponent<Image>();
             a_skill_buttons[i].image_icon = image;
             // Icons start white, and the base starts in the action colour, until a Set method
@@ -490,18 +490,18 @@ class UIBtlSkillPanels : SingletonMonoBehaviour<UIBtlSkillPanels>, IVisibleHandl
             a_skill_buttons[i].image_icon_frame = image_frame;
 
             // 残弾表示
-            GameObject num = tween_node.Find("num").gameObject;
-            a_skill_buttons[i].gobj_num = num;
-            GameObject obj = num.transform.Find("Text").gameObject;
-            Text text = obj.GetComponent<Text>();
+            GameObject num_object = tween_node.Find("num").gameObject;
+            a_skill_buttons[i].gobj_num = num_object;
+            GameObject text_object = num_object.transform.Find("Text").gameObject;
+            Text text = text_object.GetComponent<Text>();
             a_skill_buttons[i].text_num = text;
             a_skill_buttons[i].text_num.text = "0";
             
-            obj = num.transform.Find("Text_sub").gameObject;
-            text = obj.GetComponent<Text>();
+            text_object = num_object.transform.Find("Text_sub").gameObject;
+            text = text_object.GetComponent<Text>();
             a_skill_buttons[i].text_num_sub = text;
 
-            num.SetActive(false);
+            num_object.SetActive(false);
 
             GameObject text_size = tween_node.Find("text_size").gameObject;
             a_skill_buttons[i].gobj_text_size = text_size;
@@ -612,7 +612,7 @@ class UIBtlSkillPanels : SingletonMonoBehaviour<UIBtlSkillPanels>, IVisibleHandl
         skill_info((int)_button, out info);
 
 
-        if ((int)info.icon_type != (int)UIBtlSpritesManager.IconType.ACTION)
+        if (info.icon_type != UIBtlSpritesManager.IconType.ACTION)
         {
             // アイコンタイプをアクションに任意
             info.image_icon_base.color = action_base_color;
@@ -993,8 +993,7 @@ class UIBtlSkillPanels : SingletonMonoBehaviour<UIBtlSkillPanels>, IVisibleHandl
     private void set_size_text(SkillButtonInfo _info, BulletSize _size)
     {
         // BulletSize.None shows an empty label. Any other value shows its enum name.
-        string text = _size == BulletSize.NONE ? string.Empty : _size.ToString();
-        _info.text_size.text = text;
+        _info.text_size.text = _size == BulletSize.NONE ? string.Empty : _size.ToString();
     }
 
     public GunParam GetGunParam(UIBtlSpritesManager.Skill _button)
