@@ -79,8 +79,8 @@ public class LoginBonusProcessManager : MonoBehaviour
 	public static bool CheckLoginBonusRequest()
 	{
 		double lastLoginBonusDate = Singleton<PlayerPrefsManager>.Instance.GetLastLoginBonusDate();
-		int num = (int)DateTime.Today.ToOADate();
-		if ((double)num > lastLoginBonusDate)
+		int today = (int)DateTime.Today.ToOADate();
+		if (today > lastLoginBonusDate)
 		{
 			return true;
 		}
@@ -217,8 +217,7 @@ public class LoginBonusProcessManager : MonoBehaviour
 	/// </summary>
 	private void initialize_StartUp()
 	{
-		double value = DateTime.Today.ToOADate();
-		Singleton<PlayerPrefsManager>.Instance.SaveLastLoginBonusDate(value);
+		Singleton<PlayerPrefsManager>.Instance.SaveLastLoginBonusDate(DateTime.Today.ToOADate());
 		request_login_bonus();
 		param_data_index = 0;
 		setup_message();
@@ -236,8 +235,8 @@ public class LoginBonusProcessManager : MonoBehaviour
 	private void setup_message()
 	{
 		int serviceDay = (int)DateTime.Today.ToOADate();
-		bool flag = false;
-		LoginBonusMessageMaster loginBonusMessageMaster = MasterDataManager.loginBonusDataManager.FindMessageMasterAtTheDateOf(serviceDay, flag);
+		bool is_vip = false;
+		LoginBonusMessageMaster loginBonusMessageMaster = MasterDataManager.loginBonusDataManager.FindMessageMasterAtTheDateOf(serviceDay, is_vip);
 		if (loginBonusMessageMaster == null)
 		{
 			close_login_bonus();
@@ -387,12 +386,12 @@ public class LoginBonusProcessManager : MonoBehaviour
 	{
 		get
 		{
-			bool flag = is_finish_load_character_name && is_finish_load_character_image;
+			bool is_loaded = is_finish_load_character_name && is_finish_load_character_image;
 			if (!SingletonMonoBehaviour<SoundManager>.Instance.isLoadEnd)
 			{
-				flag = (flag && SingletonMonoBehaviour<SoundManager>.Instance.IsLoaded(SoundManager.SoundType.VOICE, message_voice_id));
+				is_loaded = (is_loaded && SingletonMonoBehaviour<SoundManager>.Instance.IsLoaded(SoundManager.SoundType.VOICE, message_voice_id));
 			}
-			return !flag;
+			return !is_loaded;
 		}
 	}
 
@@ -420,22 +419,21 @@ public class LoginBonusProcessManager : MonoBehaviour
 			close_login_bonus();
 			return false;
 		}
-		string empty = string.Empty;
-		ResourceMasterData[] array = _array_data;
-		foreach (ResourceMasterData resourceMasterData in array)
+		string character_name_text = string.Empty;
+		foreach (ResourceMasterData resourceMasterData in _array_data)
 		{
 			if (resourceMasterData.ID == character_name_id)
 			{
-				empty = resourceMasterData.Text;
+				character_name_text = resourceMasterData.Text;
 				break;
 			}
 		}
-		if (empty == string.Empty)
+		if (character_name_text == string.Empty)
 		{
 			close_login_bonus();
 			return true;
 		}
-		character_name = empty;
+		character_name = character_name_text;
 		is_finish_load_character_name = true;
 		return true;
 	}
@@ -451,23 +449,21 @@ public class LoginBonusProcessManager : MonoBehaviour
 			close_login_bonus();
 			return false;
 		}
-		string empty = string.Empty;
-		ResourceMasterData[] array = _array_data;
-		foreach (ResourceMasterData resourceMasterData in array)
+		string file_name = string.Empty;
+		foreach (ResourceMasterData resourceMasterData in _array_data)
 		{
 			if (resourceMasterData.ID == character_image_id)
 			{
-				empty = resourceMasterData.Text;
+				file_name = resourceMasterData.Text;
 				break;
 			}
 		}
-		if (string.IsNullOrEmpty(empty))
+		if (string.IsNullOrEmpty(file_name))
 		{
 			close_login_bonus();
 			return true;
 		}
-		string b = "StoryPart/CharacterImage/" + empty;
-		request_load_character_image(b);
+		request_load_character_image("StoryPart/CharacterImage/" + file_name);
 		return true;
 	}
 
@@ -535,9 +531,9 @@ public class LoginBonusProcessManager : MonoBehaviour
 		if (loginBonusRes != null)
 		{
 			// A null campaign list gives an empty array, which makes the first state Closing.
-			int num = (loginBonusRes.Campaigns != null) ? loginBonusRes.Campaigns.Length : 0;
-			display_params = new LoginBonusDisplayParamData[num];
-			for (int i = 0; i < num; i++)
+			int campaign_count = (loginBonusRes.Campaigns != null) ? loginBonusRes.Campaigns.Length : 0;
+			display_params = new LoginBonusDisplayParamData[campaign_count];
+			for (int i = 0; i < campaign_count; i++)
 			{
 				LoginBonusDisplayParamData loginBonusDisplayParamData = new LoginBonusDisplayParamData(loginBonusRes.Campaigns[i]);
 				if (loginBonusDisplayParamData.baseWindowIconParams == null || loginBonusDisplayParamData.contentsWindowIconParams == null)
