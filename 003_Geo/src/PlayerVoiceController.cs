@@ -80,17 +80,16 @@ public class PlayerVoiceController : IPlayerOperationUnit, IPlayerVoiceControlle
     /// </summary>
     private bool is_can_play_voice(bool _is_ignore_visible)
     {
-        bool flag = true;
         if (this.voice_type_id == 0)
         {
             return false;
         }
-        bool flag2 = !this.player_controller.isOtherPlayer || flag == SingletonMonoBehaviour<PartyManager>.Instance.IsPartyMember(this.player_controller.PlayerId);
+        bool can_play = !this.player_controller.isOtherPlayer || SingletonMonoBehaviour<PartyManager>.Instance.IsPartyMember(this.player_controller.PlayerId);
         if (!_is_ignore_visible && !this.player_controller.isVisibleRenderer)
         {
-            flag2 = false;
+            can_play = false;
         }
-        return flag2;
+        return can_play;
     }
 
     /// <summary>
@@ -111,17 +110,17 @@ public class PlayerVoiceController : IPlayerOperationUnit, IPlayerVoiceControlle
             {
                 for (int j = 0; j < data.arrayVoiceId.Length; j++)
                 {
-                    int num = data.arrayVoiceId[j];
-                    if (num != 0)
+                    int voice_id = data.arrayVoiceId[j];
+                    if (voice_id != 0)
                     {
-                        PlayerVoiceController.temp_hash_set_ids.Add(num);
+                        PlayerVoiceController.temp_hash_set_ids.Add(voice_id);
                     }
                 }
             }
         }
-        int[] array = new int[PlayerVoiceController.temp_hash_set_ids.Count];
-        PlayerVoiceController.temp_hash_set_ids.CopyTo(array, 0);
-        return array;
+        int[] voice_ids = new int[PlayerVoiceController.temp_hash_set_ids.Count];
+        PlayerVoiceController.temp_hash_set_ids.CopyTo(voice_ids, 0);
+        return voice_ids;
     }
 
     /// <summary>
@@ -222,12 +221,12 @@ public class PlayerVoiceController : IPlayerOperationUnit, IPlayerVoiceControlle
 
     public void PlaySystemVoice(SystemVoiceId _system_id)
     {
-        int num = (int)_system_id;
-        if (num < 0 || num >= 16)
+        int system_index = (int)_system_id;
+        if (system_index < 0 || system_index >= (int)SystemVoiceId.MAX)
         {
             return;
         }
-        this.PlayRandomVoice(PlayerVoiceController.a_system_random_voice_id[num]);
+        this.PlayRandomVoice(PlayerVoiceController.a_system_random_voice_id[system_index]);
     }
 
     /// <summary>
