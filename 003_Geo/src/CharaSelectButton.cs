@@ -92,10 +92,10 @@ public class CharaSelectButton
 		this.animation_param.SetAnimationTime(0.24f);
 		this.image_filter = gameObject.GetComponent<Image>();
 		this.gobj_lv = this.find_gameobject(_str_path + "/LV");
-		GameObject gameObject2 = this.find_gameobject(_str_path + "/LV/lv_num");
-		this.text_lv_num = gameObject2.GetComponent<Text>();
-		gameObject2 = this.find_gameobject(_str_path + "/LV/lv_text");
-		this.text_lv = gameObject2.GetComponent<Text>();
+		GameObject lv_object = this.find_gameobject(_str_path + "/LV/lv_num");
+		this.text_lv_num = lv_object.GetComponent<Text>();
+		lv_object = this.find_gameobject(_str_path + "/LV/lv_text");
+		this.text_lv = lv_object.GetComponent<Text>();
 		this.text_lv.text = Singleton<TextDataManager>.Instance.GetMenuTextData(WordsAndText.MenuTextID.StatusLV);
 		this.gobj_name = this.find_gameobject(_str_path + "/name_text");
 		this.text_name = this.gobj_name.GetComponent<Text>();
@@ -128,12 +128,11 @@ public class CharaSelectButton
 	/// </summary>
 	public void SetEnable(bool _enable)
 	{
-		bool flag = true;
 		if (!this.gameObj.activeInHierarchy)
 		{
 			return;
 		}
-		if (_enable == flag)
+		if (_enable)
 		{
 			this.text_name.color = this.color_press;
 			this.text_lv_num.color = this.color_press;
@@ -180,8 +179,7 @@ public class CharaSelectButton
 	/// </summary>
 	public void set_lock(bool _lock)
 	{
-		bool flag = true;
-		if (_lock == flag)
+		if (_lock)
 		{
 			this.gobj_lock.SetActive(true);
 			this.gobj_lv.SetActive(false);
@@ -214,8 +212,7 @@ public class CharaSelectButton
 	}
 	public void set_new_chara(bool _new_chara)
 	{
-		bool flag = true;
-		if (_new_chara == flag)
+		if (_new_chara)
 		{
 			this.gobj_new_chara.SetActive(true);
 			this.gobj_name.SetActive(false);
