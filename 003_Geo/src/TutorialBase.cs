@@ -44,12 +44,11 @@ public abstract class TutorialBase
 		{
 			return;
 		}
-		int[] array = voice_ids;
-		foreach (int num in array)
+		foreach (int voice_id in voice_ids)
 		{
 			// The same id is passed as both arguments, so the unload and the load-end checks must
 			// also pass it twice.
-			SingletonMonoBehaviour<SoundManager>.Instance.Load2dVoice(num, num);
+			SingletonMonoBehaviour<SoundManager>.Instance.Load2dVoice(voice_id, voice_id);
 		}
 	}
 
@@ -64,10 +63,9 @@ public abstract class TutorialBase
 			return true;
 		}
 		bool result = true;
-		int[] array = voice_ids;
-		foreach (int num in array)
+		foreach (int voice_id in voice_ids)
 		{
-			if (!SingletonMonoBehaviour<SoundManager>.Instance.IsLoadEnd2dVoice(num, num))
+			if (!SingletonMonoBehaviour<SoundManager>.Instance.IsLoadEnd2dVoice(voice_id, voice_id))
 			{
 				result = false;
 			}
@@ -81,10 +79,9 @@ public abstract class TutorialBase
 		{
 			return;
 		}
-		int[] array = voice_ids;
-		foreach (int num in array)
+		foreach (int voice_id in voice_ids)
 		{
-			SingletonMonoBehaviour<SoundManager>.Instance.Unload2dVoice(num, num);
+			SingletonMonoBehaviour<SoundManager>.Instance.Unload2dVoice(voice_id, voice_id);
 		}
 	}
 
@@ -99,7 +96,7 @@ public abstract class TutorialBase
 		{
 			return null;
 		}
-		List<int> list = new List<int>();
+		List<int> voice_id_list = new List<int>();
 		foreach (int id in navigation_group_Id)
 		{
 			NavigationText[] navigationTexts = Singleton<TextDataManager>.Instance.GetNavigationTexts(id);
@@ -107,16 +104,15 @@ public abstract class TutorialBase
 			{
 				continue;
 			}
-			NavigationText[] array = navigationTexts;
-			foreach (NavigationText navigationText in array)
+			foreach (NavigationText navigationText in navigationTexts)
 			{
 				if (navigationText.voice_id != 0)
 				{
-					list.Add(navigationText.voice_id);
+					voice_id_list.Add(navigationText.voice_id);
 				}
 			}
 		}
-		return list.ToArray();
+		return voice_id_list.ToArray();
 	}
 
 	/// <summary>
@@ -125,24 +121,22 @@ public abstract class TutorialBase
 	/// </summary>
 	public void AddVoiceIds(int[] _add_voice_ids)
 	{
-		List<int> list = new List<int>();
+		List<int> voice_id_list = new List<int>();
 		if (voice_ids != null)
 		{
-			int[] array = voice_ids;
-			foreach (int item in array)
+			foreach (int voice_id in voice_ids)
 			{
-				list.Add(item);
+				voice_id_list.Add(voice_id);
 			}
 		}
 		if (_add_voice_ids != null)
 		{
-			int[] array2 = _add_voice_ids;
-			foreach (int item2 in array2)
+			foreach (int voice_id in _add_voice_ids)
 			{
-				list.Add(item2);
+				voice_id_list.Add(voice_id);
 			}
 		}
-		voice_ids = list.ToArray();
+		voice_ids = voice_id_list.ToArray();
 	}
 
 	public virtual void OnActionComboA()
