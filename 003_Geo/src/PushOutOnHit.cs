@@ -47,23 +47,21 @@ public class PushOutOnHit : MonoBehaviour, IPlayerOperationUnit, IPushOutOnHit {
 
     private void OnControllerColliderHit(ControllerColliderHit _hit)
     {
-        bool flag = this.player_controller.LocationState == PlayerLocationState.Aerial;
-        if (!flag)
+        if (this.player_controller.LocationState != PlayerLocationState.Aerial)
         {
             return;
         }
-        bool flag2 = this.check_enable_push_out(_hit.point);
-        if (!flag2)
+        if (!this.check_enable_push_out(_hit.point))
         {
             return;
         }
         Vector3 position = this.player_controller.transform.position;
-        Vector3 vector = position - _hit.point;
-        vector = new Vector3(vector.x, 0f, vector.z);
-        vector.Normalize();
+        Vector3 push_direction = position - _hit.point;
+        push_direction = new Vector3(push_direction.x, 0f, push_direction.z);
+        push_direction.Normalize();
         // The push is 20 units horizontally away from the hit plus 2 units up. A hit directly
         // under the centre normalizes to zero, leaving only the lift.
-        Vector3 pushOut = 20f * vector;
+        Vector3 pushOut = 20f * push_direction;
         pushOut += 2f * Vector3.up;
         this.player_controller.SetPushOut(pushOut);
     }
@@ -73,8 +71,8 @@ public class PushOutOnHit : MonoBehaviour, IPlayerOperationUnit, IPushOutOnHit {
     /// </summary>
     private bool check_enable_push_out(Vector3 _hit_position)
     {
-        Vector3 vector = this.character_controller.center + this.character_controller.transform.position;
-        if (_hit_position.y > vector.y)
+        Vector3 center_position = this.character_controller.center + this.character_controller.transform.position;
+        if (_hit_position.y > center_position.y)
         {
             return false;
         }
@@ -83,10 +81,10 @@ public class PushOutOnHit : MonoBehaviour, IPlayerOperationUnit, IPushOutOnHit {
             return false;
         }
         float radius = this.character_controller.radius;
-        Vector3 vector2 = _hit_position - vector;
-        vector2 = new Vector3(vector2.x, 0f, vector2.z);
-        float sqrMagnitude = vector2.sqrMagnitude;
-        float num = radius * radius;
-        return sqrMagnitude < num;
+        Vector3 horizontal_offset = _hit_position - center_position;
+        horizontal_offset = new Vector3(horizontal_offset.x, 0f, horizontal_offset.z);
+        float sqrMagnitude = horizontal_offset.sqrMagnitude;
+        float sqr_radius = radius * radius;
+        return sqrMagnitude < sqr_radius;
     }
 }
