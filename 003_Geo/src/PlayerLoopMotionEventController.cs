@@ -99,8 +99,7 @@ public class PlayerLoopMotionEventController : IPlayerLoopMotionEventController,
 			{
 				return false;
 			}
-			bool flag = PlayerLoopMotionEventController.check_enable_overwrite((this.current_process == PlayerLoopMotionEventController.Process.Reserve) ? this.reserve_event : this.currentPlayingEvent, _event_type);
-			if (flag)
+			if (PlayerLoopMotionEventController.check_enable_overwrite((this.current_process == PlayerLoopMotionEventController.Process.Reserve) ? this.reserve_event : this.currentPlayingEvent, _event_type))
 			{
 				// When the new event outranks the current one, the old reservation is cancelled
 				// and replaced.
@@ -133,22 +132,22 @@ public class PlayerLoopMotionEventController : IPlayerLoopMotionEventController,
 
 	private static bool check_enable_overwrite(LoopMotionEvent _current, LoopMotionEvent _new)
 	{
-		int num = (int)_current;
-		int num2 = (int)_new;
+		int current_index = (int)_current;
+		int new_index = (int)_new;
 		// A value outside the table never overwrites.
-		if (num < 0 || num >= PlayerLoopMotionEventController.LOOP_MOTION_EVENT_PRIOTITY.Length)
+		if (current_index < 0 || current_index >= PlayerLoopMotionEventController.LOOP_MOTION_EVENT_PRIOTITY.Length)
 		{
 			return false;
 		}
-		if (num2 < 0 || num2 >= PlayerLoopMotionEventController.LOOP_MOTION_EVENT_PRIOTITY.Length)
+		if (new_index < 0 || new_index >= PlayerLoopMotionEventController.LOOP_MOTION_EVENT_PRIOTITY.Length)
 		{
 			return false;
 		}
-		int num3 = PlayerLoopMotionEventController.LOOP_MOTION_EVENT_PRIOTITY[num];
-		int num4 = PlayerLoopMotionEventController.LOOP_MOTION_EVENT_PRIOTITY[num2];
+		int current_priority = PlayerLoopMotionEventController.LOOP_MOTION_EVENT_PRIOTITY[current_index];
+		int new_priority = PlayerLoopMotionEventController.LOOP_MOTION_EVENT_PRIOTITY[new_index];
 		// Equal priority does not overwrite; for example Tired(1) to Stun(2) is allowed, Stun to
 		// Tired is not.
-		return num4 > num3;
+		return new_priority > current_priority;
 	}
 
 	/// <summary>
