@@ -188,19 +188,19 @@ public class OrderTeamEdit : MonoBehaviour, IWindow
 		{
 			// Three target slots; SetTargetList fills the UI arrays from these parallel id/count
 			// pairs.
-			int[] array = new int[3] { orderData.TargetSpeaciesId1, orderData.TargetSpeaciesId2, orderData.TargetSpeaciesId3 };
-			int[] array2 = new int[3] { orderData.TargetCount1, orderData.TargetCount2, orderData.TargetCount3 };
-			OrderCommon.SetTargetList(array, array2, a_target_aragami, a_target_aragami_name_value_text, a_target_aragami_num_value_text, OrderCommon.SetTargetListOption.NumTextSignOnly);
-			int[] array3 = new int[1] { orderData.SubTargetSpeaciesId };
-			int[] array4 = new int[1] { orderData.SubTargetCount };
-			OrderCommon.SetTargetList(array3, array4, a_sub_target_value, a_sub_target_aragami_name_value_text, a_sub_target_aragami_num_value_text, OrderCommon.SetTargetListOption.NumTextSignOnly);
+			int[] target_species_ids = new int[3] { orderData.TargetSpeaciesId1, orderData.TargetSpeaciesId2, orderData.TargetSpeaciesId3 };
+			int[] target_counts = new int[3] { orderData.TargetCount1, orderData.TargetCount2, orderData.TargetCount3 };
+			OrderCommon.SetTargetList(target_species_ids, target_counts, a_target_aragami, a_target_aragami_name_value_text, a_target_aragami_num_value_text, OrderCommon.SetTargetListOption.NumTextSignOnly);
+			int[] sub_target_species_ids = new int[1] { orderData.SubTargetSpeaciesId };
+			int[] sub_target_counts = new int[1] { orderData.SubTargetCount };
+			OrderCommon.SetTargetList(sub_target_species_ids, sub_target_counts, a_sub_target_value, a_sub_target_aragami_name_value_text, a_sub_target_aragami_num_value_text, OrderCommon.SetTargetListOption.NumTextSignOnly);
 			List<int> itemMasterIdList = MasterDataManager.orderRewardDataManager.GetItemMasterIdList(orderData.BaseRewardId);
 			List<int> amountList = MasterDataManager.orderRewardDataManager.GetAmountList(orderData.BaseRewardId);
 			OrderCommon.SetRewardList(itemMasterIdList.ToArray(), amountList.ToArray(), a_reward_value, a_reward_value_name_text, a_reward_value_num_text, a_reward_value_icon);
 		}
-		int[] array5 = new int[1] { orderData.SubTargetRewardId };
-		int[] array6 = new int[1] { orderData.SubTargetNumber };
-		OrderCommon.SetRewardList(array5, array6, a_sub_target_reward_value, a_sub_reward_value_name_text, a_sub_reward_value_num_text, a_sub_reward_value_icon);
+		int[] sub_reward_ids = new int[1] { orderData.SubTargetRewardId };
+		int[] sub_reward_numbers = new int[1] { orderData.SubTargetNumber };
+		OrderCommon.SetRewardList(sub_reward_ids, sub_reward_numbers, a_sub_target_reward_value, a_sub_reward_value_name_text, a_sub_reward_value_num_text, a_sub_reward_value_icon);
 		if (null != order_cancel_button)
 		{
 			switch (SingletonMonoBehaviour<PartyManager>.Instance.GetMyPosition())
@@ -303,12 +303,12 @@ public class OrderTeamEdit : MonoBehaviour, IWindow
 			return;
 		}
 		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
-		List<IPartyMember> list = new List<IPartyMember>(SingletonMonoBehaviour<PartyManager>.Instance.partyMemberMyTop);
-		if (_member_index < list.Count)
+		List<IPartyMember> party_members = new List<IPartyMember>(SingletonMonoBehaviour<PartyManager>.Instance.partyMemberMyTop);
+		if (_member_index < party_members.Count)
 		{
 			if (SingletonDeletable<UIOtherPlayerInfoManager>.IsEntityInstance)
 			{
-				SingletonDeletable<UIOtherPlayerInfoManager>.Instance.SetActiveUIWithSendRequest(list[_member_index].PlayerId, UIOtherPlayerStatus.MenuType.PartyGuest, null);
+				SingletonDeletable<UIOtherPlayerInfoManager>.Instance.SetActiveUIWithSendRequest(party_members[_member_index].PlayerId, UIOtherPlayerStatus.MenuType.PartyGuest, null);
 			}
 			return;
 		}
