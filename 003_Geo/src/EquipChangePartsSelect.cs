@@ -85,20 +85,20 @@ public class EquipChangePartsSelect : MonoBehaviour, IWindow
 		/// </summary>
 		private void set_position(int _index, int _max_index, float _space_size)
 		{
-			int num = _max_index + 1;
+			int button_count = _max_index + 1;
 			// An odd button count adds 50 to the spacing, so the centre button and its neighbours
 			// sit further apart.
-			if (num % 2 != 0)
+			if (button_count % 2 != 0)
 			{
 				_space_size += 50f;
 			}
 			// Sign returns 1 for zero, so the middle index still gets a factor. The Abs of zero
 			// then makes its offset 0.
-			float num2 = Mathf.Sign((float)_index - (float)_max_index / 2f) * -1f;
+			float direction = Mathf.Sign(_index - _max_index / 2f) * -1f;
 			// Ceil rounds half steps up. With 2 buttons (max 1, space 150) the y values are 150
 			// and -150.
-			float num3 = Mathf.Ceil(Mathf.Abs((float)_index - (float)_max_index / 2f)) * num2;
-			root_transform.anchoredPosition = new Vector2(0f, _space_size * num3);
+			float offset_steps = Mathf.Ceil(Mathf.Abs(_index - _max_index / 2f)) * direction;
+			root_transform.anchoredPosition = new Vector2(0f, _space_size * offset_steps);
 		}
 
 		public void RegisterButtonSelectEvent(Action<EquipButtonData> _callback)
@@ -217,19 +217,19 @@ public class EquipChangePartsSelect : MonoBehaviour, IWindow
 	/// </summary>
 	public void Show(ItemMasterData _master_data, Action _close_callback)
 	{
-		List<EquipButtonData> list = new List<EquipButtonData>();
+		List<EquipButtonData> button_datas = new List<EquipButtonData>();
 		ButtonSizeType buttonSizeType = ButtonSizeType.None;
 		switch (_master_data.ArmsCategory)
 		{
 		case Geo.Common.GameParameter.ArmsCategory.Bullets:
-			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.BulletMain));
-			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.BulletSub));
+			button_datas.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.BulletMain));
+			button_datas.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.BulletSub));
 			buttonSizeType = ButtonSizeType.Big;
 			break;
 		case Geo.Common.GameParameter.ArmsCategory.Upgrades:
-			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.Upgrades1));
-			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.Upgrades2));
-			list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.Upgrades3));
+			button_datas.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.Upgrades1));
+			button_datas.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.Upgrades2));
+			button_datas.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.Upgrades3));
 			buttonSizeType = ButtonSizeType.Small;
 			break;
 		// Predator units always use small buttons. Only an unlimited unit (None) adds the main unit slot.
@@ -238,13 +238,13 @@ public class EquipChangePartsSelect : MonoBehaviour, IWindow
 			switch (_master_data.PredatorUnitsSlotLimitType)
 			{
 			case Geo.Common.GameParameter.PredatorUnitsSlotLimitType.None:
-				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnits));
-				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub1));
-				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub2));
+				button_datas.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnits));
+				button_datas.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub1));
+				button_datas.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub2));
 				break;
 			case Geo.Common.GameParameter.PredatorUnitsSlotLimitType.Sub:
-				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub1));
-				list.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub2));
+				button_datas.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub1));
+				button_datas.Add(create_button_data(Geo.Common.GameParameter.EquipPartsType.PredatorUnitsSub2));
 				break;
 			}
 			break;
@@ -252,7 +252,7 @@ public class EquipChangePartsSelect : MonoBehaviour, IWindow
 		// The callback is stored before the close button is wired, so closing always runs the
 		// latest caller's callback.
 		close_callback = _close_callback;
-		set_buttons(list, buttonSizeType);
+		set_buttons(button_datas, buttonSizeType);
 		button_close.SetResponse(on_callback_close);
 		button_close.SetDestinationColor();
 		popup_window.Show();
@@ -274,15 +274,15 @@ public class EquipChangePartsSelect : MonoBehaviour, IWindow
 		// use_buttons is rebuilt on each show, so enable and deselect calls reach only the buttons
 		// shown now.
 		use_buttons.Clear();
-		PartsButton[] array;
+		PartsButton[] buttons;
 		switch (_size_type)
 		{
 		case ButtonSizeType.Small:
-			array = parts_buttons_small;
+			buttons = parts_buttons_small;
 			set_hide_buttons(parts_buttons_big);
 			break;
 		case ButtonSizeType.Big:
-			array = parts_buttons_big;
+			buttons = parts_buttons_big;
 			set_hide_buttons(parts_buttons_small);
 			break;
 		default:
@@ -291,14 +291,13 @@ public class EquipChangePartsSelect : MonoBehaviour, IWindow
 			return;
 		}
 		// Buttons beyond the data count are hidden. Data beyond the button count is dropped.
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < buttons.Length; i++)
 		{
-			PartsButton partsButton = array[i];
+			PartsButton partsButton = buttons[i];
 			if (i < _button_datas.Count)
 			{
 				EquipButtonData data = _button_datas[i];
-				bool flag = set_button_data(partsButton, data, i, _button_datas.Count - 1, 150f);
-				if (flag)
+				if (set_button_data(partsButton, data, i, _button_datas.Count - 1, 150f))
 				{
 					use_buttons.Add(partsButton);
 				}
