@@ -216,7 +216,7 @@ namespace Geo.Common.Packet
         {
             OrderPlayerRemuneration[] remunerationArray;
             // This single counter is reused by all three loops. Each loop resets it to 0.
-            int num;
+            int i;
             if (parameters.ContainsKey(0))
             {
                 this.Result = (OrderResultCode) parameters[0];
@@ -229,11 +229,11 @@ namespace Geo.Common.Packet
             {
                 // Each element becomes one OrderPlayerRemuneration, in the same order. An empty
                 // array gives an empty array, not null.
-                Dictionary<byte, object>[] dictionaryArray = parameters[2] as Dictionary<byte, object>[];
-                remunerationArray = new OrderPlayerRemuneration[dictionaryArray.Length];
-                for (num = 0; num < dictionaryArray.Length; num++)
+                Dictionary<byte, object>[] playerPackets = parameters[2] as Dictionary<byte, object>[];
+                remunerationArray = new OrderPlayerRemuneration[playerPackets.Length];
+                for (i = 0; i < playerPackets.Length; i++)
                 {
-                    remunerationArray[num] = new OrderPlayerRemuneration(dictionaryArray[num]);
+                    remunerationArray[i] = new OrderPlayerRemuneration(playerPackets[i]);
                 }
                 this.PlayerRemuneration = remunerationArray;
             }
@@ -247,21 +247,21 @@ namespace Geo.Common.Packet
             }
             if (parameters.ContainsKey(5))
             {
-                Dictionary<byte, object>[] dictionaryArray2 = parameters[5] as Dictionary<byte, object>[];
-                OrderEventRemuneration[] remunerationArray2 = new OrderEventRemuneration[dictionaryArray2.Length];
-                for (num = 0; num < dictionaryArray2.Length; num++)
+                Dictionary<byte, object>[] eventPackets = parameters[5] as Dictionary<byte, object>[];
+                OrderEventRemuneration[] eventRemunerationArray = new OrderEventRemuneration[eventPackets.Length];
+                for (i = 0; i < eventPackets.Length; i++)
                 {
-                    remunerationArray2[num] = new OrderEventRemuneration(dictionaryArray2[num]);
+                    eventRemunerationArray[i] = new OrderEventRemuneration(eventPackets[i]);
                 }
-                this.EventRemuneration = remunerationArray2;
+                this.EventRemuneration = eventRemunerationArray;
             }
             if (parameters.ContainsKey(6))
             {
-                Dictionary<byte, object>[] dictionaryArray3 = parameters[6] as Dictionary<byte, object>[];
-                OrderFriendly[] friendlyArray = new OrderFriendly[dictionaryArray3.Length];
-                for (num = 0; num < dictionaryArray3.Length; num++)
+                Dictionary<byte, object>[] friendlyPackets = parameters[6] as Dictionary<byte, object>[];
+                OrderFriendly[] friendlyArray = new OrderFriendly[friendlyPackets.Length];
+                for (i = 0; i < friendlyPackets.Length; i++)
                 {
-                    friendlyArray[num] = new OrderFriendly(dictionaryArray3[num]);
+                    friendlyArray[i] = new OrderFriendly(friendlyPackets[i]);
                 }
                 this.Friendly = friendlyArray;
             }
@@ -284,12 +284,12 @@ namespace Geo.Common.Packet
             }
             if (this.PlayerRemuneration != null)
             {
-                Dictionary<byte, object>[] dictionaryArray = new Dictionary<byte, object>[this.PlayerRemuneration.Length];
+                Dictionary<byte, object>[] playerPackets = new Dictionary<byte, object>[this.PlayerRemuneration.Length];
                 for (int i = 0; i < this.PlayerRemuneration.Length; i++)
                 {
-                    dictionaryArray[i] = this.PlayerRemuneration[i].GetPacket();
+                    playerPackets[i] = this.PlayerRemuneration[i].GetPacket();
                 }
-                dictionary[2] = dictionaryArray;
+                dictionary[2] = playerPackets;
             }
             if (this.NoDeathRemunerationDic != null)
             {
@@ -301,21 +301,21 @@ namespace Geo.Common.Packet
             }
             if (this.EventRemuneration != null)
             {
-                Dictionary<byte, object>[] dictionaryArray2 = new Dictionary<byte, object>[this.EventRemuneration.Length];
+                Dictionary<byte, object>[] eventPackets = new Dictionary<byte, object>[this.EventRemuneration.Length];
                 for (int j = 0; j < this.EventRemuneration.Length; j++)
                 {
-                    dictionaryArray2[j] = this.EventRemuneration[j].GetPacket();
+                    eventPackets[j] = this.EventRemuneration[j].GetPacket();
                 }
-                dictionary[5] = dictionaryArray2;
+                dictionary[5] = eventPackets;
             }
             if (this.Friendly != null)
             {
-                Dictionary<byte, object>[] dictionaryArray3 = new Dictionary<byte, object>[this.Friendly.Length];
+                Dictionary<byte, object>[] friendlyPackets = new Dictionary<byte, object>[this.Friendly.Length];
                 for (int k = 0; k < this.Friendly.Length; k++)
                 {
-                    dictionaryArray3[k] = this.Friendly[k].GetPacket();
+                    friendlyPackets[k] = this.Friendly[k].GetPacket();
                 }
-                dictionary[6] = dictionaryArray3;
+                dictionary[6] = friendlyPackets;
             }
             return dictionary;
         }
