@@ -59,12 +59,12 @@ public class LoginBonusDisplayParamData
 		tableDay = _campaign.TableDay;
 		windowName = _campaign.CampaignName;
 		bonusType = _campaign.BonusType;
-		int num = LoginBonusDataManager.toBonusTableKey((int)bonusType, _campaign.TableId);
+		int table_key = LoginBonusDataManager.toBonusTableKey((int)bonusType, _campaign.TableId);
 		// Both ends are counted. For example, start day 1 to end day 7 gives 7 service days.
-		int num2 = (_campaign.EndTime.Date - _campaign.StartTime.Date).Days + 1;
-		set_window_type(_campaign.BonusType, num2);
-		set_base_window_icon_params(windowType, num, _campaign.RecvMap);
-		set_contents_window_icon_params(num, tableDay);
+		int service_days = (_campaign.EndTime.Date - _campaign.StartTime.Date).Days + 1;
+		set_window_type(_campaign.BonusType, service_days);
+		set_base_window_icon_params(windowType, table_key, _campaign.RecvMap);
+		set_contents_window_icon_params(table_key, tableDay);
 	}
 
 	/// <summary>
@@ -128,7 +128,7 @@ public class LoginBonusDisplayParamData
 	/// </summary>
 	private void set_base_window_icon_params_calendar(int _table_id, int _table_pos, int _receive_map)
 	{
-		LoginBonusIcon.CheckedType[] array = to_cheked_map(_receive_map, _table_pos);
+		LoginBonusIcon.CheckedType[] checked_map = to_cheked_map(_receive_map, _table_pos);
 		LoginBonusTableMaster loginBonusTableMaster = MasterDataManager.loginBonusDataManager.FindTableMaster(_table_id);
 		if (!(loginBonusTableMaster == null))
 		{
@@ -141,7 +141,7 @@ public class LoginBonusDisplayParamData
 			baseWindowIconParams = new LoginBonusIconDisplayParam[tableDataAll.Length];
 			for (int i = 0; i < baseWindowIconParams.Length; i++)
 			{
-				baseWindowIconParams[i] = new LoginBonusIconDisplayParam(tableDataAll[i].groupIconType, tableDataAll[i].master_ids[0], 0, array[i]);
+				baseWindowIconParams[i] = new LoginBonusIconDisplayParam(tableDataAll[i].groupIconType, tableDataAll[i].master_ids[0], 0, checked_map[i]);
 			}
 			LoginBonusTableMaster.Element tableData = loginBonusTableMaster.GetTableData(_table_pos);
 			if (tableData != null)
@@ -226,34 +226,33 @@ public class LoginBonusDisplayParamData
 	/// </summary>
 	private LoginBonusIcon.CheckedType[] to_cheked_map(int _map, int _map_pos)
 	{
-		LoginBonusIcon.CheckedType[] array = new LoginBonusIcon.CheckedType[32];
-		for (int i = 0; i < array.Length; i++)
+		LoginBonusIcon.CheckedType[] checked_map = new LoginBonusIcon.CheckedType[32];
+		for (int i = 0; i < checked_map.Length; i++)
 		{
 			if (i > _map_pos - 2)
 			{
-				array[i] = LoginBonusIcon.CheckedType.None;
+				checked_map[i] = LoginBonusIcon.CheckedType.None;
 				continue;
 			}
 			switch (bonusType)
 			{
 			default:
-				array[i] = LoginBonusIcon.CheckedType.Checked;
+				checked_map[i] = LoginBonusIcon.CheckedType.Checked;
 				break;
 			case LoginBonusRes.BonusType.Every:
 			{
-				bool flag = ((uint)_map & (uint)(1 << i)) != 0;
-				if (flag)
+				if (((uint)_map & (uint)(1 << i)) != 0)
 				{
-					array[i] = LoginBonusIcon.CheckedType.Checked;
+					checked_map[i] = LoginBonusIcon.CheckedType.Checked;
 				}
 				else
 				{
-					array[i] = LoginBonusIcon.CheckedType.OnlyMask;
+					checked_map[i] = LoginBonusIcon.CheckedType.OnlyMask;
 				}
 				break;
 			}
 			}
 		}
-		return array;
+		return checked_map;
 	}
 }
