@@ -137,23 +137,23 @@ public class ArmsGradeUpDetail : MonoBehaviour
 			this.item_detail.InitalizeCreated( _detail_type );
 		}
 		// タブボタン.
-		GameObject obj1 = this.find_child_object(_root_object, PATH_BUTTON_TAB);
-		RectTransform rt_button_1 = obj1.GetComponent<RectTransform>();
+		GameObject tab_object = this.find_child_object(_root_object, PATH_BUTTON_TAB);
+		RectTransform rt_button_1 = tab_object.GetComponent<RectTransform>();
 		// The button and its filter child get the same size so the filter covers the whole button.
 		rt_button_1.sizeDelta = this.tab_button_size;
 
-		GameObject obj2 =
+		GameObject filter_object =
 			this.find_child_object( _root_object, PATH_BUTTON_TAB + PATH_FILTER );
-		RectTransform rt_button_3 = obj2.GetComponent<RectTransform>();
-		rt_button_3.sizeDelta = this.tab_button_size;
+		RectTransform rt_filter = filter_object.GetComponent<RectTransform>();
+		rt_filter.sizeDelta = this.tab_button_size;
 
-		GameObject obj3 =
+		GameObject text_object =
 			this.find_child_object(_root_object, PATH_BUTTON_TAB + PATH_TEXT);
-		this.text_tab_button = obj3.GetComponent<Text>();
+		this.text_tab_button = text_object.GetComponent<Text>();
 
 		// Adds a CommonButton to the tab object if it has none, so the prefab does not need one.
 		this.tab_button =
-			GameObjectExtention.GetComponentWithAdd<CommonButton>( obj1 );
+			GameObjectExtention.GetComponentWithAdd<CommonButton>( tab_object );
 		// キャプションに登録.
 		this.item_detail.AddTabButton(
 			this.tab_button,
