@@ -45,8 +45,7 @@ public class PushBackUpdater : MonoBehaviour {
         {
             case PushBackUpdater.UpdateState.KeepTouch:
                 {
-                    bool flag = this.check_invalid_touched_collider();
-                    if (!flag)
+                    if (!this.check_invalid_touched_collider())
                     {
                         this.InitState();
                     }
@@ -113,20 +112,18 @@ public class PushBackUpdater : MonoBehaviour {
         {
             return;
         }
-        Vector3 vector = this.calc_push_back_vector();
-        this.callback_on_push_back.Invoke(vector);
+        this.callback_on_push_back.Invoke(this.calc_push_back_vector());
     }
 
     private PushBackUpdater.UpdateState select_update_state(Transform _target_transform, HitVolumeInfo _hit_volume_info)
     {
-        bool flag = this.push_back_controller.IsDisabledPushBack(_hit_volume_info);
-        if (flag)
+        if (this.push_back_controller.IsDisabledPushBack(_hit_volume_info))
         {
             return PushBackUpdater.UpdateState.KeepTouchNoPushOut;
         }
         bool isDisablePushBack = this.push_back_controller.isDisablePushBack;
-        bool flag2 = SingletonDeletableMonoBehaviour<EnemyManager>.Instance.IsDisablePushBack(_hit_volume_info.Id);
-        if (isDisablePushBack || flag2)
+        bool is_enemy_push_back_disabled = SingletonDeletableMonoBehaviour<EnemyManager>.Instance.IsDisablePushBack(_hit_volume_info.Id);
+        if (isDisablePushBack || is_enemy_push_back_disabled)
         {
             return PushBackUpdater.UpdateState.KeepTouchNoPushOut;
         }
@@ -167,7 +164,7 @@ public class PushBackUpdater : MonoBehaviour {
     /// </summary>
     private Vector3 calc_push_back_vector()
     {
-        Vector3 vector = Vector3.zero;
+        Vector3 push_back = Vector3.zero;
         for (int i = 0; i < this.list_touching_collider.Count; i++)
         {
             Collider collider = this.list_touching_collider[i];
@@ -175,19 +172,19 @@ public class PushBackUpdater : MonoBehaviour {
             {
                 Vector3 a = base.transform.position - this.get_closest_point(collider);
                 a.y = 0f;
-                vector += this.radius * a.normalized - a;
+                push_back += this.radius * a.normalized - a;
             }
         }
-        if (vector != Vector3.zero)
+        if (push_back != Vector3.zero)
         {
-            vector /= (float)this.list_touching_collider.Count;
+            push_back /= this.list_touching_collider.Count;
         }
         if (this.prev_amount != Vector3.zero)
         {
-            vector = Vector3.Slerp(vector, this.prev_amount, 0.5f);
+            push_back = Vector3.Slerp(push_back, this.prev_amount, 0.5f);
         }
-        this.prev_amount = vector;
-        return vector;
+        this.prev_amount = push_back;
+        return push_back;
     }
 
     private Vector3 get_closest_point(Collider _collider)
