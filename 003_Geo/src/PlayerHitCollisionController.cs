@@ -96,8 +96,8 @@ public class PlayerHitCollisionController : IPlayerHitCollisionController, IPlay
 		IPuppeteer operationUnit = this.player_controller.GetOperationUnit<IPuppeteer>(OperationUnitType.Puppeteer);
 		operationUnit.SetHitCallback(new CollisionTimeLineController.OnCallbackMeleeHit(this.on_hit_melee_attack));
 		operationUnit.SetCollisionEvent(new Action<CollisionTimelineEventAttribute, bool>(this.on_collision_event));
-		IProjectileController operationUnit2 = this.player_controller.GetOperationUnit<IProjectileController>(OperationUnitType.ProjectileController);
-		operationUnit2.SetHitCallback(new OnHitProjectile(this.on_hit_projectile));
+		IProjectileController projectileController = this.player_controller.GetOperationUnit<IProjectileController>(OperationUnitType.ProjectileController);
+		projectileController.SetHitCallback(new OnHitProjectile(this.on_hit_projectile));
 	}
 
 	public void AttachToManager()
@@ -193,8 +193,7 @@ public class PlayerHitCollisionController : IPlayerHitCollisionController, IPlay
 		// Guard precedence: current guard, then a successful auto guard, then parry, which wins
 		// over both.
 		GameParameter.GuardLevel guardLevel = this.player_controller.CurrentGuardState;
-		bool flag = this.player_controller.TryAutoGuard();
-		if (flag)
+		if (this.player_controller.TryAutoGuard())
 		{
 			guardLevel = GameParameter.GuardLevel.Full_Successful;
 		}
@@ -205,13 +204,13 @@ public class PlayerHitCollisionController : IPlayerHitCollisionController, IPlay
 		// Stamina is charged from the final guard level, so parry and auto guard cost nothing.
 		this.use_guard_stamina(guardLevel);
 		Vector3 position = this.player_controller.transform.position;
-		Vector3 vector = position - _hit_pos;
+		Vector3 hitDirection = position - _hit_pos;
 		// Only the horizontal direction from the hit point to the player is kept, so reactions
 		// never tilt up or down.
-		vector.y = 0f;
+		hitDirection.y = 0f;
 		// Skill effects may lower the level after super armor is applied.
 		damageLevel = this.skill_effect.ReduceDamageLevel(damageLevel);
-		this.damage_manager.PlayDamageEventMotion(damageLevel, guardLevel, vector);
+		this.damage_manager.PlayDamageEventMotion(damageLevel, guardLevel, hitDirection);
 		FieldObjectType objectType = this.player_controller.FieldObjectId.objectType;
 		FieldObjectCollided data = PlayerControllerUtilities.CreateEnemyMeleeCollidedData(_enemy_object_id, _action_unique_id, _attack_info.attackParamId, objectType, this.player_controller.FieldObjectId, damageLevel, guardLevel);
 		SingletonDeletableMonoBehaviour<Field3DCommManager>.Instance.SendCollideHit(data);
@@ -253,8 +252,7 @@ public class PlayerHitCollisionController : IPlayerHitCollisionController, IPlay
 			damageLevel = GameParameter.DamageLevel.Level_Air_NoReaction;
 		}
 		GameParameter.GuardLevel guardLevel = this.player_controller.CurrentGuardState;
-		bool flag = this.player_controller.TryAutoGuard();
-		if (flag)
+		if (this.player_controller.TryAutoGuard())
 		{
 			guardLevel = GameParameter.GuardLevel.Full_Successful;
 		}
@@ -264,10 +262,10 @@ public class PlayerHitCollisionController : IPlayerHitCollisionController, IPlay
 		}
 		this.use_guard_stamina(guardLevel);
 		Vector3 position = this.player_controller.transform.position;
-		Vector3 vector = position - _aoe_pos;
-		vector.y = 0f;
+		Vector3 hitDirection = position - _aoe_pos;
+		hitDirection.y = 0f;
 		damageLevel = this.skill_effect.ReduceDamageLevel(damageLevel);
-		this.damage_manager.PlayDamageEventMotion(damageLevel, guardLevel, vector);
+		this.damage_manager.PlayDamageEventMotion(damageLevel, guardLevel, hitDirection);
 		FieldObjectType objectType = this.player_controller.FieldObjectId.objectType;
 		FieldObjectCollided data = PlayerControllerUtilities.CreateEnemyAoeCollidedData(attackParameterId, _object_id, objectType, this.player_controller.FieldObjectId, damageLevel, guardLevel);
 		SingletonDeletableMonoBehaviour<Field3DCommManager>.Instance.SendCollideHit(data);
@@ -309,8 +307,7 @@ public class PlayerHitCollisionController : IPlayerHitCollisionController, IPlay
 			damageLevel = GameParameter.DamageLevel.Level_Air_NoReaction;
 		}
 		GameParameter.GuardLevel guardLevel = this.player_controller.CurrentGuardState;
-		bool flag = this.player_controller.TryAutoGuard();
-		if (flag)
+		if (this.player_controller.TryAutoGuard())
 		{
 			guardLevel = GameParameter.GuardLevel.Full_Successful;
 		}
