@@ -85,49 +85,49 @@ public class GarageMenuButtons
 
 	private string GetButtonComponentPath(GarageMenuButtons.ButtonType _type)
 	{
-		string text = "Buttons";
+		string path = "Buttons";
 		switch (_type)
 		{
 		case GarageMenuButtons.ButtonType.Extend:
-			text += "/GarageExtendButton";
+			path += "/GarageExtendButton";
 			break;
 		case GarageMenuButtons.ButtonType.ButtonLeft:
-			text += "/GarageButtonLeft";
+			path += "/GarageButtonLeft";
 			break;
 		case GarageMenuButtons.ButtonType.ButtonRight:
-			text += "/GarageButtonRight";
+			path += "/GarageButtonRight";
 			break;
 		case GarageMenuButtons.ButtonType.ButtonChange:
-			text += "/GarageChange/MenuChangeButton";
+			path += "/GarageChange/MenuChangeButton";
 			break;
 		case GarageMenuButtons.ButtonType.Category:
-			text += "/ChangeMenu/GarageCategoryButton";
+			path += "/ChangeMenu/GarageCategoryButton";
 			break;
 		case GarageMenuButtons.ButtonType.Sort:
-			text += "/ChangeMenu/GarageSortButton";
+			path += "/ChangeMenu/GarageSortButton";
 			break;
 		}
-		return text;
+		return path;
 	}
 
 	private void SetupObject()
 	{
 		this.SetupButtonObject();
 		this.SetupTextObject();
-		CommonButton commonButton = this.array_button[3];
-		if (commonButton != null && commonButton.gameObject != null)
+		CommonButton changeButton = this.array_button[3];
+		if (changeButton != null && changeButton.gameObject != null)
 		{
-			this.garage_change_button = new GarageChangeButton(commonButton.gameObject);
+			this.garage_change_button = new GarageChangeButton(changeButton.gameObject);
 		}
-		CommonButton commonButton2 = this.array_button[0];
-		if (commonButton2 != null && commonButton2.gameObject != null)
+		CommonButton extendButton = this.array_button[0];
+		if (extendButton != null && extendButton.gameObject != null)
 		{
-			OrbTextUI component = commonButton2.gameObject.GetComponent<OrbTextUI>();
+			OrbTextUI component = extendButton.gameObject.GetComponent<OrbTextUI>();
 			if (component != null)
 			{
 				this.orb_text = new OrbText(component);
 			}
-			commonButton2.SetDeactive();
+			extendButton.SetDeactive();
 		}
 		// The Sort label is filled in even though the Sort button is hidden just below.
 		string choiceText = Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Sort);
@@ -135,18 +135,18 @@ public class GarageMenuButtons
 		{
 			this.text_button_sort.text = choiceText;
 		}
-		CommonButton commonButton3 = this.array_button[5];
-		if (commonButton3 != null && commonButton3.gameObject != null)
+		CommonButton sortButton = this.array_button[5];
+		if (sortButton != null && sortButton.gameObject != null)
 		{
-			commonButton3.gameObject.SetActive(false);
+			sortButton.gameObject.SetActive(false);
 		}
-		CommonButton commonButton4 = this.array_button[4];
-		if (commonButton4 != null && commonButton4.gameObject != null)
+		CommonButton categoryButton = this.array_button[4];
+		if (categoryButton != null && categoryButton.gameObject != null)
 		{
 			// Assumes the Category button carries a RectTransform; a plain Transform would throw
 			// here.
-			RectTransform component2 = commonButton4.gameObject.GetComponent<RectTransform>();
-			component2.anchoredPosition = Vector3.zero;
+			RectTransform categoryRect = categoryButton.gameObject.GetComponent<RectTransform>();
+			categoryRect.anchoredPosition = Vector3.zero;
 		}
 	}
 
@@ -198,8 +198,8 @@ public class GarageMenuButtons
 		// Re-registers every slot with its own index on each Init; a slot that SetupButtonObject
 		// could not fill throws here, because this loop has no null check.
 		int i = 0;
-		int num = this.array_button.Length;
-		while (i < num)
+		int buttonCount = this.array_button.Length;
+		while (i < buttonCount)
 		{
 			this.array_button[i].SetResponse(new CommonButton.CallbackWithInteger(this.callback_button), i);
 			i++;
@@ -213,9 +213,9 @@ public class GarageMenuButtons
 		{
 			this.garage_change_button.RotationArrowReq();
 		}
-		CommonButton button = this.get_button(GarageMenuButtons.ButtonType.ButtonLeft);
-		CommonButton button2 = this.get_button(GarageMenuButtons.ButtonType.ButtonRight);
-		if (button == null || button2 == null)
+		CommonButton leftButton = this.get_button(GarageMenuButtons.ButtonType.ButtonLeft);
+		CommonButton rightButton = this.get_button(GarageMenuButtons.ButtonType.ButtonRight);
+		if (leftButton == null || rightButton == null)
 		{
 			return;
 		}
@@ -228,15 +228,15 @@ public class GarageMenuButtons
 			{
 				// Index 1 makes a left-button click dispatch as ButtonLeft, which opens the sell
 				// popup.
-				button.SetResponse(new CommonButton.CallbackWithInteger(this.callback_button), 1);
+				leftButton.SetResponse(new CommonButton.CallbackWithInteger(this.callback_button), 1);
 				this.text_button_left.text = Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Sell);
 				this.text_button_right.text = Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.PickUp);
 			}
 		}
 		else
 		{
-			button.SetNonResponse();
-			button.SetDeactive();
+			leftButton.SetNonResponse();
+			leftButton.SetDeactive();
 			this.text_button_right.text = Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Deposit);
 		}
 	}
@@ -259,20 +259,20 @@ public class GarageMenuButtons
 	/// </summary>
 	public void ItemChangeButton(InventoryItemParameter _parameter)
 	{
-		CommonButton commonButton = this.get_button(GarageMenuButtons.ButtonType.ButtonLeft);
-		CommonButton commonButton2 = this.get_button(GarageMenuButtons.ButtonType.ButtonRight);
-		if (commonButton == null || commonButton2 == null)
+		CommonButton leftButton = this.get_button(GarageMenuButtons.ButtonType.ButtonLeft);
+		CommonButton rightButton = this.get_button(GarageMenuButtons.ButtonType.ButtonRight);
+		if (leftButton == null || rightButton == null)
 		{
 			return;
 		}
 		if (_parameter == null)
 		{
-			commonButton.gameObject.SetActive(false);
-			commonButton2.gameObject.SetActive(false);
+			leftButton.gameObject.SetActive(false);
+			rightButton.gameObject.SetActive(false);
 			return;
 		}
 		// Only the right button is shown here; in Deposit view the left one stays as Init left it.
-		commonButton2.gameObject.SetActive(true);
+		rightButton.gameObject.SetActive(true);
 		switch (this.current_garage_type)
 		{
 		case GarageType.Deposit:
@@ -286,25 +286,25 @@ public class GarageMenuButtons
 				// deposited.
 				if (equipPartsType <= EquipPartsType.PredatorUnitsSub2)
 				{
-					commonButton2.SetDeactive();
+					rightButton.SetDeactive();
 					break;
 				}
 			}
-			commonButton2.SetResponse(new CommonButton.CallbackWithInteger(this.callback_button), 2);
+			rightButton.SetResponse(new CommonButton.CallbackWithInteger(this.callback_button), 2);
 			break;
 		}
 		case GarageType.PickUp:
-			commonButton.gameObject.SetActive(true);
+			leftButton.gameObject.SetActive(true);
 			// Locked items cannot be sold, but they can still be picked up.
 			if (_parameter.isLock)
 			{
-				commonButton.SetDeactive();
+				leftButton.SetDeactive();
 			}
 			else
 			{
-				commonButton.SetResponse(new CommonButton.CallbackWithInteger(this.callback_button), 1);
+				leftButton.SetResponse(new CommonButton.CallbackWithInteger(this.callback_button), 1);
 			}
-			commonButton2.SetResponse(new CommonButton.CallbackWithInteger(this.callback_button), 2);
+			rightButton.SetResponse(new CommonButton.CallbackWithInteger(this.callback_button), 2);
 			break;
 		}
 	}
@@ -381,8 +381,8 @@ public class GarageMenuButtons
 	public void SetButtonsEnable(bool _is_enable)
 	{
 		int i = 0;
-		int num = this.array_button.Length;
-		while (i < num)
+		int buttonCount = this.array_button.Length;
+		while (i < buttonCount)
 		{
 			CommonButton commonButton = this.array_button[i];
 			if (!(commonButton == null) && !commonButton.isDeactive)
