@@ -193,23 +193,23 @@ public class CharaCreatePopUpWindow : ICharaCreatePopup, IWindow {
     void set_max_parameter_count( LooksParameterType _type ) {
         // パーツの個数を取得.
         int gender  = 0;
-        int num     = MasterDataManager.charaCreateDataManager.GetMaxCount( _type, ( Geo.Common.Player.LooksParameters.SexTypeCode )gender );
+        int max_count = MasterDataManager.charaCreateDataManager.GetMaxCount( _type, ( Geo.Common.Player.LooksParameters.SexTypeCode )gender );
 
         switch( _type ) {
         case LooksParameterType.HairColor:
-            a_max_param_num[( int )PopUpParam.HAIR, 1]  = num;
+            a_max_param_num[( int )PopUpParam.HAIR, 1]  = max_count;
             break;
         case LooksParameterType.SkinColor:
-            a_max_param_num[( int )PopUpParam.BODY, 0]  = num;
+            a_max_param_num[( int )PopUpParam.BODY, 0]  = max_count;
             break;
         case LooksParameterType.EyeColor:
-            a_max_param_num[( int )PopUpParam.FACE, 1]  = num;
+            a_max_param_num[( int )PopUpParam.FACE, 1]  = max_count;
             break;
         case LooksParameterType.HairStyle:
-            a_max_param_num[( int )PopUpParam.HAIR, 0]  = num;
+            a_max_param_num[( int )PopUpParam.HAIR, 0]  = max_count;
             break;
         case LooksParameterType.Face:
-            a_max_param_num[( int )PopUpParam.FACE, 0]  = num;
+            a_max_param_num[( int )PopUpParam.FACE, 0]  = max_count;
             break;
         default:
             break;
