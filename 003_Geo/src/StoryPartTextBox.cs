@@ -161,16 +161,16 @@ public class StoryPartTextBox {
 
     public void SetText(string _text , StoryPartTextSize _size , Color32 _color , AutoTypeText.TypeSpeed _speed)
     {
-        int num = (int)_size;
+        int param_index = (int)_size;
 
         // An undefined size falls back to row 0, which is font size 24.
-        if ( num < 0 || num >= a_text_param.Length )
+        if ( param_index < 0 || param_index >= a_text_param.Length )
         {
-            num = 0;
+            param_index = 0;
         }
 
-        text_main.fontSize = a_text_param[num].fontSize;
-        text_main.rectTransform.anchoredPosition = a_text_param[num].anchordPos;
+        text_main.fontSize = a_text_param[param_index].fontSize;
+        text_main.rectTransform.anchoredPosition = a_text_param[param_index].anchordPos;
         text_main.color = _color;
 
         // Size, position and colour are set before the text is handed over, so the new line is
