@@ -242,8 +242,8 @@ internal class ButtonListManager
             return;
         }
 
-        int num = a_buttons.Count;
-        for (int i = 0; i < num; i++)
+        int button_count = a_buttons.Count;
+        for (int i = 0; i < button_count; i++)
         {
             a_buttons[i].OnPointerEvent( _eventDat.touchObject, _eventDat.touchPosition, _eventDat.pointerId, _eventDat.isTouchDown);
         }
@@ -254,8 +254,8 @@ internal class ButtonListManager
     public void InitializePreTouchIvent()
     {
         bool bRemove = false;
-        int num = a_buttons.Count;
-        for (int i = 0; i < num; i++)
+        int button_count = a_buttons.Count;
+        for (int i = 0; i < button_count; i++)
         {
             Element element = a_buttons[i];
             if(element.button == null)
@@ -293,7 +293,7 @@ internal class ButtonListManager
         // fields stay Invalid.
         if( null == button_event ) return;
 
-        for( int i = 0, num = a_buttons.Count ; i < num; i++ )
+        for( int i = 0, button_count = a_buttons.Count ; i < button_count; i++ )
         {
             Element button_element = a_buttons[i];
             // イベント結果を取得する
