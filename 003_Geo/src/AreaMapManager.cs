@@ -87,31 +87,31 @@ public partial class AreaMapManager : SingletonDeletableMonoBehaviour<AreaMapMan
 		//変更する
 		a_current_lock[index] = _is_lock_ui;
 
-		bool flag = true;
+		bool is_unlocked = true;
 
 		//どのモードからも許可が出ていたら動かす
 		for(int i = 0; i < a_current_lock.Length; ++i)
 		{
 			if(a_current_lock[i])
 			{
-				flag = false;
+				is_unlocked = false;
 				break;
 			}
 		}
 
 		// Controls are enabled only when no lock slot is set, so one caller releasing its own mode
 		// never unlocks the screen while another mode still holds it.
-		IsEnableControll = flag;
+		IsEnableControll = is_unlocked;
 
 		//全員に伝達
 		for(int i = 0; i < a_field_point.Length; ++i)
 		{
-			a_field_point[i].SetEnableButton(flag);
+			a_field_point[i].SetEnableButton(is_unlocked);
 		}
 
 		// While locked, the back button stops responding; it is re-armed with the same callback
 		// once every lock clears.
-		if(flag)
+		if(is_unlocked)
 		{
 			return_button.SetResponse(on_button_event);
 		}
