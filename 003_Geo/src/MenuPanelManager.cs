@@ -98,8 +98,7 @@ public class MenuPanelManager : SingletonDeletableMonoBehaviour<MenuPanelManager
 	// ----------------------------------------------- //
 	private GameObject get_gameobject(string _path)
 	{
-		GameObject obj = UIManager.FindChildObject(_path);
-		return obj;
+		return UIManager.FindChildObject(_path);
 	}
 
 
@@ -552,8 +551,7 @@ public class MenuPanelManager : SingletonDeletableMonoBehaviour<MenuPanelManager
 		public void SetButtonActive( LockType _lock_type, bool _b_active )
 		{
 			// Flags store "locked", the inverse of the active argument.
-			bool flag = !_b_active;
-			a_lock_flag[(int)_lock_type] = flag;
+			a_lock_flag[(int)_lock_type] = !_b_active;
 
 			// While forced untouchable the flag is recorded but the button is left alone; release
 			// reapplies all flags.
