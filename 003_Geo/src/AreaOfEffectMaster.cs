@@ -37,18 +37,18 @@ public class AreaOfEffectMaster
 
 		// スケール
 		var scales = _data.Scale.Split( SYMBOL_SEPARATOR, 3);
-		var num = scales.Length;
+		var part_count = scales.Length;
 
 		float x = 0f;
 		// Missing or unparsable parts become 0, so "2" gives (2,0,0). Parsing uses the current
 		// culture's number format.
-		if(0<num && !float.TryParse(scales[0], out x) ){ x=0f; }
+		if(0<part_count && !float.TryParse(scales[0], out x) ){ x=0f; }
 
 		float y = 0f;
-		if(1<num && !float.TryParse(scales[1], out y) ){ y=0f; }
+		if(1<part_count && !float.TryParse(scales[1], out y) ){ y=0f; }
 
 		float z = 0f;
-		if(2<num && !float.TryParse(scales[2], out z) ){ z=0f; }
+		if(2<part_count && !float.TryParse(scales[2], out z) ){ z=0f; }
 
 		// The scale parts are passed in x, y, z order as width, height and depth.
 		this.collisionParameter = new LocationCollisionParameter( type, x, y, z );
