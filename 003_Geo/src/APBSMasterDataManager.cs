@@ -60,7 +60,7 @@ public class ItemIconMasterDataManager : Singleton<ItemIconMasterDataManager>, I
 
 		string path = "Data/MasterData/" + Geo.MasterData.ItemIconData.MASTER_BASE_NAME;
 
-		Singleton<ResourceManager>.Instance.LoadResourceAsync<TextAsset>(path, (int)0, load_object_callback, ResourceManager.ResourceLocation.Auto);
+		Singleton<ResourceManager>.Instance.LoadResourceAsync<TextAsset>(path, 0, load_object_callback, ResourceManager.ResourceLocation.Auto);
 
 		load_icon_material();
 	}
@@ -834,7 +834,7 @@ public class ShopMasterDataManager : Singleton<ShopMasterDataManager>, IMasterDa
 	{
 		isLoadEnd = false;
 		string path = "Data/MasterData/" + Geo.MasterData.ShopData.MASTER_BASE_NAME;
-		Singleton<ResourceManager>.Instance.LoadResourceAsync<TextAsset>(path, (int)0, load_object_callback, ResourceManager.ResourceLocation.Auto);
+		Singleton<ResourceManager>.Instance.LoadResourceAsync<TextAsset>(path, 0, load_object_callback, ResourceManager.ResourceLocation.Auto);
 	}
 
 	/// <summary>
@@ -999,7 +999,7 @@ public class TrapMasterDataManager : Singleton<TrapMasterDataManager>, IMasterDa
 	{
 		isLoadEnd = false;
 		string path = "Data/MasterData/" + Geo.MasterData.Item_TrapData.MASTER_BASE_NAME;
-		Singleton<ResourceManager>.Instance.LoadResourceAsync<TextAsset>(path, (int)0, load_object_callback, ResourceManager.ResourceLocation.Auto);
+		Singleton<ResourceManager>.Instance.LoadResourceAsync<TextAsset>(path, 0, load_object_callback, ResourceManager.ResourceLocation.Auto);
 	}
 
 	/// <summary>
