@@ -2775,11 +2775,11 @@ public class PlayerController : MonoBehaviour
 			// Non-owners get an empty status, because only the owner's stats are known locally.
 			return new PlayerAttackStatus();
 		}
-		PlayerAttackStatus s = new PlayerAttackStatus();
-		s.ObjectId = FieldObjectId.CreateFieldObjectIdFromPlayerId( PlayerId );
-		s.Level = PlayerStatusManager.Instance.currentLevel;
-		s.BurstLevel = (int)this.player_burst.burstLevel;
-		s.Status.Primary.ApplyPoint( new int[] {
+		PlayerAttackStatus attack_status = new PlayerAttackStatus();
+		attack_status.ObjectId = FieldObjectId.CreateFieldObjectIdFromPlayerId( PlayerId );
+		attack_status.Level = PlayerStatusManager.Instance.currentLevel;
+		attack_status.BurstLevel = (int)this.player_burst.burstLevel;
+		attack_status.Status.Primary.ApplyPoint( new int[] {
 			PlayerStatusManager.Instance.basePower,
 			PlayerStatusManager.Instance.baseVitality,
 			PlayerStatusManager.Instance.baseIntelligence,
@@ -2787,10 +2787,10 @@ public class PlayerController : MonoBehaviour
 			PlayerStatusManager.Instance.baseTechnic,
 			PlayerStatusManager.Instance.baseLuck
 		} );
-		s.Status.Secondary.MeleeAttackPower[StatusCategory.Base] = PlayerStatusManager.Instance.MeleeAttack;
-		s.Status.Secondary.GunsAttackPower[StatusCategory.Base] = PlayerStatusManager.Instance.GunAttack;
+		attack_status.Status.Secondary.MeleeAttackPower[StatusCategory.Base] = PlayerStatusManager.Instance.MeleeAttack;
+		attack_status.Status.Secondary.GunsAttackPower[StatusCategory.Base] = PlayerStatusManager.Instance.GunAttack;
 		EquipItemCollection equip_collection = GameManager.Instance.playerEquipItemCollection;
-		s.Status.BindEquipStatusEvent( ( p, status, c )=> {
+		attack_status.Status.BindEquipStatusEvent( ( p, status, c )=> {
 			{
 				EquipItemData melee_data = equip_collection[EquipPartsType.Blade];
 				if( melee_data.isValid ) {
@@ -2817,7 +2817,7 @@ public class PlayerController : MonoBehaviour
 				}
 			}
 		} );
-		s.Status.BindVolatileStatusEvent( ( p, status, c )=> {
+		attack_status.Status.BindVolatileStatusEvent( ( p, status, c )=> {
 		} );
 
 		List<IDamageStream> abyss_damage_stream = new List<IDamageStream>();
@@ -2834,12 +2834,12 @@ public class PlayerController : MonoBehaviour
 				}
 			}
 		}
-		s.EnchantDamageStream = abyss_damage_stream;
+		attack_status.EnchantDamageStream = abyss_damage_stream;
 
 		// ダメージの計算目的で事前に行う計算
-		s.Status.Refresh( PlayerStatusSet.RefreshType.Temporary, new VolatileCondition(), s.Level );
+		attack_status.Status.Refresh( PlayerStatusSet.RefreshType.Temporary, new VolatileCondition(), attack_status.Level );
 
-		return s;
+		return attack_status;
 	}
 
 
