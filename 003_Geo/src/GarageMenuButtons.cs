@@ -122,10 +122,10 @@ public class GarageMenuButtons
 		CommonButton extendButton = this.array_button[0];
 		if (extendButton != null && extendButton.gameObject != null)
 		{
-			OrbTextUI component = extendButton.gameObject.GetComponent<OrbTextUI>();
-			if (component != null)
+			OrbTextUI orbTextUI = extendButton.gameObject.GetComponent<OrbTextUI>();
+			if (orbTextUI != null)
 			{
-				this.orb_text = new OrbText(component);
+				this.orb_text = new OrbText(orbTextUI);
 			}
 			extendButton.SetDeactive();
 		}
@@ -161,8 +161,8 @@ public class GarageMenuButtons
 			GameObject gameObject = SingletonMonoBehaviour<GarageMenuManager>.Instance.FindChildObject(buttonComponentPath);
 			if (!(gameObject == null))
 			{
-				CommonButton component = gameObject.GetComponent<CommonButton>();
-				if (component != null)
+				CommonButton commonButton = gameObject.GetComponent<CommonButton>();
+				if (commonButton != null)
 				{
 					this.array_button[i] = gameObject.GetComponent<CommonButton>();
 				}
