@@ -312,12 +312,12 @@ public class OrderTeamEdit : MonoBehaviour, IWindow
 			}
 			return;
 		}
-		FriendListWindow component = base.transform.Find("FriendListWindow").gameObject.GetComponent<FriendListWindow>();
-		if (null == component)
+		FriendListWindow friend_list_window = base.transform.Find("FriendListWindow").gameObject.GetComponent<FriendListWindow>();
+		if (null == friend_list_window)
 		{
 			return;
 		}
-		component.ShowFriendRequest(FriendListWindow.MenuType.PartyInvite);
+		friend_list_window.ShowFriendRequest(FriendListWindow.MenuType.PartyInvite);
 	}
 
 	public void Update()
