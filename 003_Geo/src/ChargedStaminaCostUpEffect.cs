@@ -11,7 +11,7 @@ public class ChargedStaminaCostUpEffect : AbyssFactorEffect {
     {
         // The value is a percent. For example, 20 makes the charge rate 1.2 times its current
         // value, and several effects compound.
-        float num = (float)base.Value * 0.01f;
-        _stamina.ChargeReduceRate *= 1f + num;
+        float rate_up = base.Value * 0.01f;
+        _stamina.ChargeReduceRate *= 1f + rate_up;
     }
 }

@@ -79,12 +79,12 @@ public class PlayerSkillEffectController : IPlayerOperationUnit, IPlayerSkillEff
         {
             return _use_stamina;
         }
-        int num = this.dic_skilleffect[SkillEffectType.AbyssGear].reduceStamina.CalcReduce(_type, _use_stamina);
+        int reduced_stamina = this.dic_skilleffect[SkillEffectType.AbyssGear].reduceStamina.CalcReduce(_type, _use_stamina);
         if (this.act_ctrl_manager.IsCurrentAbyssDrive())
         {
-            num = this.dic_skilleffect[SkillEffectType.AbyssDrive].reduceStamina.CalcReduce(_type, num);
+            reduced_stamina = this.dic_skilleffect[SkillEffectType.AbyssDrive].reduceStamina.CalcReduce(_type, reduced_stamina);
         }
-        return num;
+        return reduced_stamina;
     }
 
     public DamageLevel ReduceDamageLevel(DamageLevel _base)

@@ -16,9 +16,9 @@ public class ReduceDamageLevelEffect : AbyssFactorEffect {
         // The stored value is read as a DamageLevel. Only a higher rank replaces the current
         // reduction, so the strongest of several effects wins.
         DamageLevel damageLevel = (DamageLevel)((byte)base.Value);
-        int num = DamageLevelUtility.CalcLevelToRank(damageLevel);
-        int num2 = DamageLevelUtility.CalcLevelToRank(_target.ReduceStagger);
-        if (num > num2)
+        int new_rank = DamageLevelUtility.CalcLevelToRank(damageLevel);
+        int current_rank = DamageLevelUtility.CalcLevelToRank(_target.ReduceStagger);
+        if (new_rank > current_rank)
         {
             _target.ReduceStagger = damageLevel;
         }

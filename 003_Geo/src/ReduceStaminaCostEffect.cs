@@ -11,7 +11,7 @@ public class ReduceStaminaCostEffect : AbyssFactorEffect {
     {
         // The value is a percent reduction, compounded. For example, 20 and then 10 gives 0.8 ×
         // 0.9 = 0.72. Values above 100 make the rate negative, which CalcReduce clamps to 0.
-        float num = (float)base.Value * 0.01f;
-        _stamina.CommonReduceRate *= 1f - num;
+        float reduce_rate = base.Value * 0.01f;
+        _stamina.CommonReduceRate *= 1f - reduce_rate;
     }
 }

@@ -32,13 +32,13 @@ public class StaminaReduceStream : IStaminaStream {
     /// </summary>
     public int CalcReduce(StaminaReduceType _type, int _use_stamina)
     {
-        float num = this.CommonReduceRate;
+        float rate = this.CommonReduceRate;
         switch (_type)
         {
             case StaminaReduceType.Common:
                 break;
             case StaminaReduceType.Charge:
-                num *= this.ChargeReduceRate;
+                rate *= this.ChargeReduceRate;
                 break;
             case StaminaReduceType.Step:
                 break;
@@ -49,7 +49,7 @@ public class StaminaReduceStream : IStaminaStream {
             default:
                 break;
         }
-        _use_stamina = Mathf.RoundToInt((float)_use_stamina * num);
+        _use_stamina = Mathf.RoundToInt(_use_stamina * rate);
         if (_use_stamina < 0)
         {
             _use_stamina = 0;
