@@ -47,7 +47,7 @@ public class CharaParamManager : SingletonDeletableMonoBehaviour<CharaParamManag
 	{
 		get
 		{
-			int num = 0;
+			int count = 0;
 			foreach (CharaParam current in this.character_parameters)
 			{
 				if (current == null)
@@ -58,9 +58,9 @@ public class CharaParamManager : SingletonDeletableMonoBehaviour<CharaParamManag
 				{
 					continue;
 				}
-				num++;
+				count++;
 			}
-			return num;
+			return count;
 		}
 	}
 	public int PlayerCapacity

@@ -200,15 +200,15 @@ public class DamageText
 			
 			// Worked example with damage 100: step 0 shows ceil(100/6*2)=34, then 50, 67, 84, and
 			// from step 4 on 100.
-			int num = (int)(current_time / time_damage_per_num);
+			int step = (int)(current_time / time_damage_per_num);
 			int result = 0;
-			if( num + damege_divide_start_num >= num_damage_divide )
+			if( step + damege_divide_start_num >= num_damage_divide )
 			{
 				result = original_damage;
 			}
 			else
 			{
-				float result_f = (original_damage / (float)num_damage_divide) * (num + damege_divide_start_num);
+				float result_f = (original_damage / (float)num_damage_divide) * (step + damege_divide_start_num);
 				result = Mathf.CeilToInt( result_f );//繰り上げ
 			}
 			
@@ -255,7 +255,7 @@ public class DamageText
 		if( null == field_text ) { return; }
 		// The interpolated value is added to the 14 minimum, so sizes range from 14 to 42.
 		float font_f = Interpolator.Interpolation( font_size_min, font_size_max, _damage, max_size_damage, InterpolationType.Sinusoidal );
-		field_text.SetText( _damage.ToString() , Mathf.FloorToInt( font_f ) + (int)font_size_min);
+		field_text.SetText( _damage.ToString() , Mathf.FloorToInt( font_f ) + font_size_min);
 	}
 }
 

@@ -384,15 +384,15 @@ public class ItemSelect
 		list_item_button_data.Clear();
 
 		//データ作成
-		int num=0;
+		int button_num=0;
 		foreach( InventoryItemParameter param in _array_item_param )
 		{
 			// buttonNum is the position in the given array, taken before any sort, so it stays
 			// tied to the item rather than to its sorted row.
-			ItemButtonData data = new ItemButtonData( param, num );
+			ItemButtonData data = new ItemButtonData( param, button_num );
 			list_item_button_data.Add( data );
 
-			num++;
+			button_num++;
 		}
 
 		//強制ソートフラグ立っている場合は、ID順に並び替える

@@ -155,9 +155,9 @@ public class PlayerMannequin
 		{
 			return false;
 		}
-		float num = this.puppeteer.GetPassedTime();
+		float passed_time = this.puppeteer.GetPassedTime();
 		// Playing means the time passed is below motion_length; a length of 0 reads as stopped.
-		return num < this.motion_length;
+		return passed_time < this.motion_length;
 	}
 
 	public void ChangePlaySpeed(float _speed)
@@ -200,9 +200,9 @@ public class PlayerMannequin
 
 	public Transform[] GetBonesArray()
 	{
-		Transform[] array = new Transform[this.dict_bones.Values.Count];
-		this.dict_bones.Values.CopyTo(array, 0);
-		return array;
+		Transform[] bones = new Transform[this.dict_bones.Values.Count];
+		this.dict_bones.Values.CopyTo(bones, 0);
+		return bones;
 	}
 
 	public void ClearMemorizedEffect()
