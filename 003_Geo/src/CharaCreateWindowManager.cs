@@ -119,9 +119,9 @@ public class CharaCreateWindowManager : SingletonDeletableMonoBehaviour<CharaCre
 				"/Content_",
 				j
 			});
-			TextElem type2 = (TextElem)(3 + j);
-			this.initalize_content_name(type2, path + "/Item/text");
-			this.create_text_and_color_content(type2, path + "/text", path + "/Color/image");
+			TextElem hair_elem = (TextElem)(3 + j);
+			this.initalize_content_name(hair_elem, path + "/Item/text");
+			this.create_text_and_color_content(hair_elem, path + "/text", path + "/Color/image");
 		}
 		for (int k = 0; k < System.Enum.GetValues(typeof(FaceType)).Length; k++)
 		{
@@ -133,9 +133,9 @@ public class CharaCreateWindowManager : SingletonDeletableMonoBehaviour<CharaCre
 				"/Content_",
 				k
 			});
-			TextElem type3 = (TextElem)(5 + k);
-			this.initalize_content_name(type3, path + "/Item/text");
-			this.create_text_and_color_content(type3, path + "/text", path + "/Color/image");
+			TextElem face_elem = (TextElem)(5 + k);
+			this.initalize_content_name(face_elem, path + "/Item/text");
+			this.create_text_and_color_content(face_elem, path + "/text", path + "/Color/image");
 		}
 		path = text + this.str_path_btn_voice + "/BackGround/text";
 		this.create_text_and_color_content(TextElem.VOICE, path, string.Empty);
@@ -211,15 +211,14 @@ public class CharaCreateWindowManager : SingletonDeletableMonoBehaviour<CharaCre
 			return;
 		}
 		component.text = Singleton<TextDataManager>.Instance.GetMenuTextData(menuTextID);
-		TextElem textElem = _type;
 		// The skin color row hides its caption and moves its block up to y = 8.
-		if (textElem == TextElem.SKIN_COLOR)
+		if (_type == TextElem.SKIN_COLOR)
 		{
 			component.transform.parent.gameObject.SetActive(false);
-			RectTransform component2 = component.transform.parent.parent.GetComponent<RectTransform>();
-			UnityEngine.Vector2 anchoredPosition = component2.anchoredPosition;
+			RectTransform block_rect = component.transform.parent.parent.GetComponent<RectTransform>();
+			UnityEngine.Vector2 anchoredPosition = block_rect.anchoredPosition;
 			anchoredPosition.y = 8f;
-			component2.anchoredPosition = anchoredPosition;
+			block_rect.anchoredPosition = anchoredPosition;
 		}
 	}
 	public void Init()

@@ -762,11 +762,11 @@ public abstract class DeadStateMenuBase
 		if (null == menu_prefab)
 			return false;
 
-		var obj = UnityEngine.GameObject.Instantiate (menu_prefab) as UnityEngine.GameObject;
-		if (null == obj)
+		var menu_object = UnityEngine.GameObject.Instantiate (menu_prefab) as UnityEngine.GameObject;
+		if (null == menu_object)
 			return false;
 
-		dead_menu = obj.GetComponent<UIDeadStateMenu> ();
+		dead_menu = menu_object.GetComponent<UIDeadStateMenu> ();
 		if (null == dead_menu)
 			return false;
 
@@ -775,10 +775,10 @@ public abstract class DeadStateMenuBase
 		dead_menu.InitializeParameter (button_parameter);
 
 		// レイヤー関連
-		SingletonMonoBehaviour<UIManager>.Instance.SetCanvasChild (obj.transform);
+		SingletonMonoBehaviour<UIManager>.Instance.SetCanvasChild (menu_object.transform);
 		dead_menu.transform.localScale = Vector3.one * UIManager.RelativeUIScale;
 		dead_menu.transform.localPosition = Vector3.zero;
-		SingletonMonoBehaviour<UIManager>.Instance.RegisterRootUIObject (UIIndex.DeadMenu, obj);
+		SingletonMonoBehaviour<UIManager>.Instance.RegisterRootUIObject (UIIndex.DeadMenu, menu_object);
 		SingletonMonoBehaviour<UIManager>.Instance.AlignmentSiblingUI ();
 
 		// コールバックの設定
@@ -804,12 +804,12 @@ public abstract class DeadStateMenuBase
 		if (null != fade_screen)
 			return;
 		
-		var obj = UnityEngine.GameObject.Instantiate (fade_prefab) as UnityEngine.GameObject;
+		var fade_object = UnityEngine.GameObject.Instantiate (fade_prefab) as UnityEngine.GameObject;
 		
-		fade_screen = obj.GetComponent<UnityEngine.UI.Image> ();
+		fade_screen = fade_object.GetComponent<UnityEngine.UI.Image> ();
 		
 		// レイヤー生成
-		SingletonMonoBehaviour<UIManager>.Instance.SetCanvasChild (obj.transform);
+		SingletonMonoBehaviour<UIManager>.Instance.SetCanvasChild (fade_object.transform);
 		fade_screen.transform.localScale = Vector3.one * UIManager.RelativeUIScale;
 		fade_screen.transform.localPosition = Vector3.zero;
 
@@ -818,7 +818,7 @@ public abstract class DeadStateMenuBase
 		float height = UnityEngine.Screen.height / UIManager.RelativeUIScale + 1.0f;
 		fade_screen.rectTransform.sizeDelta = new UnityEngine.Vector2 (width, height);
 
-		SingletonMonoBehaviour<UIManager>.Instance.RegisterRootUIObject (UIIndex.DeadFadeUI, obj);
+		SingletonMonoBehaviour<UIManager>.Instance.RegisterRootUIObject (UIIndex.DeadFadeUI, fade_object);
 		SingletonMonoBehaviour<UIManager>.Instance.AlignmentSiblingUI ();
 		// Starts fully transparent. show_fade_screen darkens it.
 		fade_screen.color = new Color32 (0x00, 0x00, 0x00, 0x00);

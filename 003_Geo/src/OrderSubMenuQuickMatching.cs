@@ -298,8 +298,8 @@ public class OrderSubMenuQuickMatching : MonoBehaviour
         int result = 0x00;
         for ( int i = 0; i < _a_bool.Length; ++i )
         {
-            int b = ( _a_bool[i] ) ? 0x01 : 0x00;
-            result = result | ( b << ( ( i + 1 ) & 0x1F ) );
+            int bit = ( _a_bool[i] ) ? 0x01 : 0x00;
+            result = result | ( bit << ( ( i + 1 ) & 0x1F ) );
         }
         return result;
     }

@@ -483,8 +483,7 @@ public class SlotSkillPanels
 			return;
 		}
 
-		bool is_show = is_show_number;
-		if(is_show == false)
+		if(is_show_number == false)
 		{
 			return;
 		}
