@@ -67,7 +67,7 @@ namespace Geo.Common.GameParameter
 
                 return new OrderRemuneration(RemunerationDic);
             }
-            set { RemunerationDic = value != null ? (Dictionary<byte, object>)value.GetPacket() : null; }
+            set { RemunerationDic = value != null ? value.GetPacket() : null; }
         }
 
 

@@ -68,7 +68,7 @@ namespace Geo.Common.GameParameter
                 return new OrderRemuneration(RemunerationDic);
             }
             // Assigning null stores null, and the getter then returns null.
-            set { RemunerationDic = value != null ? (Dictionary<byte, object>)value.GetPacket() : null; }
+            set { RemunerationDic = value != null ? value.GetPacket() : null; }
         }
 
 

@@ -206,8 +206,8 @@ namespace Geo.Common.Tools
                 {
                     if (text == "1") return true;
                     if (text == "0") return false;
-                    bool flag;
-                    return bool.TryParse(text, out flag) ? (object)flag : null;
+                    bool parsed;
+                    return bool.TryParse(text, out parsed) ? parsed : null;
                 }
                 if (type.IsPrimitive || type == typeof(decimal))
                 {
