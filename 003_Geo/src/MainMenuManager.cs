@@ -285,12 +285,12 @@ public class MainMenuManager : SingletonDeletableMonoBehaviour<MainMenuManager>,
     }
     private TutorialMode get_tutorial_mode()
     {
-        TutorialCheckPoint temp = Singleton<PlayerPrefsManager>.Instance.GetTutorialCheckPoint();
+        TutorialCheckPoint check_point = Singleton<PlayerPrefsManager>.Instance.GetTutorialCheckPoint();
 
         // The stored checkpoint records progress, while the mode says what the menu should do now.
         // ToMission1_1 as a checkpoint maps to normal operation. Only WatingMission1_1 starts the
         // first-mission tutorial. Every unlisted checkpoint falls back to None.
-        switch (temp)
+        switch (check_point)
         {
             case TutorialCheckPoint.ToMission1_1:
                 return TutorialMode.None;

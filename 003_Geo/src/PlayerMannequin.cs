@@ -54,8 +54,8 @@ public class PlayerMannequin
 	public PlayerMannequin(Transform _root)
 	{
 		this.transform_mannequin = _root;
-		Transform transform = _root.FindChild("Chara/CHARA_OFFSET");
-		this.dict_bones = PlayerControllerUtilities.GenerateBonesDictionary(transform);
+		Transform chara_offset = _root.FindChild("Chara/CHARA_OFFSET");
+		this.dict_bones = PlayerControllerUtilities.GenerateBonesDictionary(chara_offset);
 		this.puppeteer = _root.gameObject.GetComponentWithAdd<Puppeteer>();
 		// Player id 0 gives the figure a placeholder field object id.
 		this.puppeteer.SetControllers(_root.gameObject, FieldObjectId.CreateFieldObjectIdFromPlayerId(0));

@@ -273,7 +273,7 @@ public class PlayerStatusManager : SingletonMonoBehaviour<PlayerStatusManager>
             {
                 // Each time the interval runs out, MPAutoGainPoint is added once with no clamp, so
                 // Current can pass Max. For example, Current 9, Max 10 and a gain of 3 gives 12.
-                mission_point.Current = (int)(mission_point.Current + setting_master.MPAutoGainPoint);
+                mission_point.Current = mission_point.Current + setting_master.MPAutoGainPoint;
 
                 // 再度時間セット、MP上限なら休止
                 calc_recovery_time = (mission_point.Current >= mission_point.Max) ? 0f : setting_master.MPAutoGainIntervalSecond;
@@ -627,8 +627,8 @@ public class PlayerStatusManager : SingletonMonoBehaviour<PlayerStatusManager>
     /// <summary>　ゲージに適用する残りHP割合値を計算 </summary>
     int calc_gauge_value(int _current,int _max)
     {
-        float current = (float)_current;
-        float max     = (float)_max;
+        float current = _current;
+        float max     = _max;
 
         // There is no guard for _max of 0. The float division then gives NaN or Infinity before
         // rounding. Rounding up means a small remainder still shows as 1%. For example, 1/300

@@ -64,9 +64,9 @@ public class ReviewInducingManager : SingletonMonoBehaviour<ReviewInducingManage
 
 		// ネイティブダイアログマネージャのインスタンスを取得
 		if( native_dialog_manager == null ) {
-			GameObject obj = new GameObject();
-			obj.transform.SetParent( this.transform );
-			native_dialog_manager = obj.AddComponent<NativeDialogManager>();
+			GameObject dialog_object = new GameObject();
+			dialog_object.transform.SetParent( this.transform );
+			native_dialog_manager = dialog_object.AddComponent<NativeDialogManager>();
 		}
 
 		// プレハブからデータ取得

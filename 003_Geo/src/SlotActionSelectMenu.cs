@@ -110,8 +110,8 @@ public class SlotActionSelectMenu
         guns_action_list = new SlotGunsActionList();
         city_action_list = new SlotCityActionList();
 
-        GameObject obj = SingletonMonoBehaviour<SlotConfigMenuManager>.Instance.FindChildObject( PATH_BG_LINE );
-        this.animation_bg = new BgLineAnimation( obj );
+        GameObject bg_line_object = SingletonMonoBehaviour<SlotConfigMenuManager>.Instance.FindChildObject( PATH_BG_LINE );
+        this.animation_bg = new BgLineAnimation( bg_line_object );
     }
     #endregion
 
