@@ -691,7 +691,7 @@ public class EnemyController:MonoBehaviour
 		dictionary_part_break_meshes[key].PartBreak();
 		// Stored as the byte value of the part id; GetResistanceData and hit-volume replay cast
 		// the same way, so keep them matching.
-		list_break_parts.Add((int)(byte)_parts_id);
+		list_break_parts.Add((byte)_parts_id);
 		// 当たり判定の更新
 		if(null!=hit_volume){
 			hit_volume.OnPartsBreak(_parts_id);
@@ -858,8 +858,8 @@ public class EnemyController:MonoBehaviour
 	public Transform FindChildTransform(string _name){
 		// 初回のみ全ての子孫を取得しておく
 		if(dic_child_transform.Count==0){
-			var array=transform.GetComponentsInChildren<Transform>(true);
-			foreach(var trans in array){
+			var children=transform.GetComponentsInChildren<Transform>(true);
+			foreach(var trans in children){
 				if(false == dic_child_transform.ContainsKey(trans.gameObject.name)){
 					dic_child_transform.Add(trans.gameObject.name,trans);
 				}
@@ -1169,7 +1169,7 @@ public class EnemyController:MonoBehaviour
 		if(null==resistance){
 			return null;
 		}
-		bool is_broken=list_break_parts.Contains((int)(byte)_parts_id);
+		bool is_broken=list_break_parts.Contains((byte)_parts_id);
 		// The status reflects the broken state, anger, size, buffs and current action at the
 		// moment it is called.
 		return new EnemyResistanceStatus(resistance,is_broken,state_handler.currentAngerVoltage,masterId.size,buff_manager,state_handler.CurrentState());

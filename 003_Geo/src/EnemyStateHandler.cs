@@ -166,10 +166,10 @@ public class EnemyStateHandler
         {
             return Vector3.zero;
         }
-        Vector3 v = puppeteer.GetMovePosition();
+        Vector3 move_position = puppeteer.GetMovePosition();
         // Downward movement is dropped and upward movement kept, so a move position never pulls
         // the enemy down. For example (1, -2, 3) becomes (1, 0, 3) and (1, 2, 3) stays.
-        return 0.0f < v.y ? v : new Vector3(v.x, 0.0f, v.z);
+        return 0.0f < move_position.y ? move_position : new Vector3(move_position.x, 0.0f, move_position.z);
     }
 
     #endregion
@@ -215,7 +215,7 @@ public class EnemyStateHandler
     /// </summary>
     public void ExecForceChangeState(EnemyActionID _action_id)
     {
-        this.request_state_param = EnemyStateParam.CreateBasicParam(_action_id, Vector3.zero, (short)0);
+        this.request_state_param = EnemyStateParam.CreateBasicParam(_action_id, Vector3.zero, 0);
         this.change_state();
         this.request_state_param = null;
     }

@@ -225,7 +225,7 @@ namespace Geo.Client.Comm
 				{
 					// Recurses so that nested collections are also flattened, keeping the events
 					// in their bundled order.
-					enqueue_event(data.Code, (Dictionary<byte,object>)data.Parameters);
+					enqueue_event(data.Code, data.Parameters);
 				}
 
 				return;
@@ -340,16 +340,16 @@ namespace Geo.Client.Comm
 			while(it.MoveNext())
 			{
 				byte param_code = it.Current.Key;
-				object obj = it.Current.Value;
+				object value = it.Current.Value;
 
 				//param
 				_builder.AppendFormat("{0}=", param_code.ToString());
 				_builder.Append("\n");
 
-				if(obj is float[])
+				if(value is float[])
 				{
 					//数長すぎるので、想定できるarrayのみresponse
-					float[] arr = obj as float[];
+					float[] arr = value as float[];
 					_builder.Append("float[");
 					for(int i=0; i<arr.Length; ++i)
 					{
@@ -361,7 +361,7 @@ namespace Geo.Client.Comm
 				else
 				{
 					//値
-					_builder.Append(obj);
+					_builder.Append(value);
 					_builder.Append("\n");
 				}
 			}
