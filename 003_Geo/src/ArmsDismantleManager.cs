@@ -311,8 +311,8 @@ public class ArmsDismantleManager : Singleton<ArmsDismantleManager> , IWindow
 	
 	private void initialize_ui(GameObject _prefab)
 	{
-		GameObject obj = UnityEngine.Object.Instantiate(_prefab) as GameObject;
-		ArmsCreateMenuUI script = obj.GetComponent<ArmsCreateMenuUI>();
+		GameObject menu_object = UnityEngine.Object.Instantiate(_prefab) as GameObject;
+		ArmsCreateMenuUI script = menu_object.GetComponent<ArmsCreateMenuUI>();
 		ui_menu = new ArmsCreateMenu(script, this.on_change_category, this.on_change_sort);
 		ui_menu.Initialize(ArmsGradeUpDetail.DetailType.Dismantle, ItemDetailShowType.ForgeDefault, ItemListType.ShopBuyMenu, ItemListType.ItemAmount);
 		ui_menu.SetCloseCallback(this.on_close_button);

@@ -115,9 +115,9 @@ public class ArmsGradeUpButtons
 			}
 			
 			// ボタンが入っているゲームオブジェクトを取得
-			GameObject obj = SingletonDeletable<ArmsGradeUpMenuManager>.Instance.FindChildObject(path);
+			GameObject button_obj = SingletonDeletable<ArmsGradeUpMenuManager>.Instance.FindChildObject(path);
 			// コンポーネントの取得
-			this.array_button[n] = obj.GetComponent<CommonButton>();
+			this.array_button[n] = button_obj.GetComponent<CommonButton>();
 			
 			// テキストアタッチ
 			GameObject text_obj = SingletonDeletable<ArmsGradeUpMenuManager>.Instance.FindChildObject(path + PATH_TEXT);
@@ -174,14 +174,14 @@ public class ArmsGradeUpButtons
 	/// <param name="_button_type"></param>
 	public void SetCallback(CallbackButtonEvent _callback, ButtonType _button_type)
 	{
-		int num = (int)_button_type;
+		int index = (int)_button_type;
 		
 		switch(_button_type)
 		{
 		case ButtonType.ButtonLeft:
 		case ButtonType.ButtonRight:
 		case ButtonType.Sort:
-			this.array_button_callback[num] = _callback;
+			this.array_button_callback[index] = _callback;
 			break;
 			
 		default:

@@ -383,7 +383,7 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
 
     private void AddEnchantScrollItemList(InventoryItemParameter[] _params)
     {
-        for (int i = 0, num = _params.Length; i < num; ++i)
+        for (int i = 0, count = _params.Length; i < count; ++i)
         {
             list_enchant_scroll.Add(_params[i]);
         }
@@ -414,7 +414,7 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
 
     private void AddEnchantTargetList(InventoryItemParameter[] _params)
     {
-        for (int i = 0, num = _params.Length; i < num; ++i)
+        for (int i = 0, count = _params.Length; i < count; ++i)
         {
             list_enchant_target.Add(_params[i]);
         }
@@ -435,7 +435,7 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
         // recipe with a PermissionType admits only items whose AvatarTypeID matches it, and the
         // item type is not checked in that case. The && binds tighter than ||, which gives exactly
         // these two cases.
-        AvatarType avatar_type = select_enchant_scroll_recipe == null ? AvatarType.None : (AvatarType)select_enchant_scroll_recipe.PermissionType;
+        AvatarType avatar_type = select_enchant_scroll_recipe == null ? AvatarType.None : select_enchant_scroll_recipe.PermissionType;
 		if (item_type == ItemType.Arms && avatar_type == AvatarType.None
             || (avatar_type != AvatarType.None && avatar_type == _param.masterData.AvatarTypeID))
         {
@@ -448,8 +448,8 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
 
     private void initialize_ui(GameObject _prefab)
     {
-        GameObject obj = GameObject.Instantiate(_prefab) as GameObject;
-        ArmsSkillEnchantMenuUI ui = obj.GetComponent<ArmsSkillEnchantMenuUI>();
+        GameObject menu_object = GameObject.Instantiate(_prefab) as GameObject;
+        ArmsSkillEnchantMenuUI ui = menu_object.GetComponent<ArmsSkillEnchantMenuUI>();
 
         ui_menu = new ArmsSkillEnchantMenu(ui, on_change_filter, on_change_sort, on_close_grant_skill_window);
         ui_menu.Initialize();

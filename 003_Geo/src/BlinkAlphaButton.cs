@@ -538,8 +538,8 @@ public class BlinkAlphaButton : MonoBehaviour {
             return;
         }
 
-        int num = _attach_color_obj_list.Length;
-        for (int ii = 0; ii < num; ++ii)
+        int count = _attach_color_obj_list.Length;
+        for (int ii = 0; ii < count; ++ii)
         {
             AttachColorObject attach_col_obj = _attach_color_obj_list[ii];
             Color col = (_is_select == true) ? attach_col_obj.SelectObjectColor : attach_col_obj.DeselectObjectColor;
