@@ -777,18 +777,18 @@ public class TutorialGradeUpRoot : MonoBehaviour
 		// CanvasGroup the animation exists but holds no param and updates do nothing.
 		blink_alpha_animation = new BlinkAlphaAnimation(0.5f);
 
-		Transform transform = line.GetComponent<Transform> ();
-		if ( transform == null )
+		Transform line_transform = line.GetComponent<Transform> ();
+		if ( line_transform == null )
 		{
 			return;
 		}
 
-		CanvasGroup component = transform.GetComponent<CanvasGroup> ();
-		if ( component == null )
+		CanvasGroup canvas_group = line_transform.GetComponent<CanvasGroup> ();
+		if ( canvas_group == null )
 		{
 			return;
 		}
-		BlinkAlphaAnimationParam<CanvasGroup> module = new BlinkAlphaAnimationParam<CanvasGroup>(component, START_BLINK_ALPHA, GOAL_BLINK_ALPHA);
+		BlinkAlphaAnimationParam<CanvasGroup> module = new BlinkAlphaAnimationParam<CanvasGroup>(canvas_group, START_BLINK_ALPHA, GOAL_BLINK_ALPHA);
 		blink_alpha_animation.AddAnimationParam (module);
 	}
 

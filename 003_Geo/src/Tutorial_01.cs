@@ -71,8 +71,8 @@ public class Tutorial_01 : TutorialBase
 		Singleton<ResourceManager>.Instance.LoadResourceAsync<GameObject>("Obj/Obj_008/Obj_008", 0, callback_load_async_marker, ResourceManager.ResourceLocation.Auto);
 		// The navigator lives on a new bare GameObject and starts stopped until a state gives it a
 		// target.
-		GameObject gameObject = new GameObject();
-		navigator = gameObject.AddComponent<OrderReadyNavigator>();
+		GameObject navigator_object = new GameObject();
+		navigator = navigator_object.AddComponent<OrderReadyNavigator>();
 		navigator.Stop();
 	}
 
@@ -326,8 +326,8 @@ public class Tutorial_01 : TutorialBase
 	public override void OnFinalizeTutorial()
 	{
 		SingletonMonoBehaviour<GameManager>.Instance.playerController.SwitchEnableUsingStamina(true);
-		IActCtrlsManager operationUnit = SingletonMonoBehaviour<GameManager>.Instance.playerController.GetOperationUnit<IActCtrlsManager>(OperationUnitType.ActCtrlsManager);
-		operationUnit.ReleaseAllSealedActions();
+		IActCtrlsManager act_ctrls_manager = SingletonMonoBehaviour<GameManager>.Instance.playerController.GetOperationUnit<IActCtrlsManager>(OperationUnitType.ActCtrlsManager);
+		act_ctrls_manager.ReleaseAllSealedActions();
 		clear_navigation_message();
 		UnloadVoice();
 		SingletonMonoBehaviour<GameManager>.Instance.playerCamera.IsFreezeRotY = false;
@@ -335,9 +335,9 @@ public class Tutorial_01 : TutorialBase
 		SingletonMonoBehaviour<UICommonChatWindow>.Instance.SetActiveChatSelector(true);
 		set_visible_all(true);
 		SingletonMonoBehaviour<UIVirtualStick>.Instance.SetControllActive(true);
-		IPlayerButtonEvent operationUnit2 = SingletonMonoBehaviour<GameManager>.Instance.playerController.GetOperationUnit<IPlayerButtonEvent>(OperationUnitType.PlayerButtonEvent);
-		operationUnit2.RemoveInvalidButton(ActionButtons.ACTION_BUTTONS.SlashHCharge);
-		operationUnit2.InvalidAir = false;
+		IPlayerButtonEvent player_button_event = SingletonMonoBehaviour<GameManager>.Instance.playerController.GetOperationUnit<IPlayerButtonEvent>(OperationUnitType.PlayerButtonEvent);
+		player_button_event.RemoveInvalidButton(ActionButtons.ACTION_BUTTONS.SlashHCharge);
+		player_button_event.InvalidAir = false;
 		UIBtlSpritesManager.Skill skillButton = SingletonMonoBehaviour<GameManager>.Instance.buttonConfig.actionButtons.GetSkillButton(ActionButtons.ACTION_BUTTONS.SlashHCharge, UIBtlSpritesManager.PageType.BLADE);
 		SingletonMonoBehaviour<UIBtlSkillPanels>.Instance.SetTransparentSkillPanels(skillButton, false);
 		SingletonMonoBehaviour<GameManager>.Instance.buttonConfig.actionButtons.SetSlotCurrent(SingletonMonoBehaviour<GameManager>.Instance.controlPlayerId);

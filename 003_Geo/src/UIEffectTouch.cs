@@ -32,8 +32,8 @@ public class UIEffectTouch : SingletonMonoBehaviour< UIEffectTouch > {
 	// Use this for initialization
 	void Start () {
 		for (int i = 0; i < (int)EffectSize.TotalNum; i++) {
-			GameObject obj = UIManager.FindChildObject( str_effect_touch_path + "/" + str_effect_touch[i] );
-			anim_effect[i] = obj.GetComponent<Animator>();
+			GameObject effect_object = UIManager.FindChildObject( str_effect_touch_path + "/" + str_effect_touch[i] );
+			anim_effect[i] = effect_object.GetComponent<Animator>();
 			// Animators are frozen at speed 0 until a tap starts them.
 			anim_effect[i].speed = 0.0f;
 		}

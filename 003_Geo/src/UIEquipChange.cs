@@ -124,17 +124,17 @@ public class UIEquipChange : MonoBehaviour , IWindow
 		// ChangeHierarcy re-parented it.
 		transform_start = this.transform.parent as RectTransform;
 
-		GameObject obj;
+		GameObject detail_object;
 		ItemDetail itemDetail;
 
-		obj = GameObject.Instantiate( prefab_item_detail );
-		itemDetail = obj.GetComponent<ItemDetail>();
+		detail_object = GameObject.Instantiate( prefab_item_detail );
+		itemDetail = detail_object.GetComponent<ItemDetail>();
 		itemDetail.SetParentAndSiblingIndex( attach_current_equip.RootTransform, attach_current_equip.RootTransform.childCount);
 		itemDetail.GetComponent<RectTransform>().anchoredPosition = DEFAULT_DETAIL_POS;
 		attach_current_equip.ItemDetail = itemDetail;
 
-		obj = GameObject.Instantiate( prefab_item_detail );
-		itemDetail = obj.GetComponent<ItemDetail>();
+		detail_object = GameObject.Instantiate( prefab_item_detail );
+		itemDetail = detail_object.GetComponent<ItemDetail>();
 		itemDetail.SetParentAndSiblingIndex( attach_request_equip.RootTransform, attach_request_equip.RootTransform.childCount );
 		itemDetail.GetComponent<RectTransform>().anchoredPosition = DEFAULT_DETAIL_POS;
 		attach_request_equip.ItemDetail = itemDetail;
@@ -330,7 +330,7 @@ public class UIEquipChange : MonoBehaviour , IWindow
 
 	private void on_callback_decide()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_ENTER1 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 
 		SingletonMonoBehaviour<UILoadingManager>.Instance.Show();
 		
@@ -376,7 +376,7 @@ public class UIEquipChange : MonoBehaviour , IWindow
 	{
 		hide();
 		
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_CANCEL1 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 		
 		if( callback_cancel != null )
 			callback_cancel();
