@@ -95,9 +95,9 @@ public class PartyMenuManager : SingletonMonoBehaviour<PartyMenuManager> {
 		is_enable_manager = true;
 	}
 	GameObject find_child_object( string _path ){
-		Transform transform;
-		transform = root_gameobject.transform.Find( _path );
-		GameObject child_object = transform.gameObject;
+		Transform child_transform;
+		child_transform = root_gameobject.transform.Find( _path );
+		GameObject child_object = child_transform.gameObject;
 		return child_object;
 	}
 	/* 関数 */

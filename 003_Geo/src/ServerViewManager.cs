@@ -167,8 +167,8 @@ public class ServerViewManager : SingletonDeletableMonoBehaviour<ServerViewManag
         for (int i = 0; i < a_init_buttons.Length; i++)
         {
             a_init_buttons[i] = new ServerViewButton();
-            var obj = get_child_object(path_mask + "/" + path_contents + i);
-            a_init_buttons[i].Initialize(obj);
+            var button_object = get_child_object(path_mask + "/" + path_contents + i);
+            a_init_buttons[i].Initialize(button_object);
             a_init_buttons[i].Hide();
         }
 

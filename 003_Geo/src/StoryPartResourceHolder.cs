@@ -497,11 +497,11 @@ public class StoryPartResourceHolder
     /// </summary>
     public string GetScenarioText( int _text_id )
     {
-        string tmp = string.Empty;
+        string scenario_text = string.Empty;
 
-        if ( false == dic_scnario.TryGetValue( _text_id, out tmp ) ) { return string.Empty; }
+        if ( false == dic_scnario.TryGetValue( _text_id, out scenario_text ) ) { return string.Empty; }
 
-        return tmp;
+        return scenario_text;
     }
 
     /// <summary>
@@ -509,11 +509,11 @@ public class StoryPartResourceHolder
     /// </summary>
     public string GetCharacterName( int _name_id )
     {
-        string tmp = string.Empty;
+        string chara_name = string.Empty;
 
-        if ( false == dic_chara_name.TryGetValue( _name_id, out tmp ) ) { return string.Empty; }
+        if ( false == dic_chara_name.TryGetValue( _name_id, out chara_name ) ) { return string.Empty; }
 
-        return tmp;
+        return chara_name;
     }
 
 
@@ -522,12 +522,12 @@ public class StoryPartResourceHolder
     /// </summary>
     public GameObject GetEmoticon( int _emoticon_id )
     {
-        GameObject tmp = null;
+        GameObject emoticon_prefab = null;
 
-        if ( false == dic_emoticon.TryGetValue( _emoticon_id, out tmp ) ) { return null; }
+        if ( false == dic_emoticon.TryGetValue( _emoticon_id, out emoticon_prefab ) ) { return null; }
 
         // Each call returns a new instance; the stored prefab itself is never handed out.
-        GameObject result_go = MonoBehaviour.Instantiate( tmp );
+        GameObject result_go = MonoBehaviour.Instantiate( emoticon_prefab );
 
         return result_go;
     }

@@ -105,9 +105,9 @@ public class StorySelectManager : IWindow
         item_scroll.RegisterEvent(callback_change_scroll_button);
 
         slide_story_win = new SlideWindow(str_path_parent_root);
-        Vector2 v = slide_story_win.hidePos;
-        v.x = slide_story_win_hide_pos_x;
-        slide_story_win.SetHidePos(v);
+        Vector2 hide_pos = slide_story_win.hidePos;
+        hide_pos.x = slide_story_win_hide_pos_x;
+        slide_story_win.SetHidePos(hide_pos);
         slide_story_win.SetAnimationTime(animation_time);
 
         alpha_animation_new_object = new BlinkAlphaAnimation(0.5f);
