@@ -304,7 +304,7 @@ public class ItemSelectMenu
 	/// <param name="_packet"> Packet.</param>
 	private void callback_dispose_finish_item( ReqResTimeoutResult _result, Garnorex.Photon.Packet.PacketBase _packet )
 	{
-		DisposeItemRes response = (DisposeItemRes)ReqResTimeoutTask.ResponsePacketCast<DisposeItemRes>( _packet );
+		DisposeItemRes response = ReqResTimeoutTask.ResponsePacketCast<DisposeItemRes>( _packet );
 
 	
 		if( _result == ReqResTimeoutResult.Success

@@ -53,7 +53,7 @@ public class NpcCreator
 		{
 			foreach(var text in npc_texts)
 			{
-				int voice_id = (int)(text.VoiceId);
+				int voice_id = text.VoiceId;
 				// Voice id 0 means the line has no voice and is skipped.
 				if (voice_id == 0)
 				{
@@ -68,7 +68,7 @@ public class NpcCreator
 		{
 			foreach(var text in npc_texts)
 			{
-				int voice_id = (int)(text.VoiceId);
+				int voice_id = text.VoiceId;
 				if (voice_id == 0)
 				{
 					continue;

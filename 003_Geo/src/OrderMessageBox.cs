@@ -27,7 +27,7 @@ public static class OrderMessageBox
                                                                 no_button_text,
                                                                 () =>
                                                                 {
-                                                                    SoundManager.Instance.PlayOneShotSE((int)SoundManager.SE_SYS_ENTER1);
+                                                                    SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 
                                                                     if (_finish_callback_no != null)
                                                                     {
@@ -37,7 +37,7 @@ public static class OrderMessageBox
                                                                 yes_button_text,
                                                                 () =>
                                                                 {
-                                                                    SoundManager.Instance.PlayOneShotSE((int)SoundManager.SE_SYS_ENTER1);
+                                                                    SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 									
                                                                     if(_finish_callback_yes != null)
                                                                     {
@@ -71,7 +71,7 @@ public static class OrderMessageBox
                                                                 TextDataManager.Instance.GetChoiceText(ChoiceTextID.Close),
                                                                 () =>
                                                                 {
-                                                                    SoundManager.Instance.PlayOneShotSE((int)SoundManager.SE_SYS_ENTER1);
+                                                                    SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 					
                                                                     if (_finish_callback != null)
                                                                     {
@@ -166,7 +166,7 @@ public static class OrderMessageBox
 			TextDataManager.Instance.GetChoiceText(ChoiceTextID.Close),
 			() =>
 			{
-				SoundManager.Instance.PlayOneShotSE((int)SoundManager.SE_SYS_ENTER1);
+				SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 				
 				if (_finish_callback != null)
 				{

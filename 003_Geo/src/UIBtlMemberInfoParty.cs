@@ -254,7 +254,7 @@ class UIBtlMemberInfoParty : SingletonMonoBehaviour<UIBtlMemberInfoParty>, IVisi
 	private Vector3 pos_member_info_root = new Vector3(117.0f, -302.0f, 0);
 
 	public static int HP_GAUGE_RATIO_MAX = 100;
-	private static float HP_GAUGE_RATIO_MAX_INV = 1.0f / (float)HP_GAUGE_RATIO_MAX;
+	private static float HP_GAUGE_RATIO_MAX_INV = 1.0f / HP_GAUGE_RATIO_MAX;
 
 	void Awake()
 	{
