@@ -43,10 +43,10 @@ public class EquipItemSimpleCollection : IEquipItemCollection  , IEquipItemSimpl
 	public ReadOnlyCollection<IEquipItemSimpleData> GetEquipData()
 	{
 		List<IEquipItemSimpleData> lst_equip_item = new List<IEquipItemSimpleData>();
-		Dictionary<GameParameter.EquipPartsType, EquipItemSimpleData>.Enumerator i = equip_dictionary.GetEnumerator();
-		while (i.MoveNext())
+		Dictionary<GameParameter.EquipPartsType, EquipItemSimpleData>.Enumerator enumerator = equip_dictionary.GetEnumerator();
+		while (enumerator.MoveNext())
 		{
-			lst_equip_item.Add(i.Current.Value as IEquipItemSimpleData);
+			lst_equip_item.Add(enumerator.Current.Value);
 		}
 		return lst_equip_item.AsReadOnly();
 	}

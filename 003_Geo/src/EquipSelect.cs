@@ -245,10 +245,10 @@ public class EquipSelect : MonoBehaviour, IEquipSelect
 	/// </summary>
 	private List<EquipButtonData> get_equip_button_data_list( EquipButtonData _button_data )
 	{
-		var array = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData( InventoryType.Bag );
+		var bag_items = SingletonDeletable<InventoryDataManager>.Instance.GetInventoryArrayData( InventoryType.Bag );
 
 		var list = new List<EquipButtonData>();
-		foreach( var inve in array )
+		foreach( var inve in bag_items )
 		{
 			if( null == inve.masterData )
 			{
@@ -357,7 +357,7 @@ public class EquipSelect : MonoBehaviour, IEquipSelect
 
 		//プレイヤーの装備中アイテムを探す処理
 		var list = get_equip_button_data_list( button_data );
-		if( null == (object)list ) return;
+		if( null == list ) return;
 
 		// This ID picks the item that starts out highlighted in the pop-up.
 		long equip_id = SingletonMonoBehaviour<GameManager>.Instance.charaParam.GetEquipUniqueID( button_data.partsType );

@@ -49,7 +49,7 @@ public class FactorLearnParameterManager : SingletonMonoBehaviour<FactorLearnPar
 		foreach (LearnAbyssFactorPacket.UnitPacket unit in _a_param)
 		{
 			int factor_id = unit.FactorId;
-			int level = (int)unit.Level;
+			int level = unit.Level;
 			if (factor_id == 0)
 			{
 				// An entry with a zero factor id is skipped; later entries are still loaded.

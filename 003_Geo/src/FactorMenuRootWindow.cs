@@ -95,8 +95,8 @@ public class FactorMenuRootWindow : MonoBehaviour, IWindow {
 		// The OrbText wrapper is made only once, and only when the reset button carries an
 		// OrbTextUI.
 		if(orb_text == null && skill_reset_button != null) {
-			var temp = skill_reset_button.gameObject.GetComponent<OrbTextUI>();
-			if(temp != null) { orb_text = new OrbText(temp); }
+			var orb_text_ui = skill_reset_button.gameObject.GetComponent<OrbTextUI>();
+			if(orb_text_ui != null) { orb_text = new OrbText(orb_text_ui); }
 		}
 	}
 	public void InitializeGameStart() {
