@@ -632,7 +632,7 @@ public class ArmsSkillEnchantMenu
 		for ( int i = 0; i < _datas.Length; ++i ) {
 			AvatarSkillInstallLotTableData data = _datas[i];
 			// The EquipSkill is built only to obtain its skillData for the list.
-			EquipSkill skill_data = new EquipSkill( data.ArmsSkillID, (int)data.Level, 0, false, true );
+			EquipSkill skill_data = new EquipSkill( data.ArmsSkillID, data.Level, 0, false, true );
 			datas.Add( skill_data.skillData );
 		}
 		// Skills are listed highest level first, and by ascending Id within a level.

@@ -163,18 +163,18 @@ public class ArmsStructure {
         // part keeps the arms hidden.
         get {
             // SMRの全要素が生成済みだったら.
-            bool b = smrs != null
+            bool can_be_visible = smrs != null
                      && smrs[0] != null
                      && smrs[1] != null
                      && smrs[2] != null
                      && smrs[3] != null;
 
             // アームズモーションの初期化が完了していたら.
-            b = arms_motion != null ? b && arms_motion.initDone : false;
+            can_be_visible = arms_motion != null ? can_be_visible && arms_motion.initDone : false;
 
             // False whenever the motion is absent or not yet initialised, even if every mesh
             // exists.
-            return b;
+            return can_be_visible;
         }
     }
 
