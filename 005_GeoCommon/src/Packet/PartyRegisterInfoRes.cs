@@ -130,11 +130,11 @@ namespace Geo.Common.Packet
 			Dictionary<Byte, Object> dir = new Dictionary<Byte, Object>();
 			// The key layout (0 to 4) is the same as in PartyRegisterReq, so both directions share
 			// one table shape.
-			dir[(Byte) ParameterCode.Comment] = (String) Comment;
-			dir[(Byte) ParameterCode.MinLevel] = (Int32) MinLevel;
-			dir[(Byte) ParameterCode.Intention] = (Int32) Intention;
-			dir[(Byte) ParameterCode.Password] = (Boolean) Password;
-			dir[(Byte) ParameterCode.MaxMemberNum] = (Int32) MaxMemberNum;
+			dir[(Byte) ParameterCode.Comment] = Comment;
+			dir[(Byte) ParameterCode.MinLevel] = MinLevel;
+			dir[(Byte) ParameterCode.Intention] = Intention;
+			dir[(Byte) ParameterCode.Password] = Password;
+			dir[(Byte) ParameterCode.MaxMemberNum] = MaxMemberNum;
 			return dir;
 		}
 		/// <summary>

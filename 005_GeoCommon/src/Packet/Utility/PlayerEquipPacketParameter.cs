@@ -103,7 +103,7 @@ namespace Geo.Common.Packet.Utility
             {
                 // Parts in the argument are merged into the stored map, and parts it leaves out
                 // keep their earlier values.
-                this.EquipParameter[(byte)fi.Key] = fi.Value.GetPacket() as Dictionary<byte, object>;
+                this.EquipParameter[(byte)fi.Key] = fi.Value.GetPacket();
             }
         }
 
@@ -113,7 +113,7 @@ namespace Geo.Common.Packet.Utility
         /// <param name="_equip_paket">fBVZbgp`</param>
         public void SetEquipPacket(EquipPartsType _parts_type, EquipPacket _equip_paket)
         {
-            this.EquipParameter[(byte)_parts_type] = _equip_paket.GetPacket() as Dictionary<byte, object>;
+            this.EquipParameter[(byte)_parts_type] = _equip_paket.GetPacket();
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace Geo.Common.Packet.Utility
         {
             Dictionary<byte, object> ret = new Dictionary<byte, object>();
 
-            ret[(byte)ParameterCode.EquipParameter] = this.EquipParameter as Dictionary<byte, object>;
+            ret[(byte)ParameterCode.EquipParameter] = this.EquipParameter;
             // Both flags are always written even though they are optional on read, so the output
             // always has three keys.
             ret[(byte)ParameterCode.IsOpenedPredatorUnitSub1] = this.IsOpenedPredatorUnitSub1;
