@@ -87,10 +87,10 @@ public class CharaCreateWindowManager : SingletonDeletableMonoBehaviour<CharaCre
 	}
 	private void Awake()
 	{
-		string text = "CharaCreate/Window";
-		string path = text + this.str_path_btn_name + "/BackGround/text";
+		string window_path = "CharaCreate/Window";
+		string path = window_path + this.str_path_btn_name + "/BackGround/text";
 		this.create_text_and_color_content(TextElem.NAME, path, string.Empty);
-		path = text + this.str_path_btn_sex + "/BackGround/text";
+		path = window_path + this.str_path_btn_sex + "/BackGround/text";
 		this.create_text_and_color_content(TextElem.SEX, path, string.Empty);
 		// The loop count is the number of enum members, so HairType with two members builds
 		// Content_0 and Content_1, mapped to HAIR_STYLE and HAIR_COLOR.
@@ -98,7 +98,7 @@ public class CharaCreateWindowManager : SingletonDeletableMonoBehaviour<CharaCre
 		{
 			path = string.Concat(new object[]
 			{
-				text,
+				window_path,
 				this.str_path_btn_body,
 				"/BackGround",
 				"/Content_",
@@ -113,7 +113,7 @@ public class CharaCreateWindowManager : SingletonDeletableMonoBehaviour<CharaCre
 		{
 			path = string.Concat(new object[]
 			{
-				text,
+				window_path,
 				this.str_path_btn_hair,
 				"/BackGround",
 				"/Content_",
@@ -127,7 +127,7 @@ public class CharaCreateWindowManager : SingletonDeletableMonoBehaviour<CharaCre
 		{
 			path = string.Concat(new object[]
 			{
-				text,
+				window_path,
 				this.str_path_btn_face,
 				"/BackGround",
 				"/Content_",
@@ -137,40 +137,40 @@ public class CharaCreateWindowManager : SingletonDeletableMonoBehaviour<CharaCre
 			this.initalize_content_name(face_elem, path + "/Item/text");
 			this.create_text_and_color_content(face_elem, path + "/text", path + "/Color/image");
 		}
-		path = text + this.str_path_btn_voice + "/BackGround/text";
+		path = window_path + this.str_path_btn_voice + "/BackGround/text";
 		this.create_text_and_color_content(TextElem.VOICE, path, string.Empty);
 		// Runs after every lookup, so the finds resolve before the object is reparented.
 		base.SetParent("CharaCreateManager");
 	}
 	private void create_text_and_color_content(TextElem _type, string _path_text, string _path_image)
 	{
-		CharaCreateWindowManager.TextAndColor value = default(CharaCreateWindowManager.TextAndColor);
+		CharaCreateWindowManager.TextAndColor content = default(CharaCreateWindowManager.TextAndColor);
 		if (!string.IsNullOrEmpty(_path_text))
 		{
-			UnityEngine.GameObject gameObject = this.find_object(_path_text);
-			if (null != gameObject)
+			UnityEngine.GameObject text_object = this.find_object(_path_text);
+			if (null != text_object)
 			{
-				value.Text = gameObject.GetComponent<Text>();
+				content.Text = text_object.GetComponent<Text>();
 			}
 		}
 		if (!string.IsNullOrEmpty(_path_image))
 		{
-			UnityEngine.GameObject gameObject = this.find_object(_path_image);
-			if (null != gameObject)
+			UnityEngine.GameObject image_object = this.find_object(_path_image);
+			if (null != image_object)
 			{
-				value.ColorImage = gameObject.GetComponent<Image>();
+				content.ColorImage = image_object.GetComponent<Image>();
 				if (!CharaCreateWindowManager.HasColorType(_type))
 				{
 					// Hides the whole "Color" container, not just the image, for elements that
 					// carry no color.
-					gameObject.transform.parent.gameObject.SetActive(false);
+					image_object.transform.parent.gameObject.SetActive(false);
 				}
 			}
 		}
 		// The first registration of an element wins; later calls for the same element are ignored.
 		if (!this.content_dictionary.ContainsKey(_type))
 		{
-			this.content_dictionary.Add(_type, value);
+			this.content_dictionary.Add(_type, content);
 		}
 	}
 	/// <summary>
@@ -200,22 +200,22 @@ public class CharaCreateWindowManager : SingletonDeletableMonoBehaviour<CharaCre
 		default:
 			return;
 		}
-		UnityEngine.GameObject gameObject = this.find_object(_path);
-		if (null == gameObject)
+		UnityEngine.GameObject caption_object = this.find_object(_path);
+		if (null == caption_object)
 		{
 			return;
 		}
-		Text component = gameObject.GetComponent<Text>();
-		if (null == component)
+		Text caption_text = caption_object.GetComponent<Text>();
+		if (null == caption_text)
 		{
 			return;
 		}
-		component.text = Singleton<TextDataManager>.Instance.GetMenuTextData(menuTextID);
+		caption_text.text = Singleton<TextDataManager>.Instance.GetMenuTextData(menuTextID);
 		// The skin color row hides its caption and moves its block up to y = 8.
 		if (_type == TextElem.SKIN_COLOR)
 		{
-			component.transform.parent.gameObject.SetActive(false);
-			RectTransform block_rect = component.transform.parent.parent.GetComponent<RectTransform>();
+			caption_text.transform.parent.gameObject.SetActive(false);
+			RectTransform block_rect = caption_text.transform.parent.parent.GetComponent<RectTransform>();
 			UnityEngine.Vector2 anchoredPosition = block_rect.anchoredPosition;
 			anchoredPosition.y = 8f;
 			block_rect.anchoredPosition = anchoredPosition;
@@ -232,8 +232,7 @@ public class CharaCreateWindowManager : SingletonDeletableMonoBehaviour<CharaCre
 	}
 	private UnityEngine.GameObject find_object(string _str_path)
 	{
-		UnityEngine.GameObject gameObject = UIManager.FindChildObject(_str_path);
-		return gameObject;
+		return UIManager.FindChildObject(_str_path);
 	}
 	/// <summary>
 	/// Elements that were never registered are ignored. A registered element whose text object was
