@@ -167,8 +167,8 @@ public class EnemyController:MonoBehaviour
 				// position instead of the world origin.
 				dic_damage_bone[data.partsIndex]=null;
 			}else{
-				var transform=FindChildTransform(path);
-				dic_damage_bone[data.partsIndex]=transform;
+				var damage_bone=FindChildTransform(path);
+				dic_damage_bone[data.partsIndex]=damage_bone;
 			}
 		}
 	}

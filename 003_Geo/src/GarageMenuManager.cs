@@ -121,9 +121,9 @@ public class GarageMenuManager : SingletonMonoBehaviour<GarageMenuManager>, IWin
 
 	public GameObject FindChildObject(string _path_from_garage_root)
 	{
-		Transform t = gobj_garage_menu.transform.Find(_path_from_garage_root);
-		if (null == t) { return null; }
-		return t.gameObject;
+		Transform child = gobj_garage_menu.transform.Find(_path_from_garage_root);
+		if (null == child) { return null; }
+		return child.gameObject;
 	}
 
 	/// <summary>
