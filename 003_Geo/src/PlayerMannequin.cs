@@ -54,8 +54,8 @@ public class PlayerMannequin
 	public PlayerMannequin(Transform _root)
 	{
 		this.transform_mannequin = _root;
-		Transform transform = _root.FindChild("Chara/CHARA_OFFSET");
-		this.dict_bones = PlayerControllerUtilities.GenerateBonesDictionary(transform);
+		Transform chara_offset = _root.FindChild("Chara/CHARA_OFFSET");
+		this.dict_bones = PlayerControllerUtilities.GenerateBonesDictionary(chara_offset);
 		this.puppeteer = _root.gameObject.GetComponentWithAdd<Puppeteer>();
 		// Player id 0 gives the figure a placeholder field object id.
 		this.puppeteer.SetControllers(_root.gameObject, FieldObjectId.CreateFieldObjectIdFromPlayerId(0));
@@ -155,9 +155,9 @@ public class PlayerMannequin
 		{
 			return false;
 		}
-		float num = this.puppeteer.GetPassedTime();
+		float passed_time = this.puppeteer.GetPassedTime();
 		// Playing means the time passed is below motion_length; a length of 0 reads as stopped.
-		return num < this.motion_length;
+		return passed_time < this.motion_length;
 	}
 
 	public void ChangePlaySpeed(float _speed)
@@ -200,9 +200,9 @@ public class PlayerMannequin
 
 	public Transform[] GetBonesArray()
 	{
-		Transform[] array = new Transform[this.dict_bones.Values.Count];
-		this.dict_bones.Values.CopyTo(array, 0);
-		return array;
+		Transform[] bones = new Transform[this.dict_bones.Values.Count];
+		this.dict_bones.Values.CopyTo(bones, 0);
+		return bones;
 	}
 
 	public void ClearMemorizedEffect()
