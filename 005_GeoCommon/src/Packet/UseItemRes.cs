@@ -211,25 +211,25 @@ namespace Geo.Common.Packet
             Dictionary<byte, object> _parameters = new Dictionary<byte, object>();
             // The result is always written, matching the required key that SetValue reads
             // unconditionally.
-            _parameters[ ( byte )ParameterCode.UseResultParamter ] = ( object )result;
+            _parameters[ ( byte )ParameterCode.UseResultParamter ] = result;
 
             // Null arrays are left out of the table so the receiver sees the key as absent and
             // keeps its own null.
             if ( scriptIDs != null )
             {
-                _parameters[ ( byte )ParameterCode.ScriptIDsParameter ] = ( object )scriptIDs;
+                _parameters[ ( byte )ParameterCode.ScriptIDsParameter ] = scriptIDs;
             }
 
             if ( ActualValues != null )
             {
-                _parameters[ ( byte )ParameterCode.ActualValuesParamter ] = ( object )ActualValues;
+                _parameters[ ( byte )ParameterCode.ActualValuesParamter ] = ActualValues;
             }
 
 
             // UsedUid and CurrentAmount are always sent even though they are optional, so a
             // receiver always gets them, as 0 when never set.
-            _parameters[(byte)ParameterCode.UsedUid] = (object)this.UsedItemUniqueId;
-            _parameters[(byte) ParameterCode.CurrentAmount] = (object) this.CurrentAmount;
+            _parameters[(byte)ParameterCode.UsedUid] = this.UsedItemUniqueId;
+            _parameters[(byte) ParameterCode.CurrentAmount] = this.CurrentAmount;
 
             return _parameters;
         }

@@ -87,7 +87,7 @@ namespace Geo.Common.Packet
             Dictionary<byte, object> _parameters = new Dictionary<byte, object>();
             // The cookie is written even when null, because the key is required on the receiving
             // side.
-            _parameters[ ( byte )ParameterCode.Cookie ] = ( object )Cookie;
+            _parameters[ ( byte )ParameterCode.Cookie ] = Cookie;
 
             return _parameters;
         }

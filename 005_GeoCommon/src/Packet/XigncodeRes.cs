@@ -128,9 +128,9 @@ namespace Geo.Common.Packet
             Dictionary<byte, object> _parameters = new Dictionary<byte, object>();
             // Result is stored as the ResultCode enum, not a raw byte, so SetValue casts it
             // straight back.
-            _parameters[ ( byte )ParameterCode.Result ] = ( object )Result;
+            _parameters[ ( byte )ParameterCode.Result ] = Result;
             // Seed is always written; a null seed goes out as a null value.
-            _parameters[ ( byte )ParameterCode.Seed ] = ( object )Seed;
+            _parameters[ ( byte )ParameterCode.Seed ] = Seed;
 
             return _parameters;
         }

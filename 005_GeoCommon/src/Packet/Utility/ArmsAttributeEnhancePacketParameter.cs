@@ -191,14 +191,14 @@ namespace Geo.Common.Packet.Utility
             Dictionary<byte, object> _parameters = new Dictionary<byte, object>();
             // All eight attributes are always written even though they are marked optional, so
             // zero values are sent too.
-            _parameters[(byte)ParameterCode.Sunder] = (object)Sunder;
-            _parameters[(byte)ParameterCode.Crush] = (object)Crush;
-            _parameters[(byte)ParameterCode.Pierce] = (object)Pierce;
-            _parameters[(byte)ParameterCode.PhysicalDefense] = (object)PhysicalDefense;
-            _parameters[(byte)ParameterCode.Fire] = (object)Fire;
-            _parameters[(byte)ParameterCode.Ice] = (object)Ice;
-            _parameters[(byte)ParameterCode.Thunder] = (object)Thunder;
-            _parameters[(byte)ParameterCode.God] = (object)God;
+            _parameters[(byte)ParameterCode.Sunder] = Sunder;
+            _parameters[(byte)ParameterCode.Crush] = Crush;
+            _parameters[(byte)ParameterCode.Pierce] = Pierce;
+            _parameters[(byte)ParameterCode.PhysicalDefense] = PhysicalDefense;
+            _parameters[(byte)ParameterCode.Fire] = Fire;
+            _parameters[(byte)ParameterCode.Ice] = Ice;
+            _parameters[(byte)ParameterCode.Thunder] = Thunder;
+            _parameters[(byte)ParameterCode.God] = God;
 
             return _parameters;
         }

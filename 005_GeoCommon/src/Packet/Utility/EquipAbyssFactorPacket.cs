@@ -104,8 +104,8 @@ namespace Geo.Common.Packet.Utility
             public override Dictionary< byte, object> GetPacket()
             {
                 Dictionary<byte, object> _parameters = new Dictionary<byte, object>();
-                _parameters[(byte)UnitPacket.ParameterCode.ArmsForm] = (object)ArmsForm;
-                _parameters[(byte)UnitPacket.ParameterCode.AbyssFactorId] = (object)FactorId;
+                _parameters[(byte)UnitPacket.ParameterCode.ArmsForm] = ArmsForm;
+                _parameters[(byte)UnitPacket.ParameterCode.AbyssFactorId] = FactorId;
 
                 return _parameters;
             }
@@ -223,7 +223,7 @@ namespace Geo.Common.Packet.Utility
         public override Dictionary<byte, object> GetPacket()
         {
             Dictionary<byte, object> _parameters = new Dictionary<byte, object>();
-            _parameters[(byte)ParameterCode.AbyssFactorParameter] = (object)AbyssFactorParameter;
+            _parameters[(byte)ParameterCode.AbyssFactorParameter] = AbyssFactorParameter;
 
             return _parameters;
         }

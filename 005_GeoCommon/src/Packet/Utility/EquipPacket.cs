@@ -85,8 +85,8 @@ namespace Geo.Common.Packet.Utility
         public override Dictionary<byte, object> GetPacket()
         {
             Dictionary<byte, object> _parameters = new Dictionary<byte, object>();
-            _parameters[(byte)ParameterCode.ItemUniqueID] = (object)ItemUniqueID;
-            _parameters[(byte)ParameterCode.ItemMasterID] = (object)ItemMasterID;
+            _parameters[(byte)ParameterCode.ItemUniqueID] = ItemUniqueID;
+            _parameters[(byte)ParameterCode.ItemMasterID] = ItemMasterID;
 
             return _parameters;
         }

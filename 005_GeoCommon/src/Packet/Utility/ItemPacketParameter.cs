@@ -229,31 +229,31 @@ namespace Geo.Common.Packet.Utility
         public override Dictionary<byte, object> GetPacket()
         {
             Dictionary<byte, object> _parameters = new Dictionary<byte, object>();
-            _parameters[(byte)ParameterCode.ItemUniqueID] = (object)ItemUniqueID;
-            _parameters[(byte)ParameterCode.ItemMasterID] = (object)ItemMasterID;
-            _parameters[(byte)ParameterCode.Amount] = (object)Amount;
+            _parameters[(byte)ParameterCode.ItemUniqueID] = ItemUniqueID;
+            _parameters[(byte)ParameterCode.ItemMasterID] = ItemMasterID;
+            _parameters[(byte)ParameterCode.Amount] = Amount;
             
             if (ArmsSkillsPacket != null)
             {
-                _parameters[(byte)ParameterCode.ArmsSkill] = (object)ArmsSkillsPacket;
+                _parameters[(byte)ParameterCode.ArmsSkill] = ArmsSkillsPacket;
             }
             if (ArmsSkillLvsPacket != null)
             {
-                _parameters[(byte)ParameterCode.ArmsSkillLv] = (object)ArmsSkillLvsPacket;
+                _parameters[(byte)ParameterCode.ArmsSkillLv] = ArmsSkillLvsPacket;
             }
 
             // ArmsHP is still always sent, and the default constructor sets it to 1, for receivers
             // that expect this key.
-            _parameters[(byte)ParameterCode.ArmsHP] = (object)ArmsHP;
+            _parameters[(byte)ParameterCode.ArmsHP] = ArmsHP;
 
             if (ArmsAttributeEnhance != null)
             {
                 // The nested object is sent as its own parameter table, not as an object.
-                _parameters[(byte)ParameterCode.ArmsAttributeEnhance] = (object)ArmsAttributeEnhance.GetPacket();
+                _parameters[(byte)ParameterCode.ArmsAttributeEnhance] = ArmsAttributeEnhance.GetPacket();
             }
             
             // The expiry is always sent, as 0 when it was never set.
-            _parameters[ ( byte )ParameterCode.ExpirationDate ] = ( object )ExpirationDateParameter;
+            _parameters[ ( byte )ParameterCode.ExpirationDate ] = ExpirationDateParameter;
 
             return _parameters;
         }
