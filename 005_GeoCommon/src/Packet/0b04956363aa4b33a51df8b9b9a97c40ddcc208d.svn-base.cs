@@ -514,10 +514,10 @@ namespace Geo.Common.Packet {
       if( LearndAbyssFactor != null ) {
         // The nested packet is flattened through its own GetPacket so the result holds only
         // dictionaries and primitive values.
-        result[(byte)ParameterCode.LeanedAbyssFactor] = (Dictionary<byte, object>)LearndAbyssFactor.GetPacket();
+        result[(byte)ParameterCode.LeanedAbyssFactor] = LearndAbyssFactor.GetPacket();
       }
       if( EquippedAbyssFactor != null ) {
-        result[(byte)ParameterCode.EquippedAbyssFactor] = (Dictionary<byte, object>)EquippedAbyssFactor.GetPacket();
+        result[(byte)ParameterCode.EquippedAbyssFactor] = EquippedAbyssFactor.GetPacket();
       }
       return result;
     }

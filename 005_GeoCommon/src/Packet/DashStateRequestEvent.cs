@@ -201,7 +201,7 @@ namespace Geo.Common.Packet
         {
             get
             {
-                return (EnemyAlertLevel)(byte)(AlertLevelParameter.HasValue ? AlertLevelParameter.Value : (byte)0);
+                return (EnemyAlertLevel)(AlertLevelParameter.HasValue ? AlertLevelParameter.Value : (byte)0);
             }
         }
 

@@ -235,7 +235,7 @@ namespace Geo.Common.Packet
             // Identifiers travel as their int Value and are rewrapped in SetValue. Looks travels
             // as a nested map.
             packet [ (byte)LocalParamCode.ObjectId ]     = this.ObjectId.Value;
-            packet [ (byte)LocalParamCode.Looks ]        = (Dictionary<byte, object>)this.Looks.GetPacket();
+            packet [ (byte)LocalParamCode.Looks ]        = this.Looks.GetPacket();
             
             if (null != EquipPartsTypePacket)            {
                 packet[(byte)LocalParamCode.EquipPartsParam] = this.EquipPartsTypePacket;
@@ -258,7 +258,7 @@ namespace Geo.Common.Packet
             packet [ (byte)LocalParamCode.FieldId ]        	         = this.FieldId.Value;
 
             if (null != Buffs) {
-                packet[(byte)LocalParamCode.Buffs] = (Dictionary<byte, object>)Buffs.GetPacket();
+                packet[(byte)LocalParamCode.Buffs] = Buffs.GetPacket();
             }
 
             return packet;

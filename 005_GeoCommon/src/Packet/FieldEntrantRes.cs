@@ -412,7 +412,7 @@ namespace Geo.Common.Packet
             this.OwnObjectId = _field_object_id.Value;
             // The cast assumes GetPacket returns a Dictionary instance; any other IDictionary type
             // would throw here.
-            this.AragamiBulletParameter = _aragami_bullet != null ? (Dictionary<byte, object>)_aragami_bullet.GetPacket() : null;
+            this.AragamiBulletParameter = _aragami_bullet != null ? _aragami_bullet.GetPacket() : null;
             this.IsActiveStealthField = _is_active_stealth_field;
 	        this.CurrentHitPoint = _current_hit_point;
 	        this.ReentrySuccessed = _reentrySuccessed;

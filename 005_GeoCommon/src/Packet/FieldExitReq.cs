@@ -56,7 +56,7 @@ namespace Geo.Common.Packet
 			 Dictionary<byte,object> results = new Dictionary<byte,object>();
 			 // The cast to the same enum type does nothing; the value goes on the wire as a boxed
 			 // FieldExitType.
-			 results[(byte)0] = (FieldExitType)this.ExitType;
+			 results[(byte)0] = this.ExitType;
 			 return results;
 		}
 

@@ -163,7 +163,7 @@ namespace Geo.Common.Packet
         /// </summary>
         private IBaseAndBonusValue create_base_parameter_accessor(BaseParameterType _type)
         {
-            return new BaseAndBonusValue((int)this.BaseStatus[((byte)_type)], (int)this.BaseBonus[((byte)_type)]);
+            return new BaseAndBonusValue(this.BaseStatus[((byte)_type)], this.BaseBonus[((byte)_type)]);
         }
 
         public IBaseAndBonusValue Power

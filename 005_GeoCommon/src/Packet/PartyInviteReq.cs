@@ -95,7 +95,7 @@ namespace Geo.Common.Packet
 			// The optional field is always written, so tables produced here always contain both
 			// keys.
 			dir[(Byte)ParameterCode.InviteType] = InviteType;
-			dir[(Byte)ParameterCode.PlayerId] = (Int32)PlayerId;
+			dir[(Byte)ParameterCode.PlayerId] = PlayerId;
 			return dir;
 		}
 		/// <summary>

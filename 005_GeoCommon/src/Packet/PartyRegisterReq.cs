@@ -127,11 +127,11 @@ namespace Geo.Common.Packet
 			// receiving side.
 			Dictionary<Byte, Object> dir = new Dictionary<Byte, Object>();
 			// A null Comment is stored as a null value under key 0; the key is still present.
-			dir[(Byte) ParameterCode.Comment] = (String) Comment;
-			dir[(Byte) ParameterCode.MinLevel] = (Int32) MinLevel;
-			dir[(Byte) ParameterCode.Intention] = (Int32) Intention;
-			dir[(Byte) ParameterCode.Password] = (Boolean) Password;
-			dir[(Byte) ParameterCode.MaxMemberNum] = (Int32) MaxMemberNum;
+			dir[(Byte) ParameterCode.Comment] = Comment;
+			dir[(Byte) ParameterCode.MinLevel] = MinLevel;
+			dir[(Byte) ParameterCode.Intention] = Intention;
+			dir[(Byte) ParameterCode.Password] = Password;
+			dir[(Byte) ParameterCode.MaxMemberNum] = MaxMemberNum;
 			return dir;
 		}
 		/// <summary>
