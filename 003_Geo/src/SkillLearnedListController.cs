@@ -254,7 +254,7 @@ public class SkillLearnedListController
         if (a_counterpart_category[_idx] == old_select_category)
             return;
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)SoundManager.SE_SYS_ENTER1);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 
         change_page_category(a_counterpart_category[_idx]);
     }

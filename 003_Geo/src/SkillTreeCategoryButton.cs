@@ -95,7 +95,7 @@ public class SkillTreeCategoryButton
     /// </summary>
     private void on_event_button()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)SoundManager.SE_SYS_ENTER1);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 
         // Reports this button's creation index, which the selecter uses to index its current list.
         category_selecter.PushButton(index_number);

@@ -84,7 +84,7 @@ public class SkillTreeCategorySelecter : MonoBehaviour, IWindow
         // 閉じるボタンは常に同じ
         button_close.SetResponse((CommonButton.CommonCallback)on_event_close);
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)SoundManager.SE_SYS_CANCEL1);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 
         close_window(false);
     }

@@ -185,7 +185,7 @@ public class StatusMenuUpgradeWindow : IWindow
 	public void OnEscape (){
 		cancel_update();
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_CANCEL1 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 		// パラメータウィンドウに移行するよう指示を出す
 		SingletonMonoBehaviour<StatusMenuManager>.Instance.ChangeWindow( StatusMenuManager.WindowState.Parameter );
 	}
@@ -301,7 +301,7 @@ public class StatusMenuUpgradeWindow : IWindow
 			cancel_button.SetDeactive();
 		}
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_SELECT1 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 	}
 
 	/// <summary>
@@ -464,7 +464,7 @@ public class StatusMenuUpgradeWindow : IWindow
 		cancel_update ();
 
 		// 効果音を鳴らす
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_CANCEL1 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 
 		// パラメータウィンドウに移行するよう指示を出す
 		SingletonMonoBehaviour<StatusMenuManager>.Instance.ChangeWindow(StatusMenuManager.WindowState.Parameter );
@@ -481,7 +481,7 @@ public class StatusMenuUpgradeWindow : IWindow
 		SingletonMonoBehaviour<MessageBoxManager>.Instance.CreateMessageBox( param_message );
 
 		// 効果音を鳴らす
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_ENTER1 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 	}
 
 	/// <summary>
@@ -495,7 +495,7 @@ public class StatusMenuUpgradeWindow : IWindow
 		}
 
 		// 変更音鳴らす
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_STRENG );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_STRENG );
 
 		// ステータスアップパラメータ送信
 		ApplyBaseParameterReq req = new ApplyBaseParameterReq( );
@@ -523,7 +523,7 @@ public class StatusMenuUpgradeWindow : IWindow
 		decide_button.SetResponse( on_event_decide );
 
 		// 効果音を鳴らす
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_CANCEL1 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 	}
 
 	/// <summary>
@@ -580,7 +580,7 @@ public class StatusMenuUpgradeWindow : IWindow
 		cancel_update ();
 
 		// 効果音を鳴らす
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_CANCEL1 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 	}
 
 	/// <summary>

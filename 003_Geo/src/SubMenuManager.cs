@@ -898,7 +898,7 @@ public class SubMenuManager : SingletonMonoBehaviour<SubMenuManager>,IVisibleHan
 			break;
 		case SubMenu.Factor:		//スキルのメニュー呼び出し
 			SingletonMonoBehaviour<SkillMenuManager>.Instance.UISetActive(true);
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE((int)SoundManager.SE_SYS_WINDOW1);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW1);
 			break;
 		case SubMenu.Slot:			//スロットのメニュー呼び出し
 			SingletonMonoBehaviour<SlotConfigMenuManager>.Instance.SetActive( true );

@@ -121,7 +121,7 @@ public class UIEquipChangeManager : Singleton<UIEquipChangeManager>
 		}
 		
 		// アイテムの変更時の音
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( (int)SoundManager.SE_SYS_CANCEL1 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 	}
 
 	#endregion
