@@ -217,7 +217,7 @@ public class ArmsCraftMaster
         this.DisplayMissionId = _data.DisplayMissionId;
 
         // The stored value is in ten-thousandths, so 7500 becomes 0.75.
-        this.SuccessRate = (float)(_data.SuccessRate / 10000.0f); //%が報酬値に入っているのでfloat(0f~1f)に直す
+        this.SuccessRate = _data.SuccessRate / 10000.0f; //%が報酬値に入っているのでfloat(0f~1f)に直す
 
         // 必要素材情報作成
         this.array_recipe_material = new RecipeMaterial[MAX_NEED_MATERIAL];

@@ -9,7 +9,7 @@ public class BulletMoveCalculator
     private const float HAS_VISIBILITY_HOMING_RANGE_ANGLE = 160.0f;
 
     /// <summary> Homing enable dot with visibility. </summary>
-    private const float HAS_VISIBILITY_HOMING_ENABLE_DOT = (float)((180f - HAS_VISIBILITY_HOMING_RANGE_ANGLE) / 180f);
+    private const float HAS_VISIBILITY_HOMING_ENABLE_DOT = (180f - HAS_VISIBILITY_HOMING_RANGE_ANGLE) / 180f;
 
     /// <summary> Homing disable distance. If distance to target less than this length, disable homing. </summary>
     private const float HOMING_DISABLE_DISTANCE_SQR = 100f;

@@ -312,11 +312,11 @@ public class CaptionAndButtonWindow
 		{
 		case ButtonType.Button_1:
 		case ButtonType.Button_2:
-			if (array_button_callback[(int)_button_number] != null)
+			if (array_button_callback[_button_number] != null)
 			{
 				// The button's own callback runs before all buttons go non-responsive, then the
 				// one-shot select callback fires and is cleared so it cannot run twice.
-				array_button_callback[(int)_button_number]();
+				array_button_callback[_button_number]();
 			}
 			
 	    	for(int index = 0; index < MAX_BUTTON; ++index)

@@ -43,7 +43,7 @@ public class CharaParam
         playerId = 0;
         for ( int i = 0; i < (int)Status.MAX; ++i )
         {
-            a_status[i] = (int)1;
+            a_status[i] = 1;
         }
         for ( int i = 0; i < array_equip_item_id.Length; ++i )
         {
@@ -278,7 +278,7 @@ public class CharaParam
         // A Status outside 0..MAX-1, including MAX itself, reads as -1 instead of throwing.
         if ( index < 0 || index >= (int)Status.MAX )
         {
-            return (int)-1;
+            return -1;
         }
 
         return a_status[index];
@@ -323,13 +323,13 @@ public class CharaParam
         int index = (int)_type;
         if ( index < 0 || index >= (int)GameParameter.EquipPartsType.MAX )
         {
-            return (int)-1;
+            return -1;
         }
         if ( array_equip_item_id[index] == null )
         {
-            return (int)-1;
+            return -1;
         }
-        return (int)array_equip_item_id[index].masterID;
+        return array_equip_item_id[index].masterID;
     }
 
     /// <summary>
@@ -391,7 +391,7 @@ public class CharaParam
             result_type++;
         }
         // MAX means the unique id is not equipped in any slot.
-        return ( GameParameter.EquipPartsType )GameParameter.EquipPartsType.MAX;
+        return GameParameter.EquipPartsType.MAX;
     }
 
     /// <summary>

@@ -308,7 +308,7 @@ public class DetailArmsSkill
 	/// </summary>
 	public void SetDeselectImmediate()
 	{
-		int trans_size = ( int )attach_skill.SkillButton.Length;
+		int trans_size = attach_skill.SkillButton.Length;
 		for (int index = 0; index < trans_size; index++)
 		{
 			EquipSkillButton button = attach_skill.SkillButton[index];
@@ -323,7 +323,7 @@ public class DetailArmsSkill
 	/// <param name="_enable"></param>
 	public void SetButtonEnable(bool _enable)
 	{
-		int trans_size = (int)attach_skill.SkillButton.Length;
+		int trans_size = attach_skill.SkillButton.Length;
 		for (int index = 0; index < trans_size; index++)
 		{
 			EquipSkillButton button = attach_skill.SkillButton[index];

@@ -466,10 +466,10 @@ public class MessageBoxManager : SingletonMonoBehaviour<MessageBoxManager> , IWi
 		int size_index = (int)_size;
 
         // 位置を設定
-        rect_base.anchoredPosition  = base_offset[(int)size_index].ancharPosition;
+        rect_base.anchoredPosition  = base_offset[size_index].ancharPosition;
 
 		// サイズを取得
-        var size = base_offset[(int)size_index].baseSize;
+        var size = base_offset[size_index].baseSize;
 
         // 追加で変動するサイズを追加
         var button_manager = SingletonMonoBehaviour<GeneralWindowButtonManager>.Instance;

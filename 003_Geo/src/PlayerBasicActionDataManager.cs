@@ -83,7 +83,7 @@ public class PlayerBasicActionDataManager : Singleton<PlayerBasicActionDataManag
 
 			var id = this.calc_ids_to_integer_id(
 				( ArmsBasicAction )data.ArmsID,
-				( ActionControl.ACTIONS )data.ActionID,
+				data.ActionID,
 				data.ComboCount
 			);
 
@@ -112,7 +112,7 @@ public class PlayerBasicActionDataManager : Singleton<PlayerBasicActionDataManag
 		// The action is cast to byte, so any action value above 255 wraps before it is packed into
 		// the key.
 		ret_integer += ( ( byte )_action * action_digits );
-		ret_integer += ( ( int )_combo_count * combo_digits );
+		ret_integer += ( _combo_count * combo_digits );
 
 		return ret_integer;
 	}

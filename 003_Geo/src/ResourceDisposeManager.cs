@@ -122,7 +122,7 @@ public class ResourceDisposeManager: SingletonMonoBehaviour<ResourceDisposeManag
 	{
 		var enumerator = dict_se_dispose_count.GetEnumerator();
 		while( enumerator.MoveNext() ) {
-			int se_id	= (int)enumerator.Current.Key;
+			int se_id	= enumerator.Current.Key;
 			int count	= enumerator.Current.Value;
 			for( int loop = 0; loop < count; ++loop ) {
 				SingletonMonoBehaviour<SoundManager>.Instance.UnloadSe( se_id );

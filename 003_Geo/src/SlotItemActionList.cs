@@ -139,7 +139,7 @@ public class SlotItemActionList
 		parameter_list.Sort((SlotIconParameter _item1, SlotIconParameter _item2) => {
 			// Subtracting ids orders them ascending, e.g. 3 - 7 = -4 puts 3 first; it assumes ids
 			// are small enough that the difference does not overflow.
-			return (int)_item1.itemMasterID - (int)_item2.itemMasterID;
+			return _item1.itemMasterID - _item2.itemMasterID;
 		});
 
 		scroll_item_list.SetParameterList(parameter_list.ToArray());

@@ -95,7 +95,7 @@ class UIBtlMissionTime : SingletonMonoBehaviour<UIBtlMissionTime>,IVisibleHandle
 
 	public int elapsedTimeSec {
 		// Total seconds minus the remaining seconds.
-		get { return (int)( this.mission_total_sec - this.mission_current_sec ); }
+		get { return this.mission_total_sec - this.mission_current_sec; }
 	}
 
 	/// <summary>
