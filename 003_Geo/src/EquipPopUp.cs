@@ -191,7 +191,7 @@ public class EquipPopUp : IWindow, IEquipPopUp
             }
 
             // ボタン取得
-            return this.dic_button[ _button_name ] as EquipButton;
+            return this.dic_button[ _button_name ];
         }
 
         // selectボタンイベント

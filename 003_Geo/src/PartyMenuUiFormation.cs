@@ -194,7 +194,7 @@ public class PartyMenuUiFormation : PartyMenuUiBase
             {
                 set_text(
                         PATH_PASSWORD_VALUE_TEXT,
-                        (string)SingletonMonoBehaviour<PartyManager>.Instance.Password);
+                        SingletonMonoBehaviour<PartyManager>.Instance.Password);
             }
             else
             {

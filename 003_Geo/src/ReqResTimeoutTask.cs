@@ -390,7 +390,7 @@ public class ReqResTimeoutTask
 		if( _callback == null )		return false;
 
 		ReqResTimeoutTask task = new ReqResTimeoutTask();
-		task.task_parameter = new TimeoutTaskParameter( _req_packet, ( byte )_req_packet.Code, _callback, _wait_seconds );
+		task.task_parameter = new TimeoutTaskParameter( _req_packet, _req_packet.Code, _callback, _wait_seconds );
 		SingletonMonoBehaviour<NetworkManager>.Instance.RequestTask( task );
 
 		return true;

@@ -492,7 +492,7 @@ public class SubMenuManager : SingletonMonoBehaviour<SubMenuManager>,IVisibleHan
 		//各アイコンにメニューの名前をセット
 		for ( int i = 0; i < (int)SubMenu.IconTotal; ++i)
 		{
-			icons[(int)i].InitText();
+			icons[i].InitText();
 		}
 
 		//Credit
@@ -1067,7 +1067,7 @@ public class SubMenuManager : SingletonMonoBehaviour<SubMenuManager>,IVisibleHan
 		{
 			IsEnableControll		= false;
 
-			if ((int)state == (int)State.InBase) {
+			if (state == State.InBase) {
 				ctr_anim_menu.RunAnimation(param_out);
 				state = State.OutBase;
 			}else {

@@ -74,7 +74,7 @@ public class Enemy
 
         // Unpacks a dash request from the network. Positions are three-element arrays in x, y, z
         // order, and times are converted to float seconds.
-        var __action_id = (EnemyActionID)_dash_state_request_event.EnemyActionId;
+        var __action_id = _dash_state_request_event.EnemyActionId;
         var __start_position = new Vector3Bridge( _dash_state_request_event.CurrentPosition[0], _dash_state_request_event.CurrentPosition[1], _dash_state_request_event.CurrentPosition[2] );
         float __start_rotation_angle = _dash_state_request_event.CurrentRotationAngleY;
         var __end_position = new Vector3Bridge( _dash_state_request_event.Destination[0], _dash_state_request_event.Destination[1], _dash_state_request_event.Destination[2] );
@@ -82,7 +82,7 @@ public class Enemy
         var __move_time_sec = (float)_dash_state_request_event.MoveTimeSec;
         var __rotation_time_sec = (float)_dash_state_request_event.RotationTimeSec;
         var __alert_level = _dash_state_request_event.AlertLevel;
-        var __action_unique_id = (short)_dash_state_request_event.ActionUniqueId;
+        var __action_unique_id = _dash_state_request_event.ActionUniqueId;
 
         enemy_controller.RequestMoveAction(
             __action_id, __alert_level, __start_position, __start_rotation_angle, __move_time_sec, __end_position, __end_rotation_angle, __rotation_time_sec, __action_unique_id );
