@@ -187,8 +187,8 @@ public class FriendListMenu : ICommunityChildMenu, IPlayerListSelectorNotifier
 
     private void on_received_friend_list(CommunityRes _res_packet)
     {
-        FriendListRes _packet = ((object)_res_packet == null) ? null : _res_packet.CreateCommunityPacket<FriendListRes>();
-        if ((object)_packet == null) {
+        FriendListRes _packet = (_res_packet == null) ? null : _res_packet.CreateCommunityPacket<FriendListRes>();
+        if (_packet == null) {
             set_state(MenuState.Select);
             return;
         }
@@ -243,8 +243,8 @@ public class FriendListMenu : ICommunityChildMenu, IPlayerListSelectorNotifier
 
     private void on_response_remove_friend(CommunityRes _res_packet)
     {
-        RemoveFriendRes _packet = ((object)_res_packet == null) ? null : _res_packet.CreateCommunityPacket<RemoveFriendRes>();
-        if ((object)_packet == null) {
+        RemoveFriendRes _packet = (_res_packet == null) ? null : _res_packet.CreateCommunityPacket<RemoveFriendRes>();
+        if (_packet == null) {
             set_state(MenuState.Select);
             return;
         }
@@ -313,8 +313,8 @@ public class FriendListMenu : ICommunityChildMenu, IPlayerListSelectorNotifier
 
     private void on_response_party_invite_request(PartyRes _res_packet)
     {
-        PartyInviteRes _packet = ((object)_res_packet == null) ? null : _res_packet.CreatePartyPacket<PartyInviteRes>();
-        if ((object)_packet == null) {
+        PartyInviteRes _packet = (_res_packet == null) ? null : _res_packet.CreatePartyPacket<PartyInviteRes>();
+        if (_packet == null) {
             set_state(MenuState.Select);
             return;
         }

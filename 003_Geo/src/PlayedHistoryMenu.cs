@@ -399,7 +399,7 @@ public class PlayedHistoryMenu : ICommunityChildMenu, IPlayerListSelectorNotifie
     private void on_response_friend_request(CommunityRes _res_packet)
     {
         // On a null response the state returns to Select so the list is usable again.
-        if ( (object)_res_packet == null ) {
+        if ( _res_packet == null ) {
             set_state (MenuState.Select);
             return;
         }
@@ -408,7 +408,7 @@ public class PlayedHistoryMenu : ICommunityChildMenu, IPlayerListSelectorNotifie
         // returns to Select.
         var _packet = _res_packet.CreateCommunityPacket<RequestFriendRes>();
 
-        if ( (object)_packet == null ) {
+        if ( _packet == null ) {
             set_state (MenuState.Select);
             return;
         }
@@ -491,7 +491,7 @@ public class PlayedHistoryMenu : ICommunityChildMenu, IPlayerListSelectorNotifie
     /// <param name="_packet">返信されたパケット</param>
     private void on_received_played_history_list(PlayedHistoryRes _packet)
     {
-        if ( (object)_packet == null ) {
+        if ( _packet == null ) {
             // A null packet returns to Select so the list is usable again, keeping whatever it
             // showed before.
             set_state (MenuState.Select);
