@@ -460,7 +460,7 @@ public class ItemDetail : MonoBehaviour {
 		// 他のタイプで非表示を宣言しておこうとした時に、攻撃力が見えたりを防ぐ.
 		// この時のof値の計算が攻撃力を出しているのと同じメソッドで代用しているため、これまで表示されていた.
 		// また、new値は共有のmergeの関係上どうしようもないためここでクリアしておく.
-		arms_status.SetArmsStatus( (InventoryItemParameter)null, null );
+		arms_status.SetArmsStatus( null, null );
 	}
 
 	// PP筆.
@@ -533,7 +533,7 @@ public class ItemDetail : MonoBehaviour {
 		tab.SetVisible( false );
 
 		// from ver3.4 ステータスの数値は表示しない.
-		arms_status.SetArmsStatus( (InventoryItemParameter)null, null );
+		arms_status.SetArmsStatus( null, null );
 	}
 
 	// 衣装表示.

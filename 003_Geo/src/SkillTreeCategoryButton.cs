@@ -83,7 +83,7 @@ public class SkillTreeCategoryButton
         }
         else
         {
-            button.SetResponse((CommonButton.CommonCallback)on_event_button);
+            button.SetResponse(on_event_button);
         }
 
         // ボタンの色決定

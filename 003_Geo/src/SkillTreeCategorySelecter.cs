@@ -71,7 +71,7 @@ public class SkillTreeCategorySelecter : MonoBehaviour, IWindow
     public void Initialize()
     {
         // 閉じるボタンは常に同じ
-        button_close.SetResponse((CommonButton.CommonCallback)on_event_close);
+        button_close.SetResponse(on_event_close);
         pop_up.HideImmediately();
         obj_filter.SetActive(false);
     }
@@ -82,7 +82,7 @@ public class SkillTreeCategorySelecter : MonoBehaviour, IWindow
     private void on_event_close()
     {
         // 閉じるボタンは常に同じ
-        button_close.SetResponse((CommonButton.CommonCallback)on_event_close);
+        button_close.SetResponse(on_event_close);
 
         SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 
