@@ -36,7 +36,7 @@ public class CharaParam
         looks_parameters.FaceOutline = 1;
         looks_parameters.EyeType = 1;
         looks_parameters.EyeColor = 1;
-        looks_parameters.VoiceType = (GameParameter.PersonalityType)1;
+        looks_parameters.VoiceType = GameParameter.PersonalityType.Male_Righteous;
 
         // The default constructor fills every status with 1 and every equip slot with an empty
         // ItemID (master id INVALID_ITEM_ID), so reads never hit null.

@@ -51,7 +51,7 @@ public static class EquipDataUtility {
     public static ArmsCategory ConvertArmsCategory( EquipPartsType _equip_parts_type ) {
         // Zero is returned for parts with no arms category, such as avatar parts. Several part
         // types map to one category, so this does not reverse GetEquipPartsType.
-        ArmsCategory arms_category = (ArmsCategory)0;
+        ArmsCategory arms_category = ArmsCategory.None;
 
         switch( _equip_parts_type ) {
         case EquipPartsType.Blades:
@@ -81,7 +81,7 @@ public static class EquipDataUtility {
     /// </summary>
     public static AvatarType ConvertAvatarCategory( EquipPartsType _equip_parts_type ) {
         // Zero is returned for parts that are not avatar parts.
-        AvatarType avatar_type = (AvatarType)0;
+        AvatarType avatar_type = AvatarType.None;
 
         switch( _equip_parts_type ) {
         case EquipPartsType.Cap: avatar_type = AvatarType.Head; break;                     // 頭

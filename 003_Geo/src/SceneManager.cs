@@ -153,7 +153,7 @@ class SceneManager : SingletonMonoBehaviour<SceneManager> {
 		if( !isIdle && _change_type != ChangeType.Force ){
 			return false;
 		}
-		if( (int)_nextScene == 0 ){
+		if( _nextScene == Scenes.Invalid ){
 			return false;
 		}
 		if( _nextScene == current_scene ){
