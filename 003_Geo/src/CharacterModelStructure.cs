@@ -378,7 +378,7 @@ public partial class CharacterModelStructure
             // Reparents the renderer under the avatar root, keeping local transform, so it
             // survives destroying the temporary instance below.
             s.transform.SetParent(avatar_mesh_root, false);
-            int mesh_name_index = (int)avater_looks_type == 0 ? 0 : i + 1;
+            int mesh_name_index = avater_looks_type == LooksAvatarType.Face ? 0 : i + 1;
             s.gameObject.name = MeshNamesLooks[mesh_name_index];
 
             // An existing renderer in the same slot is destroyed so only one mesh per slot
