@@ -116,17 +116,17 @@ public class AreaMapFieldPoint {
 		// Locks the map before the scene change so no further input starts a second transition.
 		SingletonDeletableMonoBehaviour<AreaMapManager>.Instance.ChangeLockMode( AreaMapManager.LockMode.ExitScene, true );
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		ushort field_set_id = Singleton<FieldDataManager>.Instance.GetFieldSetIdFromSpawnPoint(spawn_id);
 		if(Singleton<FieldDataManager>.Instance.GetIsFieldStateBattle(field_set_id)) {
 			// ボスがいるとき
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30027);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_MT_HELICOPTER);
 		}
 		SingletonDeletableMonoBehaviour<MainMenuManager>.Instance.ChangeToField( spawn_id );
 	}
 
 	void select_cancel() {
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 		button.SetResponse( on_button_point );
 	}
 
@@ -158,7 +158,7 @@ public class AreaMapFieldPoint {
 				break;
 		}
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 
 		ushort field_set_id = Singleton<FieldDataManager>.Instance.GetFieldSetIdFromSpawnPoint(spawn_id);
 		FieldModelId fi_id = Singleton<FieldDataManager>.Instance.GetFieldModelId(field_set_id);

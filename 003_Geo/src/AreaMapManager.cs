@@ -304,7 +304,7 @@ public partial class AreaMapManager : SingletonDeletableMonoBehaviour<AreaMapMan
 		if (!isAnimationEnd) { return; }
 
 		SingletonDeletableMonoBehaviour<MainMenuManager>.Instance.ReturnFromArea();
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30004);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
 	}
 
 	void Start ()

@@ -164,11 +164,11 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 	}
 	private void play_se_enter()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 	private void play_se_cancel()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 	}
 
 	//-------------------------------------------------
@@ -236,7 +236,7 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 	//属性を選択した時のコールバック
 	private void on_select_attribute(int _attribute_id)
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30004);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
 		if(this.selected_arms == null)
 		{
 			return;
@@ -479,7 +479,7 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 			this.change_state(MenuState.SelectAttribute);
 			return;
 		}
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30036);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_STRENG);
 
 		//ButtonParameter
 		CaptionAndButtonWindowParameter caption_parameter = new CaptionAndButtonWindowParameter();
@@ -510,7 +510,7 @@ public class ArmsAttributeEnhanceSystem : IPlusMinusValueUser
 			this.change_state(MenuState.SelectAttribute);
 			return;
 		}
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30305);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_VO_FORGE_COMP1);
 
 		//ButtonParameter
 		CaptionAndButtonWindowParameter caption_parameter = new CaptionAndButtonWindowParameter();

@@ -358,7 +358,7 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 		// on.
 		SingletonMonoBehaviour<GameManager>.Instance.SetCameraRendererEnable( false );
 		SingletonMonoBehaviour<UILoadingManager>.Instance.HideWithFade();
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30314 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_VO_FORGE_CRAFT );
 	}
 
 	/// <summary>
@@ -563,7 +563,7 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 	/// </summary>
 	private void se_cancel()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30003 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 	}
 
 	/// <summary>
@@ -571,7 +571,7 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 	/// </summary>
 	private void se_enter()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 	}
 
 	/// <summary>
@@ -820,7 +820,7 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 			return;
 		}
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30315 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_VO_FORGE_FAILED );
 		CaptionAndButtonWindowParameter window_param = new CaptionAndButtonWindowParameter();
 		window_param.AddButtonParameter( Singleton<TextDataManager>.Instance.GetChoiceText( ChoiceTextID.Next ), select_result_failed_next, true );
 		window_param.SetCaption( Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.CraftFailed ) );	// 武具クラフト
@@ -896,7 +896,7 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 			return;
 		}
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30305 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_VO_FORGE_COMP1 );
 		CaptionAndButtonWindowParameter window_param = new CaptionAndButtonWindowParameter();
 		window_param.AddButtonParameter( Singleton<TextDataManager>.Instance.GetChoiceText( ChoiceTextID.Next ), select_result_success_next, true );
 		window_param.SetCaption( Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.CraftSuccess ) );	// 武具クラフト
@@ -925,8 +925,8 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 	private void show_great_success_cut_in()
 	{
 		// The cut-in shows no window. The flow moves on only when the menu's end callback fires.
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30316 );
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30038 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_VO_FORGE_CUT_IN );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_CUTIN );
 		ui_menu.ShowGreatSuccessCutIn( this.on_great_success_cut_in_end );
 	}
 
@@ -948,8 +948,8 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 			return;
 		}
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30317 );
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30039 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_VO_FORGE_GREAT_SUCCESS );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_GREAT_SUCCESS );
 		CaptionAndButtonWindowParameter window_param = new CaptionAndButtonWindowParameter();
 		window_param.AddButtonParameter( Singleton<TextDataManager>.Instance.GetChoiceText( ChoiceTextID.Next ), select_result_great_success_next, true );
 		window_param.SetCaption( Singleton<TextDataManager>.Instance.GetMenuTextData( MenuTextID.CraftGreatSuccess ) );	// 武具クラフト（Great Success）
@@ -1215,7 +1215,7 @@ public class ArmsCraftManager : Singleton<ArmsCraftManager>, IWindow
 		this.before_craft_credit = SingletonMonoBehaviour<CreditManager>.Instance.taldavexCredit; // 実行前のクレジットを保存しておく
 
 		// SE
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30036 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_STRENG );
 		SingletonMonoBehaviour<UILoadingManager>.Instance.Show();
 		SingletonMonoBehaviour<ForgeCommManager>.Instance.RequestArmsCraftStart( this.master_selected.CraftRecipeId, _is_use_virtual_money, this.response_callback );
 	}

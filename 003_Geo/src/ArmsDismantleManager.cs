@@ -306,7 +306,7 @@ public class ArmsDismantleManager : Singleton<ArmsDismantleManager> , IWindow
 		change_menu_state(DismantleState.WaitSelectItem);
 		SingletonMonoBehaviour<GameManager>.Instance.SetCameraRendererEnable(false);
 		SingletonMonoBehaviour<UILoadingManager>.Instance.HideWithFade();
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30319);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_VO_FORGE_DISMANTLE);
 	}
 	
 	private void initialize_ui(GameObject _prefab)
@@ -486,7 +486,7 @@ public class ArmsDismantleManager : Singleton<ArmsDismantleManager> , IWindow
 	/// </summary>
 	private void se_cancel()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 	}
 
 	/// <summary>
@@ -494,7 +494,7 @@ public class ArmsDismantleManager : Singleton<ArmsDismantleManager> , IWindow
 	/// </summary>
 	private void se_enter()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 	
 	// --------------
@@ -649,7 +649,7 @@ public class ArmsDismantleManager : Singleton<ArmsDismantleManager> , IWindow
 			return;
 		}
 		
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30040);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_BREAK);
 		
 		CaptionAndButtonWindowParameter caption_param = new CaptionAndButtonWindowParameter();
 		caption_param.AddButtonParameter(Singleton<TextDataManager>.Instance.GetChoiceText(ChoiceTextID.Next), this.select_done_next, true);
@@ -712,7 +712,7 @@ public class ArmsDismantleManager : Singleton<ArmsDismantleManager> , IWindow
 		// se
 		se_enter();
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30320);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_VO_FORGE_DISMANTLE_END);
 	}
 
 	/// <summary>

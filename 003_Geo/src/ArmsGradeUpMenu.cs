@@ -741,7 +741,7 @@ public class ArmsGradeUpMenu
         // shown.
         if (next_type == ForgeWindow.ShowType.ShowArmsStatus)
         {
-            SingletonDeletable<ArmsGradeUpMenuManager>.Instance.PlaySeVoiceWaitSec(30306, 1.0f);
+            SingletonDeletable<ArmsGradeUpMenuManager>.Instance.PlaySeVoiceWaitSec(SoundManager.SE_VO_FORGE_COMP2, 1.0f);
         }
     }
     private void show_prev_forge_window(ForgeWindow.ShowType _current_show_type)
@@ -915,24 +915,24 @@ public class ArmsGradeUpMenu
             // the refresh have both arrived.
             show_grade_up_window(ForgeWindow.ShowType.MoneyEnd);
 
-            SingletonDeletable<ArmsGradeUpMenuManager>.Instance.PlaySeVoiceWaitSec(30305, 1.0f);
+            SingletonDeletable<ArmsGradeUpMenuManager>.Instance.PlaySeVoiceWaitSec(SoundManager.SE_VO_FORGE_COMP1, 1.0f);
         }
     }
 
     #region SE
     private void play_se_enter()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
     }
 
     private void play_se_cancel()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
     }
 
     private void play_se_streng()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30036);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_STRENG);
     }
     #endregion
 

@@ -278,7 +278,7 @@ public class ArmsGradeUpMenuManager : SingletonDeletable<ArmsGradeUpMenuManager>
 		grade_up_menu.Initalize();
 
 		//入ってきたことを認知させるためにSE鳴らす
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30303);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_VO_FORGE_GRADEUP);
 		item_select.Init();
 		is_dirty_inventory_connection = false;
 		// If a fresh inventory list was requested, the list refresh waits for
@@ -892,7 +892,7 @@ public class ArmsGradeUpMenuManager : SingletonDeletable<ArmsGradeUpMenuManager>
 	/// </summary>
 	private void play_se_enter()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 	}
 	
 	/// <summary>
@@ -900,7 +900,7 @@ public class ArmsGradeUpMenuManager : SingletonDeletable<ArmsGradeUpMenuManager>
 	/// </summary>
 	private void play_se_select()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 	}
 
 	#region IWindow

@@ -263,7 +263,7 @@ public class ArmsImproveManager
         SingletonMonoBehaviour<GameManager>.Instance.SetCameraRendererEnable(false);
         SingletonMonoBehaviour<UILoadingManager>.Instance.HideWithFade();
         // The open sound plays as the loading fade starts hiding.
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30323);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_VO_FORGE_IMPROVE);
     }
 
     /// <summary>
@@ -478,10 +478,10 @@ public class ArmsImproveManager
     }
 
     /// <summary> キャンセルSEを再生 </summary>
-    void se_cancel() { SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003); }
+    void se_cancel() { SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1); }
 
     /// <summary> 決定SEを再生 </summary>
-    void se_enter() { SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002); }
+    void se_enter() { SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1); }
 
     /// <summary> 状態を変更 </summary>
     void change_state(ImproveState _state)

@@ -314,19 +314,19 @@ public class ArmsSkillEnchantManager : Singleton<ArmsSkillEnchantManager>, IWind
     /// <summary>キャンセルSE</summary>
     private void se_cancel()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
     }
 
     /// <summary>決定SE</summary>
     private void se_enter()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
     }
 
     /// <summary>強化SE</summary>
     private void se_streng()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30036);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_STRENG);
     }
 
     #endregion SE

@@ -431,7 +431,7 @@ public class ArmsSkillEnchantMenu
 	private void show_filter_left_category()
 	{
 		// サウンド
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 		this.SetVisibleBackFade( true );
 		this.category_filter.ShowCategoryArmsWindow( this.category_filter_select_left );
 	}
@@ -442,7 +442,7 @@ public class ArmsSkillEnchantMenu
 	private void show_filter_right_type()
 	{
 		// サウンド
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 		this.SetVisibleBackFade( true );
 		this.category_filter.ShowFilterWindow( this.category_filter_select_right );
 	}

@@ -477,7 +477,7 @@ public class ChapterSelectManager : IWindow
 	private void play_se_select()
 	{
 		// ボタン
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 	}
 	
 	

@@ -295,7 +295,7 @@ public class CharaCreateEvent
 			}
 			select_item = SelectItem.NONE;
 			select_icon.Hide();
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			return;
 		}
 
@@ -309,7 +309,7 @@ public class CharaCreateEvent
 			select_icon.Hide();
 			// On cancel the typed text is dropped and the previously stored name stays as it is.
 			keyboard = null;
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 			return;
 		}
 	}
@@ -613,10 +613,10 @@ public class CharaCreateEvent
 		{
 		case SelectMenu.CANCEL:
 			msg_box.SetNextMsg(CharaCreateMessageBox.MessageMenu.CANCEL);
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 			break;
 		case SelectMenu.ENTER:
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			// An empty or null name never reaches the ENTER confirmation. The player is told to
 			// enter a name first.
 			if( string.IsNullOrEmpty(SingletonDeletableMonoBehaviour<CharaCreateManager>.Instance.charaParam.Name) == true ) {
@@ -661,7 +661,7 @@ public class CharaCreateEvent
 		if( _item == prev_item )
 		{
 			// Pressing the selected item again only closes its pop-up, with the cancel sound.
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 		}
 		else
 		{
@@ -694,7 +694,7 @@ public class CharaCreateEvent
 	private void show_window_event( SelectItem _prev_item )
 	{
 		// 効果音を鳴らす
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30004);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
 
 		// 現在選択しているのを押した状態にする
 		a_chara_btn[(int)select_item].SetEnable(true);

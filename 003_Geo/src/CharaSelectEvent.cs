@@ -367,7 +367,7 @@ public class CharaSelectEvent {
 		// 音
 		if( null != prev_button ) {
 			// No sound on the first selection, when there was no earlier button.
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 );
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 		}
 	}
 	/// <summary>
@@ -386,7 +386,7 @@ public class CharaSelectEvent {
 			SingletonDeletableMonoBehaviour<CharaSelectManager>.Instance.ChangeState( CharaSelectManager.CharaSelectState.CHANGE_NEXT_SCENE );
 			menu_state = MenuState.NONE;
 			// 音
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30001 );
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_START1 );
 			// Returns early so the generic tap sound below is not also played over the start
 			// sound.
 			return;
@@ -417,7 +417,7 @@ public class CharaSelectEvent {
 			return;
 		}
 		// 音
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );	// タップ音
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );	// タップ音
 	}
 	/// <summary>
 	/// イベント設定

@@ -65,7 +65,7 @@ public class CharaSelectMessageBox {
 
 	//メッセージボックス表示.
 	public void ShowMessageBox( MessageMenu _menu ){
-		SoundManager.Instance.PlaySE(30006, 0, false, Vector3.zero);
+		SoundManager.Instance.PlaySE(SoundManager.SE_SYS_WINDOW1, 0, false, Vector3.zero);
 
 		ParamMessageBox param_win = new ParamMessageBox ();
 		// メッセージ作成.
@@ -325,7 +325,7 @@ public class CharaSelectMessageBox {
 		// Reset after handling so a repeated callback for the same box has no effect.
 		msg_menu = MessageMenu.NONE;
 
-		SoundManager.Instance.PlaySE(30002, 0, false, Vector3.zero);
+		SoundManager.Instance.PlaySE(SoundManager.SE_SYS_ENTER1, 0, false, Vector3.zero);
 	}
 
 	// キャンセルボタン.
@@ -347,7 +347,7 @@ public class CharaSelectMessageBox {
 		select_event.SetMenuState( CharaSelectEvent.MenuState.NONE );
 		msg_menu = MessageMenu.NONE;
 
-		SoundManager.Instance.PlaySE(30003, 0, false, Vector3.zero);
+		SoundManager.Instance.PlaySE(SoundManager.SE_SYS_CANCEL1, 0, false, Vector3.zero);
 	}
 
 	// 次のメッセージボックスメニュー取得.

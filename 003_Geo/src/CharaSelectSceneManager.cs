@@ -237,14 +237,14 @@ public class CharaSelectSceneManager : SingletonDeletableMonoBehaviour<CharaSele
 				gobj_select.SetActive( true );
 				gobj_create.SetActive( false );
 				SingletonDeletableMonoBehaviour<CharaSelectManager>.Instance.InitCharaSelect();
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM( 10002, BGM_FADE_TIME );
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM( SoundManager.BGM_SYS_MENU_1, BGM_FADE_TIME );
 				break;
 
 			case Scene.CREATE:
 				gobj_select.SetActive( false );
 				gobj_create.SetActive( true );
 				SingletonDeletableMonoBehaviour<CharaCreateManager>.Instance.Init();
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM( 10003, BGM_FADE_TIME );
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM( SoundManager.BGM_SYS_BRIEFING, BGM_FADE_TIME );
 				SingletonMonoBehaviour<UIFadeManager>.Instance.FadeIn( fadein_time );
 				break;
 
@@ -259,7 +259,7 @@ public class CharaSelectSceneManager : SingletonDeletableMonoBehaviour<CharaSele
 
 		if( prev_scene != Scene.NONE ) {
 			// The very first entry, coming from NONE, plays no transition sound.
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30007 );
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_PAGE1 );
 		}
 	}
 

@@ -257,7 +257,7 @@ public class DeadStateManager : SingletonDeletableMonoBehaviour<DeadStateManager
 				button_text,
 				() =>
 				{
-					Singleton<SoundManager>.Instance.PlayOneShotSE(30002);
+					Singleton<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 
 					SceneManager.Instance.LogoutSceneChange(SceneManager.ChangeType.Force, null);
 				});

@@ -127,7 +127,7 @@ public class DetailCaption
 	}
 
 	private void play_se_lock() {
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30032);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_RUNE_KEY);
 	}
 
 

@@ -161,7 +161,7 @@ public class EquipCategorySelect : MonoBehaviour
 		this.equip_pop_up.Hide();
 
 		// SE
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30007 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_PAGE1 );
 	}
 
 	private void change_mannequin_state( SelectCategory _category )

@@ -123,7 +123,7 @@ public class EquipDetailWindow : MonoBehaviour, IEquipDetailWindow, IWindow
 			this.attach_object.BackFadeFilter.SetVisible( true );
 		}
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30007);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_PAGE1);
 
 		Singleton<WindowFocusManager>.Instance.OpenWindow(this);
 
@@ -140,7 +140,7 @@ public class EquipDetailWindow : MonoBehaviour, IEquipDetailWindow, IWindow
 			close_callback();
 		}
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 		Singleton<WindowFocusManager>.Instance.CloseWindow(this);
 	}
 

@@ -575,7 +575,7 @@ public class EquipPopUp : IWindow, IEquipPopUp
         // 解除選択ウィンドウ
         Singleton<UIEquipChangeManager>.Instance.ShowRemove( this.current_parts_type, this.on_remove_decide, this.on_remove_cancel );
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30004);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
     }
 
     // 装備解除決定
@@ -584,7 +584,7 @@ public class EquipPopUp : IWindow, IEquipPopUp
         // 装備変更コールバック
         this.remove_change_callback( this.current_parts_type, 0L, 0 );
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 
     }
 
@@ -597,7 +597,7 @@ public class EquipPopUp : IWindow, IEquipPopUp
             // 装備中でボタンを押下できる状態
             this.remove_button.SetResponse( this.on_remove_button_select );
         }
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
     }
 
     /// <summary>
@@ -615,7 +615,7 @@ public class EquipPopUp : IWindow, IEquipPopUp
         
         this.popup_window.Hide();
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30006);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW1);
 
         Singleton<WindowFocusManager>.Instance.CloseWindow( this );
 

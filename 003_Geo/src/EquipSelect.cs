@@ -395,7 +395,7 @@ public class EquipSelect : MonoBehaviour, IEquipSelect
 		change_motion( button_data.armsCategory );
 
 		//	決定SE再生
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 	}	//	private void select_button_event( EquipButton _button )
 
 	/// <summary>
@@ -426,7 +426,7 @@ public class EquipSelect : MonoBehaviour, IEquipSelect
 			select_data = _button.buttonData;
 			
 			//決定SE再生
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 );
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 
 			InventoryItemParameter data_param = SingletonDeletable<InventoryDataManager>.Instance.InventoryItem( InventoryType.Bag, current_item_unique_id );
 

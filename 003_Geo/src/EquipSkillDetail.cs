@@ -116,7 +116,7 @@ public class EquipSkillDetail : MonoBehaviour
 		{
 			callback_close_event();
 		}
-		SoundManager.Instance.PlayOneShotSE(30006);
+		SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW1);
 	}
 
 
@@ -129,7 +129,7 @@ public class EquipSkillDetail : MonoBehaviour
 		}
 
 		skill_window.Show();
-		SoundManager.Instance.PlayOneShotSE(30006);
+		SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW1);
 
 		close_button.SetResponse(callback_close);
 
@@ -227,7 +227,7 @@ public class EquipSkillDetail : MonoBehaviour
 
 		button_info_window.Show( _skill_data.Infomation );
 
-		SoundManager.Instance.PlayOneShotSE( 30004 );
+		SoundManager.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 	}
 
 

@@ -118,7 +118,7 @@ public class FactorMenuRootWindow : MonoBehaviour, IWindow {
 		// Tapping the tab that is already selected does nothing and plays no sound.
 		if(menu == side_menu_state) { return; }
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30004);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
 
 		select_side_menu(_sidemenu_id);
 	}
@@ -168,8 +168,8 @@ public class FactorMenuRootWindow : MonoBehaviour, IWindow {
 	void on_close_button() {
 		close_button.SetResponse(on_close_button);
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30006);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW1);
 		SingletonMonoBehaviour<SkillMenuManager>.Instance.UISetActive(false);
 	}
 
@@ -206,7 +206,7 @@ public class FactorMenuRootWindow : MonoBehaviour, IWindow {
 		pop_up_window.Show();
 		SingletonMonoBehaviour<SubMenuManager>.Instance.SetUpPopWindow(true);
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30006);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW1);
 
 		// The lists are rebuilt only when SkillMenuManager marks the character data as dirty. The
 		// flag is cleared afterwards.

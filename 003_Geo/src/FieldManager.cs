@@ -1136,12 +1136,12 @@ public class FieldManager : SingletonDeletableMonoBehaviour<FieldManager>
 		if( false == FieldDataManager.Instance.GetIsFieldStateBattle( current_field_set_id ) && 
 			false == FieldDataManager.Instance.GetIsFieldStateBattle( _new_field_set_id ) ){
 			// テレポートSE
-			SoundManager.Instance.PlayOneShotSE( 30030 );
+			SoundManager.Instance.PlayOneShotSE( SoundManager.SE_BTL_MT_FOOT );
 		}
 		// それ以外
 		else{
 			// ゲート成功SE
-			SoundManager.Instance.PlayOneShotSE( 30027 );
+			SoundManager.Instance.PlayOneShotSE( SoundManager.SE_BTL_MT_HELICOPTER );
 		}
 
 		field_change_flg = true;

@@ -670,7 +670,7 @@ public class FieldPlayerData
             {
                 //エラー
                 SingletonMonoBehaviour<UIToastMessage>.Instance.AddToast(text_manager.GetToastMessage(WordsAndText.ToastMessageID.BagInventoryFull));
-                SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30024);
+                SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_ERROR);
                 continue;
             }
 
@@ -684,7 +684,7 @@ public class FieldPlayerData
             }
 
             SingletonMonoBehaviour<UIToastMessage>.Instance.AddToast(string.Format(msg_fmt, item_name));
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30026);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_ITEM_GET);
             
 
             is_refresh_bag = true;
@@ -918,7 +918,7 @@ public class FieldPlayerData
         {
             string toast_mes = Singleton<TextDataManager>.Instance.GetToastMessage(WordsAndText.ToastMessageID.BagInventoryFull);
             SingletonMonoBehaviour<UIToastMessage>.Instance.AddToast(toast_mes);
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30024);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_ERROR);
 
             //ログは出さない、もしくはエラー用に別途要件定義が必要
             return;
@@ -959,7 +959,7 @@ public class FieldPlayerData
                                   item_amount);
             }
             SingletonMonoBehaviour<UIToastMessage>.Instance.AddToast(toast_mes);
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30026);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_ITEM_GET);
         }
 
         SingletonDeletable<InventoryCommManager>.Instance.AddDirtyFlag(InventoryDirtyFlag.Bag);

@@ -89,7 +89,7 @@ public class FilterMenuManager : SingletonMonoBehaviour<FilterMenuManager> {
 
 	void play_se_enter() {
 		SoundManager _sound_manager = SingletonMonoBehaviour<SoundManager>.Instance;
-		_sound_manager.PlayOneShotSE(30002);
+		_sound_manager.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 
 	//! フィルタメニューを閉じて良ければ、閉じる

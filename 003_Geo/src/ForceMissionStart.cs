@@ -52,7 +52,7 @@ public class ForceMissionStart
             this.show_mission_dispose_message_box(_receiving_mission_id);
 
             //「いいえ」ボタンが押されたときのSEに変更.
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
         });
 
         param.AddButtonParamater(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Yes), true, delegate ()
@@ -61,7 +61,7 @@ public class ForceMissionStart
             // failure dialog being closed.
             this.KickMissionOrder(_receiving_mission_id, this.on_mission_receive_action, this.on_mission_order_failure_button);
             //「はい」ボタンが押されたときのSE
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
         });
 
         int mission_chapter_number = Singleton<MissionDataManager>.Instance.GetChapterNumber(_receiving_mission_id);
@@ -92,7 +92,7 @@ public class ForceMissionStart
 			}
 
 			//「課題開始」の案内SE
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30014);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_START3);
 
             this.on_finish_menu();
         }
@@ -112,7 +112,7 @@ public class ForceMissionStart
             this.show_mission_agein_message_box(_mission_id);
 
             //「いいえ」ボタンが押されたときのSEに変更.
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
         });
 
         // 「はい」ボタンを押下した時の処理デリゲート登録処理.
@@ -121,7 +121,7 @@ public class ForceMissionStart
             // The mission is disposed without waiting for a reply, and the flow finishes at once.
             SingletonMonoBehaviour<MissionCommManager>.Instance.MissionDisposeReq(_mission_id);
             //「はい」ボタンが押されたときのSE
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
             this.on_finish_menu();
         });
 
@@ -142,7 +142,7 @@ public class ForceMissionStart
         param.AddButtonParamater(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Close), true, delegate ()
         {
             //「はい」ボタンが押されたときのSE
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
             // Closing the error dialog also sets isFinish, so a failed order still ends the forced
             // start.
             this.on_finish_menu();

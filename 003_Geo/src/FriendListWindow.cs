@@ -327,6 +327,6 @@ public class FriendListWindow : MonoBehaviour, IWindow, IPlayerListSelectorNotif
 	///--------------------------------------------------------------------
 	/// SE
 	///--------------------------------------------------------------------
-	protected void play_se_enter(){ SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 ); }
-	protected void play_se_cancel(){ SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30003 ); }
+	protected void play_se_enter(){ SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 ); }
+	protected void play_se_cancel(){ SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 ); }
 }

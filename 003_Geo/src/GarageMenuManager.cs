@@ -784,26 +784,26 @@ public class GarageMenuManager : SingletonMonoBehaviour<GarageMenuManager>, IWin
 
 	private void play_se_show()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30010);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW2);
 	}
 
 	private void play_se_close()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30031);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SLEEP);
 	}
 	private void play_se_enter()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 
 	private void play_se_cancel()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 	}
 
 	private void play_se_cash()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30015);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CASH);
 	}
 
 	private void update_extend_button_state()

@@ -90,14 +90,14 @@ public class ItemAmountPopupMenu
 			{
 				callback_select(show_type, _number);
 			}
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			break;
 		case ItemAmountSelectWindow.ButtonType.Canncel:
 			if (callback_cancel != null)
 			{
 				callback_cancel();
 			}
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 			break;
 		}
 	}

@@ -486,7 +486,7 @@ public class ItemAmountSelectWindow : IWindow
 
     private void play_se_select()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30004);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
     }
 
     #region   IWindow member function

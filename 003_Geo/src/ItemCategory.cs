@@ -447,6 +447,6 @@ public class ItemCategory : IWindow {
 
 	private void play_se_enter()
 	{
-		SoundManager.Instance.PlayOneShotSE( 30002 );
+		SoundManager.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 	}
 }

@@ -111,6 +111,6 @@ public class ItemCategoryAndFilterButton
 
 	private void play_se_select()
 	{
-		SoundManager.Instance.PlayOneShotSE( 30004 );
+		SoundManager.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 	}
 }

@@ -904,7 +904,7 @@ public class ItemCategoryAndFilterWindow : IWindow
 	//決定SE
 	private void play_se_enter()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 
 	/// <summary>

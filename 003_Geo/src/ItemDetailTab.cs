@@ -265,6 +265,6 @@ public class ItemDetailTab
     void play_select_se()
     {
         // The argument is a fixed sound ID passed to the sound manager.
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 );
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
     }
 }

@@ -587,7 +587,7 @@ public class ItemReuseScroll : MonoBehaviour {
 		if(!is_enable_play_se) {
 			return;
 		}
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30029);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SCROLL);
 	}
 
 	// 強制スクロールさせる

@@ -585,7 +585,7 @@ public class ItemSelect
 	private void play_se_select()
 	{
 		// The selection sound plays through the SoundManager singleton, using a fixed sound ID.
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30004);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
 	}
 
 	/// <summary>

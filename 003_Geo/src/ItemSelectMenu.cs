@@ -752,7 +752,7 @@ public class ItemSelectMenu
     /// </summary>
 	private void	play_se_decide()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 	}
 
     //----------------------------------------------------------------
@@ -761,7 +761,7 @@ public class ItemSelectMenu
     /// </summary>
 	private void	play_se_select()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 	}
 
     public void DisableExtendButton()

@@ -102,7 +102,7 @@ public class LearnedSkillGroup {
 		// A press while the list is still scrolling is ignored, so a drag does not open a tree.
 		if(scroll.isScroll) { return; }
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		SingletonMonoBehaviour<SkillMenuManager>.Instance.ChangeFactorTree(show_group_data.placeMaster);
 	}
 

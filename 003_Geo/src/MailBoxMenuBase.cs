@@ -426,11 +426,11 @@ public abstract class MailBoxMenuBase : ICommunityChildMenu, IMailListSelectorNo
 
 
 	protected void play_se_enter() {
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 	}
 
 	protected void play_se_cancel() {
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30003 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 	}
 }
 

@@ -155,7 +155,7 @@ public class MailWindow : MonoBehaviour, IWindow
     /// <summary> 表示 </summary>
     private void show_window()
     {
-        popup_window.ShowWithSe(30006);
+        popup_window.ShowWithSe(SoundManager.SE_SYS_WINDOW1);
 
         // 状態変更
         set_state(State.Select);
@@ -1155,19 +1155,19 @@ public class MailWindow : MonoBehaviour, IWindow
     /// <summary> ③効果音（決定） </summary>
     private void play_se_enter()
     {
-        SoundManager.Instance.PlayOneShotSE(30002);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
     }
 
     /// <summary> ⑦効果音（キャンセル） </summary>
     private void play_se_cancel()
     {
-        SoundManager.Instance.PlayOneShotSE(30003);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
     }
 
     /// <summary> ④効果音（カギ開閉） </summary>
     private void play_se_lock()
     {
-        SoundManager.Instance.PlayOneShotSE(30032);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_RUNE_KEY);
     }
 
     /// <summary>

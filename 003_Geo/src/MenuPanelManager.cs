@@ -276,7 +276,7 @@ public class MenuPanelManager : SingletonDeletableMonoBehaviour<MenuPanelManager
 		if( SingletonDeletableMonoBehaviour<MainMenuManager>.Instance.briefingState != state )
 		{
 			SingletonDeletableMonoBehaviour<MainMenuManager>.Instance.ChangeState( state );
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30004);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
 		}
 
 		set_effect(_panel);

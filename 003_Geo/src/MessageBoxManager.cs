@@ -445,7 +445,7 @@ public class MessageBoxManager : SingletonMonoBehaviour<MessageBoxManager> , IWi
         param.AddButtonParamater(ok_text, true, (() => 
             {
                 // 効果音を再生
-                SoundManager.Instance.PlayOneShotSE(30002);
+                SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 
                 // キャンセルのコールバックを設定
                 onCloseCallBack();

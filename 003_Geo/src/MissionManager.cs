@@ -245,7 +245,7 @@ public class MissionManager : SingletonMonoBehaviour<MissionManager>
             _param.AddButtonParamater(Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Close), true,
                 () =>
                 {
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+                    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
                     if (this.recieve_fail_button_action != null)
                     {
                         this.recieve_fail_button_action();
@@ -255,7 +255,7 @@ public class MissionManager : SingletonMonoBehaviour<MissionManager>
             SingletonMonoBehaviour<MessageBoxManager>.Instance.CreateMessageBox(_param);
 
             // エラー時のSE
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30009);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ERROR2);
         }
     }
 

@@ -722,13 +722,13 @@ public class MissionProgress
     private void play_se_mission_success()
     {
         SingletonMonoBehaviour<SoundManager>.Instance.StopBGM( FADE_BGM_TIME, true );
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30033);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_MISSION_OK);
     }
 
     private void play_se_mission_failure(bool _is_own_retire)
     {
         SingletonMonoBehaviour<SoundManager>.Instance.StopBGM( FADE_BGM_TIME, true );
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30034);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_MISSION_NG);
         SystemVoiceId _voice_id = _is_own_retire ? SystemVoiceId.MissionRetire : SystemVoiceId.MissionFaile;
         // Own retire plays VOICE12, any other failure VOICE13.
         SingletonMonoBehaviour<GameManager>.Instance.playerController.PlaySystemVoice(_voice_id);

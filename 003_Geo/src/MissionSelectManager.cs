@@ -375,15 +375,15 @@ public class MissionSelectManager : SingletonDeletableMonoBehaviour<MissionSelec
     }
 
     private void play_se_window(){
-    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30006);
+    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW1);
     }
 
     private void play_se_enter(){
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
     }
 
     private void play_se_page() {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30007);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_PAGE1);
     }
 
 	/// <summary>

@@ -105,7 +105,7 @@ public partial class NewsEventCommManager : Singleton<NewsEventCommManager>
 	private void play_se()
 	{
 		// クリック音
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 
 	private void on_accept_go_to_title_no_se()

@@ -114,7 +114,7 @@ public class OptionControlPanel {
         // 再タッチ対策
         button_default.SetResponse( callback_button_default );
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
     }
 
     private void callback_button_ok() {
@@ -176,7 +176,7 @@ public class OptionControlPanel {
 	}
 
 	void callback_dialog_default_cancel() {
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30003 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 	}
 
 }

@@ -186,7 +186,7 @@ public class OrderApprovedAnnounceUI : MonoBehaviour
 
             // The SE plays once, on the frame the start delay ends, just as the belt starts to
             // move.
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30026);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_ITEM_GET);
         }
     }
 

@@ -176,7 +176,7 @@ public class OrderInfoWindow
 		this.popup_window.Show();
 		this.back_fade.SetVisibleImmediate(true);
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30006);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW1);
 
 		IsEnableControll = true;
 		Singleton<WindowFocusManager>.Instance.OpenWindow(this);
@@ -221,7 +221,7 @@ public class OrderInfoWindow
 			}
 		}
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 
 	/// <summary>
@@ -251,7 +251,7 @@ public class OrderInfoWindow
 		// The response is registered again after each press.
 		this.difficuty_radio_button.SetResponce(this.on_difficuty_button);
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 }
 
 	/// <summary>
@@ -282,7 +282,7 @@ public class OrderInfoWindow
 		{
 			this.close_icon.SetResponse(() =>
 			{
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 				this.Hide();
 			});
 		}
@@ -290,7 +290,7 @@ public class OrderInfoWindow
 		{
 			this.close_button.SetResponse(() =>
 			{
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 				this.Hide();
 			});
 		}
@@ -299,7 +299,7 @@ public class OrderInfoWindow
 		{
 			this.info_radio_button.SetResponce((string _str) =>
 			{
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 				switch(_str)
 				{
 				case "ButtonBase":
@@ -321,7 +321,7 @@ public class OrderInfoWindow
 			// The enter button only sounds when no enter callback was given.
 			this.enter_button.SetResponse(() =>
 			{
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 				if (null != this.enter_callback)
 				{
 					this.enter_callback(() =>

@@ -534,7 +534,7 @@ public class OrderManager : SingletonMonoBehaviour<OrderManager>
                         {
                             Singleton<PlayerPrefsManager>.Instance.AddAndSaveOrderHistoryData(orderId); //DLするOrderのID設定
                         }
-                        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30014);
+                        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_START3);
 
                         // OrderData is looked up again by orderId inside the callback, so the time
                         // limit uses whatever order is current when the field entry succeeds.

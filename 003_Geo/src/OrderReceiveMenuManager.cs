@@ -347,7 +347,7 @@ public class OrderReceiveMenuManager : SingletonDeletableMonoBehaviour<OrderRece
 
 	private void on_close()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 		Close();
 	}
 
@@ -393,7 +393,7 @@ public class OrderReceiveMenuManager : SingletonDeletableMonoBehaviour<OrderRece
 
 	public void OnTouchCategoryItem(int _item_index)
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		category_menu_ui.SetEnterItem(_item_index);
 		// Category ids are 1-based while item indices are 0-based, e.g. item 0 selects category 1.
 		select_category_id = _item_index + 1;
@@ -410,7 +410,7 @@ public class OrderReceiveMenuManager : SingletonDeletableMonoBehaviour<OrderRece
 
 	public void OrderList_OnSelect(OrderListData _data, Image _image)
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		// A null _data means back was pressed in the list, so the whole menu restarts at the
 		// category screen.
 		if (_data != null)
@@ -428,7 +428,7 @@ public class OrderReceiveMenuManager : SingletonDeletableMonoBehaviour<OrderRece
 
 	public void OrderDifficultyList_OnSelect(OrderListData _data)
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		if (_data != null)
 		{
 			// The callback is cleared before the request so the difficulty list cannot send a
@@ -485,22 +485,22 @@ public class OrderReceiveMenuManager : SingletonDeletableMonoBehaviour<OrderRece
 
 	public void QuickMatchingSelect_OnTouchQuickMatching()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 
 	public void QuickMatchingSelect_OnTouchParty()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 
 	public void QuickMatchingSelect_OnTouchCancel()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 	}
 
 	public void OrderTeamEdit_OnTouchOrderCancel()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		full_screen_window.SetExitButtonEnable(false);
 		// The exit button stays disabled during the cancel request; it is re-enabled only through
 		// the second callback, while the first callback closes the menu.
@@ -515,7 +515,7 @@ public class OrderReceiveMenuManager : SingletonDeletableMonoBehaviour<OrderRece
 
 	public void OrderTeamEdit_OnTouchClose()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 		Close();
 	}
 

@@ -296,9 +296,9 @@ public class OrderResultManager : SingletonDeletableMonoBehaviour<OrderResultMan
     public void PlayBGM()
     {
         // BGMを再生
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM(10004,0.0f);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM(SoundManager.BGM_SYS_RESULT,0.0f);
         // 教会の祭壇の鐘の音を流す
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30018);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_NEWRECORD);
     }
 
     public void StopBGM()

@@ -76,12 +76,12 @@ public class OrderResultOrderBaseWindow : MonoBehaviour {
 	{
 		// Stays true until Reset is called again.
 		is_page_next = true;
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 	}
 
 	void on_sell()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 		// Sets the handler again before telling the user.
 		button_sell.SetResponse( this.on_sell );
 		if( user != null ) user.OnSellButton();

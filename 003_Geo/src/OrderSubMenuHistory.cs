@@ -82,7 +82,7 @@ public class OrderSubMenuHistory : MonoBehaviour, IOrderHistorySelectorNotifier
 		{
 			return;
 		}
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 		this.select_data = _data;
 		this.enter_button.SetResponse( new CommonButton.CommonCallback( this.on_button_enter ) );
 	}
@@ -120,7 +120,7 @@ public class OrderSubMenuHistory : MonoBehaviour, IOrderHistorySelectorNotifier
 		{
 			return;
 		}
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 
 		// Closing is held off while the receive request is out.
 		if ( null != this.user )

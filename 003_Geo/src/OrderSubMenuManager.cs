@@ -193,7 +193,7 @@ IOrderSubMenuSideMenuUser
 		SingletonMonoBehaviour<SubMenuManager>.Instance.SetUpPopWindow( true );
 		
 		// Opening and closing play different sound ids (30006 here, 30002 on close).
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30006 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_WINDOW1 );
 		this.IsEnableControll = true;
 		Singleton<WindowFocusManager>.Instance.OpenWindow( this );
 	}
@@ -284,7 +284,7 @@ IOrderSubMenuSideMenuUser
 	{
 		window.Hide();
 		SingletonMonoBehaviour<SubMenuManager>.Instance.SetUpPopWindow( false );
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 		// is_closing stops Update from calling close_menu again while panels still report isClose;
 		// menu_reset clears it on the next Open.
 		this.is_closing = true;

@@ -97,7 +97,7 @@ public class OrderSubMenuOrderInfo : MonoBehaviour
                 radio_button.DeselectImmediateAll();
                 radio_button.SetResponce( ( string _str ) =>
                 {
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+                    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
                     switch ( _str )
                     {
                     case "MatchButton_0": button_select( Tab.Target ); break;
@@ -164,7 +164,7 @@ public class OrderSubMenuOrderInfo : MonoBehaviour
         }
 
         receive_cancel_button.SetDeactive();
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
         OrderCommon.UiOrderCancel( () =>
             {
                 user.InfoEnableClose( true );

@@ -93,7 +93,7 @@ public class OrderSubMenuQuickMatching : MonoBehaviour
             level_radio_button.DeselectImmediateAll();
             level_radio_button.SetResponce( ( string _str ) =>
             {
-                SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+                SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
                 switch ( _str )
                 {
                 case "Button00": this.level_button_select( Level.Under ); break;
@@ -153,7 +153,7 @@ public class OrderSubMenuQuickMatching : MonoBehaviour
     private void on_button_enter()
     {
         // ボタンのビジュアル更新
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
         enter_button.SetResponse( new CommonButton.CommonCallback( this.on_button_enter ) );
 
         // A full party inventory stops matching before any request is sent. Closing stays enabled.
@@ -240,7 +240,7 @@ public class OrderSubMenuQuickMatching : MonoBehaviour
         this.button_default();
 
         // ボタンのビジュアル更新
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
         reset_button.SetResponse( new CommonButton.CommonCallback( this.on_button_reset ) );
     }
 
@@ -271,7 +271,7 @@ public class OrderSubMenuQuickMatching : MonoBehaviour
     /// </summary>
     private void on_button_defficuly( int _num )
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
         if ( !a_difficuly[_num] )
         {
             a_difficulty_off_button[_num].gameObject.SetActive( true );

@@ -138,7 +138,7 @@ public class OrderSubMenuSideMenu : MonoBehaviour
 			radio_button.SetResponce((_str) =>
 			{
 				// 決定音を鳴らす.
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 				switch(_str)
 				{
 					// These IDs must stay in step with the enum numbers; an unknown ID plays the

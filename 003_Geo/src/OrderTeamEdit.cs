@@ -243,7 +243,7 @@ public class OrderTeamEdit : MonoBehaviour, IWindow
 		{
 			info_radio_button.SetResponce(delegate(string _str)
 			{
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 				switch (_str)
 				{
 				case "ButtonBase":
@@ -302,7 +302,7 @@ public class OrderTeamEdit : MonoBehaviour, IWindow
 		{
 			return;
 		}
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		List<IPartyMember> party_members = new List<IPartyMember>(SingletonMonoBehaviour<PartyManager>.Instance.partyMemberMyTop);
 		if (_member_index < party_members.Count)
 		{

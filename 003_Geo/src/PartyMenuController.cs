@@ -108,7 +108,7 @@ public abstract class PartyMenuControllerBase : IWindow
 				// ロック中はタブ切り替えを無効にする
 				IsEnableControll = false;
 				// クリック音
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 
 				//基本情報リクエストパケット生成.編集は行わない
 				PartyRegisterReq _req_packet = new PartyRegisterReq();
@@ -154,7 +154,7 @@ public abstract class PartyMenuControllerBase : IWindow
 							delegate()
 							{
 								// クリック音
-								SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+								SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 								// パーティメニューを閉じる.
 								close_party_menu();
 							}, 
@@ -167,7 +167,7 @@ public abstract class PartyMenuControllerBase : IWindow
 			delegate()
 			{
 				// キャンセル音
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30003 );
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 
 				// The cancel callback is optional; it is used to hand the pressed button its
 				// callback again.

@@ -188,7 +188,7 @@ public class PartyMenuManager : SingletonMonoBehaviour<PartyMenuManager> {
 		}
 		window.Show();
 		SingletonMonoBehaviour<SubMenuManager>.Instance.SetUpPopWindow( true );
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30006 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_WINDOW1 );
 	}
 	/// <summary>
 	/// Returns early when the window is already hidden, so finalize does not run twice.
@@ -227,7 +227,7 @@ public class PartyMenuManager : SingletonMonoBehaviour<PartyMenuManager> {
 	void close_menu(){
 		window.Hide();
 		SingletonMonoBehaviour<SubMenuManager>.Instance.SetUpPopWindow( false );
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 		this.finalize();
 	}
 	void Update(){

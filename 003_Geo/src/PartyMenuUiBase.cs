@@ -160,7 +160,7 @@ public abstract class PartyMenuUiBase
 		{
 			// Order is sound, then the button_response hook, then the caller's callback, so a
 			// subclass sees the press before the screen logic runs.
-			SoundManager.Instance.PlayOneShotSE(30002);
+			SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			button_response(common_button);
 			_callback(common_button);
 		});
@@ -183,7 +183,7 @@ public abstract class PartyMenuUiBase
 		{
 			// This variant plays a different sound and skips button_response, so the subclass hook
 			// does not see these presses.
-			SoundManager.Instance.PlayOneShotSE(30003);
+			SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 			_callback(common_button);
 		});
 	}
@@ -338,7 +338,7 @@ public abstract class PartyMenuUiBase
 
 		RadioCommonButton radio_button = dict_radio_button[_name];	// クロージャ回避
 		radio_button.SetResponce((_str) => {
-			SoundManager.Instance.PlayOneShotSE(30002);
+			SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			if (null != _callback)
 			{
 				_callback(_str);

@@ -340,7 +340,7 @@ public class PlayerButtonEvent : IPlayerButtonEvent, IPlayerOperationUnit
 
                     // Item belt toggles don't go through SelectAction; they only open or close UI
                     // and play a sound.
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30020);
+                    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_MENU);
                 }
                 break;
 

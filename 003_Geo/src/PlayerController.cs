@@ -2416,7 +2416,7 @@ public class PlayerController : MonoBehaviour
 			return;
 		}
 		// 効果音や声
-		SoundManager.Instance.PlayOneShotSE( 30028 );
+		SoundManager.Instance.PlayOneShotSE( SoundManager.SE_BTL_LVUPUI );
 		StartCoroutine( deley_play_levelup_voice() );
 
 		// エフェクト

@@ -105,7 +105,7 @@ public class PolicyCheckController : CoroutineTaskBase {
     SingletonMonoBehaviour<UIMessageBoxUserPolicyManager>.Instance.SetOnPushButtonAgreedUserPolicy(
       () => {
         // 決定音が鳴る
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30021);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_ENTER);
         // 利用規約承諾
         Singleton<PlayerPrefsManager>.Instance.SaveUserPolicyVersion(user_policy_version_in_web);
 
@@ -121,7 +121,7 @@ public class PolicyCheckController : CoroutineTaskBase {
     SingletonMonoBehaviour<UIMessageBoxUserPolicyManager>.Instance.SetOnPushButtonDisagreeUserPolicy(
       () => {
         // 決定音が鳴る
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30022);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_CANCEL);
         // メッセージボックスが消える
         SingletonMonoBehaviour<UIMessageBoxUserPolicyManager>.Instance.Close();
         // コールバック受け取り

@@ -150,7 +150,7 @@ public class PopUpWindowSex : ICharaCreatePopup, IWindow
 		// The response is registered again for the chosen button only.
 		set_callback_button( pre_sex_type );
 		//ボタン音
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 	}
 
 	public void Show()
@@ -184,7 +184,7 @@ public class PopUpWindowSex : ICharaCreatePopup, IWindow
 	}
 
 	public void OnEscape(){
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30003 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 		Hide();
 	}
 

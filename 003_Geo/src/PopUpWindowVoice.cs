@@ -139,7 +139,7 @@ public class PopUpWindowVoice : ICharaCreatePopup, IWindow
 			{
 				voice_no = num_of_voice;
 			}
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 );
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 			change_voice_type();
 		}
 		//アップボタン
@@ -149,7 +149,7 @@ public class PopUpWindowVoice : ICharaCreatePopup, IWindow
 			{
 				voice_no = 1;
 			}
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 );
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 			change_voice_type();
 		}
 	}
@@ -213,7 +213,7 @@ public class PopUpWindowVoice : ICharaCreatePopup, IWindow
 	}
 	
 	public void OnEscape(){
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30003 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 		Hide();
 	}
 

@@ -463,12 +463,12 @@ public class ServerViewManager : SingletonDeletableMonoBehaviour<ServerViewManag
 
     void play_se_enter() {
         isOpenWindow = false;
-        SoundManager.Instance.PlayOneShotSE(30002); //SE2
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1); //SE2
     }
 
     void play_se_cancel() {
         isOpenWindow = false;
-        SoundManager.Instance.PlayOneShotSE(30003); //SE3
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1); //SE3
     }
 
     /// <summary>

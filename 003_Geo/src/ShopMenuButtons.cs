@@ -202,7 +202,7 @@ public class ShopMenuButtons
 
         // The sound plays for every button press before the switch, including the left button,
         // which does nothing.
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
         switch (btype)
         {
             case ButtonType.ButtonLeft:

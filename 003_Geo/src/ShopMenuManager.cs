@@ -592,7 +592,7 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 			case ShopType.BuyToGarage:
 				break;
 			case ShopType.SellFromBag:
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30310);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_VO_SHOP_START_SELL);
 				break;
 			}
 
@@ -850,7 +850,7 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 			// Cleared after the call, so the caller's close callback runs at most once per open.
 			this.callback_close = null;
 		}
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 	//-------------------------------------------------------------------------------------
 	private void callback_item_select(InventoryItemParameter _parameter)
@@ -1054,7 +1054,7 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 		{
 			// Plays only the error sound here. The message box and state change were already done
 			// in the check.
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30005);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ERROR1);
 			return;
 		}
 
@@ -1136,10 +1136,10 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 					ItemMessageBox.Show(ItemMessageBox.MessageType.BuyBagMax, () =>
 					{
 						this.set_shop_state( State.Select );
-						SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+						SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 					}, () =>
 					{
-						SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+						SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 					});
 					return false;
 				}
@@ -1149,10 +1149,10 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 					ItemMessageBox.Show(ItemMessageBox.MessageType.BuyGarageMax, () =>
 					{
 						this.set_shop_state(State.Select);
-						SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002); 
+						SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1); 
 					}, () =>
 					{
-						SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+						SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 					});
 					return false;
 				}
@@ -1199,7 +1199,7 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 					// いずれにも当てはまらない場合はそのまま売却
 					if ( !is_sell_rank_warning && !is_sell_max_fc )
 					{
-						SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30015);
+						SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CASH);
 						SingletonDeletable<InventoryCommManager>.Instance.SellItemReq(item_unique_id, _number, inventory_type, this.item_sell_end );
 						set_shop_state(State.Connection);
 					}
@@ -1240,7 +1240,7 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 				break;
 			case ItemAmountPopupMenu.ShowType.BuyToBag:
 			case ItemAmountPopupMenu.ShowType.BuyToGarage:
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30015);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CASH);
 				// Buys use displayID and the shop id. Sells use the item's uniqueID.
 				SingletonDeletable<InventoryCommManager>.Instance.BuyItemReq(this.show_shop_id, this.inventory_type, item_select.selectItemParameter.displayID, this.select_item_amount, this.item_buy_end );
 				set_shop_state(State.Connection);
@@ -1299,11 +1299,11 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 		{
 			case ShopType.BuyToBag:
 				state = InventoryReqState.ItemBuyToBag;
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30312);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_VO_SHOP_BUY_BAG);
 				break;
 			case ShopType.BuyToGarage:
 				state = InventoryReqState.ItemBuyToGarage;
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30311);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_VO_SHOP_BUT_GARAGE);
 				break;
 			default:
 				// Other shop types make no refresh request, so the state stays Connection.
@@ -1385,7 +1385,7 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 		{
 			// メッセージが消えた時
 			this.set_shop_state(State.Select);
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		});
 	}
 	//-------------------------------------------------------------------------------------
@@ -1396,7 +1396,7 @@ public class ShopMenuManager : SingletonMonoBehaviour<ShopMenuManager>, IWindow
 	{
 		// The item and the amount come from the values stored when the popup was answered.
 		long item_unique_id = this.select_item_unique_id;
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30015);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CASH);
 		SingletonDeletable<InventoryCommManager>.Instance.SellItemReq(item_unique_id, this.select_item_amount, inventory_type, this.item_sell_end );
 		set_shop_state(State.Connection);
 	}

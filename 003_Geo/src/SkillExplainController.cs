@@ -433,7 +433,7 @@ public class SkillExplainController  {
 		this.button_levelup.SetResponse( this.on_button_learn );
 		
 		// SE再生
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 		
 		string button_label = Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.Learn);
 		
@@ -449,7 +449,7 @@ public class SkillExplainController  {
 		this.button_levelup.SetResponse( this.on_button_levelup );
 		
 		// SE再生
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 		
 		string button_label = Singleton<TextDataManager>.Instance.GetChoiceText(WordsAndText.ChoiceTextID.LevelUp);
 		
@@ -477,7 +477,7 @@ public class SkillExplainController  {
 	
 	void play_cancel_se() {
 		// SE再生
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30003 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 
 	}
 
@@ -494,7 +494,7 @@ public class SkillExplainController  {
 			return;
 		}
 		// SE再生
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30037 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SKILLUP );
 
 		// The menu learn state is refreshed first, then the new state is read from it and the
 		// panel is rebuilt before the success dialog appears.
@@ -521,13 +521,13 @@ public class SkillExplainController  {
 	void play_confirm_se()
 	{
 		// SE再生
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 	}
 
 	void on_button_equip()
 	{
 		// SE再生
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 		
 		// 連打防止
 		this.button_equip.SetResponse( this.on_button_equip );
@@ -562,7 +562,7 @@ public class SkillExplainController  {
 	void on_button_release()
 	{
 		// SE再生
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
 		
 		// 連打防止
 		this.button_equip.SetResponse( this.on_button_release );
@@ -576,7 +576,7 @@ public class SkillExplainController  {
 	void on_button_return()
 	{
 		// SE再生
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30003 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_CANCEL1 );
 		
 		// 連打防止
 		this.button_return.SetResponse( this.on_button_return );

@@ -251,7 +251,7 @@ public class SkillTreeController
         // 透明ボタンを抜けた
         wp_weapon_button.SetResponse( this.on_button_wp_weapon );
         // SEを出力
-        SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( 30004 );
+        SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 
         // スキルメニュー側のカテゴリ変更を呼び出す
         SkillMenuManager menu = SingletonMonoBehaviour< SkillMenuManager >.Instance;
@@ -263,7 +263,7 @@ public class SkillTreeController
         // 透明ボタンを抜けた
         wp_action_button.SetResponse( this.on_button_wp_skill );
         // SEを出力
-        SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( 30004 );
+        SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 
         // スキルメニュー側のカテゴリ変更を呼び出す
         SkillMenuManager menu = SingletonMonoBehaviour< SkillMenuManager >.Instance;
@@ -707,7 +707,7 @@ public class SkillTreePanel
         // The response is set again on each tap.
         common_button.SetResponse( this.on_event_button );
         // SEを出力
-        SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( 30004 );
+        SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 
         SingletonMonoBehaviour< SkillMenuManager >.Instance.ChangeExplain( current_skill, learn_state );
     }

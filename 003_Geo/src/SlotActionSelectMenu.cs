@@ -301,7 +301,7 @@ public class SlotBladesActionList
         SingletonMonoBehaviour<SlotConfigMenuManager>.Instance.SelectActionList( slt_obj.slotIconParameter );
 
         // SEを出力
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
     }
     #endregion	"ヘルパー関数"
 }

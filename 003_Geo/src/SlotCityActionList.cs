@@ -117,6 +117,6 @@ public class SlotCityActionList
     if ( null == _parameter ) { return; }
 
     SingletonMonoBehaviour<SlotConfigMenuManager>.Instance.SelectActionList( _parameter );
-    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
   }
 }

@@ -728,12 +728,12 @@ public class SlotConfigMenuManager : SingletonMonoBehaviour< SlotConfigMenuManag
 
   private void play_se_enter()
   {
-    SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( 30002 );
+    SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
   }
 
   private void play_se_window()
   {
-    SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( 30006 );
+    SingletonMonoBehaviour< SoundManager >.Instance.PlayOneShotSE( SoundManager.SE_SYS_WINDOW1 );
   }
 
 

@@ -249,7 +249,7 @@ public class SlotGunsActionList
     // The entry's current icon parameter is passed; it is null if set_parameter has not run yet.
     SingletonMonoBehaviour< SlotConfigMenuManager >.Instance.SelectActionList( obj.slotIconParameter );
 
-    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 ); 
+    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 ); 
   }
 
   /// <summary>
@@ -318,6 +318,6 @@ public class SlotGunsActionList
   //
   private void play_se_select()
   {
-    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 ); 
+    SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 ); 
   }
 }

@@ -158,6 +158,6 @@ public class SlotItemActionList
 
 		SingletonMonoBehaviour<SlotConfigMenuManager>.Instance.SelectActionList(_parameter);
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 }

@@ -251,12 +251,12 @@ public class SlotMessage : IWindow
         {
             case ButtonType.Back:
                 SlotConfigMenuManager.Instance.SelectCurrentTab();
-                SoundManager.Instance.PlayOneShotSE(30003);
+                SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
                 break;
 
             case ButtonType.Save:
                 SlotConfigMenuManager.Instance.SaveSlot();
-                SoundManager.Instance.PlayOneShotSE(30002);
+                SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
                 break;
 
             default:

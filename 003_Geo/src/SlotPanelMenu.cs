@@ -440,7 +440,7 @@ public class SlotPanelMenu
     {
         // Sound ids are passed straight to SoundManager. Cancel uses 30003, while every confirm in
         // this class uses 30002 through play_se_enter.
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
     }
 
     /// <summary>
@@ -448,6 +448,6 @@ public class SlotPanelMenu
     /// </summary>
     private void play_se_enter()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
     }
 }

@@ -568,7 +568,7 @@ public class SlotSkillPanels
 		SingletonMonoBehaviour<SlotConfigMenuManager>.Instance.SelectSkillPanel(_index);
 
 		//SE
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 
 	/// <summary>

@@ -174,7 +174,7 @@ public class SlotTabMenu
 			currentPageType, true, true, true);
 
 		//SE
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 
 	/// <summary>
@@ -187,7 +187,7 @@ public class SlotTabMenu
 			currentPageType, true, true, true);
 
 		//SE
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 	}
 
 	/// <summary>
@@ -195,6 +195,6 @@ public class SlotTabMenu
 	/// </summary>
 	private void play_se_select()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30004);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
 	}
 }

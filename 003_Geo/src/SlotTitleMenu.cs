@@ -177,6 +177,6 @@ public class SlotTitleMenu
 			page_type, true, true, false);
 
 		//SE
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30004);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
 	}
 }

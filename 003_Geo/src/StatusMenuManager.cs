@@ -370,7 +370,7 @@ public class StatusMenuManager : SingletonMonoBehaviour<StatusMenuManager>, IWin
 		// サブメニュー画面（中央画面）のポップアップを非Activeにする
 		SingletonMonoBehaviour<SubMenuManager>.Instance.SetUpPopWindow( true );
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30006 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_WINDOW1 );
 	}
 
 	/// <summary>

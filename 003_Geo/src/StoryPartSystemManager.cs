@@ -698,7 +698,7 @@ public class StoryPartSystemManager : SingletonDeletableMonoBehaviour<StoryPartS
         SingletonMonoBehaviour<MessageBoxManager>.Instance.CreateMessageBox(param);
 
         //選択肢表示時のSE
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30025);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_WINDOW);
 
         this.ui_controller.EnableRaycaster(false);
     }
@@ -961,7 +961,7 @@ public class StoryPartSystemManager : SingletonDeletableMonoBehaviour<StoryPartS
             // Voice終了
             SingletonMonoBehaviour<SoundManager>.Instance.Stop2dVoice();
             //テキスト送りのタップ音
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30004);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
             this.wait_reason = StoryPartSystemManager.WaitReason.NonWait;
         }
         else
@@ -996,7 +996,7 @@ public class StoryPartSystemManager : SingletonDeletableMonoBehaviour<StoryPartS
         SingletonMonoBehaviour<SoundManager>.Instance.Stop2dVoice();
 
         //スキップボタンのタップ音
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30021);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_ENTER);
     }
 
 
@@ -1014,7 +1014,7 @@ public class StoryPartSystemManager : SingletonDeletableMonoBehaviour<StoryPartS
         this.jump_target_ladel(this.a_part_data[this.current_index].Argument_2);
 
         //選択時のタップ音
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30021);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_ENTER);
     }
 
 
@@ -1032,7 +1032,7 @@ public class StoryPartSystemManager : SingletonDeletableMonoBehaviour<StoryPartS
         this.jump_target_ladel(this.a_part_data[this.current_index].Argument_4);
 
         //選択時のタップ音
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30021);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_ENTER);
     }
 
 
@@ -1050,7 +1050,7 @@ public class StoryPartSystemManager : SingletonDeletableMonoBehaviour<StoryPartS
         this.jump_target_ladel(this.a_part_data[this.current_index].Argument_6);
 
         //選択時のタップ音
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30021);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_ENTER);
     }
 
 
@@ -1068,7 +1068,7 @@ public class StoryPartSystemManager : SingletonDeletableMonoBehaviour<StoryPartS
         this.jump_target_ladel(this.a_part_data[this.current_index].Argument_8);
 
         //選択時のタップ音
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30021);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_BTL_ENTER);
     }
 
 

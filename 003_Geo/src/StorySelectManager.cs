@@ -663,19 +663,19 @@ public class StorySelectManager : IWindow
 
     private void play_se_select()
     {
-        SoundManager.Instance.PlayOneShotSE(30004);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
     }
     private void play_se_enter()
     {
-        SoundManager.Instance.PlayOneShotSE(30002);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
     }
     private void play_se_order()
     {
-        SoundManager.Instance.PlayOneShotSE(30014);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_START3);
     }
     private void play_se_error()
     {
-        SoundManager.Instance.PlayOneShotSE(30009);
+        SoundManager.Instance.PlayOneShotSE(SoundManager.SE_SYS_ERROR2);
     }
 
     public WindowPriority Priority

@@ -54,7 +54,7 @@ public class Task_CheckPolicy : CoroutineTaskBase
 				() =>
 				{
 					// 決定
-					SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+					SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 				},
 				false
 				);
@@ -116,7 +116,7 @@ public class Task_CheckPolicy : CoroutineTaskBase
 							() =>
 							{
 								// 決定
-								SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+								SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	
 								_is_show_accept_polisy = true;
 							},

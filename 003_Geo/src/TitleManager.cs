@@ -172,7 +172,7 @@ internal class TitleManager : SingletonDeletableMonoBehaviour<TitleManager>, IWi
         migration_button.onClick.AddListener(on_button_migration);
 
 		// BGMを再生
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM( 10001, BGM_FADE_TIME );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM( SoundManager.BGM_SYS_TITLE, BGM_FADE_TIME );
 
 		// 開いた通知を行う
 		Singleton<WindowFocusManager>.Instance.OpenWindow(this);
@@ -258,7 +258,7 @@ internal class TitleManager : SingletonDeletableMonoBehaviour<TitleManager>, IWi
 			true,	// エスケープ時に実行するか
 			() => {
 				//　SE:メニューに戻る
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 
 			} ,	// ボタンのデリゲート
 			false
@@ -270,7 +270,7 @@ internal class TitleManager : SingletonDeletableMonoBehaviour<TitleManager>, IWi
 			true,	// エスケープ時に実行するか
 			() => {
 				// SE:ゲーム終了
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 
 				Application.Quit();
 			} ,	// ボタンのデリゲート
@@ -474,7 +474,7 @@ internal class TitleManager : SingletonDeletableMonoBehaviour<TitleManager>, IWi
         if( is_change_scene ){		
 
             // SE:ゲームスタート
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30001);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_START1);
 
             // The scene is changing, so both buttons stay off to block further input.
             start_button.interactable = false;

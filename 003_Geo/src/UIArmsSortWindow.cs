@@ -299,6 +299,6 @@ public class UIArmsSortWindow
 	/// </summary>
 	private void play_se_select()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 );
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
 	}
 }

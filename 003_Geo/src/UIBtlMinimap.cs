@@ -412,7 +412,7 @@ class UIBtlMinimap : SingletonMonoBehaviour<UIBtlMinimap>, IVisibleHandler {
 	/// SE再生
 	/// </summary>
 	private void play_se_window() {
-		SoundManager.Instance.PlayOneShotSE( 30025 );
+		SoundManager.Instance.PlayOneShotSE( SoundManager.SE_BTL_WINDOW );
 	}
 
 	/// <summary>

@@ -695,7 +695,7 @@ public class UICommunityMenu : MonoBehaviour, IWindow, ICommunityMenuStateNotifi
     /// </summary>
     private void play_se_enter()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30002 );
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
     }
 
     /// <summary>
@@ -703,7 +703,7 @@ public class UICommunityMenu : MonoBehaviour, IWindow, ICommunityMenuStateNotifi
     /// </summary>
     private void play_se_select()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( 30004 );
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
     }
 
 	#region IWindow 実装

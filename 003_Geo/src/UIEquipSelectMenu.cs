@@ -220,7 +220,7 @@ public class UIEquipSelectMenu : MonoBehaviour, IWindow
 		close_button.SetResponse(callback_close);
 		equip_select.Show();
 		category_select.Show();
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30006);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW1);
 		create_light();
 		has_show_req = false;
 		isShow = true;
@@ -492,7 +492,7 @@ public class UIEquipSelectMenu : MonoBehaviour, IWindow
 
 	private void play_se_enter()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 
 	public WindowPriority Priority

@@ -152,12 +152,12 @@ public class UIOtherPlayerEquip : PageObjectBase
 
   private void play_se_select()
   {
-    SoundManager.Instance.PlayOneShotSE( 30004 );
+    SoundManager.Instance.PlayOneShotSE( SoundManager.SE_SYS_SELECT1 );
   }
 
   private void play_se_enter()
   {
-    SoundManager.Instance.PlayOneShotSE( 30002 );
+    SoundManager.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
   }
 
   private enum State

@@ -184,15 +184,15 @@ public class UIOtherPlayerInfo : MonoBehaviour, IWindow
 
   private void play_se_enter()
   {
-    SoundManager.Instance.PlayOneShotSE( 30002 );
+    SoundManager.Instance.PlayOneShotSE( SoundManager.SE_SYS_ENTER1 );
   }
   private void play_se_page()
   {
-    SoundManager.Instance.PlayOneShotSE( 30007 );
+    SoundManager.Instance.PlayOneShotSE( SoundManager.SE_SYS_PAGE1 );
   }
   private void play_se_window()
   {
-    SoundManager.Instance.PlayOneShotSE( 30006 );
+    SoundManager.Instance.PlayOneShotSE( SoundManager.SE_SYS_WINDOW1 );
   }
 
   private void update_page_label()

@@ -382,11 +382,11 @@ public class UIOtherPlayerStatus : PageObjectBase
 
     private void play_se_enter()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
     }
 
     private void play_se_cancel()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
     }
 }

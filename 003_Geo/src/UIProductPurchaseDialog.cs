@@ -62,7 +62,7 @@ public class UIProductPurchaseDialog
     void on_select_yes()
     {
         // The sound plays even when callback_yes is null.
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 
         // YESを選ばれたときのコールバック
         if (callback_yes != null)
@@ -75,7 +75,7 @@ public class UIProductPurchaseDialog
     void on_select_no()
     {
         // The sound plays even when callback_no is null.
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 
         // NOを選ばれたときのコールバック
         if (callback_no != null)

@@ -310,7 +310,7 @@ public class UITalkMessage : SingletonMonoBehaviour<UITalkMessage>
 			return;
 		}
 		SingletonMonoBehaviour<SoundManager>.Instance.Stop2dVoice();
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30004);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_SELECT1);
 		++current_text_index;
 		show_text();
 	}

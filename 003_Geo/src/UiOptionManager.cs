@@ -110,7 +110,7 @@ public class UiOptionManager : SingletonMonoBehaviour<UiOptionManager>
 
 		private void on_press()
 		{
-			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+			SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 			setter(!getter());
 			Refresh();
 			on_change();
@@ -181,7 +181,7 @@ public class UiOptionManager : SingletonMonoBehaviour<UiOptionManager>
 		}
 
 		SingletonMonoBehaviour<SubMenuManager>.Instance.SetUpPopWindow(true);
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30006);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_WINDOW1);
 	}
 
 	/// <summary>
@@ -347,7 +347,7 @@ public class UiOptionManager : SingletonMonoBehaviour<UiOptionManager>
 		option_menu.SetActive(false);
 		isOpen = false;
 		SingletonMonoBehaviour<SubMenuManager>.Instance.SetUpPopWindow(false);
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 	}
 
 	private void show_confirm(WordsAndText.MenuTextID _text_id, GeneralWindowButtonManager.OnGeneralWindowButton _callback_yes, GeneralWindowButtonManager.OnGeneralWindowButton _callback_no)
@@ -372,7 +372,7 @@ public class UiOptionManager : SingletonMonoBehaviour<UiOptionManager>
 
 	private void on_press_ok()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		Singleton<PlayerPrefsManager>.Instance.SaveOptionData(new UiOptionMenuDataBase[] { sound_data, camera_data, visible_resriction_data });
 		apply_all();
 		is_changed = false;
@@ -411,7 +411,7 @@ public class UiOptionManager : SingletonMonoBehaviour<UiOptionManager>
 
 	private void on_change_tab(OptionMenuType _before, OptionMenuType _after)
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30002);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_ENTER1);
 		if (!is_changed)
 		{
 			show_page(_after);
@@ -426,7 +426,7 @@ public class UiOptionManager : SingletonMonoBehaviour<UiOptionManager>
 			},
 			() =>
 			{
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 				tab_list.SetSelectTab(_before);
 			});
 	}
@@ -450,7 +450,7 @@ public class UiOptionManager : SingletonMonoBehaviour<UiOptionManager>
 			},
 			() =>
 			{
-				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(30003);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlayOneShotSE(SoundManager.SE_SYS_CANCEL1);
 			});
 	}
 
