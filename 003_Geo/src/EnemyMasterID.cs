@@ -4,7 +4,7 @@ public class EnemyMasterID
 {
 	public static int[] GetAllEnemySpeciesID()
 	{
-		int[] array = new int[]
+		return new int[]
 		{
 			1001,
 			1002,
@@ -22,7 +22,6 @@ public class EnemyMasterID
 			3007,
 			4001
 		};
-		return array;
 	}
 
 	/// <summary>

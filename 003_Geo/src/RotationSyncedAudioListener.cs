@@ -7,9 +7,9 @@ public class RotationSyncedAudioListener : MonoBehaviour {
 
     public static RotationSyncedAudioListener CreateGameObject(Transform _parent)
     {
-        GameObject gameObject = new GameObject("RotationSyncedAudioListener");
-        gameObject.transform.SetParent(_parent);
-        RotationSyncedAudioListener result = gameObject.AddComponent<RotationSyncedAudioListener>();
+        GameObject listener_object = new GameObject("RotationSyncedAudioListener");
+        listener_object.transform.SetParent(_parent);
+        RotationSyncedAudioListener result = listener_object.AddComponent<RotationSyncedAudioListener>();
         return result;
     }
 
@@ -17,14 +17,14 @@ public class RotationSyncedAudioListener : MonoBehaviour {
     {
         // Removes every other listener, along with its sync component, because Unity expects only
         // one active AudioListener.
-        AudioListener[] array = UnityEngine.Object.FindObjectsOfType<AudioListener>();
-        if (array == null || array.Length == 0)
+        AudioListener[] listeners = UnityEngine.Object.FindObjectsOfType<AudioListener>();
+        if (listeners == null || listeners.Length == 0)
         {
             return;
         }
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < listeners.Length; i++)
         {
-            AudioListener audioListener = array[i];
+            AudioListener audioListener = listeners[i];
             if (!(audioListener.gameObject == base.gameObject))
             {
                 RotationSyncedAudioListener component = audioListener.GetComponent<RotationSyncedAudioListener>();

@@ -166,11 +166,11 @@ public class UIBtlNavigationWindow : SingletonMonoBehaviour<UIBtlNavigationWindo
 		if ( _is_clear ) {
 			this.ClearNavigation();
 		}
-		NavigationText[] array = Singleton<TextDataManager>.Instance.GetNavigationTexts( _group_id, _state_id );
-		if ( array == null ) {
+		NavigationText[] navigation_texts = Singleton<TextDataManager>.Instance.GetNavigationTexts( _group_id, _state_id );
+		if ( navigation_texts == null ) {
 			return;
 		}
-		foreach ( NavigationText navi_text in array ) {
+		foreach ( NavigationText navi_text in navigation_texts ) {
 			this.add_navigation( navi_text );
 		}
 	}

@@ -67,11 +67,11 @@ namespace Geo.Common.Packet
 			{
 				// Object ids travel as a plain int array and are wrapped back into FieldObjectId
 				// one by one, keeping their order.
-				int[] array = parameters[(byte)ParameterCode.FieldObjectIds] as int[];
-				FieldObjectId[] ids = new FieldObjectId[array.Length];
-				for (int i = 0; i < array.Length; i++)
+				int[] raw_ids = parameters[(byte)ParameterCode.FieldObjectIds] as int[];
+				FieldObjectId[] ids = new FieldObjectId[raw_ids.Length];
+				for (int i = 0; i < raw_ids.Length; i++)
 				{
-					ids[i] = new FieldObjectId(array[i]);
+					ids[i] = new FieldObjectId(raw_ids[i]);
 				}
 				ExitedFieldObjectIds = ids;
 			}
@@ -90,12 +90,12 @@ namespace Geo.Common.Packet
 				data[(byte)ParameterCode.IdList] = Ids;
 			if (ExitedFieldObjectIds != null)
 			{
-				int[] array = new int[ExitedFieldObjectIds.Length];
+				int[] raw_ids = new int[ExitedFieldObjectIds.Length];
 				for (int i = 0; i < ExitedFieldObjectIds.Length; i++)
 				{
-					array[i] = ExitedFieldObjectIds[i].Value;
+					raw_ids[i] = ExitedFieldObjectIds[i].Value;
 				}
-				data[(byte)ParameterCode.FieldObjectIds] = array;
+				data[(byte)ParameterCode.FieldObjectIds] = raw_ids;
 			}
 			data[(byte)ParameterCode.FieldId] = FieldId.Value;
 			return data;
