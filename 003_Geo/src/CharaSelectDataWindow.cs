@@ -245,7 +245,7 @@ public class CharaSelectDataWindow
 
 		// 装備ウィンドウ
 
-		for ( int i = 0; i < 4; i++ )
+		for ( int i = 0; i < (int)EquipType.Max; i++ )
 		{
 			string path = root_path + str_path_window + str_path_equip + a_str_path_equip_info[ i ];
 			game_object = UIManager.FindChildObject( path );

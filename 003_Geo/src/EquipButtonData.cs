@@ -192,7 +192,7 @@ public class EquipButtonData
         var total = armsAttributeCollection.TotalAttribute;
 
         // Checks the first four AttributeType values in order and keeps only non-zero ones.
-        for( int i = 0 ; i < 4 ; ++i )
+        for( int i = 0 ; i < (int)AttributeType.Max ; ++i )
         {
             AttributeType type = (AttributeType)i;
             if( total.GetValue( type ) == 0 )

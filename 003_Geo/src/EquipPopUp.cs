@@ -383,7 +383,7 @@ public class EquipPopUp : IWindow, IEquipPopUp
 
         // The index is cast to ButtonType, so list_view[i] lines up with (int)ButtonType for Big,
         // Medium and Small, which Show relies on.
-        for( int i = 0; i < 3; i++ )
+        for( int i = 0; i < (int)EquipButton.ButtonType.Max; i++ )
         {
             EquipButton.ButtonType button_type = (EquipButton.ButtonType)i;
 
@@ -450,7 +450,7 @@ public class EquipPopUp : IWindow, IEquipPopUp
         this.SetEnable( false );
 
         // ビューの初期化
-        for( int i = 0; i < 3; i++ )
+        for( int i = 0; i < (int)EquipButton.ButtonType.Max; i++ )
         {
             this.list_view[ i ].Init();
         }
@@ -536,7 +536,7 @@ public class EquipPopUp : IWindow, IEquipPopUp
         }
 
         // ビューの初期化
-        for( int i = 0; i < 3; i++ )
+        for( int i = 0; i < (int)EquipButton.ButtonType.Max; i++ )
         {
             this.list_view[ i ].Init();
         }

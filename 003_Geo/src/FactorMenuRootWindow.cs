@@ -16,7 +16,7 @@ public class FactorMenuRootWindow : MonoBehaviour, IWindow {
 	[SerializeField]
 	PopUpWindow			pop_up_window;
 	[SerializeField]
-	CommonButton[]		a_button_sidemenu = new CommonButton[4];
+	CommonButton[]		a_button_sidemenu = new CommonButton[(int)SideMenu.Max];
 	[SerializeField]
 	CommonButton		close_button;
 	[SerializeField]

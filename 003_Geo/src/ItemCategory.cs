@@ -71,7 +71,7 @@ public class ItemCategory : IWindow {
 		text_component.text = text_data_manager.GetMenuTextData( WordsAndText.MenuTextID.LabelCategoryChange );
 
 		// 辞書のカテゴリ初期化.
-		for( int i = 0; i < 12; i++ )
+		for( int i = 0; i < (int)ItemCategoryType.Max; i++ )
 		{
 			// Button names map to categories by index: "ItemCategoryButton_3" becomes
 			// (ItemCategoryType)3. This needs the first 12 ItemCategoryType values to line up with
@@ -142,7 +142,7 @@ public class ItemCategory : IWindow {
 	private void init_button_setting()
 	{
 		// カテゴリ名を見て、テキストを変更していく.
-		for( int i = 0; i < 12; i++ )
+		for( int i = 0; i < (int)ItemCategoryType.Max; i++ )
 		{
 			GameObject button = radio_button.FindGameObject( NAME_CATEGORY_BUTTON + i );
 			if( null == button )

@@ -59,7 +59,7 @@ public class NpcTextDataManager : IMasterDataLoader {
 
 		// Only category ids 1, 2 and 3 get a bucket; a row with any other CategoryId is not
 		// stored.
-		for ( int category = 1; category < 4; category++ ) {
+		for ( int category = 1; category < (int)NpcTextCategory.Max; category++ ) {
 			dict_text_data.Add( category, new TextData() );
 		}
 

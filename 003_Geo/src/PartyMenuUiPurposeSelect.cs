@@ -67,9 +67,8 @@ public class PartyMenuUiPurposeSelect : PartyMenuUiBase, IWindow, IPurposeListSe
 		base.AllShow();
 
 		List<PartyManager.Purpose> list = new List<PartyManager.Purpose>();
-		// Offers the Purpose values 1 through 7, cast straight from int. New purposes need this
-		// bound changed.
-		for(int i = 1; i < 8; i++)
+		// Offers the Purpose values from 1 up to Max (Default through Rare), cast from int.
+		for(int i = 1; i < (int)PartyManager.Purpose.Max; i++)
 		{
 			list.Add((PartyManager.Purpose)i);
 		}

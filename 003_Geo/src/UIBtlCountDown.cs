@@ -59,7 +59,7 @@ public class UIBtlCountDown : SingletonMonoBehaviour<UIBtlCountDown>
     /// Indexed by the CountDownType value cast to int, so the three handled types must map to 0 to
     /// 2.
     /// </summary>
-    private CountDownParameter[] array_count_down_parameter = new CountDownParameter[3];
+    private CountDownParameter[] array_count_down_parameter = new CountDownParameter[(int)CountDownType.Max];
 
     private bool is_order = false;
 

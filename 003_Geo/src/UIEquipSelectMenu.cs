@@ -483,7 +483,7 @@ public class UIEquipSelectMenu : MonoBehaviour, IWindow
 	private void refrect_button_all_data()
 	{
 		// Refreshes the part slots from 0 through 17, casting each index to EquipPartsType.
-		for (int i = 0; i < 18; i++)
+		for (int i = 0; i < (int)Geo.Common.GameParameter.EquipPartsType.MAX; i++)
 		{
 			Geo.Common.GameParameter.EquipPartsType parts_type = (Geo.Common.GameParameter.EquipPartsType)i;
 			equip_select.SetEquipButton(parts_type);
