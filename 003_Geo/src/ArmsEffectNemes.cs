@@ -1,6 +1,5 @@
 using Geo.Common;
 using Geo.Common.GameParameter;
-using System.Collections.Generic;
 
 /// <summary>
 /// 武器種別ごとのエフェクトの事前ロード名を定義
