@@ -106,4 +106,51 @@ public class BattleTests
         calc.Calculate();
         Assert.Equal(new[] { 30, 0, 0, 5, 0 }, calc.Got);
     }
+
+    class Projectile : IPlayerProjectileDataMaster
+    {
+        public int ID { get; set; }
+        public float Magnification { get; set; }
+        public bool IsRedistributionParameter { get; set; }
+        public float RedistributionRateSunder { get; set; }
+        public float RedistributionRateBreak { get; set; }
+        public float RedistributionRatePierce { get; set; }
+        public int SunderPower { get; set; }
+        public int BreakPower { get; set; }
+        public int PiercePower { get; set; }
+        public int FirePower { get; set; }
+        public int IcePower { get; set; }
+        public int ThunderPower { get; set; }
+        public int GodPower { get; set; }
+        public int VenomPower { get; set; }
+        public int SealPower { get; set; }
+        public int HoldPower { get; set; }
+        public int RedecuDefensePower { get; set; }
+        public bool IsEnableHitEnemy { get; set; }
+        public bool IsDissapearHitEnemy { get; set; }
+        public bool IsEnableHitPlayer { get; set; }
+        public bool IsDissapearHitPlayer { get; set; }
+        public int RecoveryPower { get; set; }
+        public float SpeedCmPerSec { get; set; }
+        public float LifeTimeSec { get; set; }
+    }
+
+    class ProjectileBadStatus : PlayerProjectileBadStatusAttackCalculatorBase
+    {
+        public int[] Got;
+        public ProjectileBadStatus(IAttakerPlayerData a, IPlayerProjectileDataMaster m) : base(a, m) { }
+        public override IDamageExecutor CreateDamageExecutor(int v, int h, int s, int d, int st) { Got = new[] { v, h, s, d, st }; return null; }
+    }
+
+    [Fact]
+    public void ProjectileBadStatusTakesTheProjectilesAilmentsScaledByTheGunBonus()
+    {
+        var a = new Attacker { Level = 50 };
+        a.Status.Primary.ApplyPoint(new[] { 0, 0, 801, 0, 0, 801 });
+        a.Status.Secondary.Gun.BadStatus[StatusCategory.Base] = 50;
+        // Base rate 1 plus the gun's 50 %: 1.5; venom 20 * 1.5 = 30, seal 10 * 1.5 = 15.
+        var calc = new ProjectileBadStatus(a, new Projectile { VenomPower = 20, SealPower = 10 });
+        calc.Calculate();
+        Assert.Equal(new[] { 30, 0, 15, 0, 0 }, calc.Got);
+    }
 }
