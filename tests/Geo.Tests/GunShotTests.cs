@@ -46,4 +46,31 @@ public class GunShotTests
 		Assert.Equal(1, Assert.Single(shots).ShotMasterId);
 		Assert.Equal(ACTIONS.ShotNormal, (ACTIONS)Assert.Single(motions).ActionIndex);
 	}
+
+	// An assault gun in gun mode with its main bullet reserved: a first press of the aim button in
+	// its unique action fires nothing, and a shot button pressed at once after it still fires.
+	[Fact]
+	public void AssaultUnique_AShotRightAfterAnAimPressStillFires()
+	{
+		PlayerController player = FieldStartTests.own_player_in_field(7);
+		SingletonMonoBehaviour<GameManager>.Instance.charaParam.SetEquipID(EquipPartsType.BulletMain, 1, 2004);
+		player.GetOperationUnit<IPlayerModelController>(OperationUnitType.PlayerModelController).ChangeArms(ArmsCategory.Gun, ArmsFormCategory.Assault, 200000001);
+		for (int i = 0; i < 60; i++) EngineHost.Frame();
+		player.ChangeArmsType(ArmsModeType.Gun);
+		ActCtrlsManager actions = player.GetOperationUnit<ActCtrlsManager>(OperationUnitType.ActCtrlsManager);
+		ActCtrlInput input = (ActCtrlInput)typeof(ActCtrlsManager).GetField("input", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(actions);
+		object executor = typeof(ActCtrlsManager).GetField("executor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(actions);
+		ActionAssault assault = (ActionAssault)executor.GetType().GetField("action_method_guns", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(executor);
+		player.ReserveShotBullet(PlayerBulletType.Main);
+		PhotonPeer.ClearSentOperations();
+
+		input.SetInput(ButtonEventState.JustDown, ActionButtons.ACTION_BUTTONS.Aim);
+		assault.ActionGunsUnique();
+		EngineHost.Frame();
+		input.SetInput(ButtonEventState.JustDown, ActionButtons.ACTION_BUTTONS.ShotNormalMain);
+		assault.ActionGunsUnique();
+		EngineHost.Frame();
+
+		Assert.Single(PhotonPeer.SentOperations, _sent => _sent.OperationCode == (byte)RequestCode.ShotBullet);
+	}
 }

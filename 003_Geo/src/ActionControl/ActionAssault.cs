@@ -129,7 +129,6 @@ namespace ActionControl
             {
                 return;
             }
-            last_shoot_time = Time.time;
 
             ACTIONS test_action = ACTIONS.MAX;
             bool is_maybe_false_input = false;
@@ -154,6 +153,7 @@ namespace ActionControl
             }
             if (is_maybe_false_input)
             {
+                last_shoot_time = Time.time;
                 shot_bullet(test_action);
             }
         }
