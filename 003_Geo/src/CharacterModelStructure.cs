@@ -721,10 +721,9 @@ public partial class CharacterModelStructure
             case MESH_NAME_HAIR_C:
                 _type = LooksAvatarSMRType.Hair_C;
                 return true;
-            // Unknown names also return true and map to Face.
             default:
                 _type = LooksAvatarSMRType.Face;
-                return true;
+                return false;
         }
     }
 }

@@ -199,4 +199,23 @@ public class FieldTests
 		Assert.InRange(frames, 19, 22);
 		Assert.True(mesh.enabled);
 	}
-}
+
+	// A player's model root holding its face and then a renderer of another name: the face stays
+	// in its slot, so hiding the model hides the face.
+	[Fact]
+	public void CharacterModel_AttachTargetKeepsTheFaceBesideAnUnknownRenderer()
+	{
+		EngineHost.Reset();
+		GameObject root = new GameObject("Mesh");
+		SkinnedMeshRenderer face = null;
+		foreach (string name in new[] { "Face", "Eye" })
+		{
+			GameObject node = new GameObject(name, typeof(SkinnedMeshRenderer));
+			node.transform.SetParent(root.transform);
+			face = face ?? node.GetComponent<SkinnedMeshRenderer>();
+		}
+		CharacterModelStructure model = new CharacterModelStructure();
+		model.AttachTarget(new Transform[0], root.transform);
+		model.SetVisible(false);
+		Assert.False(face.enabled);
+	}}
