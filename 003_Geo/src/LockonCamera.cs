@@ -130,8 +130,7 @@ public class LockonCamera
 	  */
 	public void ReleaseField3D()
 	{
-		// Calls the same method as InitField3D.
-		lockon_input.RegisterTouchEvent();
+		lockon_input.ReleaseTouchEvent();
 	}
 
 	/**

@@ -218,4 +218,16 @@ public class FieldTests
 		model.AttachTarget(new Transform[0], root.transform);
 		model.SetVisible(false);
 		Assert.False(face.enabled);
+	}
+	// Leaving a field takes back the touch handlers the lock-on registered on entering it.
+	[Fact]
+	public void LockonCamera_ReleaseField3DRemovesItsTouchHandlers()
+	{
+		EngineHost.Reset();
+		TouchManager touch = SingletonMonoBehaviour<UIManager>.Instance.touchManager;
+		Delegate before = (Delegate)field(touch, "event_tapUp");
+		LockonCamera lockon = new LockonCamera(new GameObject("Camera", typeof(Camera)).GetComponent<Camera>(), null);
+		lockon.InitField3D();
+		lockon.ReleaseField3D();
+		Assert.Equal(before, (Delegate)field(touch, "event_tapUp"));
 	}}
