@@ -30,16 +30,17 @@ public class Vector3Bridge : IVector3, System.Xml.Serialization.IXmlSerializable
     }
 
     /// <summary>
-    /// A zero-length vector has a zero cross product, so it counts as parallel to any vector.
+    /// A zero-length vector has a zero cross product, so it counts as parallel to any vector. The
+    /// tolerance grows with both lengths: directions less than about 0.001 rad apart count as parallel.
     /// </summary>
     public static bool IsParallel(Vector3Bridge _vec1, Vector3Bridge _vec2)
     {
-        var sqErr = float.Epsilon;
+        var sqErr = 1e-6f * _vec1.SqrMagnitude * _vec2.SqrMagnitude;
 
         var cross = Cross(_vec1, _vec2);
 
         var a = cross.SqrMagnitude;
-        return -1e-45f < a && a < sqErr;
+        return -1e-45f < a && a <= sqErr;
     }
 
 

@@ -219,6 +219,7 @@ public class FieldTests
 		model.SetVisible(false);
 		Assert.False(face.enabled);
 	}
+
 	// Leaving a field takes back the touch handlers the lock-on registered on entering it.
 	[Fact]
 	public void LockonCamera_ReleaseField3DRemovesItsTouchHandlers()
@@ -230,4 +231,16 @@ public class FieldTests
 		lockon.InitField3D();
 		lockon.ReleaseField3D();
 		Assert.Equal(before, (Delegate)field(touch, "event_tapUp"));
-	}}
+	}
+
+	// Two parallel directions whose cross product is not exactly zero in floats are parallel;
+	// a direction 0.1 rad off is not.
+	[Fact]
+	public void Vector3Bridge_ParallelDespiteRoundingInTheCrossProduct()
+	{
+		Vector3Bridge a = new Vector3Bridge(0.1f, 0.2f, 0.3f);
+		Assert.NotEqual(0f, Vector3Bridge.Cross(a, new Vector3Bridge(0.3f, 0.6f, 0.9f)).SqrMagnitude);
+		Assert.True(Vector3Bridge.IsParallel(a, new Vector3Bridge(0.3f, 0.6f, 0.9f)));
+		Assert.False(Vector3Bridge.IsParallel(new Vector3Bridge(1f, 0f, 0f), new Vector3Bridge(1f, 0.1f, 0f)));
+	}
+}
