@@ -199,4 +199,48 @@ public class FieldTests
 		Assert.InRange(frames, 19, 22);
 		Assert.True(mesh.enabled);
 	}
+
+	// A player's model root holding its face and then a renderer of another name: the face stays
+	// in its slot, so hiding the model hides the face.
+	[Fact]
+	public void CharacterModel_AttachTargetKeepsTheFaceBesideAnUnknownRenderer()
+	{
+		EngineHost.Reset();
+		GameObject root = new GameObject("Mesh");
+		SkinnedMeshRenderer face = null;
+		foreach (string name in new[] { "Face", "Eye" })
+		{
+			GameObject node = new GameObject(name, typeof(SkinnedMeshRenderer));
+			node.transform.SetParent(root.transform);
+			face = face ?? node.GetComponent<SkinnedMeshRenderer>();
+		}
+		CharacterModelStructure model = new CharacterModelStructure();
+		model.AttachTarget(new Transform[0], root.transform);
+		model.SetVisible(false);
+		Assert.False(face.enabled);
+	}
+
+	// Leaving a field takes back the touch handlers the lock-on registered on entering it.
+	[Fact]
+	public void LockonCamera_ReleaseField3DRemovesItsTouchHandlers()
+	{
+		EngineHost.Reset();
+		TouchManager touch = SingletonMonoBehaviour<UIManager>.Instance.touchManager;
+		Delegate before = (Delegate)field(touch, "event_tapUp");
+		LockonCamera lockon = new LockonCamera(new GameObject("Camera", typeof(Camera)).GetComponent<Camera>(), null);
+		lockon.InitField3D();
+		lockon.ReleaseField3D();
+		Assert.Equal(before, (Delegate)field(touch, "event_tapUp"));
+	}
+
+	// Two parallel directions whose cross product is not exactly zero in floats are parallel;
+	// a direction 0.1 rad off is not.
+	[Fact]
+	public void Vector3Bridge_ParallelDespiteRoundingInTheCrossProduct()
+	{
+		Vector3Bridge a = new Vector3Bridge(0.1f, 0.2f, 0.3f);
+		Assert.NotEqual(0f, Vector3Bridge.Cross(a, new Vector3Bridge(0.3f, 0.6f, 0.9f)).SqrMagnitude);
+		Assert.True(Vector3Bridge.IsParallel(a, new Vector3Bridge(0.3f, 0.6f, 0.9f)));
+		Assert.False(Vector3Bridge.IsParallel(new Vector3Bridge(1f, 0f, 0f), new Vector3Bridge(1f, 0.1f, 0f)));
+	}
 }
