@@ -69,14 +69,13 @@ public class MissionCommManager : SingletonMonoBehaviour<MissionCommManager>
     /// <param name="_packet_base"></param>
     void mission_recieve_res(ReqResTimeoutResult _result, PacketBase _packet_base)
     {
+        // Cleared on every answer, a timeout included, so a later SendMissionRecieve is sent.
+        b_is_send_mission_recv = false;
         MissionReceiveRes res_packet = ReqResTimeoutTask.ResponsePacketCast<MissionReceiveRes>(_packet_base);
-        // If the cast gives null, the flag is never reset, and every later SendMissionRecieve is
-        // ignored.
         if (res_packet == null) {
             return;
         }
      
-        b_is_send_mission_recv = false;
         if ( action_mission_recv != null) {
             action_mission_recv(res_packet);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using ExitGames.Client.Photon;
 using Geo.Client.Comm;
 using Geo.Common.Packet;
@@ -96,5 +97,27 @@ public class CoreTests
 		reader.LoadGeoAuthData();
 		Assert.Equal(PASSCODE, reader.GeoAuthGetPasscord());
 		Assert.Equal("12345678901", reader.GeoAuthGetGarnorexId());
+	}
+
+	// A mission receive request the server never answers ends in a time-out, handed to its
+	// callback as the time-out task hands it (no packet); the next receive request is sent.
+	[Fact]
+	public void MissionReceive_SentAgainAfterATimeOut()
+	{
+		EngineHost.Reset();
+		GeoHost.PointWebAt(Path.Combine(AppContext.BaseDirectory, "web"));
+		FieldStartTests.connect();
+		MissionCommManager missions = SingletonMonoBehaviour<MissionCommManager>.Instance;
+		missions.SendMissionRecieve(1, _res => { });
+		EngineHost.Frame();
+		typeof(MissionCommManager).GetMethod("mission_recieve_res", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(missions, new object[] { ReqResTimeoutResult.Timeout, null });
+
+		PhotonPeer.ClearSentOperations();
+		missions.SendMissionRecieve(2, _res => { });
+		EngineHost.Frame();
+		SentOperation sent = Assert.Single(PhotonPeer.SentOperations, _o => _o.OperationCode == (byte)RequestCode.MissionReceive);
+		MissionReceiveReq req = new MissionReceiveReq();
+		req.SetValue(sent.Parameters);
+		Assert.Equal(2, req.MissionId);
 	}
 }
