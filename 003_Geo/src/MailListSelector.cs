@@ -486,10 +486,8 @@ public class MailListSelector : MonoBehaviour {
 
 	public void CheckMailDelete() {
 		foreach (MailButtonData data in check_list) {
-			// ChangeDeleteStatus runs once for every checked mail; unlocked mail gets a second
-			// call before being dropped from the list, so locked mail stays listed and only
-			// unlocked mail is recorded as a pending change and sent.
-			data.ChangeDeleteStatus();
+			// Only unlocked mail is marked deleted, dropped from the list and recorded as a
+			// pending change to send; locked mail stays listed and unchanged.
 			if (!data.isLocked) {
 				data.ChangeDeleteStatus();
 				on_change_mail_status(data);

@@ -153,4 +153,45 @@ public class OptionsAndChatTests
 		EngineHost.Frame();
 		return PhotonPeer.SentOperations.Single(_o => _o.OperationCode == (byte)RequestCode.ChatSpeech).Parameters;
 	}
+
+	// The mail list's owner, which the list tells of checks, counts and requests.
+	private class MailOwner : IMailListSelectorNotifier
+	{
+		public void OnCheckBoxChangeEvent() { }
+		public void OnUnreadMailChangeEvent(int _unread_count) { }
+		public void OnChangeActiveMailWindow(bool _is_active) { }
+		public void OnConnection(MailCommandType _type, bool _is_active) { }
+		public void OnChangeMailCount(int _count) { }
+	}
+
+	// Deleting all checked inbox mail deletes only the unlocked one; the locked one stays listed and
+	// is not marked deleted.
+	[Fact]
+	public void MailList_DeletingCheckedMailLeavesLockedMailUndeleted()
+	{
+		start(_canvas => { });
+		GameObject root = new GameObject("MailList");
+		root.SetActive(false);
+		MailListSelector list = root.AddComponent<MailListSelector>();
+		ItemReuseScrollBar bar = root.AddComponent<ItemReuseScrollBar>();
+		EditorUi.Set(bar, "rect_scrollbar", EditorUi.Child(root, "Bar", typeof(RectTransform)).GetComponent<RectTransform>());
+		ItemReuseScroll scroll = root.AddComponent<ItemReuseScroll>();
+		EditorUi.Set(scroll, "flicker", root.AddComponent<ScrollFlicker>());
+		EditorUi.Set(scroll, "scroll_rect", EditorUi.Child(root, "Rows", typeof(RectTransform)).GetComponent<RectTransform>());
+		EditorUi.Set(list, "item_scroll", scroll);
+		EditorUi.Set(list, "scroll_bar", bar);
+		EditorUi.Set(list, "button_items", new List<MailListObject>());
+		root.SetActive(true);
+		list.RegisterNotifier(new MailOwner());
+		MailElement locked = new MailElement { MailId = 1, SenderName = "Ann", Protected = true };
+		MailElement open = new MailElement { MailId = 2, SenderName = "Bob" };
+
+		list.ShowMailInbox(new[] { locked, open });
+		list.SetAllCheckState(true);
+		list.CheckMailDelete();
+
+		Assert.False(locked.Deleted);
+		Assert.True(open.Deleted);
+		Assert.Equal(1, list.mailTotalCount);
+	}
 }
