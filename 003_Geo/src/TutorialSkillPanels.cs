@@ -239,12 +239,12 @@ public class TutorialSkillPanels
         bool is_transparent = _is_valid ? false : true;
         SingletonMonoBehaviour<UIBtlSkillPanels>.Instance.SetTransparentSkillPanels(ub, is_transparent);
         IPlayerButtonEvent ipbe = SingletonMonoBehaviour<GameManager>.Instance.playerController.GetOperationUnit<IPlayerButtonEvent>(OperationUnitType.PlayerButtonEvent);
-        // A valid button is added to the set through AddInvalidButton and an invalid one removed;
-        // the set's meaning rests with IPlayerButtonEvent.
+        // A valid button is removed from the invalid set and an invalid one added, so only valid
+        // buttons take presses.
         if (_is_valid == true) {
-            ipbe.AddInvalidButton(_action);
-        } else {
             ipbe.RemoveInvalidButton(_action);
+        } else {
+            ipbe.AddInvalidButton(_action);
         }
     }
 

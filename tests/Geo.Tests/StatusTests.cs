@@ -162,4 +162,23 @@ public class StatusTests
 		Assert.True(navigation.isEndResourceLoad);
 		Assert.Equal(new[] { true, false }, valid);
 	}
+
+	// A tutorial step that makes the large skill button valid leaves it taking presses: its tap
+	// starts the short blade's combo.
+	[Fact]
+	public void TutorialSkillPanels_AButtonMadeValidTakesItsTap()
+	{
+		FieldStartTests.motions("SKAC_Combo_Short_A_01");
+		PlayerController player = FieldStartTests.own_player_in_field(7, _canvas =>
+		{
+			foreach (string glow in new[] { "ef_touch_00", "ef_touch_s" }) EditorUi.Child(_canvas.transform.Find("EffectGlow").gameObject, glow, typeof(Animator));
+		});
+		ActionButtons buttons = SingletonMonoBehaviour<GameManager>.Instance.buttonConfig.actionButtons;
+		ActionButtons.ACTION_BUTTONS large = buttons.GetActionButton(UIBtlSpritesManager.Skill.BTN_LARGE, SingletonMonoBehaviour<UIBtlSkillPanels>.Instance.spritePageType);
+
+		new TutorialSkillPanels().SetValidButtonWithTransparentUI(large, true);
+		PlayerActionTests.tap(UIBtlSpritesManager.Skill.BTN_LARGE);
+
+		Assert.Equal(ActionControl.ACTIONS.ComboA, player.GetOperationUnit<ActionControl.ActCtrlsManager>(OperationUnitType.ActCtrlsManager).Info.currAction);
+	}
 }
