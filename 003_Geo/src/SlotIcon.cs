@@ -315,9 +315,9 @@ public class SlotIcon
                 // 弾数を表示する場合
                 if (is_skill_panel_icon)
                 {
-                    // Only the count container is shown here; set_num_text is not called, so the
-                    // count text holds whatever value it already had.
+                    // The count container is shown with the gun's bullet count.
                     gobj_num.SetActive(true);
+                    set_num_text(_parameter.gunParam.Num);
                 }
 
                 text_size.gameObject.SetActive(false);

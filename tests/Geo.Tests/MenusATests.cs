@@ -189,4 +189,23 @@ public class MenusATests
 		Assert.Null(table.GetNextTableData(1));
 		Assert.Empty(table.GetTableDataAll());
 	}
+
+	// A skill panel slot set to a counted bullet shows the gun's bullet count.
+	[Fact]
+	public void SlotIcon_CountedBulletShowsItsCount()
+	{
+		EngineHost.Reset();
+		GameObject slot = new GameObject("slot_0", typeof(UnityEngine.UI.Image));
+		foreach (string image in new[] { "icon", "icon_item_sub", "gun" }) EditorUi.Child(slot, image, typeof(UnityEngine.UI.Image));
+		EditorUi.Child(slot, "text_size", typeof(UnityEngine.UI.Text));
+		GameObject num = EditorUi.Child(slot, "num");
+		UnityEngine.UI.Text count = EditorUi.Child(num, "Text", typeof(RectTransform), typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+		EditorUi.Child(num, "Text_sub", typeof(UnityEngine.UI.Text));
+		SlotIcon icon = new SlotIcon(slot, UIBtlSpritesManager.Skill.BTN_SMALL1);
+
+		icon.SetIcon(SlotIconParameter.CreateForGun(ActionButtons.ACTION_BUTTONS.ShotAragami, new GunParam { Bullet = UIBtlSpritesManager.BulletType.ARGM_S, Num = 5 }));
+
+		Assert.True(num.activeSelf);
+		Assert.Equal("5", count.text);
+	}
 }
