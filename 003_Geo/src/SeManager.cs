@@ -560,8 +560,9 @@ public class SeManager
     /// </summary>
     public void StopVoice()
     {
-        // This stops the Voice pool only, but PlaySe never routes ids to that pool.
-        audio_source_managers[(int)TYPE_SE.Voice].StopSe();
+        // PlayVoice plays through PlaySe, which puts voice ids on the System channels, so those
+        // are stopped, together with the other SEs playing on them.
+        audio_source_managers[(int)TYPE_SE.System].StopSe();
     }
 
     /// <summary>
