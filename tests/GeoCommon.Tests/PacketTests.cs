@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using Geo.Common.Packet;
+using Geo.Common.Packet.LeaderSkill;
+using Geo.Common.Packet.LeaderSkill.Response;
 using Geo.Common.PacketCode;
 using Xunit;
 
@@ -39,5 +41,13 @@ public class PacketTests
     {
         Assert.Throws<KeyNotFoundException>(() => ReceivePacketFactory.CreateResponse(ResponseCode.MissionList, new Dictionary<byte, object>()));
         Assert.Null(ReceivePacketFactory.CreateResponse((ResponseCode)250, new Dictionary<byte, object>()));
+    }
+
+    [Fact]
+    public void SetupLeaderSkillReplyReachesTheClientAsASetup()
+    {
+        var table = new LeaderSkillRes(new SetupLeaderSkillRes(SetupLeaderSkillRes.ResultCode.Success)).GetPacket();
+        var res = Assert.IsType<LeaderSkillRes>(ReceivePacketFactory.CreateResponse(ResponseCode.LeaderSkill, table));
+        Assert.Equal(LeaderSkillCommandType.Setup, res.Command);
     }
 }

@@ -42,7 +42,7 @@ namespace Geo.Common.Packet.LeaderSkill.Response
         /// </summary>
         public override LeaderSkillCommandType Command
         {
-            get { return LeaderSkillCommandType.Learn; }
+            get { return LeaderSkillCommandType.Setup; }
         }
 
         /// <summary>
