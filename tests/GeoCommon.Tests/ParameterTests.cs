@@ -1,3 +1,4 @@
+using System.Linq;
 using ActionControl;
 using Geo.Common.GameParameter;
 using Xunit;
@@ -25,5 +26,13 @@ public class ParameterTests
         {
             Assert.True(action.IsSupportedActionArmsMode(ArmsModeType.Blades) || action.IsSupportedActionArmsMode(ArmsModeType.Guns));
         }
+    }
+
+    [Fact]
+    public void LeakAndFatalLeakResistanceDamageAreTwoEffects()
+    {
+        Assert.NotEqual(ScriptType.FatalLeakResistanceDamage, ScriptType.LeakResistanceDamage);
+        // Trap, the alias of SetTrap, is the only member sharing a value.
+        Assert.Equal(System.Enum.GetNames(typeof(ScriptType)).Length - 1, System.Enum.GetValues(typeof(ScriptType)).Cast<int>().Distinct().Count());
     }
 }

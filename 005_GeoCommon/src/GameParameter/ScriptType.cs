@@ -125,13 +125,14 @@ namespace Geo.Common.GameParameter
 		// 状態異常対抗
 		VenomResistanceDamage,              // 汚染対抗
 		/// <summary>
-		/// Explicit 79, so the next implicit value is 80.
+		/// Explicit 79.
 		/// </summary>
 		DeadlyVenomResistanceDamage = 79,   // 猛毒対抗
 		/// <summary>
-		/// This is 80, the same value as FatalLeakResistanceDamage on the next line.
+		/// Explicit 102, the first value no other member has; 80, next after 79, is
+		/// FatalLeakResistanceDamage's.
 		/// </summary>
-		LeakResistanceDamage,              // 特異な汚染対抗
+		LeakResistanceDamage = 102,              // 特異な汚染対抗
 		FatalLeakResistanceDamage = 80,     // 極めて致命的な汚染対抗
 
 		// 対放出系
