@@ -969,8 +969,9 @@ public class MailWindow : MonoBehaviour, IWindow
             case MailType.RequestParty:
                 is_connecting = true;
                 // Accepting an invitation request passes the deletion callback, so the list can
-                // drop the mail once the server removes it.
-                PartyManager.Instance.GuestInvitePartyMailAnswerRequest(inbox_mail_element.SenderId, inbox_mail_element.MailId, on_delete_mail_server_callback);
+                // drop the mail once the server removes it, and the result callback, which ends
+                // the connection and closes the window.
+                PartyManager.Instance.GuestInvitePartyMailAnswerRequest(inbox_mail_element.SenderId, inbox_mail_element.MailId, on_delete_mail_server_callback, on_result_guest_invite_party_mail_answer_invite);
                 break;
 
             case MailType.InviteParty:

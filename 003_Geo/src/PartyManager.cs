@@ -1006,10 +1006,10 @@ public class PartyManager : SingletonMonoBehaviour<PartyManager> {
 	}
 	
 	// メールからの要請に対応
-	public void GuestInvitePartyMailAnswerRequest(int _leader_player_id, int _mail_id, Action _delete_mail_server_callback) {
+	public void GuestInvitePartyMailAnswerRequest(int _leader_player_id, int _mail_id, Action _delete_mail_server_callback, Action<GuestInviteResult> _result_callback) {
 		guest_invite_party(
 			GuestInvitePartyState.InviteType.MailAnswerRequest,
-			null,
+			_result_callback,
 			_leader_player_id,
 			0,
 			_mail_id,

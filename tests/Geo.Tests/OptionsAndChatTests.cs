@@ -194,4 +194,30 @@ public class OptionsAndChatTests
 		Assert.True(open.Deleted);
 		Assert.Equal(1, list.mailTotalCount);
 	}
+
+	// Answering a party request mail asks where the sender plays; a sender not found ends the
+	// answer once the message is closed, and the result callback the mail window passes hears it.
+	[Fact]
+	public void PartyRequestMail_AnswerForAnUnknownSenderEndsWithItsResult()
+	{
+		GameObject[] answers = null;
+		start(_canvas =>
+		{
+			answers = EditorUi.MessageBox(_canvas, out _);
+			GameObject loading = _canvas.transform.Find("LoadingUI").gameObject;
+			UILoadingTips tips = loading.AddComponent<UILoadingTips>();
+			EditorUi.Set(tips, "tips_prefab", new GameObject("Tips").AddComponent<UILoadingTipsRoot>());
+			EditorUi.Set(tips, "tips_transform", loading.transform);
+		});
+		FieldStartTests.connect();
+		PartyManager.GuestInviteResult? result = null;
+		SingletonMonoBehaviour<PartyManager>.Instance.GuestInvitePartyMailAnswerRequest(7, 3, null, _result => result = _result);
+		EngineHost.Frame();
+		LookUpPlayerIdToServerId not_found = new LookUpPlayerIdToServerId(7) { ServerIds = new[] { 0 }, Results = new[] { LookUpPlayerIdToServerId.ResultCode.NoSuch } };
+		FieldStartTests.answer(new LookUpRes(not_found));
+		for (int i = 0; i < 60 && !SingletonMonoBehaviour<MessageBoxManager>.Instance.isAwake; i++) EngineHost.Frame();
+		EditorUi.Press(answers[0]);
+		for (int i = 0; i < 60 && result == null; i++) EngineHost.Frame();
+		Assert.Equal(PartyManager.GuestInviteResult.Error, result);
+	}
 }
